@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using PELDETRO.System;
+
+namespace PELDETRO.Net
+{
+	public class ReqApiBoxGachaExchange : ReqApiBase
+	{
+		#region Static Fields
+		#endregion
+
+		#region Constructor
+		public ReqApiBoxGachaExchange() : base()
+		{
+		}
+		#endregion
+
+
+		#region Essential Members of Base Class
+		public override string ApiName
+		{
+			get
+			{
+				return	"box_gacha_exchange";
+			}
+		}
+		public override bool IsSync
+		{
+			get
+			{
+				return	false;
+			}
+		}
+		public override bool IsSecure
+		{
+			get
+			{
+				return	false;
+			}
+		}
+		#endregion
+
+
+
+
+		#region Public Properties
+		/// <summary>
+		/// Gets or sets the version.
+		/// </summary>
+		public Int32 version
+		{
+			get;
+			set;
+		}
+		/// <summary>
+		/// Gets or sets the exchange_count.
+		/// </summary>
+		public Int32 exchange_count
+		{
+			get;
+			set;
+		}
+		#endregion
+
+
+		#region Public Methods
+		/// <summary>
+		/// Determines whether this instance is valid.
+		/// </summary>
+		/// <returns>
+		/// <c>true</c> if this instance is valid; otherwise, <c>false</c>.
+		/// </returns>
+		public override bool IsValid()
+		{
+			if (!base.IsValid()) {
+				return	false;
+			}
+			if (!IsValid_int(version, true, Int32.MinValue, Int32.MaxValue)) {
+				return	false;
+			}
+			if (!IsValid_int(exchange_count, true, Int32.MinValue, Int32.MaxValue)) {
+				return	false;
+			}
+			return	true;
+		}
+		/// <summary>
+		/// Converts to post data.
+		/// </summary>
+		/// <returns>
+		/// The post data.
+		/// </returns>
+		public override string ToPostData()
+		{
+			// Build String
+			StringBuilder	sbPostData	= new StringBuilder();
+			sbPostData.Append(base.ToPostData());
+			if (sbPostData.Length > 0) {
+				sbPostData.Append("&");
+			}
+			sbPostData.Append("version=" + version);
+			sbPostData.Append("&exchange_count=" + exchange_count);
+			return	sbPostData.ToString();
+		}
+		public override object[] Pack()
+		{
+			// Pack
+			List<object>	lisPack	= new List<object>();
+			lisPack.AddRange(base.Pack());
+			lisPack.Add(version);
+			lisPack.Add(exchange_count);
+			return	lisPack.ToArray();
+		}
+		public override void Unpack( object[] obj, ref int count )
+		{
+			base.Unpack( obj, ref count );
+			version	= Convert.ToInt32(obj[count++]);
+			exchange_count	= Convert.ToInt32(obj[count++]);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
+using System.Linq;
+
+namespace PELDETRO.Net
+{
+	public class ReqApiGetPennantCollection : ReqApiBase
+	{
+		//================================================================
+		//
+		//		初期化情報
+		//
+		//================================================================
+		public ReqApiGetPennantCollection()
+		{
+		}
+
+		//================================================================
+		//
+		//		基本パラメータ
+		//
+		//================================================================
+		public override string ApiName {
+			get {
+				return "get_pennant_collection";
+			}
+		}
+		
+		public override bool IsSync {
+			get { return false; }
+		}
+
+		// このリクエストを実行する際に、署名付を必須にするか？をサーバルータで指定する
+		public override bool IsSecure {
+			get { return false; }
+		}
+		// for POST
+		public int target_player_id { get; set; }
+		//================================================================
+		//
+		//		初期化＆検証
+		//
+		//================================================================
+		public override bool IsValid()
+		{
+			if (!base.IsValid ()) {
+				return false;
+			}
+
+			//================================================================
+			//
+			//		POSTパラメータの検証
+			//
+			//================================================================
+			if (!IsValid_int(target_player_id, true, Int32.MinValue, Int32.MaxValue)) {
+				return false;
+			}
+			return true;
+		}
+
+		public override string ToPostData()
+		{
+			var post = new StringBuilder();
+
+			post.Append (base.ToPostData ());
+
+			if (post.Length > 0) {
+				post.Append ("&");
+			}
+
+			post.Append ("target_player_id=" + target_player_id);
+			return post.ToString ();
+		}
+
+		public override object[] Pack()
+		{
+			var resp = new List<object> ();
+
+			resp.AddRange (base.Pack ());
+
+			resp.Add (target_player_id);
+			return resp.ToArray ();
+		}
+
+		public override void Unpack(object[] obj, ref int count)
+		{
+			base.Unpack(obj, ref count);
+
+			target_player_id = Convert.ToInt32 (obj [count++]);
+		}
+	} // class ReqApiGetPennantCollection
+} // namespace PELDETRO.Net

@@ -1,0 +1,69 @@
+using UnityEngine;
+using Card_Window = YTS.CardWindow.CardWindow;
+using PELDETRO;
+using YTS.Common;
+using YTS.PluginCommon;
+using YTS.UI;
+using YTS.Cutin_Shoot;
+using PELDETRO.Net.Cimkk;
+using YTS.AppFramework;
+using ytspt.npc;
+using YTS.Localize;
+using PELDETRO.Net;
+using Ionic.Zlib;
+using YTS.Cutin_Demo;
+using YTS.Film;
+using YTS.Cutin_Story;
+
+namespace PELDETRO.Album {
+	using TeamFilter = CardListController.FilterBelongTeam;
+	using SortCondition = SRMASortCondition;
+
+    public class PlayerCardForAlbumFilter {
+        Tm_players_album_card_list_list m_albumParam;
+        Tm_players_list m_playerParam;
+
+        public PlayerCardForAlbumFilter(Tm_players_album_card_list_list param) {
+            m_albumParam = param;
+        }
+
+        public ulong ID {
+            get { return m_albumParam.players_template_id; }
+        }
+
+        public int PersonalID {
+            get { return PlayerParam.personal_id; }
+        }
+
+        public int Year {
+            get { return m_albumParam.players_year; }
+        }
+
+        public int SeasonID {
+            get { return m_albumParam.season_id; }
+        }
+
+        public TeamID OfficialTeam {
+            get { return (TeamID)m_albumParam.pb_team_id; }
+        }
+
+        public CardRarityRaw RarityRaw {
+            get { return (CardRarityRaw)(PlayerParam.rarity); }
+        }
+
+        public bool IsTypePitcher {
+            get { return Card_Ext.IsPitcher((CardMainPosition)PlayerParam.main_position); }
+        }
+
+        Tm_players_list PlayerParam {
+            get {
+                // パラメータが取得できていない
+                if (m_playerParam == null) {
+                    // YTSパラメータから取得する
+                    m_playerParam = YTSParams.GetPlayerData(m_albumParam.players_template_id);
+                }
+                return m_playerParam;
+            }
+        }
+    }
+}

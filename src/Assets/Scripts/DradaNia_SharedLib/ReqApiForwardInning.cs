@@ -1,0 +1,64 @@
+namespace PELDETRO.Net
+{
+	public class ReqApiForwardInning : ReqApiBase
+	{
+		public ReqApiForwardInning()
+		{
+		}
+		
+		/// <summary> API名を返します。 </summary>
+		public override string ApiName { get { return "forward_inning"; } }
+		
+		/// <summary> SYNCならtrueを返します。 </summary>
+		public override bool IsSync { get { return false; } }
+		
+		/// <summary> SECUREならtrueを返します。 </summary>
+		public override bool IsSecure { get { return false; } }
+
+		public int num_paragraph{ get; set;	}
+		public int num_game{ get; set;	}
+		public int inning_count{ get; set;	}
+		
+		/// <summary> リクエストパラメータのチェックを行います。 </summary>
+		public override bool IsValid()
+		{
+			if (!base.IsValid()) { return false; }
+			if (!IsValid_int(this.num_paragraph, true, int.MinValue, int.MaxValue)) { return false; }
+			if (!IsValid_int(this.num_game, true, int.MinValue, int.MaxValue)) { return false; }
+			if (!IsValid_int(this.inning_count, true, int.MinValue, int.MaxValue)) { return false; }
+			return true;
+		}
+
+		/// <summary> メッセージ書式に変換します </summary>
+		public override string ToPostData()
+		{
+			System.Text.StringBuilder strBuild = new System.Text.StringBuilder();
+			strBuild.Append(base.ToPostData());
+			if (strBuild.Length > 0) { strBuild.Append("&"); }
+			strBuild.Append("num_paragraph=" + this.num_paragraph);
+			strBuild.Append("&num_game=" + this.num_game);
+			strBuild.Append("&inning_count=" + this.inning_count);
+			return strBuild.ToString();
+		}
+
+		/// <summary> メンバ変数を未定型の配列にまとめます。MessagePack ライブラリメソッドのため使用可。 </summary>
+		public override object[] Pack()
+		{
+			System.Collections.Generic.List<object> lst = new System.Collections.Generic.List<object>();
+			lst.AddRange(base.Pack());
+			lst.Add(this.num_paragraph);
+			lst.Add(this.num_game);
+			lst.Add(this.inning_count);
+			return lst.ToArray();
+		}
+
+		/// <summary> 未定型の配列からメンバ変数に展開します。MessagePack ライブラリメソッドのため使用可。 </summary>
+		public override void Unpack(object[] obj, ref int count)
+		{
+			base.Unpack(obj, ref count);
+			this.num_paragraph = System.Convert.ToInt32(obj[count++]);
+			this.num_game = System.Convert.ToInt32(obj[count++]);
+			this.inning_count = System.Convert.ToInt32(obj[count++]);
+		}
+	}
+}

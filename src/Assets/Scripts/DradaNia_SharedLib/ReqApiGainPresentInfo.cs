@@ -1,0 +1,54 @@
+namespace PELDETRO.Net
+{
+	public class ReqApiGainPresentInfo : ReqApiBase
+	{
+		public ReqApiGainPresentInfo()
+		{
+		}
+		
+		/// <summary> API名を返します。 </summary>
+		public override string ApiName { get { return "gain_present_info"; } }
+		
+		/// <summary> SYNCならtrueを返します。 </summary>
+		public override bool IsSync { get { return false; } }
+		
+		/// <summary> SECUREならtrueを返します。 </summary>
+		public override bool IsSecure { get { return false; } }
+
+		public string item_index_csv{ get; set;	}
+		
+		/// <summary> リクエストパラメータのチェックを行います。 </summary>
+		public override bool IsValid()
+		{
+			if (!base.IsValid()) { return false; }
+			if (!IsValid_string(this.item_index_csv, true)) { return false; }
+			return true;
+		}
+
+		/// <summary> メッセージ書式に変換します </summary>
+		public override string ToPostData()
+		{
+			System.Text.StringBuilder strBuild = new System.Text.StringBuilder();
+			strBuild.Append(base.ToPostData());
+			if (strBuild.Length > 0) { strBuild.Append("&"); }
+			strBuild.Append("item_index_csv=" + this.item_index_csv);
+			return strBuild.ToString();
+		}
+
+		/// <summary> メンバ変数を未定型の配列にまとめます。MessagePack ライブラリメソッドのため使用可。 </summary>
+		public override object[] Pack()
+		{
+			System.Collections.Generic.List<object> lst = new System.Collections.Generic.List<object>();
+			lst.AddRange(base.Pack());
+			lst.Add(this.item_index_csv);
+			return lst.ToArray();
+		}
+
+		/// <summary> 未定型の配列からメンバ変数に展開します。MessagePack ライブラリメソッドのため使用可。 </summary>
+		public override void Unpack(object[] obj, ref int count)
+		{
+			base.Unpack(obj, ref count);
+			this.item_index_csv = System.Text.Encoding.UTF8.GetString(obj[count++] as byte[]);
+		}
+	}
+}

@@ -1,0 +1,59 @@
+namespace PELDETRO.Net
+{
+	public class ReqApiGetAbExpRankingInfo : ReqApiBase
+	{
+		public ReqApiGetAbExpRankingInfo()
+		{
+		}
+		
+		/// <summary> API名を返します。 </summary>
+		public override string ApiName { get { return "get_ab_exp_ranking_info"; } }
+		
+		/// <summary> SYNCならtrueを返します。 </summary>
+		public override bool IsSync { get { return false; } }
+		
+		/// <summary> SECUREならtrueを返します。 </summary>
+		public override bool IsSecure { get { return false; } }
+
+		public int page{ get; set;	}
+		public int own_page{ get; set;	}
+		
+		/// <summary> リクエストパラメータのチェックを行います。 </summary>
+		public override bool IsValid()
+		{
+			if (!base.IsValid()) { return false; }
+			if (!IsValid_int(this.page, true, int.MinValue, int.MaxValue)) { return false; }
+			if (!IsValid_int(this.own_page, true, 0, 1)) { return false; }
+			return true;
+		}
+
+		/// <summary> メッセージ書式に変換します </summary>
+		public override string ToPostData()
+		{
+			System.Text.StringBuilder strBuild = new System.Text.StringBuilder();
+			strBuild.Append(base.ToPostData());
+			if (strBuild.Length > 0) { strBuild.Append("&"); }
+			strBuild.Append("page=" + this.page);
+			strBuild.Append("&own_page=" + this.own_page);
+			return strBuild.ToString();
+		}
+
+		/// <summary> メンバ変数を未定型の配列にまとめます。MessagePack ライブラリメソッドのため使用可。 </summary>
+		public override object[] Pack()
+		{
+			System.Collections.Generic.List<object> lst = new System.Collections.Generic.List<object>();
+			lst.AddRange(base.Pack());
+			lst.Add(this.page);
+			lst.Add(this.own_page);
+			return lst.ToArray();
+		}
+
+		/// <summary> 未定型の配列からメンバ変数に展開します。MessagePack ライブラリメソッドのため使用可。 </summary>
+		public override void Unpack(object[] obj, ref int count)
+		{
+			base.Unpack(obj, ref count);
+			this.page = System.Convert.ToInt32(obj[count++]);
+			this.own_page = System.Convert.ToInt32(obj[count++]);
+		}
+	}
+}

@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using System.Text;
+
+namespace PELDETRO.Net
+{
+    /// <summary>
+    /// クエスト一覧取得
+    /// </summary>
+    public class ReqApiGetQuestList : ReqApiBase
+    {
+        /// <summary>
+        /// API名を返す
+        /// </summary>
+        public override string ApiName
+        {
+            get { return "get_quest_list"; }
+        }
+
+        /// <summary>
+        /// APIを同期で実行するか
+        /// </summary>
+        public override bool IsSync
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// APIのセキュリティレベル
+        /// </summary>
+        public override bool IsSecure
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// 一覧の種別
+        /// </summary>
+        public int list_type
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// 取得オフセット 
+        /// </summary>
+        public int offset
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// 取得件数
+        /// </summary>
+        public int count
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// POSTデータが有効化を判定
+        /// </summary>
+        public override bool IsValid()
+        {
+            if (!base.IsValid())
+                return false;
+            if (!IsValid_int(list_type, true, int.MinValue, int.MaxValue))
+                return false;
+            if (!IsValid_int(offset, true, int.MinValue, int.MaxValue))
+                return false;
+            if (!IsValid_int(count, true, int.MinValue, int.MaxValue))
+                return false;
+            return true;
+        }
+
+        /// <summary>
+        /// リクエストのペイロードをPOSTデータに変換
+        /// </summary>
+        public override string ToPostData()
+        {
+            StringBuilder s = new StringBuilder();
+            s.Append(base.ToPostData());
+            if (s.Length > 0)
+                s.Append("&");
+            s.Append("list_type=" + list_type);
+            s.Append("&offset=" + offset);
+            s.Append("&count=" + count);
+            return s.ToString();
+        }
+
+        /// <summary>
+        /// リクエストペイロードをデータ構造に変換
+        /// </summary>
+        public override object[] Pack()
+        {
+            var objects = new List<object>();
+
+            objects.AddRange(base.Pack());
+            objects.Add(list_type);
+            objects.Add(offset);
+            objects.Add(count);
+
+            return objects.ToArray();
+        }
+
+        /// <summary>
+        /// データ構造をペイロードに解凍
+        /// </summary>
+        public override void Unpack(object[] obj, ref int count)
+        {
+            base.Unpack(obj, ref count);
+
+            list_type = System.Convert.ToInt32(obj[count++]);
+            offset = System.Convert.ToInt32(obj[count++]);
+            this.count = System.Convert.ToInt32(obj[count++]);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+namespace PELDETRO.Net
+{
+    /// <summary>
+    /// クイズ情報取得
+    /// </summary>
+    public class ReqApiGetQuizInfo : ReqApiBase
+    {
+        /// <summary>
+        /// API名を返す
+        /// </summary>
+        public override string ApiName
+        {
+            get { return "get_quiz_info"; }
+        }
+
+        /// <summary>
+        /// APIを同期で実行するか
+        /// </summary>
+        public override bool IsSync
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// APIのセキュリティレベル
+        /// </summary>
+        public override bool IsSecure
+        {
+            get { return false; }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace PELDETRO.GachaLineup
+{
+    public enum GachaLineupType
+    {
+        Normal,   // ノーマル
+        Box,       // BOXガチャ
+        StepUp,    // ステップアップガチャ
+    }
+}

@@ -1,0 +1,9 @@
+namespace PELDETRO.Pennant
+{
+    /// <summary>ペナントのシーズン特定用定義</summary>
+    public enum PennantSeason
+    {
+        Now = 0,
+        Before,
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PitcherRecordSortButton : PennantSortButton
+{
+	public PELDETRO.PennantResult.SortTypePitcherRecord SortType = PELDETRO.PennantResult.SortTypePitcherRecord.CardLevel;
+}

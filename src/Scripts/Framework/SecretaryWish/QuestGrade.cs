@@ -1,0 +1,9 @@
+namespace PELDETRO.SecretaryWish
+{
+    public enum QuestGrade
+    {
+        Primary,
+        Intermediate,
+        Senior
+    }
+}

@@ -1,0 +1,10 @@
+namespace PELDETRO.SecretaryWish
+{
+    public enum QuestProgress
+    {
+        Introduction,
+        PrimaryStart,
+        PrimaryCompletion,
+        IntermediateStart = 65535
+    }
+}

@@ -1,0 +1,9 @@
+namespace PELDETRO.SecretaryWish
+{
+    public enum QuestType
+    {
+        Normal,
+        SpotEvent,
+        DailyEvent
+    }
+}

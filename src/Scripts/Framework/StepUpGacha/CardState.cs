@@ -1,0 +1,9 @@
+namespace PELDETRO.StepUpGacha
+{
+    public enum CardState
+    {
+        None,
+        Redraw,
+        Hold
+    }
+}

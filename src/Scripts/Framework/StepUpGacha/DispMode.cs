@@ -1,0 +1,8 @@
+namespace PELDETRO.StepUpGacha
+{
+    public enum DispMode
+    {
+        Top,
+        Result
+    }
+}

@@ -1,0 +1,9 @@
+namespace PELDETRO.StepUpGacha
+{
+    public enum StepUpGachaType
+    {
+        Plain,
+        Box,
+        Retry
+    }
+}

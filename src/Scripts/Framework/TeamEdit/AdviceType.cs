@@ -1,0 +1,17 @@
+namespace PELDETRO.TeamEdit
+{
+    public enum AdviceType
+    {
+        Default,
+        FielderPower,
+        PitcherPower,
+        ProperBattingOrder,
+        Skills,
+        Combination,
+        TeamColor,
+        Condition,
+        BatteryEvaluation = 9,
+        BurstCount = 10,
+        Cost = 11
+    }
+}

@@ -1,0 +1,76 @@
+namespace PELDETRO.Net
+{
+	/// <summary>
+	/// アイテムを使って、人物を覚醒させる。
+	/// （＝アイテムを消費して、人物を覚醒。人数分指定できないといけない）
+	/// </summary>
+	public class ReqApiUpgradeCardByCoach : ReqApiBase
+	{
+
+		public ReqApiUpgradeCardByCoach() : base()
+		{
+		}
+
+		// ◆◇◆ プロパティ ◆◇◆
+		public override string ApiName { get { return "upgrade_card_by_coach"; } }
+		public override bool IsSync { get { return false; } }
+		public override bool IsSecure { get { return false; } }
+
+		// ◆◇◆ メンバー ◆◇◆
+		// ・variables
+		#region Variables
+		public int card_index { get; set; }
+		public int target_item_index { get; set; }
+		public int target_item_count { get; set; }
+		#endregion
+
+		// ・Builder
+		#region Builder
+		#endregion
+
+		// ・functions
+
+		#region Functions
+
+
+		public override bool IsValid()
+		{
+			if( base.IsValid() == false) { return false; }
+			if( IsValid_int( card_index, true, int.MinValue, int.MaxValue ) == false) { return false; }
+			if( IsValid_int( target_item_index, true, int.MinValue, int.MaxValue ) == false) { return false; }
+			if( IsValid_int( target_item_count, true, int.MinValue, int.MaxValue ) == false) { return false; }
+			return true;
+		}
+
+		public override string ToPostData()
+		{
+			System.Text.StringBuilder result = new System.Text.StringBuilder();
+			result.Append(base.ToPostData());
+			if( result.Length > 0){ result.Append("&"); }
+			result.Append("card_index=" + card_index);
+			result.Append("&target_item_index=" + target_item_index);
+			result.Append("&target_item_count=" + target_item_count);
+			return result.ToString();
+		}
+
+
+		public override object[] Pack()
+		{
+			System.Collections.Generic.List<object> list = new System.Collections.Generic.List<object>();
+			list.AddRange( base.Pack() );
+			list.Add(card_index);
+			list.Add(target_item_index);
+			list.Add(target_item_count);
+			return list.ToArray();
+		}
+
+		public override void Unpack(object[] obj, ref int count)
+		{
+			base.Unpack(obj, ref count);
+			this.card_index = System.Convert.ToInt32( obj[count++] );
+			this.target_item_index = System.Convert.ToInt32( obj[count++] );
+			this.target_item_count = System.Convert.ToInt32( obj[count++] );
+		}
+		#endregion
+	}
+}

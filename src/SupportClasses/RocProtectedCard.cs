@@ -1,0 +1,1 @@
+using System;namespace PELDETRO.Net{public class RocProtectedCard:IMsgPack{public RocProtectedCard(){}public int CardIndex{get;protected set;}public int IsProtected{get;protected set;}public void Parse(object[] obj){if(obj==null){throw new System.ArgumentNullException();}CardIndex=System.Convert.ToInt32(obj[0]);IsProtected=System.Convert.ToInt32(obj[1]);}}}

@@ -1,0 +1,1 @@
+using System;namespace PELDETRO.Net{public class RocQuestAchievementInfo:IMsgPack{public RocQuestAchievementInfo(){}public int ClassCode{get;protected set;}public int QuestTemplateId{get;protected set;}public void Parse(object[] obj){if(obj==null){throw new System.ArgumentNullException();}ClassCode=System.Convert.ToInt32(obj[0]);QuestTemplateId=System.Convert.ToInt32(obj[1]);}}}

@@ -1,0 +1,1 @@
+using System;namespace PELDETRO.Net{public class RocScmChangeMail:IMsgPack{public RocScmChangeMail(){}public int ClassCode{get;protected set;}public string AccId{get;protected set;}public void Parse(object[] obj){if(obj==null){throw new System.ArgumentNullException();}ClassCode=System.Convert.ToInt32(obj[0]);AccId=System.Text.Encoding.UTF8.GetString(obj[1]as byte[]);}}}

@@ -1,0 +1,9 @@
+namespace PELDETRO.Net{
+	public class Tm_stepup_gacha_get_card_list_1 : IMsgPack{
+		public Tm_stepup_gacha_get_card_list_1_list[] items;
+		
+		public void Parse(object[] obj){
+			items = MsgPackHelper.ParseArrayList<Tm_stepup_gacha_get_card_list_1_list>(obj);
+		}
+	}
+}

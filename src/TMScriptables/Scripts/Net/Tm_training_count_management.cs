@@ -1,0 +1,13 @@
+namespace PELDETRO.Net{
+	public class Tm_training_count_management : IMsgPack{
+		public Tm_training_count_management_list[] items;
+		
+		public void Parse(object[] obj){
+			items = MsgPackHelper.ParseArrayList<Tm_training_count_management_list>(obj);
+		}
+
+		public int MaxWorkoutNum {
+			get { return items.Length; }
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using System.Security.Cryptography;
+
+namespace PELDETRO.Net
+{
+	public class ReqApiTutorialStep : ReqApiBase
+	{
+		public ReqApiTutorialStep() : base()
+		{
+		}
+		public override string ApiName
+		{
+			get
+			{
+				return "tutorial_step";
+			}
+		}
+		public override bool IsSync
+		{
+			get
+			{
+				var ret = false;
+				return ret;
+			}
+		}
+		public override bool IsSecure
+		{
+			get
+			{
+				var ret = false;
+				return ret;
+			}
+		}
+	}
+}

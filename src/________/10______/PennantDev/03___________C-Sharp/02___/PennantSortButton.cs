@@ -1,0 +1,7 @@
+using UnityEngine;
+using PELDETRO.PennantResult;
+
+public class FielderRecordSortButton : PennantSortButton
+{
+    public SortTypeFielderRecord SortType = SortTypeFielderRecord.CardLevel;
+}

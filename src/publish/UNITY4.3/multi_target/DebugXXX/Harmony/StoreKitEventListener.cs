@@ -1,0 +1,5 @@
+using UnityEngine;
+using PELDETRO.Net;
+using PELDETRO.IAP;
+
+public class StoreKitEventListener : MonoBehaviour {}
