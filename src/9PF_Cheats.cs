@@ -1,5 +1,5 @@
+using PELDETRO;
 using UnityEngine;
-using Ionic.Zlib;
 
 public class View_QuizTop : MCView {
 	public static int m_quizID;
@@ -14,7 +14,7 @@ public class View_QuizTop : MCView {
 		InitInternalLabel();
 		InitInternalButton();
 
-		var quiz = PELDETRO.Net.PELDETROParams.GetQuizTitleInfo(Screen_Quiz.SharedInstance.quizID);
+		var quiz = PELDETRO.Net.YTSParams.GetQuizTitleInfo(Screen_Quiz.SharedInstance.quizID);
 		if(quiz == null) {
 			return;
 		}
@@ -46,7 +46,7 @@ public class View_QuizTop : MCView {
 
 		//クイズ一覧
 		var list = transform.Find("QuizList/grid").GetComponent<UIList>();
-		var category = PELDETRO.Net.PELDETROParams.GetQuizCategoryList(Screen_Quiz.SharedInstance.quizID);
+		var category = PELDETRO.Net.YTSParams.GetQuizCategoryList(Screen_Quiz.SharedInstance.quizID);
 		for(int i = 0; i < category.Length; ++i) {
 			var listItem = list.CreateItem( Resources.Load("_Quiz/ListItem_QuizTitle") as GameObject );
 			var SkillListItem = listItem.gameObject.AddComponent<ListItem_QuizCategory>();
@@ -83,7 +83,7 @@ public class View_QuizTop : MCView {
 		bool isAllClearGuess = true;
 		bool isAllClearQuiz = true;
 		
-		var controls = PELDETROApp.SharedInstance.ParamManager.GetParam<PELDETRO.Net.Tm_quiz_control>().items;
+		var controls = YTSApp.SharedInstance.ParamManager.GetParam<PELDETRO.Net.Tm_quiz_control>().items;
 		foreach(var control in controls) {
 			if(!Screen_Quiz.SharedInstance.IsQuizIDEnable(control.quiz_id)) {
 				continue;
@@ -111,7 +111,7 @@ public class View_QuizTop : MCView {
 			}
 		}
 		
-		var categories = PELDETROApp.SharedInstance.ParamManager.GetParam<PELDETRO.Net.Tm_quiz_category_list>().items;
+		var categories = YTSApp.SharedInstance.ParamManager.GetParam<PELDETRO.Net.Tm_quiz_category_list>().items;
 		foreach(var category in categories) {
 			if(Screen_Quiz.SharedInstance.IsCategoryAllClear(category.quiz_id, category.category_id)) {
 				return 1;

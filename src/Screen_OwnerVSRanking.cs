@@ -5,6 +5,7 @@ using System.Linq;
 using PELDETRO;
 using PELDETRO.OwnerVersus;
 using PELDETRO.Net;
+using RankBonus = PELDETRO.RankBonus;
 
 public class Screen_OwnerVSRanking : MCView, IViewReloadable
 {
@@ -58,7 +59,7 @@ public class Screen_OwnerVSRanking : MCView, IViewReloadable
         // 何回も使いまわさないし、使いおわったらdestroyするのでここでつくっておk
         m_pageSkip = View_ListItem_Raid_PageSkip.Create();
         m_pageSkip.DidChangeEvent += DidChangePage;
-        m_ro = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocOwnerVsRankingInfoList] as RocOwnerVsRankingInfoList;
+        m_ro = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocOwnerVsRankingInfoList] as RocOwnerVsRankingInfoList;
         UpdateDisp();
     }
 
@@ -162,7 +163,7 @@ public class Screen_OwnerVSRanking : MCView, IViewReloadable
     {
         if (ro == null) { return false; }
         if (pageInfo.IsSkipToOwnPage) {
-            int id = PELDETROApp.SharedInstance.MyUser.Info.Static.PlayerId;
+            int id = YTSApp.SharedInstance.MyUser.Info.Static.PlayerId;
             if (!ro.OwnerRankingInfoList.Any(i => i.PlayerId == id)) {
                 CommonDialogFactory.CreateSystemWithClose().Init(
                     Localization.instance["OWNERVS_RANKING_ERROR_2"], 
@@ -187,14 +188,14 @@ public class Screen_OwnerVSRanking : MCView, IViewReloadable
 
     private void DidTapListItem(RocOwnerVsRankingInfo ro)
     {
-        PELDETROScreenNavigator.SharedInstance.GoToSceneUserPage(
+        YTSScreenNavigator.SharedInstance.GoToSceneUserPage(
             ro.PlayerId, 
             PELDETRO.UserType.PC, 
             UserPageData.Mode.Profile, 
             dg_gotoRanking => {
             OwnerVersusMainSController ctrl = MCScreenController.Create<OwnerVersusMainSController>();
             ctrl.SetBootModeRanking(m_pageInfo);
-            PELDETROScreenNavigator.SharedInstance.GoToSceneOwnerVersus(ctrl, dg_gotoRanking);
+            YTSScreenNavigator.SharedInstance.GoToSceneOwnerVersus(ctrl, dg_gotoRanking);
         }, bSuccess => {
         });
     }

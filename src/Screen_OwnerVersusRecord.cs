@@ -4,7 +4,7 @@ using PELDETRO;
 using PELDETRO.Net;
 using PELDETRO.OwnerVersus;
 
-public class Screen_OwnerVersusRecord : PELDETROView, IViewReloadable
+public class Screen_OwnerVersusRecord : YTSView, IViewReloadable
 {
     public UIList List;
     public UIDraggablePanel DragPanel;
@@ -31,7 +31,7 @@ public class Screen_OwnerVersusRecord : PELDETROView, IViewReloadable
         m_commonData = data;
         InitInternalLabel();
         InitInternalSprite();
-        var ro = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocOwnerVsPlayerInfo] as RocOwnerVsPlayerInfo;
+        var ro = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocOwnerVsPlayerInfo] as RocOwnerVsPlayerInfo;
         m_recordInfo = new OwnerVersusRecordInfo(ro);
     }
 

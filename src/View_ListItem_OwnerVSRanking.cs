@@ -4,7 +4,7 @@ using PELDETRO;
 using PELDETRO.OwnerVersus;
 using PELDETRO.Net;
 
-public class View_ListItem_OwnerVSRanking : PELDETROView
+public class View_ListItem_OwnerVSRanking : YTSView
 {
     public GameObject CardAnchor;
     public GameObject ClassIconAnchor;
@@ -51,7 +51,7 @@ public class View_ListItem_OwnerVSRanking : PELDETROView
     private void InitDisp()
     {
         // 自分なら背景色変える
-        var user = PELDETROApp.SharedInstance.MyUser;
+        var user = YTSApp.SharedInstance.MyUser;
         if (user.IsOwnOrFriend(m_ro.PlayerId)) {
             Sprites["BgNormal"].spriteName = "ListItem_MainBG_On";
         }

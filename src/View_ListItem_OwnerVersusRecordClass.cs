@@ -3,7 +3,7 @@ using PELDETRO;
 using PELDETRO.Net;
 using PELDETRO.OwnerVersus;
 
-public class View_ListItem_OwnerVersusRecordClass : PELDETROView
+public class View_ListItem_OwnerVersusRecordClass : YTSView
 {
     public GameObject ClassAnchor;
     

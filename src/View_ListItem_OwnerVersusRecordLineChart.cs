@@ -5,7 +5,7 @@ using PELDETRO;
 using PELDETRO.Net;
 using PELDETRO.OwnerVersus;
 
-public class View_ListItem_OwnerVersusRecordLineChart : PELDETROView
+public class View_ListItem_OwnerVersusRecordLineChart : YTSView
 {
     private const int DAYS_NUM = 6;
     

@@ -2,7 +2,7 @@ using UnityEngine;
 using PELDETRO;
 using PELDETRO.OwnerVersus;
 
-public class View_ListItem_OwnerVersusRecordRanking : PELDETROView
+public class View_ListItem_OwnerVersusRecordRanking : YTSView
 {
     private OwnerVersusScreen m_commonData;
     private OwnerVersusSimpleRankingData m_rankingData;

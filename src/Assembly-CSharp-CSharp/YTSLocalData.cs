@@ -3,9 +3,7 @@ using UnityEngine;
 using MeldavelMC.Unity;
 using MeldavelMC.Unity.IO;
 using MeldavelMC.Unity.Net;
-using MeldavelMC.Unity.NetworkSerializer;
 using PELDETRO.Net;
-using YTS.Unity.NetworkSerializer;
 
 
 namespace PELDETRO

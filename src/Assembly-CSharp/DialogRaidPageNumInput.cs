@@ -1,3 +1,4 @@
+using PELDETRO;
 using System;
 using System.Text.RegularExpressions;
 using UnityEngine;

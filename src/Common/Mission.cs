@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.IO;
 using System;
-using Ionic.Zlib;
 using PELDETRO;
 using PELDETRO.Net;
 

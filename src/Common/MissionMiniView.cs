@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using PELDETRO;
 using PELDETRO.Net;
-using PlayerCard = YTS.PlayerCard;
+using PlayerCard = PELDETRO.PlayerCard;
 using System;
 
 using TM_MSEC = PELDETRO.Net.Tm_mission_effect_control_list;

@@ -1,6 +1,4 @@
 using System;
-using Ionic.Zlib;
-using MCUIDefines;
 using UnityEngine;
 
 /// <summary>

@@ -27,7 +27,7 @@ public class Screen_Pennant_Champion : MCView
 	public void Init(PELDETRO.PennantResult.PennantResultScreenData screenData, PELDETRO.Net.RocPennantGameList _roGameList)
 	{
 		this.screenData = screenData;
-		var progressNo = PELDETROApp.SharedInstance.MyUser.Info.Static.EventNum;
+		var progressNo = YTSApp.SharedInstance.MyUser.Info.Static.EventNum;
 		if (this.screenData.IsCurrentSeasonRookie) {
 			this.InitDispNotExist ();
 		} else if (_roGameList.CsGamelist.Length <= 0 && progressNo < 13) {

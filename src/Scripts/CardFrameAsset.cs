@@ -82,7 +82,7 @@ public class CardFrameAsset : MonoBehaviour, IDownloadingAssets
             case 2013:
                 if (assetName == "Card_Large")
                 {
-                    if (cardInfo.RarityRaw >= CardRarityRaw.PBomber)
+                    if (cardInfo.RarityRaw >= CardRarityRaw.UltraStar)
                     {
                         return m_frameAssets13[string.Format("{0}_{1}", assetName, cardInfo.RarityRaw.GetShortName())];
                     }
@@ -163,7 +163,7 @@ public class CardFrameAsset : MonoBehaviour, IDownloadingAssets
             return assets["Card_Large_SLE"];
         }
 
-        if (cardInfo.RarityRaw >= CardRarityRaw.PBomber)
+        if (cardInfo.RarityRaw >= CardRarityRaw.UltraStar)
         {
             if (
                 (assetName == "Card_Small" && cardInfo.ImgIDType == CardImgIDType.US_NowPrinting_2014)
@@ -175,7 +175,7 @@ public class CardFrameAsset : MonoBehaviour, IDownloadingAssets
             return assets[string.Format("{0}_{1}", assetName, cardInfo.RarityRaw.GetShortName())];
         }
 
-        if (cardInfo.RarityRaw >= CardRarityRaw.Shopcard)
+        if (cardInfo.RarityRaw >= CardRarityRaw.Star)
         {
             return assets[string.Format("{0}_{1}", assetName, "S")];
         }
@@ -374,7 +374,7 @@ public class CardFrameAsset : MonoBehaviour, IDownloadingAssets
 
                 foreach (CardRarityRaw rarity in Enum.GetValues(typeof(CardRarityRaw)))
                 {
-                    if (rarity >= CardRarityRaw.PBomber) continue;
+                    if (rarity >= CardRarityRaw.UltraStar) continue;
 
                     bError = bError || !LoadPrefab13(asset, "CardEffect_" + rarity.GetShortName());
                     yield return null;
@@ -414,7 +414,7 @@ public class CardFrameAsset : MonoBehaviour, IDownloadingAssets
 
                 foreach (CardRarityRaw rarity in Enum.GetValues(typeof(CardRarityRaw)))
                 {
-                    if (rarity >= CardRarityRaw.PBomber) continue;
+                    if (rarity >= CardRarityRaw.UltraStar) continue;
 
                     bError = bError || !LoadPrefab14(asset, "CardEffect2014" + rarity.GetShortName(), "CardEffect_" + rarity.GetShortName());
                     yield return null;

@@ -57,7 +57,7 @@ namespace PELDETRO
 		/// <summary> 反応速度の取得 </summary>
 		public int GetReactionVelocity(CardMainPosition pos)
 		{
-			if (pos == CardMainPosition.None) return 0;
+			if (pos == CardMainPosition.Undefined) return 0;
 			return RO.ReactionSpeeds[(int)pos - 1];
 		}
 
@@ -81,34 +81,34 @@ namespace PELDETRO
 			{
 				m_abilityValues[i] = 0;
 			}
-			if (Type == SkillType.Character)
+			if (Type == SkillType.Common)
 			{
-				m_abilityValues[(int)SkillAbility.SpecialSkill] = ro.Values[0];
-				m_abilityValues[(int)SkillAbility.CoopVelocity] = ro.Values[1];
+				m_abilityValues[(int)SkillAbility.Mental] = ro.Values[0];
+				m_abilityValues[(int)SkillAbility.Combination] = ro.Values[1];
 				return;
 			}
 			if (Type == SkillType.Pitcher)
 			{
 				int abilityBallMax = GetAbilityBallMax(ro);
 				//投手能力
-				m_abilityValues[(int)SkillAbility.P_Ball_High_Rise] = ro.Values[0];
-				m_abilityValues[(int)SkillAbility.P_Ball_High_Drop] = ro.Values[1];
-				m_abilityValues[(int)SkillAbility.P_Ball_Low_Rise] = ro.Values[2];
-				m_abilityValues[(int)SkillAbility.P_Ball_Max] = abilityBallMax;
-				m_abilityValues[(int)SkillAbility.P_Hit_Rate_Decrease] = ro.Values[13];
-				m_abilityValues[(int)SkillAbility.SpecialSkill] = ro.Values[14];
-				m_abilityValues[(int)SkillAbility.P_All] = GetAbilityAllPitcher();
+				m_abilityValues[(int)SkillAbility.PitcherStamina] = ro.Values[0];
+				m_abilityValues[(int)SkillAbility.PitcherSpeed] = ro.Values[1];
+				m_abilityValues[(int)SkillAbility.PitcherPower] = ro.Values[2];
+				m_abilityValues[(int)SkillAbility.PitcherBall_Max] = abilityBallMax;
+				m_abilityValues[(int)SkillAbility.PitcherControl] = ro.Values[13];
+				m_abilityValues[(int)SkillAbility.Mental] = ro.Values[14];
+				m_abilityValues[(int)SkillAbility.All] = GetAbilityAllPitcher();
 			}
 			else if (Type == SkillType.Fielder)
 			{
 				//野手能力
-				m_abilityValues[(int)SkillAbility.F_Catch_Line] = ro.Values[0];
-				m_abilityValues[(int)SkillAbility.F_Catch_Near] = ro.Values[1];
-				m_abilityValues[(int)SkillAbility.F_Throw_Speed] = ro.Values[2];
-				m_abilityValues[(int)SkillAbility.F_Running_Speed] = ro.Values[3];
-				m_abilityValues[(int)SkillAbility.F_Bunting_Hit_Chance] = ro.Values[4];
-				m_abilityValues[(int)SkillAbility.SpecialSkill] = ro.Values[5];
-				m_abilityValues[(int)SkillAbility.F_All] = GetAbilityAllFielder();
+				m_abilityValues[(int)SkillAbility.FielderBatSkill] = ro.Values[0];
+				m_abilityValues[(int)SkillAbility.FielderBatPower] = ro.Values[1];
+				m_abilityValues[(int)SkillAbility.FielderRun] = ro.Values[2];
+				m_abilityValues[(int)SkillAbility.FielderThrow] = ro.Values[3];
+				m_abilityValues[(int)SkillAbility.FielderDefence] = ro.Values[4];
+				m_abilityValues[(int)SkillAbility.Mental] = ro.Values[5];
+				m_abilityValues[(int)SkillAbility.All] = GetAbilityAllFielder();
 			}
 		}
 
@@ -130,34 +130,34 @@ namespace PELDETRO
 			{
 				m_abilityValues[i] = 0;
 			}
-			if (Type == SkillType.Character)
+			if (Type == SkillType.Common)
 			{
-				m_abilityValues[(int)SkillAbility.SpecialSkill] = param.value_24;
-				m_abilityValues[(int)SkillAbility.CoopVelocity] = param.cooperation;
+				m_abilityValues[(int)SkillAbility.Mental] = param.value_24;
+				m_abilityValues[(int)SkillAbility.Combination] = param.cooperation;
 				return;
 			}
 			if (Type == SkillType.Pitcher)
 			{
 				int abilityBallMax = GetAbilityBallMax(param);
 				//投手能力
-				m_abilityValues[(int)SkillAbility.P_Ball_High_Rise] = param.value_00;
-				m_abilityValues[(int)SkillAbility.P_Ball_High_Drop] = param.value_01;
-				m_abilityValues[(int)SkillAbility.P_Ball_Low_Rise] = param.value_02;
-				m_abilityValues[(int)SkillAbility.P_Ball_Max] = abilityBallMax;
-				m_abilityValues[(int)SkillAbility.P_Hit_Rate_Decrease] = param.value_23;
-				m_abilityValues[(int)SkillAbility.SpecialSkill] = param.value_24;
-				m_abilityValues[(int)SkillAbility.P_All] = GetAbilityAllPitcher();
+				m_abilityValues[(int)SkillAbility.PitcherStamina] = param.value_00;
+				m_abilityValues[(int)SkillAbility.PitcherSpeed] = param.value_01;
+				m_abilityValues[(int)SkillAbility.PitcherPower] = param.value_02;
+				m_abilityValues[(int)SkillAbility.PitcherBall_Max] = abilityBallMax;
+				m_abilityValues[(int)SkillAbility.PitcherControl] = param.value_23;
+				m_abilityValues[(int)SkillAbility.Mental] = param.value_24;
+				m_abilityValues[(int)SkillAbility.All] = GetAbilityAllPitcher();
 			}
 			else if (Type == SkillType.Fielder)
 			{
 				//野手能力
-				m_abilityValues[(int)SkillAbility.F_Catch_Line] = (param.value_00 + param.value_01) / 2;
-				m_abilityValues[(int)SkillAbility.F_Catch_Near] = param.value_02;
-				m_abilityValues[(int)SkillAbility.F_Throw_Speed] = (param.value_03 + param.value_04) / 2;
-				m_abilityValues[(int)SkillAbility.F_Running_Speed] = (param.value_05 + param.value_06) / 2;
-				m_abilityValues[(int)SkillAbility.F_Bunting_Hit_Chance] = (param.value_07 + param.value_09) / 2;
-				m_abilityValues[(int)SkillAbility.SpecialSkill] = param.value_24;
-				m_abilityValues[(int)SkillAbility.F_All] = GetAbilityAllFielder();
+				m_abilityValues[(int)SkillAbility.FielderBatSkill] = (param.value_00 + param.value_01) / 2;
+				m_abilityValues[(int)SkillAbility.FielderBatPower] = param.value_02;
+				m_abilityValues[(int)SkillAbility.FielderRun] = (param.value_03 + param.value_04) / 2;
+				m_abilityValues[(int)SkillAbility.FielderThrow] = (param.value_05 + param.value_06) / 2;
+				m_abilityValues[(int)SkillAbility.FielderDefence] = (param.value_07 + param.value_09) / 2;
+				m_abilityValues[(int)SkillAbility.Mental] = param.value_24;
+				m_abilityValues[(int)SkillAbility.All] = GetAbilityAllFielder();
 			}
 		}
 		
@@ -178,12 +178,12 @@ namespace PELDETRO
 		int GetAbilityAllPitcher()
 		{
 			int[] array = new int[]{
-				(int)SkillAbility.P_Ball_High_Rise,
-				(int)SkillAbility.P_Ball_High_Drop,
-				(int)SkillAbility.P_Ball_Low_Rise,
-				(int)SkillAbility.P_Ball_Max,
-				(int)SkillAbility.P_Hit_Rate_Decrease,
-				(int)SkillAbility.SpecialSkill,
+				(int)SkillAbility.PitcherStamina,
+				(int)SkillAbility.PitcherSpeed,
+				(int)SkillAbility.PitcherPower,
+				(int)SkillAbility.PitcherBall_Max,
+				(int)SkillAbility.PitcherControl,
+				(int)SkillAbility.Mental,
 			};
 
 			int num = 0;
@@ -202,12 +202,12 @@ namespace PELDETRO
 		int GetAbilityAllFielder()
 		{
 			int[] array = new int[]{
-				(int)SkillAbility.F_Catch_Line,
-				(int)SkillAbility.F_Catch_Near,
-				(int)SkillAbility.F_Throw_Speed,
-				(int)SkillAbility.F_Running_Speed,
-				(int)SkillAbility.F_Bunting_Hit_Chance,
-				(int)SkillAbility.SpecialSkill,
+				(int)SkillAbility.FielderBatSkill,
+				(int)SkillAbility.FielderBatPower,
+				(int)SkillAbility.FielderRun,
+				(int)SkillAbility.FielderThrow,
+				(int)SkillAbility.FielderDefence,
+				(int)SkillAbility.Mental,
 			};
 
 			int num = 0;

@@ -5,7 +5,7 @@ using UnityEngine;
 using PELDETRO;
 using PELDETRO.Net;
 
-public class Screen_Digest : PELDETROView
+public class Screen_Digest : YTSView
 {
     public GameObject HomeCardAnchor;
     public GameObject VisitorCardAnchor;
@@ -40,7 +40,7 @@ public class Screen_Digest : PELDETROView
 		m_digest = data;
 		m_scene = m_digest.SceneData;
 		
-		PELDETROApp.SharedInstance.PartsAssets.LoadAtlas(PartsAssetBundleType.Digest,(bool bError)=>
+		YTSApp.SharedInstance.PartsAssets.LoadAtlas(PartsAssetBundleType.Digest,(bool bError)=>
 		{
 			if(bError == false)
 			{
@@ -109,7 +109,7 @@ public class Screen_Digest : PELDETROView
 
         SetFastTeamInfo(m_digest.FastFunTeamId, m_digest.FastTeamName, m_digest.FastTeamColor);
         SetLastTeamInfo(m_digest.LastFunTeamId, m_digest.LastTeamName, m_digest.LastTeamColor);
-        PELDETROSoundControl.SharedInstance.BGMVolumeFade(0.5f, 1.0f);
+        YTSSoundControl.SharedInstance.BGMVolumeFade(0.5f, 1.0f);
 
         Buttons["SkipButton"].target = this.gameObject;
         Buttons["SkipButton"].functionName = "DidTapSkip";
@@ -119,7 +119,7 @@ public class Screen_Digest : PELDETROView
 
     void GameSet()
     {
-        PELDETROSoundControl.SharedInstance.BGMVolumeFade(1.0f, 1.0f);
+        YTSSoundControl.SharedInstance.BGMVolumeFade(1.0f, 1.0f);
         if (m_didEnd != null)
         {
             m_didEnd();
@@ -218,7 +218,7 @@ public class Screen_Digest : PELDETROView
 
             yield return StartCoroutine(AnimePlay("Scene/S" + GetSceneIDStart().ToString("X4")));
 
-            var info = PELDETROParams.GetDigestInfo(scene.Pbp[0]);
+            var info = YTSParams.GetDigestInfo(scene.Pbp[0]);
             if (info != null)
             {
                 if (info.action_id_0 != 0)
@@ -307,7 +307,7 @@ public class Screen_Digest : PELDETROView
         if (teamcolorID == 0)
             return false;
 
-        var teamcolor = PELDETROParams.GetTeamColorData(teamcolorID);
+        var teamcolor = YTSParams.GetTeamColorData(teamcolorID);
         if (teamcolor == null)
             return false;
 
@@ -334,7 +334,7 @@ public class Screen_Digest : PELDETROView
 
     string GetSkillName(int id)
     {
-        return id != 0 ? PELDETROParams.GetSkillName(id).skill_name : string.Empty;
+        return id != 0 ? YTSParams.GetSkillName(id).skill_name : string.Empty;
     }
     
     public IEnumerator AnimePlay(string path)
@@ -528,7 +528,7 @@ public class Screen_Digest : PELDETROView
     {
         if (id == 0)
             return string.Empty;
-        var item = PELDETROParams.GetTeamColorText(id);
+        var item = YTSParams.GetTeamColorText(id);
 
         return (item != null) ? item.team_color_name : string.Empty;
     }
@@ -550,7 +550,7 @@ public class Screen_Digest : PELDETROView
 
     public void DisabledSkipButton_Tutorial()
     {
-        if (!PELDETROApp.SharedInstance.IsTutorial)
+        if (!YTSApp.SharedInstance.IsTutorial)
         {
             return;
         }

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 using PELDETRO;
 
-public class Screen_DigestStart : PELDETROView
+public class Screen_DigestStart : YTSView
 {
     private static Action m_didEnd;
 

@@ -139,7 +139,7 @@ public class Screen_Invite : MCView
             m_pageSkip.AddListItem ( m_grid );
         }
 
-        ( m_grid.CreateItem ( Resources.Load ( "_Invite/Listitem_InviteNotes" ) as GameObject ) );
+        m_grid.CreateItem ( Resources.Load ( "_Invite/Listitem_InviteNotes" ) as GameObject );
         m_grid.Reposition ( true );
     }
 

@@ -220,7 +220,7 @@ public class Screen_InvitePrize : MCView
             m_pageSkip.AddListItem ( m_grid );
         }
 
-        ( m_grid.CreateItem ( Resources.Load ( "_Invite/Listitem_InvitePrizeNotes" ) as GameObject ) );
+        m_grid.CreateItem ( Resources.Load ( "_Invite/Listitem_InvitePrizeNotes" ) as GameObject );
         m_grid.Reposition ( true );
     }
 

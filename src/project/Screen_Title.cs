@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using PELDETRO;
-using Ionic.Zlib;
 
 public class Screen_Title : MCView
 {

@@ -12,7 +12,7 @@ public class View_TutorialPresentCard : MCView
 	public void Awake(){
 		
 		// インデックスが26のカードを配置
-		IEnumerable<PELDETRO.OwnPlayerCard> cards = PELDETRO.YTSApp.SharedInstance.MyUser.CardList.List.Where(i => i.Index == 26);
+		IEnumerable<PELDETRO.OwnPlayerCard> cards = YTSApp.SharedInstance.MyUser.CardList.List.Where(i => i.Index == 26);
 		System.Action<CardLarge> didCreate = (card)=>
 		{
 			if(IsDestroyed)

@@ -125,7 +125,7 @@ public class MissionScoreBoard : YTSView {
 		yield break;
 	}
 	
-	public IEnumerator DisplayNextScore(int homeScore, int visitorScore, Action didEnd) {
+	public IEnumerator DisplayNextScore(int homeScore, int visitorScore, Action didEnd = null) {
 		this.m_scoreBoard[1].ScoreLabels[this.m_inning].text = visitorScore.ToString();
 		this.m_scoreBoard[1].ScoreTotal.text = this.GetTotal(this.m_scoreBoard[1], this.m_inning + 1).ToString();
 		yield return new WaitForSeconds(0.1f);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PELDETRO;
-using YTS.DataAccess;
 using PELDETRO.Net;
 using MeldavelMC.Unity.IO;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using PELDETRO;
 using PELDETRO.Net;
-using PublicL;
 
 public abstract class SNSBase : MonoBehaviour 
 {

@@ -63,7 +63,7 @@ public class YTSSoundControl : MC2DSoundControl, IMsgPackSerializable
 	{
 		if(clip == YTSSoundClip.None) {return;}
 		
-		Net.RocPlayerSync ro = YTSApp.SharedInstance.MyUser.Info.Static;
+		PELDETRO.Net.RocPlayerSync ro = YTSApp.SharedInstance.MyUser.Info.Static;
 		if(clip == YTSSoundClip.BGM_Main && ro != null && ro.IsPremiere)
 		{
 			clip = YTSSoundClip.BGM_Main_Premiere;

@@ -1,10 +1,8 @@
 using UnityEngine;
 
 using System;
-using Ionic.Zlib;
 
 using PELDETRO.Net;
-using MeldavelMC.Data.Csv;
 
 namespace PELDETRO
 {	

@@ -28,7 +28,7 @@ public class View_OwnerVersusTop_HUD : MCView
 	{
         var key = "OWNERVS_HELP_MESSAGE_" + mode.ToString();
         Labels["PGM_HelpMessage"].text = Localization.instance[key];
-        Labels["PGM_HelpMessage"].cachedGameObject.GetComponent<PELDETROHelpMessageAnim>().ReStart();
+        Labels["PGM_HelpMessage"].cachedGameObject.GetComponent<YTSHelpMessageAnim>().ReStart();
 	}
 	
     public void SetEnableReloadButton(bool enable)

@@ -1,3 +1,4 @@
+using PELDETRO;
 using System;
 using UnityEngine;
 
@@ -33,7 +34,7 @@ public class View_OwnerVersusWorkout_HUD : MCView
     public void UpdateHelpMessage()
 	{
         Labels["PGM_HelpMessage"].text = Localization.instance["OWNERVS_HELP_MESSAGE_Workout"];
-        Labels["PGM_HelpMessage"].cachedGameObject.GetComponent<PELDETROHelpMessageAnim>().ReStart();
+        Labels["PGM_HelpMessage"].cachedGameObject.GetComponent<YTSHelpMessageAnim>().ReStart();
 	}
     
     private void DidTapReturnTop()

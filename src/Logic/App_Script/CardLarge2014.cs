@@ -175,7 +175,7 @@ public class CardLarge2014 : CardLarge
         }
 
         string positionName = string.Empty;
-        if (Info.MainPosition == PELDETRO.Net.PlayerPosition.SP)
+        if (Info.MainPosition == PELDETRO.CardMainPosition.Pitcher)
         {/// 投手時は、Protperからポジション名を出す
             positionName = POS_PITCHER_SPRITE_TBL[(Info.Proper / 2)];
         }

@@ -1,6 +1,4 @@
 using UnityEngine;
-using MCUIDefines;
-using Ionic.Zlib;
 
 using PELDETRO.PennantResult;
 

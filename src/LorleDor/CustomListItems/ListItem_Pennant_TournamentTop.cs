@@ -1,6 +1,4 @@
 using System;
-using Ionic.Zlib;
-using MCUIDefines;
 using UnityEngine;
 
 using PELDETRO.Pennant;
@@ -27,7 +25,7 @@ public class ListItem_Pennant_TournamentTop : MCView
 		this.InitInternalButton();
 		this.InitInternalSprite();
 		
-		if (nowLeague == PennantLeague.Central)
+		if (nowLeague == PennantLeague.A)
 			this.leagueSwitch.SwitchImmediately(
 				this.leagueSwitch.GetComponentInChildren<UISwitchObject>().gameObject);
 		

@@ -212,7 +212,7 @@ namespace PELDETRO
         public static PlayerAbilityRank GetRankTotal(int totalPower)
         {
             var power = totalPower;
-            var list = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_rank_table_team_common>().items;
+            var list = YTSApp.SharedInstance.ParamManager.GetParam<Tm_rank_table_team_common>().items;
             for (int i = 0; i < list.Length; i++)
             {
                 if (power < list[i].maximum_value)
@@ -226,7 +226,7 @@ namespace PELDETRO
 
         public bool IsValidCost()
         {
-            return TotalCost <= PELDETROApp.SharedInstance.MyUser.Info.Static.MaxTeamCost;
+            return TotalCost <= YTSApp.SharedInstance.MyUser.Info.Static.MaxTeamCost;
         }
 
         public bool IsValidRegular()
@@ -284,7 +284,7 @@ namespace PELDETRO
 
             int point = 0;
             int result = 0;
-            var param = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_batting_analyze_0>();
+            var param = YTSApp.SharedInstance.ParamManager.GetParam<Tm_batting_analyze_0>();
 
             //----------------------------------------
             // 出場年による得点
@@ -297,7 +297,7 @@ namespace PELDETRO
             //----------------------------------------
             // カードプロパーによる得点
             {
-                var table = Array.Find(PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_batting_analyze_1>().items, (i) =>
+                var table = Array.Find(YTSApp.SharedInstance.ParamManager.GetParam<Tm_batting_analyze_1>().items, (i) =>
                 {
                     return i.proper == player.Proper;
                 });
@@ -309,10 +309,10 @@ namespace PELDETRO
             // 選手能力による得点
             {
                 int[] powerArray = {
-                    (int)PlayerAbility.CON,
-                    (int)PlayerAbility.POW,
-                    (int)PlayerAbility.SPE,
-                    (int)PlayerAbility.Capability
+                    (int)PlayerAbility.FielderBatSkill,
+                    (int)PlayerAbility.FielderBatPower,
+                    (int)PlayerAbility.FielderRun,
+                    (int)PlayerAbility.FielderThrow
                 };
                 int powerMax = powerArray.Max(a =>
                 {
@@ -322,7 +322,7 @@ namespace PELDETRO
                 {
                     return player.GetAbility((PlayerAbility)a) == powerMax;
                 });
-                var table = Array.Find(PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_batting_analyze_2>().items, (i) =>
+                var table = Array.Find(YTSApp.SharedInstance.ParamManager.GetParam<Tm_batting_analyze_2>().items, (i) =>
                 {
                     return i.parameter_id == id;
                 });
@@ -333,7 +333,7 @@ namespace PELDETRO
             //----------------------------------------
             // 選手調子による得点
             {
-                var table = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_batting_analyze_3>().items[0];
+                var table = YTSApp.SharedInstance.ParamManager.GetParam<Tm_batting_analyze_3>().items[0];
                 point = new int[] { table.condition_0, table.condition_1, table.condition_2, table.condition_3, table.condition_4, table.condition_5 }[(int)player.Condition];
                 result += point;
             }
@@ -341,7 +341,7 @@ namespace PELDETRO
             //----------------------------------------
             // 前後の打者による得点
             {
-                var items = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_batting_analyze_4>().items;
+                var items = YTSApp.SharedInstance.ParamManager.GetParam<Tm_batting_analyze_4>().items;
 
                 // 前の打者
                 int prevIndex = orderNum == 0 ? 8 : orderNum - 1;
@@ -414,7 +414,7 @@ namespace PELDETRO
         {
             int point = 0;
             int result = 0;
-            var param = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_pitching_analyze_0>();
+            var param = YTSApp.SharedInstance.ParamManager.GetParam<Tm_pitching_analyze_0>();
 
             //----------------------------------------
             // 出場年による得点
@@ -433,7 +433,7 @@ namespace PELDETRO
                     day = 0;
                 }
 
-                var table = Array.Find(PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_pitching_analyze_1>().items, (i) =>
+                var table = Array.Find(YTSApp.SharedInstance.ParamManager.GetParam<Tm_pitching_analyze_1>().items, (i) =>
                 {
                     return i.proper == pitcher.Proper;
                 });
@@ -445,7 +445,7 @@ namespace PELDETRO
             //----------------------------------------
             // 選手調子による得点
             {
-                var table = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_pitching_analyze_2>().items[0];
+                var table = YTSApp.SharedInstance.ParamManager.GetParam<Tm_pitching_analyze_2>().items[0];
                 point = new int[] { table.condition_0, table.condition_1, table.condition_2, table.condition_3, table.condition_4, table.condition_5 }[(int)pitcher.Condition];
                 result += point;
             }
@@ -453,7 +453,7 @@ namespace PELDETRO
             //----------------------------------------
             // 捕手による得点
             {
-                var items = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_pitching_analyze_3>().items;
+                var items = YTSApp.SharedInstance.ParamManager.GetParam<Tm_pitching_analyze_3>().items;
                 result += GetBatteryAnalizeValueFromCatcher(pitcher, catcher, pitcher.RarityRaw == CardRarityRaw.Legend ? items.Select(i => i.le).ToArray() : items.Select(i => i.usually).ToArray());
             }
 

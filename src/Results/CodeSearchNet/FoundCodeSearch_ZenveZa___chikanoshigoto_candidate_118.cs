@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using PELDETRO;
+using PELDETRO.Net;
 
 /// <summary>
 /// ホームタウン獲得カットイン

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using PELDETRO;
+using PELDETRO.Net;
 
 public class HomeTownSController : MCScreenController {
 

@@ -71,11 +71,11 @@ public class Screen_FriendListRequest : MCView
 
 		switch(m_commonData.NowMode)
 		{
-		case PELDETRO.FriendListData.Mode.SendRequest:
+		case FriendListData.Mode.SendRequest:
 			m_FriendInfoList = System.Array.FindAll(YTSApp.SharedInstance.MyUser.FriendList.List, i => i.State == FriendUserState.SendApplied);
 			Labels["PGM_LabelNotes"].text = Localization.instance["FRIEND_NOAPPLICATION"];
 			break;
-		case PELDETRO.FriendListData.Mode.ReceiveRequest:
+		case FriendListData.Mode.ReceiveRequest:
 			m_FriendInfoList = System.Array.FindAll(YTSApp.SharedInstance.MyUser.FriendList.List, i => i.State == FriendUserState.ReceiveApplied);
 			Labels["PGM_LabelNotes"].text = Localization.instance["FRIEND_NOREQUEST"];
 			break;
@@ -120,10 +120,10 @@ public class Screen_FriendListRequest : MCView
 			
 			switch(m_commonData.NowMode)
 			{
-			case PELDETRO.FriendListData.Mode.SendRequest:
+			case FriendListData.Mode.SendRequest:
 				item.InitForSendRequest(m_FriendInfoList[topIndex+i]);
 				break;
-			case PELDETRO.FriendListData.Mode.ReceiveRequest:
+			case FriendListData.Mode.ReceiveRequest:
 				item.InitForReceiveRequest(m_FriendInfoList[topIndex+i]);
 				break;
 			}

@@ -85,7 +85,7 @@ public class Screen_BurstChallenge_Effect : MCView
 			nowViewEffect = MCUIManager.CreateChildFromResources(gameObject, "_BurstChallenge/_Effect/View_BurstChallenge_Drama_Success", typeof(GameObject));
 			nowViewEffect.GetComponent<View_BurstChallenge_Drama>()
 				.Init(InitDispEffectAwakening);
-			PELDETROSoundControl.SharedInstance.PlaySE(PELDETROSoundClip.SE_LevelUp, false);
+			YTSSoundControl.SharedInstance.PlaySE(YTSSoundClip.SE_LevelUp, false);
 		}
 		else
 		{
@@ -96,7 +96,7 @@ public class Screen_BurstChallenge_Effect : MCView
 				{
 					GoNextSequence(Sequence.Finish);
 				});
-			PELDETROSoundControl.SharedInstance.PlaySE(PELDETROSoundClip.SE_LevelDown, false);
+			YTSSoundControl.SharedInstance.PlaySE(YTSSoundClip.SE_LevelDown, false);
 		}
 	}
 

@@ -91,7 +91,7 @@ public class UIList : MonoBehaviour
 		}
 	}
 
-	public void ClearItems(bool bDestroyed)
+	public void ClearItems(bool bDestroyed = true)
 	{
 		if (bDestroyed) {
 			foreach (UIListItem item in Items) {

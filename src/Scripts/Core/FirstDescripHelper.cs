@@ -42,7 +42,7 @@ namespace PELDETRO
         public static Tm_secretary_explain_list_list GetTemplateData(this FirstDescriptType type)
         {
             // テンプレートデータ取得
-            var Pd = PELDETROParams.GetSecretaryExplainData();
+            var Pd = YTSParams.GetSecretaryExplainData();
             if (Pd == null) return null;
             var id = (int)type + 1;
 
@@ -69,7 +69,7 @@ namespace PELDETRO
         /// </summary>
         public static bool IsNeedDisp(this FirstDescriptType type)
         {
-            var app = PELDETROApp.SharedInstance;
+            var app = YTSApp.SharedInstance;
 
             // チュートリアル中は表示しない
             if (app.IsTutorial) return false;

@@ -23,7 +23,7 @@ public class MainLoginRegistSController : MCScreenController
 	/// </summary>
 	public override void Dispose ()
 	{
-		PELDETROApp.SharedInstance.PartsAssets.ClearMemCache();
+		YTSApp.SharedInstance.PartsAssets.ClearMemCache();
 
 		base.Dispose();
 	}
@@ -54,7 +54,7 @@ public class MainLoginRegistSController : MCScreenController
 	/// </summary>
 	public override void OnDispStart ()
 	{
-		PELDETROApp.SharedInstance.PartsAssets.ClearMemCache();
+		YTSApp.SharedInstance.PartsAssets.ClearMemCache();
 
         Dock hud = Dock.SharedInstance;
         hud.OpenCloseImmediate(false);

@@ -333,7 +333,7 @@ public class YTSNetManager : MonoBehaviour
 				didEndDelegate();
 			}
 			else
-				if(YTSScene.Boot == currScene) {
+				if(YTSScene.None == currScene) {
 				// ロード中なら再起動
 				YTSApp.SharedInstance.Reboot();
 			}
@@ -398,7 +398,7 @@ public class YTSNetManager : MonoBehaviour
 	string GetSerErrorMessage(ServerResultCode resCode)
 	{
 		// 詳細エラー
-		if (YTSNetManager.BootAccessServer == YTSServer.LocalTest) {
+		if (YTSNetManager.BootAccessServer == YTSServer.Local) {
 			return resCode.ToDebugString();
 		}
 		else{
@@ -431,7 +431,7 @@ public class YTSNetManager : MonoBehaviour
 	/// <summary>
 	/// API用サーバーが不正な場合のエラーダイアログ
 	/// </summary>
-	public static void DispInvalidROErrorDialog(Action didEnd)
+	public static void DispInvalidROErrorDialog(Action didEnd = null)
 	{
         CommonDialogFactory.CreateSystemErrorWithClose().Init(Localization.instance["APPError_InvalidServerRO"], didEnd);
     }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using SwingEnums;
 using PELDETRO;
 using PELDETRO.Net;
 /// <summary>
@@ -402,7 +401,7 @@ public class MatchListEventResultWork : MonoBehaviour
     {
         MCUIManager.SharedInstance.LockInput = true;
 
-        if (ewObj.SE != SwingEnums.Se.None)
+        if (ewObj.SE != YTSSoundClip.None)
         {
             YTSSoundControl.SharedInstance.PlaySE(ewObj.SE, false);
         }

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using PELDETRO;
 using PELDETRO.Net;
-using SwingEnums;
-using YTS.YTSAB;
 
 /// <summary>
 /// なんだかごちゃごちゃしがちなので、MatchListWorkから引っ張ってきた処理

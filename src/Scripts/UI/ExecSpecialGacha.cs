@@ -22,7 +22,7 @@ public class ExecSpecialGacha : IDisposable
 	{
 		get
 		{
-			return PELDETRONetManager.SharedInstance.NetCaches[NetCommand.REQ_API_DRAW_GACHA_LOTS];
+			return YTSNetManager.SharedInstance.NetCaches[NetCommand.REQ_API_DRAW_GACHA_LOTS];
 		}
 	}
 
@@ -37,7 +37,7 @@ public class ExecSpecialGacha : IDisposable
 	public bool IsCanRun
 	{
 		get {
-			var user = PELDETROApp.SharedInstance.MyUser;
+			var user = YTSApp.SharedInstance.MyUser;
 
 			switch(Type)
 			{
@@ -124,7 +124,7 @@ public class ExecSpecialGacha : IDisposable
 
 				if (false == success && res.ResultCode == ServerResultCode.ERR_GACHA_TERM_INVALID)
 				{
-					PELDETROScreenNavigator.SharedInstance.GoToSceneScout((bGoToSceneSuccess) =>
+					YTSScreenNavigator.SharedInstance.GoToSceneScout((bGoToSceneSuccess) =>
 						{
 						});
 
@@ -138,7 +138,7 @@ public class ExecSpecialGacha : IDisposable
 					if (null == res.ResultObjects.Find(i => ServerClassCode.RocDrawGachaLots == i.Key).Value ||
 						null == res.ResultObjects.Find(i => ServerClassCode.RocGachaGainItemList == i.Key).Value)
 					{
-						PELDETRONetManager.DispInvalidROErrorDialog(() =>
+						YTSNetManager.DispInvalidROErrorDialog(() =>
 							{
 								m_didEnd(false);
 								m_didEnd = null;

@@ -22,7 +22,7 @@ public class Dialog_LackOfSP : View_DialogYesNo
 
 		DidTapYesEvent += () =>
 			{
-				PELDETROScreenNavigator.SharedInstance.GoToSceneRaid((bSuccess) =>
+				YTSScreenNavigator.SharedInstance.GoToSceneRaid((bSuccess) =>
 					{
 						if (IsDestroyed)
 							return;

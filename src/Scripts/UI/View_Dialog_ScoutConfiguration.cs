@@ -15,7 +15,7 @@ public class Dialog_ScoutConfiguration : MCView
 		InitInternalLabel();
 		InitInternalSprite();
 
-		var myinfo = PELDETROApp.SharedInstance.MyUser;
+		var myinfo = YTSApp.SharedInstance.MyUser;
 
 		if (type == ExecSpecialGacha.ExecType.Ticket)
 		{

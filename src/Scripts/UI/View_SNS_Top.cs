@@ -6,8 +6,6 @@ using PELDETRO;
 using System.Linq;
 using PELDETRO.Net;
 
-using PELDETRO.GluonProtocol;
-using PELDETRO.Presenter;
 
 public class Screen_SNS_Top : MCView
 {
@@ -16,8 +14,8 @@ public class Screen_SNS_Top : MCView
 
 	SNSBase m_loginSNS;
 
-	PELDETROTwitter m_twitter;
-	PELDETROFacebook m_facebook;
+	YTSTwitter m_twitter;
+	YTSFacebook m_facebook;
 
 	protected override void OnDestroy()
 	{
@@ -33,10 +31,10 @@ public class Screen_SNS_Top : MCView
 		Buttons["BottomTwitter"].SetEnable(false);
 		Buttons["BottomFacebook"].SetEnable(false);
 
-		m_twitter = PELDETROTwitter.Create(gameObject);
+		m_twitter = YTSTwitter.Create(gameObject);
 		m_twitter.DidLoginSuccessEvent += DidLogin;
 
-		m_facebook = PELDETROFacebook.Create(gameObject);
+		m_facebook = YTSFacebook.Create(gameObject);
 		m_facebook.DidLoginSuccessEvent += DidLogin;
 
 		InitLabel();
@@ -70,7 +68,7 @@ public class Screen_SNS_Top : MCView
 
 	void UpdateButton()
 	{
-		var snsInfo = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocSnsInfo] as RocSnsInfo;
+		var snsInfo = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocSnsInfo] as RocSnsInfo;
 		if (null != snsInfo && (false == snsInfo.IsVisibleTwitterButton))
 		{
 			TwitterButtonPanel.SetActive(false);
@@ -154,7 +152,7 @@ public class Screen_SNS_Top : MCView
 				}
 			};
 
-		var connect = gameObject.AddComponent<PELDETROHttpsConnection>();
+		var connect = gameObject.AddComponent<YTSHttpsConnection>();
 		connect.ConnectToServer(req, didEnd);
 	}
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using PELDETRO;
 
-public class View_DigestStart2 : PELDETROView
+public class View_DigestStart2 : YTSView
 {
     protected override void OnDestroy()
     {

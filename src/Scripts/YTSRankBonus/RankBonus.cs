@@ -1,7 +1,6 @@
 using UnityEngine;
 using PELDETRO;
 using PELDETRO.Raid;
-using LitJson;
 
 namespace PELDETRO.RankBonus {
 	public enum ScreenMode{

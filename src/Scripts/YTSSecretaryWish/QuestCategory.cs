@@ -1,4 +1,3 @@
-using LitJson;
 using PELDETRO;
 
 namespace PELDETRO.SecretaryWish {

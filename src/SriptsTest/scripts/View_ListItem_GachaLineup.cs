@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using PELDETRO;
+using GachaLineup = PELDETRO.GachaLineup;
 
 public class View_ListItem_GachaLineup : MCView
 {

@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
-using Ionic.Zlib;
 using PELDETRO;
 using PELDETRO.Net;
-using MyUINavigation;
 
 /// <summary>
 /// ガチャボタンクラス
@@ -53,7 +51,7 @@ public class View_ListItem_ScoutButton : View_ListItem_ScoutButtonBase
     {
         InitLabelPoint(m_gacha);
 
-        if(m_gacha.TicketType != TicketType.None)
+        if(m_gacha.TicketType != GachaTicketType.None)
         {
             Labels["PGM_PriceLabel_Ticket"].text = m_gacha.TicketType.GetName();
             Labels["PGM_PriceNum_Ticket"].text = m_gacha.UseTicketCount.ToString();
@@ -103,7 +101,7 @@ public class View_ListItem_ScoutButton : View_ListItem_ScoutButtonBase
             return;
         }
 
-        if(m_gacha.TicketType != TicketType.None)
+        if(m_gacha.TicketType != GachaTicketType.None)
         {
             bool isCanExec = YTSApp.SharedInstance.MyUser.IsCanExecGachaForTicket(m_gacha);
             UIButtonExtension.SetEnable(Buttons["ButtonTicket"], isCanExec);

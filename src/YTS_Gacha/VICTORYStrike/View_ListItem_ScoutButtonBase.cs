@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using MyUINavigation;
 using PELDETRO;
 
 public class View_ListItem_ScoutButtonBase : MCView

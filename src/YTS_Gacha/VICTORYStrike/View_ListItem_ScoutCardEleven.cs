@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using PELDETRO;
-using MyUINavigation;
 
 /// <summary>
 /// ガチャの結果シーンに表示する一連枠選手データビュー

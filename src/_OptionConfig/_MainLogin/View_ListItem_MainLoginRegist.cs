@@ -1,7 +1,8 @@
+using PELDETRO;
 using System;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using PELDETRORepository;
+using PELDETRO.Net;
 
 //=========================
 /// <summary>
@@ -327,7 +328,7 @@ public class View_ListItem_MainLoginRegist : MainLoginRegistView
 	/// </summary>
 	private void ConnectRegist()
 	{
-		PELDETROApp app = PELDETROApp.SharedInstance;
+		YTSApp app = YTSApp.SharedInstance;
 
 		//-------------------------------
 		// - login
@@ -348,7 +349,7 @@ public class View_ListItem_MainLoginRegist : MainLoginRegistView
 			PELDETRO.Net.RocScmRegistrationInfo result = res.ResultObjects.Find(i => i.Key == PELDETRO.Net.ServerClassCode.RocScmRegistrationInfo).Value as PELDETRO.Net.RocScmRegistrationInfo;
 			if (result == null)
 			{
-				PELDETRONetManager.DispInvalidROErrorDialog(() =>
+				YTSNetManager.DispInvalidROErrorDialog(() =>
 				{
 				});
 				return;
@@ -367,7 +368,7 @@ public class View_ListItem_MainLoginRegist : MainLoginRegistView
 			});
 		};
 
-		gameObject.AddComponent<PELDETROHttpsConnection>().ConnectToServer(reqArgs, did);
+		gameObject.AddComponent<YTSHttpsConnection>().ConnectToServer(reqArgs, did);
 	}
 
 	/// <summary>

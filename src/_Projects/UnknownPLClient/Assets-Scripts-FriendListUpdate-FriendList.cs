@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using PELDETRO.Net;
-using ResourcesPackLib;
 using System.Linq;
 
 namespace PELDETRO
@@ -80,9 +79,9 @@ namespace PELDETRO
                         infoList.RemoveAt(index);
                     }
                     break;
-                case (int)FriendUserState.Want:
-                case (int)FriendUserState.Registered:
-                case (int)FriendUserState.Attention:
+                case (int)FriendUserState.SendApplied:
+                case (int)FriendUserState.Friend:
+                case (int)FriendUserState.ReceiveApplied:
                     infoList[index] = new FriendUserInfo(ro);
                     break;
                 default:

@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PELDETRO.Net;
-using PELDETRO.UI;
-using PELDETRO.UI.Controller;
 
 namespace PELDETRO
 {
@@ -117,7 +115,7 @@ namespace PELDETRO
         {
             m_ro = ro;
             RocGachaInfo.DidChangeEvent += DidChange;
-            m_data = PELDETROParams.GetGachaInfo(m_ro.GachaTemplateId);
+            m_data = YTSParams.GetGachaInfo(m_ro.GachaTemplateId);
             if (m_data == null)
             {
                 return;
@@ -331,31 +329,31 @@ namespace PELDETRO
             switch (type)
             {
             case GachaTicketType.Platinum:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketPlatinum).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketPlatinum).item_use_name;
             case GachaTicketType.Gold:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketGold).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketGold).item_use_name;
             case GachaTicketType.Special1:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketSpecial1).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketSpecial1).item_use_name;
             case GachaTicketType.Special2:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketSpecial2).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketSpecial2).item_use_name;
             case GachaTicketType.Special3:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketSpecial3).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketSpecial3).item_use_name;
             case GachaTicketType.Special4:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketSpecial4).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketSpecial4).item_use_name;
             case GachaTicketType.Special5:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketSpecial5).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketSpecial5).item_use_name;
             case GachaTicketType.Special6:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketSpecial6).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketSpecial6).item_use_name;
             case GachaTicketType.Special7:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketSpecial7).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketSpecial7).item_use_name;
             case GachaTicketType.Special8:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketSpecial8).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketSpecial8).item_use_name;
             case GachaTicketType.Special9:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketSpecial9).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketSpecial9).item_use_name;
             case GachaTicketType.Special10:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketSpecial10).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketSpecial10).item_use_name;
             case GachaTicketType.Special11:
-                return PELDETROParams.GetItemName(ItemUseType.ScoutTicketSpecial11).item_use_name;
+                return YTSParams.GetItemName(ItemUseType.ScoutTicketSpecial11).item_use_name;
             default:
                 return string.Empty;
             }

@@ -29,7 +29,7 @@ namespace PELDETRO.StepUpGacha
             if (!data.IsExecGacha)
             {
                 string errorMessage = PELDETRO.Localization.instance["STEPUP_GACHA_ERROR_LIMIT_OVER"];
-                PELDETRO.CommonDialogFactory.CreateSystemWithClose().Init(errorMessage, () =>
+                CommonDialogFactory.CreateSystemWithClose().Init(errorMessage, () =>
                 {
                     this.didEnd(false, null);
                 });
@@ -43,7 +43,7 @@ namespace PELDETRO.StepUpGacha
                 if (!data.IsExistStock)
                 {
                     string errorMessage = PELDETRO.Localization.instance["STEPUP_GACHA_ERROR_OUT_OF_STOCK"];
-                    PELDETRO.CommonDialogFactory.CreateSystemWithClose().Init(errorMessage, () =>
+                    CommonDialogFactory.CreateSystemWithClose().Init(errorMessage, () =>
                     {
                         this.didEnd(false, null);
                     });
@@ -77,7 +77,7 @@ namespace PELDETRO.StepUpGacha
             if (!data.IsEnoughGachaYC)
             {
                 string errorMessage = PELDETRO.Localization.instance["STEPUP_GACHA_ERROR_EXEC_LACK_OF_YC"];
-                PELDETRO.Dialog_LackOfYC.Create().Init(errorMessage, () =>
+                Dialog_LackOfYC.Create().Init(errorMessage, () =>
                 {
                     this.didEnd(false, null);
                 });
@@ -88,13 +88,13 @@ namespace PELDETRO.StepUpGacha
             UnityEngine.GameObject go = MCUIManager.CreateChild(null, MCSceneAssets.Load("_StepUpGacha/Dialog_StepUpGacha_Configuration") as UnityEngine.GameObject);
             var con = go.GetComponent<PELDETRO.StepUpGacha.View_Dialog_StepUpGacha_Configuration>();
             con.Init(data);
-            PELDETRO.View_DialogYesNo yesnoDlg = go.GetComponent<PELDETRO.View_DialogYesNo>();
+            View_DialogYesNo yesnoDlg = go.GetComponent<View_DialogYesNo>();
             yesnoDlg.DidTapYesEvent += () => {
-                PELDETRO.View_NowLoading.SharedInstance.IsVisibleLock = true;
+                View_NowLoading.SharedInstance.IsVisibleLock = true;
 
                 RequestExec(data, (bool bSuccess, StepUpGachaResultData result) =>
                 {
-                    PELDETRO.View_NowLoading.SharedInstance.IsVisibleLock = false;
+                    View_NowLoading.SharedInstance.IsVisibleLock = false;
                     if (!bSuccess)
                     {
                         this.didEnd(false, null);
@@ -131,7 +131,7 @@ namespace PELDETRO.StepUpGacha
             {
                 if (res.IsError && (res.ResultCode == ServerResultCode.ERR_STEP_GACHA_TERM_INVALID))
                 {
-                    PELDETROScreenNavigator.SharedInstance.GoToSceneMypage((bool bSuccess) =>
+                    YTSScreenNavigator.SharedInstance.GoToSceneMypage((bool bSuccess) =>
                     {
                     });
                     didLoad(false, null);
@@ -142,10 +142,10 @@ namespace PELDETRO.StepUpGacha
                     didLoad(false, null);
                     return;
                 }
-                RocStepGachaBoxDraw ro_ = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocStepGachaBoxDraw] as RocStepGachaBoxDraw;
+                RocStepGachaBoxDraw ro_ = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocStepGachaBoxDraw] as RocStepGachaBoxDraw;
                 if (ro_ == null)
                 {
-                    PELDETRONetManager.DispInvalidROErrorDialog(() =>
+                    YTSNetManager.DispInvalidROErrorDialog(() =>
                     {
                         didLoad(false, null);
                     });
@@ -163,7 +163,7 @@ namespace PELDETRO.StepUpGacha
             {
                 if (res.IsError && (res.ResultCode == ServerResultCode.ERR_STEP_GACHA_TERM_INVALID))
                 {
-                    PELDETROScreenNavigator.SharedInstance.GoToSceneMypage((bool bSuccess) =>
+                    YTSScreenNavigator.SharedInstance.GoToSceneMypage((bool bSuccess) =>
                     {
                     });
                     didLoad(false, null);
@@ -174,10 +174,10 @@ namespace PELDETRO.StepUpGacha
                     didLoad(false, null);
                     return;
                 }
-                RocStepGachaRedrawDraw ro_ = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocStepGachaRedrawDraw] as RocStepGachaRedrawDraw;
+                RocStepGachaRedrawDraw ro_ = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocStepGachaRedrawDraw] as RocStepGachaRedrawDraw;
                 if (ro_ == null)
                 {
-                    PELDETRONetManager.DispInvalidROErrorDialog(() =>
+                    YTSNetManager.DispInvalidROErrorDialog(() =>
                     {
                         didLoad(false, null);
                     });
@@ -201,7 +201,7 @@ namespace PELDETRO.StepUpGacha
             if (!data.IsEnoughRetryYC)
             {
                 string errorMessage = PELDETRO.Localization.instance["STEPUP_GACHA_ERROR_RETRY_LACK_OF_YC"];
-                PELDETRO.Dialog_LackOfYC.Create().Init(errorMessage, () =>
+                Dialog_LackOfYC.Create().Init(errorMessage, () =>
                 {
                     this.didEnd(false, null);
                 });
@@ -245,7 +245,7 @@ namespace PELDETRO.StepUpGacha
             {
                 if (res.IsError && (res.ResultCode == ServerResultCode.ERR_STEP_GACHA_TERM_INVALID))
                 {
-                    PELDETROScreenNavigator.SharedInstance.GoToSceneMypage((bool bSuccess) =>
+                    YTSScreenNavigator.SharedInstance.GoToSceneMypage((bool bSuccess) =>
                     {
                     });
                     didEnd(false, null);
@@ -256,10 +256,10 @@ namespace PELDETRO.StepUpGacha
                     didEnd(false, null);
                     return;
                 }
-                RocStepGachaRedrawDraw ro_ = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocStepGachaRedrawDraw] as RocStepGachaRedrawDraw;
+                RocStepGachaRedrawDraw ro_ = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocStepGachaRedrawDraw] as RocStepGachaRedrawDraw;
                 if (ro_ == null)
                 {
-                    PELDETRONetManager.DispInvalidROErrorDialog(() =>
+                    YTSNetManager.DispInvalidROErrorDialog(() =>
                     {
                         didEnd(false, null);
                     });

@@ -134,7 +134,7 @@ namespace PELDETRO.Raid
 			var top = filter.Apply(raidInfoList.ToArray());
 			raidInfoList = new List<RaidInfo>(top);
 
-			var myRaid = raidInfoList.Find(i => i.OwnerID == PELDETROApp.SharedInstance.MyUser.Info.Static.PlayerId);
+			var myRaid = raidInfoList.Find(i => i.OwnerID == YTSApp.SharedInstance.MyUser.Info.Static.PlayerId);
 			if(myRaid != null) 
 			{
 				raidInfoList.Remove(myRaid);
@@ -152,7 +152,7 @@ namespace PELDETRO.Raid
 		/// <returns>The ranking web page URL.</returns>
 		public static string GetRankingWebPageURL()
 		{
-			var searchId = PELDETRO.Net.RocPlayerSync.PlayerIDToSearchID( PELDETROApp.SharedInstance.MyUser.Info.Static.PlayerId );
+			var searchId = PELDETRO.Net.RocPlayerSync.PlayerIDToSearchID( YTSApp.SharedInstance.MyUser.Info.Static.PlayerId );
 
 			string url = string.Format("{0}?id={1}", 
 			                           Localization.instance["RAID_RANING_BONUS_URL_EVENT"], 

@@ -364,7 +364,7 @@ namespace PELDETRO
             }
 
             var proper = (ProperPitcher)Own.Proper;
-            if ( proper == ProperPitcher.None || proper == ProperPitcher.Starting_B )
+            if ( proper == ProperPitcher.Starting_A || proper == ProperPitcher.Starting_B )
             {
                 return new TeamSet.Position[]
                 {

@@ -86,7 +86,7 @@ namespace PELDETRO
         {
             get
             {
-                var myself = PELDETROApp.SharedInstance.MyUser.Info.Static;
+                var myself = YTSApp.SharedInstance.MyUser.Info.Static;
                 return PlayerID == myself.PlayerId && Type == UserType.PC;
             }
         }
@@ -111,7 +111,7 @@ namespace PELDETRO
             //自分　それようメソッドで取得する
             if (IsSelfUser)
             {
-                return m_teamMembers = PELDETROApp.SharedInstance.MyUser.GetTeamSet(TeamSetType).MemberList;
+                return m_teamMembers = YTSApp.SharedInstance.MyUser.GetTeamSet(TeamSetType).MemberList;
             }
             else
             {
@@ -142,7 +142,7 @@ namespace PELDETRO
             //自分の場合は計算経由で
             if (IsSelfUser)
             {
-                var team = PELDETROApp.SharedInstance.MyUser.GetTeamSet(TeamSetType);
+                var team = YTSApp.SharedInstance.MyUser.GetTeamSet(TeamSetType);
                 return team.TotalPower;
             }
 
@@ -167,7 +167,7 @@ namespace PELDETRO
             //自分の場合は計算経由で
             if (IsSelfUser)
             {
-                var team = PELDETROApp.SharedInstance.MyUser.GetTeamSet(TeamSetType);
+                var team = YTSApp.SharedInstance.MyUser.GetTeamSet(TeamSetType);
                 return team.TotalCost;
             }
 
@@ -192,7 +192,7 @@ namespace PELDETRO
             //自分よ場合は依存で
             if (IsSelfUser)
             {
-                return PELDETROApp.SharedInstance.MyUser.Info.Static.MaxTeamCost;
+                return YTSApp.SharedInstance.MyUser.Info.Static.MaxTeamCost;
             }
 
             return ProfileRO.MaxCost;

@@ -1,3 +1,4 @@
+using PELDETRO;
 using UnityEngine;
 using System;
 using System.Collections;
@@ -172,7 +173,7 @@ public class LoginBonusSController : MonoBehaviour
         if (ro.NextSpecialStep == 0)
         { //最終Step
             bool bClose = false;
-            CommonDialog dialog = CommonDialogFactory.CreateSystemWithClose();
+            View_DialogClose dialog = CommonDialogFactory.CreateSystemWithClose();
             dialog.Init(Localization.instance["MYPAGE_LOGINBONUS_DIALOG_FINISH"], delegate{
                 bClose = true;
             });

@@ -1,3 +1,4 @@
+using PELDETRO;
 using UnityEngine;
 using System;
 using System.Collections;
@@ -68,7 +69,7 @@ public class MypageNoticeSController : MonoBehaviour {
             string title = Localization.instance["STEPUP_GACHA_FORCE_MOVE_RESULT_TITLE"];
             string message = Localization.instance["STEPUP_GACHA_FORCE_MOVE_RESULT_MESSAGE"];
             string btnTitle = Localization.instance["STEPUP_GACHA_FORCE_MOVE_RESULT_BTN_TITLE"];
-            var View_Dialog_SecretaryWishInfo = PELDETRO.SecretaryWish.View_Dialog_SecretaryWishInfo.Create(this.gameObject);
+            var View_Dialog_SecretaryWishInfo = global::View_Dialog_SecretaryWishInfo.Create(this.gameObject);
             View_Dialog_SecretaryWishInfo.DidJumpDelegate = () =>
             {
                 YTSScreenNavigator.SharedInstance.GoToSceneStepUpGacha((bool bSuccess, bool bErrorExpired) =>
@@ -101,7 +102,7 @@ public class MypageNoticeSController : MonoBehaviour {
             string title = Localization.instance["SECRETARY_WISH_FORCE_MOVE_MISSION_TITLE"];
             string message = Localization.instance["SECRETARY_WISH_FORCE_MOVE_MISSION_MESSAGE"];
             string btnTitle = Localization.instance["SECRETARY_WISH_FORCE_MOVE_MISSION_BTN_TITLE"];
-            var View_Dialog_SecretaryWishInfo = PELDETRO.SecretaryWish.View_Dialog_SecretaryWishInfo.Create(this.gameObject);
+            var View_Dialog_SecretaryWishInfo = global::View_Dialog_SecretaryWishInfo.Create(this.gameObject);
             View_Dialog_SecretaryWishInfo.DidJumpDelegate = () => {
                 YTSScreenNavigator.SharedInstance.GoToSceneMission(false, (bool bSuccess) =>
                 {
@@ -118,11 +119,11 @@ public class MypageNoticeSController : MonoBehaviour {
     private void CheckFiestDescriptSecretaryWish()
     {
         PELDETRO.SecretaryWish.QuestProgress questProgress = PELDETRO.SecretaryWish.SecretaryWishHelper.CurrentQuestProgress;
-        if (questProgress == QuestProgress.None)
+        if (questProgress == QuestProgress.Introduction)
         {
             m_screen.SetDispLeaderCard(false);
 
-            var View_Dialog_SecretaryWishInfo = PELDETRO.SecretaryWish.View_Dialog_SecretaryWishInfo.Create(this.gameObject);
+            var View_Dialog_SecretaryWishInfo = global::View_Dialog_SecretaryWishInfo.Create(this.gameObject);
             View_Dialog_SecretaryWishInfo.DidJumpDelegate = () => {
                 YTSScreenNavigator.SharedInstance.GoToSceneSecretaryWish((bool a) => 
                 {
@@ -142,7 +143,7 @@ public class MypageNoticeSController : MonoBehaviour {
             {
                 m_screen.SetDispLeaderCard(false);
 
-                var View_Dialog_SecretaryWishInfo = PELDETRO.SecretaryWish.View_Dialog_SecretaryWishInfo.Create(this.gameObject);
+                var View_Dialog_SecretaryWishInfo = global::View_Dialog_SecretaryWishInfo.Create(this.gameObject);
                 View_Dialog_SecretaryWishInfo.DidJumpDelegate = () => {
                     YTSScreenNavigator.SharedInstance.GoToSceneSecretaryWish((bool a) => 
                     {
@@ -294,7 +295,7 @@ public class MypageNoticeSController : MonoBehaviour {
         Screen_Banner.Open(
             transform.Find("_Banner"), 
             Screen_Banner.Category.Mypage, 
-            (int)Screen_Banner.Mypage.Submenu);
+            96);
         
         Destroy(this);
         AppLogger.Write("[MyPage] MypageNoticeSController End");

@@ -1,4 +1,3 @@
-using PELDETRO.System;
 
 namespace PELDETRO.Net
 {

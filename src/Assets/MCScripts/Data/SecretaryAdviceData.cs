@@ -45,7 +45,7 @@ namespace PELDETRO.SecretaryAdvice {
 
 		// アドバイスを取得
 		public String GetAdvice(AdviceType type) {
-			Tm_advice_list_list[] infoArr = PELDETROParams.GetSecretaryAdviceInfo((int)type);
+			Tm_advice_list_list[] infoArr = YTSParams.GetSecretaryAdviceInfo((int)type);
 			if (infoArr == null) {
 				return String.Empty;
 			}

@@ -109,7 +109,7 @@ public class Screen_MessageBoard : MCView
 
     private void DidChangeFilterSwitch( UISwitch sw )
     {
-        m_filterType = sw.IsLeft ? PELDETRO.UserPageHelper.MessageFilterType.None : PELDETRO.UserPageHelper.MessageFilterType.Disp;
+        m_filterType = sw.IsLeft ? PELDETRO.UserPageHelper.MessageFilterType.None : PELDETRO.UserPageHelper.MessageFilterType.IgnoreFixedPhrase;
 
         YTSApp.SharedInstance.LocalData.Filter.MessageBoardFilterType = m_filterType;
         YTSApp.SharedInstance.LocalData.WriteToFile();

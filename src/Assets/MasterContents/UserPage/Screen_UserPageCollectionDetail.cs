@@ -1,3 +1,4 @@
+using PELDETRO;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

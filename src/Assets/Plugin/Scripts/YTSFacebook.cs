@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using PublicL;
 using System;
 
 using PELDETRO;

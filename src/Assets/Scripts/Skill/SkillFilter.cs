@@ -29,7 +29,7 @@ namespace PELDETRO
 			var selectedList = ApplySelecter(list) ;
 			var sortedList   = ApplySort(selectedList) ;
 			// フィルター設定を書き込むために保存処理を追加
-			PELDETROApp.SharedInstance.LocalData.WriteToFile() ;
+			YTSApp.SharedInstance.LocalData.WriteToFile() ;
 			return sortedList ;
 		}
 		

@@ -139,11 +139,11 @@ namespace PELDETRO
 				if (!IsUSGrowth || !OwnerVersusScreen.IsEventTerm)
 					return false;
 
-				Tm_owner_vs_control_list owner_vs_control = PELDETROParams.GetNowEventOwnerVsControl();
+				Tm_owner_vs_control_list owner_vs_control = YTSParams.GetNowEventOwnerVsControl();
 				if (owner_vs_control == null)
 					return false;
 
-				Tm_training_players_management_list[] trainings = PELDETROParams.GetTrainingPlayersManagementInfoList(owner_vs_control.owner_vs_id);
+				Tm_training_players_management_list[] trainings = YTSParams.GetTrainingPlayersManagementInfoList(owner_vs_control.owner_vs_id);
 				if (trainings == null)
 					return false;
 
@@ -349,7 +349,7 @@ namespace PELDETRO
 		/// <summary>ランクを取得</summary>
 		public static PlayerAbilityRank GetAbilityRank(int value)
 		{
-			Tm_rank_table_players_common_list[] tables = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_rank_table_players_common>().items;
+			Tm_rank_table_players_common_list[] tables = YTSApp.SharedInstance.ParamManager.GetParam<Tm_rank_table_players_common>().items;
 			for (int i = 0; i < tables.Length; ++i)
 			{
 				if (value < tables[i].maximum_value)
@@ -420,20 +420,20 @@ namespace PELDETRO
 
 			if (IsTypePitcher)
 			{
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherControl] = m_ro.Values[(int)PlayerAbility.PitcherControl] - m_param.value_00_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherGoAroundMax] = m_ro.Values[(int)PlayerAbility.PitcherGoAroundMax] - m_param.value_01_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherGoAroundHigh] = m_ro.Values[(int)PlayerAbility.PitcherGoAroundHigh] - m_param.value_02_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherStaminaMax] = m_ro.Values[(int)PlayerAbility.PitcherStaminaMax] - m_param.value_04_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherStaminaHigh] = m_ro.Values[(int)PlayerAbility.PitcherStaminaHigh] - m_param.value_06_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBlurMax] = m_ro.Values[(int)PlayerAbility.PitcherBlurMax] - m_param.value_08_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBlurHigh] = m_ro.Values[(int)PlayerAbility.PitcherBlurHigh] - m_param.value_10_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherRegulation] = m_ro.Values[(int)PlayerAbility.PitcherRegulation] - m_param.value_12_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherDefence] = m_ro.Values[(int)PlayerAbility.PitcherDefence] - m_param.value_14_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherHold] = m_ro.Values[(int)PlayerAbility.PitcherHold] - m_param.value_16_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBunt] = m_ro.Values[(int)PlayerAbility.PitcherBunt] - m_param.value_18_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherRun] = m_ro.Values[(int)PlayerAbility.PitcherRun] - m_param.value_20_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherHokkyokuRank] = m_ro.Values[(int)PlayerAbility.PitcherHokkyokuRank] - m_param.value_22_max;
-				m_limitUpAbilityValues[(int)PlayerAbility.PitcherHandicap] = m_ro.Values[(int)PlayerAbility.PitcherHandicap] - m_param.value_23_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherStamina] = m_ro.Values[(int)PlayerAbility.PitcherStamina] - m_param.value_00_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherSpeed] = m_ro.Values[(int)PlayerAbility.PitcherSpeed] - m_param.value_01_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherPower] = m_ro.Values[(int)PlayerAbility.PitcherPower] - m_param.value_02_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBall_1] = m_ro.Values[(int)PlayerAbility.PitcherBall_1] - m_param.value_04_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBall_2] = m_ro.Values[(int)PlayerAbility.PitcherBall_2] - m_param.value_06_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBall_3] = m_ro.Values[(int)PlayerAbility.PitcherBall_3] - m_param.value_08_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBall_4] = m_ro.Values[(int)PlayerAbility.PitcherBall_4] - m_param.value_10_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBall_5] = m_ro.Values[(int)PlayerAbility.PitcherBall_5] - m_param.value_12_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBall_6] = m_ro.Values[(int)PlayerAbility.PitcherBall_6] - m_param.value_14_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBall_7] = m_ro.Values[(int)PlayerAbility.PitcherBall_7] - m_param.value_16_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBall_8] = m_ro.Values[(int)PlayerAbility.PitcherBall_8] - m_param.value_18_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBall_9] = m_ro.Values[(int)PlayerAbility.PitcherBall_9] - m_param.value_20_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherBall_10] = m_ro.Values[(int)PlayerAbility.PitcherBall_10] - m_param.value_22_max;
+				m_limitUpAbilityValues[(int)PlayerAbility.PitcherControl] = m_ro.Values[(int)PlayerAbility.PitcherControl] - m_param.value_23_max;
 				m_limitUpAbilityValues[(int)PlayerAbility.PitcherMental] = m_ro.Values[(int)PlayerAbility.PitcherMental] - m_param.value_24_max;
 			}
 			else
@@ -578,7 +578,7 @@ namespace PELDETRO
 		/// <summary>ランクを取得</summary>
 		private static PlayerAbilityRank GetRank(int value)
 		{
-			Tm_rank_table_organization_common_list[] tables = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_rank_table_organization_common>().items;
+			Tm_rank_table_organization_common_list[] tables = YTSApp.SharedInstance.ParamManager.GetParam<Tm_rank_table_organization_common>().items;
 			for (int i = 0; i < tables.Length; ++i)
 			{
 				if (value < tables[i].maximum_value)

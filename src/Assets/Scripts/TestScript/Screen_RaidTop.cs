@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using PELDETRO;
 using PELDETRO.Net;
 using PELDETRO.Raid;
-using YTS.Extension;
 
 public class Screen_RaidTop : MCView, IViewReloadable {
 	public UIList List;
@@ -123,7 +122,7 @@ public class Screen_RaidTop : MCView, IViewReloadable {
 		RocPlayerSync ro = YTSApp.SharedInstance.MyUser.Info.Static;
 
 		Labels["PGM_GamePointNow"].text = ro.GamePointForDisplay.ToString();
-		Labels["PGM_GamePointNow"].color = ro.GamePointForDisplay.GetGamePointDispColor();
+		Labels["PGM_GamePointNow"].color = RaidHelper.GetGamePointDispColor(ro.GamePointForDisplay);
 		Labels["PGM_GamePointMax"].text = ro.MaxGamePointForDisplay.ToString();
 
 		if (ro.IsFullRecoveryOfGamePoint){
@@ -139,7 +138,7 @@ public class Screen_RaidTop : MCView, IViewReloadable {
 	/// </summary>
 	private void UpdateList(){
 		RocRaidInfoList rocInfoList = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocRaidInfoList] as RocRaidInfoList;
-		m_raidInfoList = rocInfoList.RocRaidInfo.GetSortedRaidInfoList(RaidListFilter.Filter);
+		m_raidInfoList = RaidHelper.GetSortedRaidInfoList(rocInfoList.RocRaidInfo, RaidListFilter.Filter);
 		m_pageSkip.Init(m_raidInfoList.Length, 0);
 		m_pageSkip.SetPageIndex(LastPageIndex);
 		UpdateDispHeader();
@@ -152,7 +151,7 @@ public class Screen_RaidTop : MCView, IViewReloadable {
 
 	private void UpdateDispEmpty(){
 		// List Item.
-		List.ClearItems(isCleanupNow:true);
+		List.ClearItems(true);
 		if (m_commonData.NowMode == RaidScreen.Mode.NowList) {
 			List.CreateItem(NoneTitleNowlistPrefab);
 		} else {
@@ -170,7 +169,7 @@ public class Screen_RaidTop : MCView, IViewReloadable {
 			noneInfo.Labels ["PGM_Text"].text = Localization.instance ["RAID_TOP_WARNING_3"];
 			notes.Init (Localization.instance ["RAID_TOP_WARNING_4"], Localization.instance ["RAID_TOP_WARNING_5"]);
 		}
-		List.Reposition (isCleanupNow:true);
+		List.Reposition (true);
 	}
 
 	/// <summary>
@@ -217,8 +216,8 @@ public class Screen_RaidTop : MCView, IViewReloadable {
 		if (m_notisListItem != null) {
 			List.Items.Remove(m_notisListItem);
 		}
-		List.ClearItems(isCleanupNow:true);
-		List.Reposition(isCleanupNow:true);
+		List.ClearItems(true);
+		List.Reposition(true);
 		
 		// リストアイテムを生成する
 		int topIndex = m_pageSkip.GetNowPageTopIndex();
@@ -253,7 +252,7 @@ public class Screen_RaidTop : MCView, IViewReloadable {
 		} else {
 			List.AddItem (m_notisListItem);
 		}
-		List.Reposition(isCleanupNow:true);
+		List.Reposition(true);
 	}
 	#endregion
 

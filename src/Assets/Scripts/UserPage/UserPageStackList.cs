@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using NowproMC.Unity;
+using MeldavelMC.Unity;
 
 namespace PELDETRO
 {

@@ -9,6 +9,7 @@ namespace PELDETRO.Net {
 	    
 	    FAILURE = 4,
 	    ERR_FATAL = 5,
+	    FATAL_ERROR = ERR_FATAL,
 	    ERR_MYSQL_CONNECT= 6,
 	    ERR_MYSQL_SYNTAX_ERROR = 7,
 	    ERROR_MAINTENANCE = 8,

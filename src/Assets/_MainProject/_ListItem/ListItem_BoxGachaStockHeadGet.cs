@@ -1,5 +1,6 @@
 using UnityEngine;
 using PELDETRO.Net;
+using PELDETRO;
 
 public class ListItem_BoxGachaStockHeadGet : MCView
 {

@@ -226,7 +226,7 @@ public class CardAssetManager : MonoBehaviour, IDownloadingAssets
 	{
 		switch ((CardImgIDType)cardInfo.ImgIDType)
 		{
-		case CardImgIDType.Old:
+		case CardImgIDType.US_Anim_2014:
 		case CardImgIDType.US_Sign_2014:
 		case CardImgIDType.US_NowPrinting_2014:
 		case CardImgIDType.US_Anim_2015:

@@ -1,5 +1,5 @@
+using PELDETRO;
 using UnityEngine;
-using U = XUtil;
 using PELDETRO.Raid;
 
 /**
@@ -61,7 +61,7 @@ public class View_DialogRaidRematchConfirm : MCView
 	
 	public void InitDisp(RaidBattleData battleData)
 	{
-		Labels["PGM_AttackType"].text = (battleData.AttackType == AttackType.RemotelyAttack) ? Localization.instance["RAID_REMATCH_DIALOG_0"] : Localization.instance["RAID_REMATCH_DIALOG_1"];
+		Labels["PGM_AttackType"].text = (battleData.AttackType == RaidBattleData.RaidAttackType.NormalPower) ? Localization.instance["RAID_REMATCH_DIALOG_0"] : Localization.instance["RAID_REMATCH_DIALOG_1"];
 		Labels["PGM_IsShowDigest"].text = battleData.IsDigest ? Localization.instance["RAID_REMATCH_DIALOG_2"] : Localization.instance["RAID_REMATCH_DIALOG_3"];
 
 		// 表示上は4つまでに制限する

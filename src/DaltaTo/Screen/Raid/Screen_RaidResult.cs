@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PELDETRO;
-using YTS.OctoBan;
-using U = XUtil;
 using PELDETRO.Raid;
 
 /**

@@ -1,4 +1,3 @@
-using U = XUtil;
 using PELDETRO;
 using UnityEngine;
 

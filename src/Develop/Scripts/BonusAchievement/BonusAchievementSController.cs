@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using PELDETRO;
 using PELDETRO.Net;
-using YTS.EscapeWeb;
 using PELDETRO.OwnerVersus;
 using PELDETRO.RankBonus;
 

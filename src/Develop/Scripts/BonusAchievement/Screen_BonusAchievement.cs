@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using PELDETRO;
-using YTS.EscapeWeb;
+using PELDETRO.EscapeWeb;
 using PELDETRO.RankBonus;
 using PELDETRO.OwnerVersus;
 

@@ -476,7 +476,7 @@ namespace PELDETRO
 		
 		public static TeamSet.Position[] ToPosition(this ProperPitcher proper)
 		{
-			if (proper == ProperPitcher.Starting || proper == ProperPitcher.Starting_B)
+			if (proper == ProperPitcher.Starting_A || proper == ProperPitcher.Starting_B)
 			{
 				return new[] { 	TeamSet.Position.StartingPitcher1,
 								TeamSet.Position.StartingPitcher2,
@@ -503,7 +503,7 @@ namespace PELDETRO
 		/// </summary>
 		public static bool IsValidChange(this ProperPitcher proper, TeamSet.Position pos)
 		{
-			if (proper == ProperPitcher.Starting || proper == ProperPitcher.Starting_B)
+			if (proper == ProperPitcher.Starting_A || proper == ProperPitcher.Starting_B)
 			{
 				return pos.IsStartingPitcher();
 			}

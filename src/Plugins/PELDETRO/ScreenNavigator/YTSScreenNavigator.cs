@@ -93,7 +93,7 @@ public class YTSScreenNavigator : MCScreenNavigator
     /// <summary>
     /// チーム編成画面
     /// </summary>
-    public TeamEditSController GoToSceneTeamEdit( Action<bool> didLoad = null, TeamEditData.Mode bootMode = TeamEditData.Mode.Battle )
+    public TeamEditSController GoToSceneTeamEdit( Action<bool> didLoad = null, TeamEditData.Mode bootMode = TeamEditData.Mode.Fielder )
     {
         if ( YTSApp.SharedInstance.CheckResumeTimeout() ) {
             return null;
@@ -151,7 +151,7 @@ public class YTSScreenNavigator : MCScreenNavigator
     /// <summary>
     /// カード合成画面へ移動
     /// </summary>
-	public void GoToCardMix( CardMixData.Mode mode = CardMixData.Mode.Sell, Action<bool> didLoad = null, OwnPlayerCard baseCard = null )
+	public void GoToCardMix( CardMixData.Mode mode = CardMixData.Mode.MixNormal, Action<bool> didLoad = null, OwnPlayerCard baseCard = null )
 	{
 		if ( YTSApp.SharedInstance.CheckResumeTimeout() ) {
 			return;
@@ -196,7 +196,7 @@ public class YTSScreenNavigator : MCScreenNavigator
     /// <summary>
     /// スキル合成画面へ移動
     /// </summary>
-    public void GoToSkillMix( SkillMixData.Mode mode = SkillMixData.Mode.Sell, Action<bool> didLoad = null )
+    public void GoToSkillMix( SkillMixData.Mode mode = SkillMixData.Mode.SkillGrant, Action<bool> didLoad = null )
     {
         if ( YTSApp.SharedInstance.CheckResumeTimeout() ) {
             return;
@@ -494,7 +494,7 @@ public class YTSScreenNavigator : MCScreenNavigator
     /// <summary>
     /// ショップへ移動
     /// </summary>
-    public void GoToSceneShop( Action<bool> didLoad = null, ShopData.Mode bootMode = ShopData.Mode.NormalBuyStaminaOnly )
+    public void GoToSceneShop( Action<bool> didLoad = null, ShopData.Mode bootMode = ShopData.Mode.YCShop )
     {
         if ( YTSApp.SharedInstance.CheckResumeTimeout() ) {
             return;
@@ -570,7 +570,7 @@ public class YTSScreenNavigator : MCScreenNavigator
 	/// <summary>
 	/// フレンド一覧へ移動
 	/// </summary>
-	public void GoToSceneFriendList( Action<bool> didLoad, FriendListData.Mode firstMode = FriendListData.Mode.Collection )
+	public void GoToSceneFriendList( Action<bool> didLoad, FriendListData.Mode firstMode = FriendListData.Mode.FriendList )
 	{
 		if ( YTSApp.SharedInstance.CheckResumeTimeout() ) {
 			return;

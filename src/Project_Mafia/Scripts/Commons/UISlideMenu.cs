@@ -59,8 +59,8 @@ public class UISlideMenu : MonoBehaviour
 		btnMsg.functionName = "DidTapSlideOuterArea";
 		btnMsg.trigger = UIButtonMessage.Trigger.OnRelease;
 
-		PELDETROButtonSound btnSound = m_outerButton.AddComponent<PELDETROButtonSound>();
-		btnSound.SoundClip = PELDETROSoundClip.SE_OK;
+		YTSButtonSound btnSound = m_outerButton.AddComponent<YTSButtonSound>();
+		btnSound.SoundClip = YTSSoundClip.SE_OK;
 		
 		m_outerButton.SetActive(false);
 	}
@@ -94,7 +94,7 @@ public class UISlideMenu : MonoBehaviour
 		}
 
 		TweenPosition.Begin(MoveRoot, MoveDuration, IsOpened ? ClosePos : OpenPos);
-		PELDETROApp.SharedInstance.StartCoroutine(MoveEndWait(didEnd));
+		YTSApp.SharedInstance.StartCoroutine(MoveEndWait(didEnd));
 	}
 
 	private void DidTapSlideOuterArea()

@@ -25,7 +25,7 @@ public class Screen_MissionLevelUp : MCView, IMissionEvent {
 			yield return null;
 		}
 		
-		NetCommand command = (this.m_type == MissionLevelUpFlow.FromType.MissionOwner) ? NetCommand.REQ_API_MISSION_LEVELUP_ITEMGACHA : NetCommand.REQ_API_MISSION_LEVELUP_ITEMGACHA_FORTUTOR;
+		NetCommand command = (this.m_type == MissionLevelUpFlow.FromType.ActiveMission) ? NetCommand.REQ_API_MISSION_LEVELUP_ITEMGACHA : NetCommand.REQ_API_MISSION_LEVELUP_ITEMGACHA_FORTUTOR;
 		bool bViewingItemGacha = true;
 		MissionHelper.DispItemGacha(base.gameObject, command, ItemGachaData.GachaCategory.LevelUp, true, delegate(bool obj) {
 			bViewingItemGacha = false;

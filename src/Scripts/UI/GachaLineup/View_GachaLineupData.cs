@@ -7,7 +7,6 @@ using System.Collections;
 using UnityEngine;
 
 using PELDETRO;
-using PELDETRO.Presenter;
 
 namespace PELDETRO.GachaLineup
 {
@@ -78,7 +77,7 @@ namespace PELDETRO.GachaLineup
 				{
 					case GachaLineupType.Normal:
 					{
-						var url = PELDETROParams.GetGachaInfo(m_nowGachaID);
+						var url = YTSParams.GetGachaInfo(m_nowGachaID);
 						if (null == url) return null;
 						return url.url;
 					}
@@ -86,7 +85,7 @@ namespace PELDETRO.GachaLineup
 						return null;
 					case GachaLineupType.StepUp:
 					{
-						var url = PELDETROParams.GetStepUpGachaControl(m_nowGachaID, m_stepCnt);
+						var url = YTSParams.GetStepUpGachaControl(m_nowGachaID, m_stepCnt);
 						if (null == url) return null;
 						return url.url;
 					}
@@ -297,7 +296,7 @@ namespace PELDETRO.GachaLineup
 				{
 					case GachaLineupType.Normal:
 					{
-						var gachaInfo = PELDETROParams.GetGachaInfo(m_nowGachaID);
+						var gachaInfo = YTSParams.GetGachaInfo(m_nowGachaID);
 						if (null == gachaInfo) return false;
 						return TemplateValidationHelper.IsValid(gachaInfo);
 					}
@@ -305,7 +304,7 @@ namespace PELDETRO.GachaLineup
 						return false;
 					case GachaLineupType.StepUp:
 					{
-						var gachaInfo = PELDETROParams.GetStepUpGachaManagement(m_nowGachaID);
+						var gachaInfo = YTSParams.GetStepUpGachaManagement(m_nowGachaID);
 						if (null == gachaInfo) return false;
 						return TemplateValidationHelper.IsValid(gachaInfo);
 					}
@@ -325,14 +324,14 @@ namespace PELDETRO.GachaLineup
 					{
 						case GachaLineupType.Normal:
 						{
-							m_baseArray = PELDETROParams.GetGachaLineup(m_nowGachaID);
+							m_baseArray = YTSParams.GetGachaLineup(m_nowGachaID);
 							break;
 						}
 						case GachaLineupType.Box:
 							return null;
 						case GachaLineupType.StepUp:
 						{
-							m_baseArray = PELDETROParams.GetStepupGachaLineup(m_nowGachaID, m_stepCnt);
+							m_baseArray = YTSParams.GetStepupGachaLineup(m_nowGachaID, m_stepCnt);
 							break;
 						}
 						default:

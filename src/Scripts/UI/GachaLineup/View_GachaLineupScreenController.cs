@@ -1,3 +1,4 @@
+using PELDETRO;
 using System;
 using UnityEngine;
 using System.Collections;
@@ -47,7 +48,7 @@ public class GachaLineupSController : MCScreenController
 			}
 
 			CommonDialogFactory.CreateSystemWithClose().Init(Localization.instance["GACHA_LINEUP_ERROR"], () => {
-				PELDETROScreenNavigator.SharedInstance.GoToSceneMypage (bSuccess => {
+				YTSScreenNavigator.SharedInstance.GoToSceneMypage (bSuccess => {
 				});
 			});
 
@@ -67,7 +68,7 @@ public class GachaLineupSController : MCScreenController
 					}
 
 					CommonDialogFactory.CreateSystemWithClose().Init(Localization.instance["GACHA_LINEUP_ERROR"], () => {
-						PELDETROScreenNavigator.SharedInstance.GoToSceneMypage (bSuccess => {
+						YTSScreenNavigator.SharedInstance.GoToSceneMypage (bSuccess => {
 						});
 					});
 				}

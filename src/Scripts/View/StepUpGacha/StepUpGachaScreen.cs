@@ -87,7 +87,7 @@ namespace PELDETRO.StepUpGacha
 				if (res.IsError) { didEnd(false); return; }
 				RocStepGachaGetInfo ro = res.ResultObjects.Find(o => o.Key == ServerClassCode.RocStepGachaGetInfo).Value as RocStepGachaGetInfo;
 				if (ro == null) {
-					PELDETRONetManager.DispInvalidROErrorDialog(() => didEnd(false));
+					YTSNetManager.DispInvalidROErrorDialog(() => didEnd(false));
 					return;
 				}
 
@@ -183,7 +183,7 @@ namespace PELDETRO.StepUpGacha
 				UpdateGachaList(CurrentGachaData.ID, (bool bSuccess1) => {
 					if (IsNothingGachaData) {
 						CommonDialogFactory.CreateSystemErrorWithClose().Init(Localization.instance["STEPUP_GACHA_ERROR_INVALID_ALL"], () => {
-							PELDETROScreenNavigator.SharedInstance.GoToSceneMypage(delegate(bool bSuccess2) {});
+							YTSScreenNavigator.SharedInstance.GoToSceneMypage(delegate(bool bSuccess2) {});
 						});
 						didLoad(false);
 						return;

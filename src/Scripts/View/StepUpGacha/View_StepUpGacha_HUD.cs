@@ -22,7 +22,7 @@ public class View_StepUpGacha_HUD : MCView
 	{
 		InitInternalLabel();
 		RocPlayerSync.DidChangeEvent += this.DidChangePlayerSync;
-		this.DidChangePlayerSync(PELDETROApp.SharedInstance.MyUser.Info.Static);
+		this.DidChangePlayerSync(YTSApp.SharedInstance.MyUser.Info.Static);
 	}
 	
 	/// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using PELDETRO;
 
 public class Screen_CardDetailWithGet : MCView
 {

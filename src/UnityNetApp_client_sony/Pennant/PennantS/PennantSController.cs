@@ -98,8 +98,8 @@ public class PennantSController : MCScreenController
     {
         //「選手ペナント結果」取得を開始
 
-        var cards = PELDETROApp.SharedInstance.MyUser.CardList.List;
-        var myPlayerId = PELDETROApp.SharedInstance.MyUser.Info.Static.PlayerId;
+        var cards = YTSApp.SharedInstance.MyUser.CardList.List;
+        var myPlayerId = YTSApp.SharedInstance.MyUser.Info.Static.PlayerId;
         PlayerPennantRecordHelper.Request(myPlayerId, cards,
             (isSuccess) =>
             {
@@ -115,11 +115,11 @@ public class PennantSController : MCScreenController
                     return;
                 }
 
-                var roPennantCardInfo = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocPennantCardInfo] as RocPennantCardInfo;
+                var roPennantCardInfo = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocPennantCardInfo] as RocPennantCardInfo;
                 if (roPennantCardInfo == null)
                 {
                     //●●●応答ROエラー時ログ
-                    PELDETRONetManager.DispInvalidROErrorDialog(delegate
+                    YTSNetManager.DispInvalidROErrorDialog(delegate
                     {
                         didEnd(false);
                     });
@@ -159,7 +159,7 @@ public class PennantSController : MCScreenController
             if (roID == null)
             {
                 //●●● 応答RO異常
-                PELDETRONetManager.DispInvalidROErrorDialog(delegate
+                YTSNetManager.DispInvalidROErrorDialog(delegate
                 {
                     didEnd(false);
                 });
@@ -310,7 +310,7 @@ public class PennantSController : MCScreenController
         }
         catch (System.Exception)
         {
-            PELDETROApp.SharedInstance.SetError(PELDETROApp.ErrorStateType.Fatal, null);
+            YTSApp.SharedInstance.SetError(YTSApp.ErrorStateType.Fatal, null);
             didEnd(false);
         }
 
@@ -402,7 +402,7 @@ public class PennantSController : MCScreenController
     {
 
         //bgm
-        PELDETROSoundControl.SharedInstance.PlayBGM(PELDETROSoundClip.BGM_Main,true);
+        YTSSoundControl.SharedInstance.PlayBGM(YTSSoundClip.BGM_Main,true);
        
     }
 }

@@ -8,7 +8,7 @@ namespace PELDETRO.Pennant
     {
         public PennantRequiredData(RocPennantId ro)
         {
-            this.MyID = PELDETROApp.SharedInstance.MyUser.Info.Static.PlayerId;
+            this.MyID = YTSApp.SharedInstance.MyUser.Info.Static.PlayerId;
             this.SeasonInfo = new PennantSeasonBaseInfo(ro);
 
             var info = this.SeasonInfo[PennantSeason.Now];

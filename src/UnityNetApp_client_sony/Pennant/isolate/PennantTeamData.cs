@@ -309,7 +309,7 @@ namespace PELDETRO.Pennant
             else
                 this.League = PennantLeague.A;
 
-            this.IsMyself = !this.IsNPC && this.PlayerID == PELDETROApp.SharedInstance.MyUser.Info.Static.PlayerId;
+            this.IsMyself = !this.IsNPC && this.PlayerID == YTSApp.SharedInstance.MyUser.Info.Static.PlayerId;
         }
 
         private RocPennantTeamInfo roInfo;       

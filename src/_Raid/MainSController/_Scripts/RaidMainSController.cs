@@ -1,11 +1,9 @@
 using UnityEngine;
 using System;
 using System.IO;
-using Ionic.Zlib;
 
 using PELDETRO;
 using PELDETRO.Net;
-using PELDETRO.Net.Json;
 using PELDETRO.Raid;
 
 
@@ -80,7 +78,7 @@ public class RaidMainSController : MCScreenController
 		screen.OnInit( delegate(bool bSuccess) {
 			if(bSuccess) {
 				MCUIManager.SharedInstance.UnlockBlockBegin();
-				PELDETROApp.SharedInstance.CheckDispNowMaintenanceMsg( delegate() {
+				YTSApp.SharedInstance.CheckDispNowMaintenanceMsg( delegate() {
 					MCUIManager.SharedInstance.UnlockBlockEnd();
 					
 					didEnd(true);
@@ -94,8 +92,8 @@ public class RaidMainSController : MCScreenController
 
 	public override void OnDispStart ()
 	{
-		PELDETROApp.SharedInstance.PartsAssets.ClearMemCache();
-		PELDETROSoundControl.SharedInstance.PlayBGM(PELDETROSoundClip.BGM_Main, true );
+		YTSApp.SharedInstance.PartsAssets.ClearMemCache();
+		YTSSoundControl.SharedInstance.PlayBGM(YTSSoundClip.BGM_Main, true );
 		Invoke("InitDisp", 0.1f);
 	}
 
@@ -202,7 +200,7 @@ public class RaidMainSController : MCScreenController
 		}
 		sc.OnInit( delegate(bool bSuccess) {
 			if(bSuccess) {
-				PELDETROApp.SharedInstance.CheckDispNowMaintenanceMsg( delegate() {
+				YTSApp.SharedInstance.CheckDispNowMaintenanceMsg( delegate() {
 					DestroyNowScreen();
 					m_nowScreen = sc.gameObject;
 					didLoad(true);

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using PELDETRO;
 using PELDETRO.Net;
-using PELDETRO.Net.Json;
 
 namespace PELDETRO.Raid 
 {
@@ -59,7 +58,7 @@ namespace PELDETRO.Raid
 		{
 			get 
 			{
-				var param = PELDETROParams.GetNowRaidCantrolEvent();
+				var param = YTSParams.GetNowRaidCantrolEvent();
 				if(param == null) 
 				{
 					return false;
@@ -68,7 +67,7 @@ namespace PELDETRO.Raid
 				var from_i = param.start_day;
 				var to_i   = param.end_day;
 				
-				return PELDETRONetManager.SharedInstance.IsDuringThePeriod(from_i, to_i);
+				return YTSNetManager.SharedInstance.IsDuringThePeriod(from_i, to_i);
 			}
 		}
 
@@ -77,7 +76,7 @@ namespace PELDETRO.Raid
 		{
 			get 
 			{
-				var param = PELDETROParams.GetNowRaidCantrolEvent();
+				var param = YTSParams.GetNowRaidCantrolEvent();
 				if(param == null) 
 				{
 					return false;
@@ -86,7 +85,7 @@ namespace PELDETRO.Raid
 				var from_i = param.end_day;
 				var to_i   = param.delay_day;
 				
-				return PELDETRONetManager.SharedInstance.IsDuringThePeriod(from_i, to_i);
+				return YTSNetManager.SharedInstance.IsDuringThePeriod(from_i, to_i);
 			}
 		}
 
@@ -94,7 +93,7 @@ namespace PELDETRO.Raid
 		{
 			get 
 			{
-				var situation = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocRaidSituation] as RocRaidSituation;
+				var situation = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocRaidSituation] as RocRaidSituation;
 				return (situation.RaidActive > 0);
 			}
 		}
@@ -103,7 +102,7 @@ namespace PELDETRO.Raid
 		{
 			get 
 			{
-				var situation = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocRaidSituation] as RocRaidSituation;
+				var situation = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocRaidSituation] as RocRaidSituation;
 				return (situation.RaidResult > 0);
 			}
 		}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using PELDETRO.Net;
 
 /// <summary>
 /// カード強化画面コントローラー.

@@ -2,7 +2,6 @@ using UnityEngine;
 using PELDETRO.Raid;
 using PELDETRO;
 using PELDETRO.Net;
-using SDS;
 
 /// <summary>
 /// スコアボード「試合結果」のリストアイテム用スクリプト。

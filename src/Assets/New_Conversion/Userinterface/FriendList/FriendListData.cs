@@ -19,7 +19,7 @@ public class FriendListData
 	public Mode NowMode{ get; private set; }
 
 	/// <summary>現在画面.</summary>
-	public Screen NowScreen{ get; private set; }
+	public Mode NowScreen{ get; private set; }
 
 	#endregion 変更可能な情報
 

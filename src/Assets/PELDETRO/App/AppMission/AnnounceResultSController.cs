@@ -58,7 +58,7 @@ public class AnnounceResultSController : MonoBehaviour
 
         switch ((AnnounceResultType)ro.VariousResultType)
         {
-            case AnnounceResultType.VsLeagueRankBattle:
+            case AnnounceResultType.LeagueLevel:
                 Dialog_AnnounceLeagueRankingResult.Create(ro, didClose);
                 break;
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using PELDETRO;
 
 /// <summary>
 /// ミッションミニビュー オープンゲーム表示用のプレビュー

@@ -1,5 +1,6 @@
 using UnityEngine;
 using PELDETRO;
+using PELDETRO.Raid;
 
 /// <summary>
 /// ミッションミニビュー 強化試合

@@ -1,4 +1,5 @@
 using UnityEngine;
+using PELDETRO.Raid;
 
 /// <summary>
 /// ミッションミニビュー 強化試合ポイント連動版

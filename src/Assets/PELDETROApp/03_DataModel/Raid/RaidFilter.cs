@@ -30,7 +30,7 @@ public class RaidFilter {
     public RaidInfo[] Apply(RaidInfo[] list)
     {
         var ret = ApplySort(list);
-        PELDETROApp.SharedInstance.LocalData.WriteToFile();
+        YTSApp.SharedInstance.LocalData.WriteToFile();
         return ret;
     }
 

@@ -20,7 +20,7 @@ namespace PELDETRO
 			Count = m_ro.ItemCount;
 			m_useCount = m_ro.UseCount;
 
-			Init(PELDETROParams.GetItemInfo(m_ro.ItemId));
+			Init(YTSParams.GetItemInfo(m_ro.ItemId));
 		}
 
 		public Item(int id)
@@ -34,7 +34,7 @@ namespace PELDETRO
 			Count = count;
 			m_useCount = USE_COUNT_INFINITY;
 
-			Init(PELDETROParams.GetItemInfo(id));
+			Init(YTSParams.GetItemInfo(id));
 		}
 
 		public Item(Tm_item_use_list data)
@@ -53,7 +53,7 @@ namespace PELDETRO
 			Count = ro.item_count;
 			m_useCount = USE_COUNT_INFINITY;
 
-			Init(PELDETROParams.GetItemInfo(ro.item_template_id));
+			Init(YTSParams.GetItemInfo(ro.item_template_id));
         }
 
 		public Item(RocItemGachaListItem ro)
@@ -62,7 +62,7 @@ namespace PELDETRO
             this.Count = ro.ItemCount;
             this.m_useCount = USE_COUNT_INFINITY;
 
-            this.Init(PELDETROParams.GetItemInfo(ro.ItemId));
+            this.Init(YTSParams.GetItemInfo(ro.ItemId));
 		}
 
 		protected Item() { }	// for classes derived from this class
@@ -157,7 +157,7 @@ namespace PELDETRO
 			UseType = (ItemUseType)m_data.item_use_type;
 			Category = (ItemCategory)m_data.category;
 
-			m_text = PELDETROParams.GetItemName(this.ID);
+			m_text = YTSParams.GetItemName(this.ID);
 		}
 
 

@@ -25,7 +25,7 @@ namespace PELDETRO
 			for (int i = 0; i < length2; ++i)
 				this.BonusitemList[i] = new Item(m_ro.AddedBonusItemTemplayteIdList[i], m_ro.AddedBonusItemCountList[i]);
 
-			this.m_param = PELDETROParams.GetMedalShopItemInfo(ID);
+			this.m_param = YTSParams.GetMedalShopItemInfo(ID);
 		}
 
 		public override string Name { get { return m_ro.Title; } }
@@ -82,7 +82,7 @@ namespace PELDETRO
 				if (m_param.league_level_min == 0 || m_param.league_level_max == 0)
 					return true;
 
-				int myLv = PELDETROApp.SharedInstance.MyUser.Info.Static.PennantLeagueLevel;
+				int myLv = YTSApp.SharedInstance.MyUser.Info.Static.PennantLeagueLevel;
 				return (m_param.league_level_min <= myLv && myLv <= m_param.league_level_max);
 			}
 		}
@@ -90,7 +90,7 @@ namespace PELDETRO
 		/// <summary>所有メダルを使って購入した場合、購入できる数</summary>
 		public int CanBuyMaxNum()
 		{
-			MyUserInfo user = PELDETROApp.SharedInstance.MyUser;
+			MyUserInfo user = YTSApp.SharedInstance.MyUser;
 
 			int buyinng_max = int.MaxValue;
 			if (Price != 0)
@@ -125,7 +125,7 @@ namespace PELDETRO
 
 			foreach (Item item in GainItemList)
 			{
-				Item gain_item = System.Array.Find(PELDETROApp.SharedInstance.MyUser.ItemList.List, i => i.ID == item.ID);
+				Item gain_item = System.Array.Find(YTSApp.SharedInstance.MyUser.ItemList.List, i => i.ID == item.ID);
 				int have_count = (gain_item != null) ? gain_item.Count : 0;
 
 				int max = (item.CountMax - have_count) / item.Count;

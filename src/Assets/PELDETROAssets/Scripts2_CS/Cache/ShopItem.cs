@@ -25,7 +25,7 @@ namespace PELDETRO
 			for (int i = 0; i < length2; ++i)
 				this.BonusitemList[i] = new Item(m_ro.AddedBonusItemTemplayteIdList[i], m_ro.AddedBonusItemCountList[i]);
 
-			this.m_param = PELDETROParams.GetShopItemInfo(ID);
+			this.m_param = YTSParams.GetShopItemInfo(ID);
 		}
 
 		public override string Name { get { return m_ro.Title; } }

@@ -31,7 +31,7 @@ public class StepUpGachaGainCardData
 
 	public void UpdateCardState(bool bHold)
 	{
-		State = (bHold) ? CardState.Hold : CardState.Dismantle;
+		State = (bHold) ? CardState.Hold : CardState.Redraw;
 	}
 }
 }

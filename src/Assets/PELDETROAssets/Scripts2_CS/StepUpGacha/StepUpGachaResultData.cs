@@ -56,7 +56,7 @@ namespace PELDETRO.StepUpGacha
 		private void Init()
 		{
 			if (this.resultRO != null)
-				this.gainRO = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocGachaGainItemList] as RocGachaGainItemList;
+				this.gainRO = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocGachaGainItemList] as RocGachaGainItemList;
 
 			InitStockChangeList();
 			InitGainCardList();

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using PELDETRO;
-using YTS.DataTable;
 using PELDETRO.Net;
 
 public class Dialog_PresentBoxAutoSell : MCView {

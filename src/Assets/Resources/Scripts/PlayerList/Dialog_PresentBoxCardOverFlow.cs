@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using PELDETRO;
-using YTS.DataTable;
 
 /// <summary>
 /// カードが上限に達していて配置保管BOXへのカード配置が不可能であることを警告するダイアログです。

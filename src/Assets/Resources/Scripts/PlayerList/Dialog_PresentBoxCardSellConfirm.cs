@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using PELDETRO;
-using YTS.DataTable;
 using PELDETRO.Net;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PELDETRO;
-using YTS.DataTable;
 using PELDETRO.Net;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using PELDETRO;
-using YTS.DataTable;
 
 /// <summary>
 /// 受け取れなかったアイテムの枠に対する警告。

@@ -1,23 +1,8 @@
 using UnityEngine;
-using Card_Window = YTS.CardWindow.CardWindow;
 using PELDETRO;
-using YTS.Common;
-using YTS.PluginCommon;
-using YTS.UI;
-using YTS.Cutin_Shoot;
-using PELDETRO.Net.Cimkk;
-using YTS.AppFramework;
-using ytspt.npc;
-using YTS.Localize;
 using PELDETRO.Net;
-using Ionic.Zlib;
-using YTS.Cutin_Demo;
-using YTS.Film;
-using YTS.Cutin_Story;
 
 namespace PELDETRO.Album {
-	using TeamFilter = CardListController.FilterBelongTeam;
-	using SortCondition = SRMASortCondition;
 
     public class PlayerCardForAlbumFilter {
         Tm_players_album_card_list_list m_albumParam;

@@ -1,6 +1,6 @@
 using System;
-using NowproMC.Unity;
-using NowproMC.Unity.Net;
+using MeldavelMC.Unity;
+using MeldavelMC.Unity.Net;
 using UnityEngine;
 
 namespace PELDETRO.Net
@@ -54,7 +54,7 @@ public class CardPackLocalStorage : IDownloadingAssets
     public void CheckVersion()
     {
         CheckLocalDirectory();
-        if (PELDETROApp.SharedInstance.VersionManager.IsVersionUp(VersionType.abundle_card) == false) return;
+        if (YTSApp.SharedInstance.VersionManager.IsVersionUp(VersionType.abundle_card) == false) return;
 		
         System.IO.File.Delete(InfoFilePath);
     }
@@ -99,7 +99,7 @@ public class CardPackLocalStorage : IDownloadingAssets
             MCNetManager.SharedInstance.StartConnectGet(
                 NET_TAG,
                 MCDownloadDataType.cardpack.GetNetPriority(),
-                PELDETROApp.SharedInstance.VersionManager.GetAccessURL(VersionType.abundle_card) + "0_v_v_0.dat",
+                YTSApp.SharedInstance.VersionManager.GetAccessURL(VersionType.abundle_card) + "0_v_v_0.dat",
                 MCDownloadDataType.cardpack.ToString(),
                 (MCNetConnection con) => {
                     if(con.IsError){
@@ -115,14 +115,14 @@ public class CardPackLocalStorage : IDownloadingAssets
                     }
                     catch (System.IO.IOException)
                     {
-                        PELDETROApp.SharedInstance.SetError(PELDETROApp.ErrorStateType.LackOfLocalStorage, null);
+                        YTSApp.SharedInstance.SetError(YTSApp.ErrorStateType.LackOfLocalStorage, null);
                         return;
                     }
                     catch (Exception)
                     {
                         Debug.LogError("[CardPack] ERROR : Download local list");
                         System.IO.File.Delete(InfoFilePath);
-                        PELDETROApp.SharedInstance.SetError(PELDETROApp.ErrorStateType.Fatal, null);
+                        YTSApp.SharedInstance.SetError(YTSApp.ErrorStateType.Fatal, null);
                         return;
                     }
                     EndProc(true);
@@ -189,7 +189,7 @@ public class CardPackLocalStorage : IDownloadingAssets
     private void DownloadPackData(DownloadingProgessData progressData)
     {
         m_downloadCount = 0;
-        string baseURL = PELDETROApp.SharedInstance.VersionManager.GetAccessURL(VersionType.abundle_card);
+        string baseURL = YTSApp.SharedInstance.VersionManager.GetAccessURL(VersionType.abundle_card);
         
         foreach (var item in m_infoList.Items)
         {
@@ -233,7 +233,7 @@ public class CardPackLocalStorage : IDownloadingAssets
             {
                 Debug.LogError("[CardPack] ERROR : Download Pack Data ID " + info.ID.ToString());
                 MCNetManager.SharedInstance.StopForTag(NET_TAG);
-                PELDETROApp.SharedInstance.SetError(e.GetType() == typeof(System.IO.IOException) ? PELDETROApp.ErrorStateType.LackOfLocalStorage : PELDETROApp.ErrorStateType.Fatal, null);
+                YTSApp.SharedInstance.SetError(e.GetType() == typeof(System.IO.IOException) ? YTSApp.ErrorStateType.LackOfLocalStorage : YTSApp.ErrorStateType.Fatal, null);
                 EndProc(false);
 				return;
             }

@@ -64,7 +64,7 @@ namespace PELDETRO.Net
             {
                 foreach (var i in ResTypeList)
                 {
-                    if (i != SecretScout.ResultType.SCOUT_MSG_TYPE_05)
+                    if (i != SecretScout.ResultType.Fail)
                     {
                         return false;
                     }
@@ -90,7 +90,7 @@ namespace PELDETRO.Net
                 int num = 0;
                 foreach (var i in ResTypeList)
                 {
-                    if (i != SecretScout.ResultType.SCOUT_MSG_TYPE_05)
+                    if (i != SecretScout.ResultType.Fail)
                     {
                         ++num;
                     }

@@ -121,7 +121,7 @@ namespace PELDETRO
 		}
 
 		/// <summary>プレゼントがもらえるかどうか調べる.</summary>
-		public bool IsCanReceiptItem( PELDETRO.PresentItem present )
+		public bool IsCanReceiptItem( global::PresentItem present )
 		{
 			// スカウトチケット.
 			Item item		= present.GetItemInfo();

@@ -102,10 +102,10 @@ namespace PELDETRO.BurstChallenge
 		/// <summary>
 		/// コンストラクタ
 		/// </summary>
-		public BurstChallengeData(PELDETROScene bootScene, OwnPlayerCard target, int now, int max)
+		public BurstChallengeData(YTSScene bootScene, OwnPlayerCard target, int now, int max)
 		{
 			// 起動方法
-			IsBootFromMission = (bootScene == PELDETROScene.Mission);
+			IsBootFromMission = (bootScene == YTSScene.Mission);
 
 			// チケット初期化
 			IsUseTicket = false;
@@ -127,12 +127,12 @@ namespace PELDETRO.BurstChallenge
 			UseYCPoint = GetUseYCValue();
 
 			// チケットの消費数量
-			Tm_challenge_use_item_control_list itemControl = PELDETRO.Net.PELDETROParams.GetChallengeUseItemControl(TargetPlayerInfo.RarityRaw, Count);
+			Tm_challenge_use_item_control_list itemControl = PELDETRO.Net.YTSParams.GetChallengeUseItemControl(TargetPlayerInfo.RarityRaw, Count);
 			UseTicketValue = (itemControl != null) ? itemControl.count : -1;
 			IsValidUseTicket = (UseTicketValue == -1) ? false : true;
 
 			// チケットの所持数
-			int priceOfTotal = PELDETROApp.SharedInstance.MyUser.Info.Static.SpecialCoachingTicketCount;
+			int priceOfTotal = YTSApp.SharedInstance.MyUser.Info.Static.SpecialCoachingTicketCount;
 			int priceOfUseForMission = GetParticipationTicketValue();
 			HaveNowTicketValue = priceOfTotal - priceOfUseForMission;
 			IsEnoughTicket = IsValidUseTicket ? (HaveNowTicketValue >= UseTicketValue) : false;
@@ -216,20 +216,20 @@ namespace PELDETRO.BurstChallenge
 						if (IsBootFromMission)
 						{
 							sc.InitFromMission(TargetPlayerInfo);
-							PELDETROScreenNavigator.SharedInstance
+							YTSScreenNavigator.SharedInstance
 								.GoToSceneBurstChallenge(
 									sc,
-									callback => { PELDETROScreenNavigator.SharedInstance.GoToSceneMission(true, callback); });
+									callback => { YTSScreenNavigator.SharedInstance.GoToSceneMission(true, callback); });
 						}
 						else
 						{
 							sc.InitFromBurstMain(TargetPlayerInfo, Count, MAX_CHALLENGE_COUNT);
-							PELDETROScreenNavigator.SharedInstance
+							YTSScreenNavigator.SharedInstance
 								.GoToSceneBurstChallenge(
 									sc,
 									callback =>
 									{
-										PELDETROScreenNavigator.SharedInstance
+										YTSScreenNavigator.SharedInstance
 											.GoToSceneBurstMain(callback, PELDETRO.Burst.BurstMainScreen.Mode.Top);
 									});
 						}
@@ -246,7 +246,7 @@ namespace PELDETRO.BurstChallenge
 				// ROが空になる事が稀にあり、起きた場合はエラーダイアログを表示
 				if (data == null)
 				{
-					PELDETRONetManager.DispInvalidROErrorDialog(() =>
+					YTSNetManager.DispInvalidROErrorDialog(() =>
 						{
 							didEnd.Invoke(false);
 						});
@@ -314,16 +314,16 @@ namespace PELDETRO.BurstChallenge
 			}
 
 			// 期間外の場合は再起動
-			Tm_ab_explosion_control_list next = PELDETROParams.GetNowAbExplosionControl();
+			Tm_ab_explosion_control_list next = YTSParams.GetNowAbExplosionControl();
 			if (next == null)
 			{
 				CommonDialogFactory
 					.CreateSystemWithClose()
-					.Init(Localization.instance["BURST_CHALLENGE_ERROR_OUT_OF_TERM"], () => { PELDETROApp.SharedInstance.Reboot(); });
+					.Init(Localization.instance["BURST_CHALLENGE_ERROR_OUT_OF_TERM"], () => { YTSApp.SharedInstance.Reboot(); });
 				return null;
 			}
 
-			Tm_challenge_cost_control_list ret = PELDETROParams.GetChallnegeCostControl(next.ab_explosion_id, Count);
+			Tm_challenge_cost_control_list ret = YTSParams.GetChallnegeCostControl(next.ab_explosion_id, Count);
 			if (ret == null)
 			{
 				return null;

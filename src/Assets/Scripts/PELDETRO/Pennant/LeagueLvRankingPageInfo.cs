@@ -31,9 +31,9 @@ namespace PELDETRO.Pennant {
 					return;
 				}
 
-				PELDETRO.Net.RocPennantRankingInfoList ro = PELDETRONetManager.SharedInstance.NetCaches[PELDETRO.Net.ServerClassCode.RocPennantRankingInfoList] as PELDETRO.Net.RocPennantRankingInfoList;
+				PELDETRO.Net.RocPennantRankingInfoList ro = YTSNetManager.SharedInstance.NetCaches[PELDETRO.Net.ServerClassCode.RocPennantRankingInfoList] as PELDETRO.Net.RocPennantRankingInfoList;
 				if( ro == null ) {
-					PELDETRONetManager.DispInvalidROErrorDialog(delegate{ didLoad(false, false); });
+					YTSNetManager.DispInvalidROErrorDialog(delegate{ didLoad(false, false); });
 					return;
 				}
 

@@ -101,7 +101,7 @@ namespace PELDETRO.Pennant {
 				}
 
 				//取得したら情報を閉じて再接続をしてみる。ここの時点で、存在チェックを行って上げないとネットワークが発生してしまう。
-				PELDETRO.Net.RocPennantRankingInfoList ro = PELDETRONetManager.SharedInstance.NetCaches[PELDETRO.Net.ServerClassCode.RocPennantRankingInfoList] as PELDETRO.Net.RocPennantRankingInfoList;
+				PELDETRO.Net.RocPennantRankingInfoList ro = YTSNetManager.SharedInstance.NetCaches[PELDETRO.Net.ServerClassCode.RocPennantRankingInfoList] as PELDETRO.Net.RocPennantRankingInfoList;
 				if (!ro.PennantRankingInfoList.Any(i => i.PlayerId == pid)) {
 					DispNotFound();
 					return;

@@ -37,7 +37,7 @@ public class BurstChallengeSController : MCScreenController
 	/// </summary>
 	public void InitFromMission(OwnPlayerCard target)
 	{
-		CreateCommonData(PELDETROScene.Mission, target);
+		CreateCommonData(YTSScene.Mission, target);
 	}
 
 	/// <summary>
@@ -45,7 +45,7 @@ public class BurstChallengeSController : MCScreenController
 	/// </summary>
 	public void InitFromBurstMain(OwnPlayerCard target, int nowCount, int maxCount)
 	{
-		CreateCommonData(PELDETROScene.BurstMain, target, nowCount, maxCount);
+		CreateCommonData(YTSScene.BurstMain, target, nowCount, maxCount);
 	}
 
 	/// <summary>
@@ -55,7 +55,7 @@ public class BurstChallengeSController : MCScreenController
 	/// <param name="target">編成に使う選手の情報.</param>
 	/// <param name="now">現在の催眠回数.</param>
 	/// <param name="max">催眠回数の上限値.</param>
-	private void CreateCommonData(PELDETROScene bootScene, OwnPlayerCard target, int now = 1, int max = 5)
+	private void CreateCommonData(YTSScene bootScene, OwnPlayerCard target, int now = 1, int max = 5)
 	{
 		commonData = new BurstChallengeData(bootScene, target, now, max);
 		commonData.GoNextScreenEvent += GoNextScreen;
@@ -88,11 +88,11 @@ public class BurstChallengeSController : MCScreenController
 	public override void OnInit(Action<bool> didEnd)
 	{
 		// 編成時に選手の画像再取得が必要な場合があるため、メモリキャッシュクリア
-		PELDETROApp.SharedInstance.PartsAssets
+		YTSApp.SharedInstance.PartsAssets
 			.ClearMemCache();
 
 		// 利用するアセットをロードする
-		PELDETROApp.SharedInstance.PartsAssets
+		YTSApp.SharedInstance.PartsAssets
 			.LoadAtlas(PartsAssetBundleType.BurstChallenge, (bool bError) => { didEnd(!bError); });
 	}
 
@@ -106,7 +106,7 @@ public class BurstChallengeSController : MCScreenController
 	public override void OnDispStart()
 	{
 		// BGM再生
-		PELDETROSoundControl.SharedInstance.PlayBGM(PELDETROSoundClip.BGM_Main, true);
+		YTSSoundControl.SharedInstance.PlayBGM(YTSSoundClip.BGM_Main, true);
 
 		// 見下ろしはこのタイミングで非表示にする.
 		Dock.SharedInstance.IsVisible = false;

@@ -1,5 +1,4 @@
 using System;
-using FlatBuffers;
 using PELDETRO.Net;
 
 namespace PELDETRO.MyPage

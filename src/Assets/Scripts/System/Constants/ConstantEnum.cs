@@ -93,6 +93,8 @@ namespace PELDETRO
         ThirdBase,
         Shortstop,
         OutFielder,
+        /// <summary>未定（キレを持たない）</summary>
+        Undefined = -1,
     }
 
     /// <summary>カードに表示するレア度</summary>
@@ -664,21 +666,6 @@ namespace PELDETRO
         Fielder = 1,// 野手
         Pitcher = 2,// 投手
     };
-
-    /// <summary>
-    /// カードカテゴリ
-    /// ※未使用
-    /// </summary>
-    public enum TeamColorCategory {
-        /// <summary>特殊</summary>
-        Special,
-        /// <summary>共通</summary>
-        Common,
-        /// <summary>野手</summary>
-        Fielder,
-        /// <summary>投手</summary>
-        Pitcher,
-    }
 
     public enum TeamID
     {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using PELDETRO;
 using PELDETRO.Raid;
-using YTS.Extension;
 
 public class View_ListItem_RaidInfo : YTSView {
 	// 外部からセットする

@@ -39,7 +39,7 @@ public class SNSSController : MCScreenController
 	/// 画面開始処理.
 	/// </summary>
 	public override void OnDispStart () {
-		YTSSoundControl.SharedInstance.PlayBGM(YTSSoundClip.BGM_Main, isLoop:true);
+		YTSSoundControl.SharedInstance.PlayBGM(YTSSoundClip.BGM_Main, bLoop:true);
 		MCUIManager.CreateChild(gameObject, Resources.Load("_SNS/Screen_SNS_Top", typeof(GameObject)) as GameObject);
 	}
 }

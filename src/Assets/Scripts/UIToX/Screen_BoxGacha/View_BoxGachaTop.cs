@@ -52,9 +52,9 @@ public class View_BoxGachaTop : MCView
 	/// </summary>
 	protected override void OnDestroy()
 	{
-		if (PELDETRONetManager.SharedInstance != null)
+		if (YTSNetManager.SharedInstance != null)
 		{
-			PELDETRONetManager.SharedInstance.WillConnectStartNetCommandEvent -= WillConnectStartNetCommand;
+			YTSNetManager.SharedInstance.WillConnectStartNetCommandEvent -= WillConnectStartNetCommand;
 		}
 		base.OnDestroy();
 	}
@@ -65,7 +65,7 @@ public class View_BoxGachaTop : MCView
 	private void Awake()
 	{
 		SharedInstance = this;
-		PELDETRONetManager.SharedInstance.WillConnectStartNetCommandEvent += WillConnectStartNetCommand;
+		YTSNetManager.SharedInstance.WillConnectStartNetCommandEvent += WillConnectStartNetCommand;
 	}
 
 	/// <summary>
@@ -139,7 +139,7 @@ public class View_BoxGachaTop : MCView
 	/// </summary>
 	private void AddItemStockLeader()
 	{
-		List<Tm_box_gacha_get_special_card_list_0_list> list = new List<Tm_box_gacha_get_special_card_list_0_list>(PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_box_gacha_get_special_card_list_0>().items);
+		List<Tm_box_gacha_get_special_card_list_0_list> list = new List<Tm_box_gacha_get_special_card_list_0_list>(YTSApp.SharedInstance.ParamManager.GetParam<Tm_box_gacha_get_special_card_list_0>().items);
 		list.Sort((Tm_box_gacha_get_special_card_list_0_list i, Tm_box_gacha_get_special_card_list_0_list j) =>
 		{
 			return i.view_priority - j.view_priority;
@@ -240,7 +240,7 @@ public class View_BoxGachaTop : MCView
 	/// </summary>
 	private void DownloadImg(string url)
 	{
-		PELDETRONetConnectInfo send = new PELDETRONetConnectInfo(url, d =>
+		YTSNetConnectInfo send = new YTSNetConnectInfo(url, d =>
 		{
 			if (IsDestroyed)
 			{
@@ -327,7 +327,7 @@ public class View_BoxGachaTop : MCView
 	/// </summary>
 	public void DidTapGacha(int version, int gacha_id, int price)
 	{
-		var player = PELDETROApp.SharedInstance.MyUser.Info;
+		var player = YTSApp.SharedInstance.MyUser.Info;
 		GameObject obj = MCUIManager.CreateChild(null, Resources.Load("_BoxGacha/Dialog_BoxGachaConfiguration") as GameObject);
 		obj.AddComponent<Dialog_BoxGachaConfiguration>().Init(player.Static.Ep, player.Static.Ep - price, () =>
 		{

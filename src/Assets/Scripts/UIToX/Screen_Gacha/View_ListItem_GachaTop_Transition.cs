@@ -12,7 +12,7 @@ public class View_Listitem_GachaTop_Transition : MCView
 	{
 		IsEnableButton = false;
 
-		PELDETROScreenNavigator.SharedInstance.GoToSceneScout((bool bSuccess) =>
+		YTSScreenNavigator.SharedInstance.GoToSceneScout((bool bSuccess) =>
 		{
 			if (!bSuccess)
 			{
@@ -26,12 +26,12 @@ public class View_Listitem_GachaTop_Transition : MCView
 	/// </summary>
 	private void DidTapBoxGacha()
 	{
-		var ce = PELDETRO.Net.PELDETROParams.GetNowRaidCantrolEvent();
+		var ce = PELDETRO.Net.YTSParams.GetNowRaidCantrolEvent();
 		if (ce == null)
 		{
 			IsEnableButton = false;
 
-			PELDETROScreenNavigator.SharedInstance.GoToSceneMypage((bool bSuccess) =>
+			YTSScreenNavigator.SharedInstance.GoToSceneMypage((bool bSuccess) =>
 			{
 				if (!bSuccess)
 				{
@@ -43,7 +43,7 @@ public class View_Listitem_GachaTop_Transition : MCView
 		{
 			IsEnableButton = false;
 
-			PELDETROScreenNavigator.SharedInstance.GoToSceneBoxGacha((bool bSuccess) =>
+			YTSScreenNavigator.SharedInstance.GoToSceneBoxGacha((bool bSuccess) =>
 			{
 				if (!bSuccess)
 				{
@@ -60,7 +60,7 @@ public class View_Listitem_GachaTop_Transition : MCView
 	{
 		IsEnableButton = false;
 
-		PELDETROScreenNavigator.SharedInstance.GoToSceneStepUpGacha((bSuccess, bErrorExpired) =>
+		YTSScreenNavigator.SharedInstance.GoToSceneStepUpGacha((bSuccess, bErrorExpired) =>
 		{
 			if (!bSuccess)
 			{

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using PELDETRO.Net;
 
 public class View_MissionSelect : MCView
 {

@@ -47,7 +47,7 @@ public class Screen_SkillMixConfirm : MCView
         beforeSkillCardBar.SetEnableCardSeason ();
 
         // 下段が変化前のスキル
-        if (m_commonData.NowMode == SkillMixData.Mode.Grant) {
+        if (m_commonData.NowMode == SkillMixData.Mode.SkillGrant) {
             PELDETRO.Skill srcSkill = m_commonData.TargetSubCard.SkillList.GetSkillById (m_commonData.TargetSkillId);
 
             var skillListItem = List.CreateItem (SkillListItemPrefab).GetComponent<ListItem_SkillSlot> ();
@@ -67,7 +67,7 @@ public class Screen_SkillMixConfirm : MCView
             var card = m_commonData.TargetSubCard;
             var skill = card.SkillList.GetSkillById (m_commonData.TargetSkillId);
 
-            if (m_commonData.NowMode == SkillMixData.Mode.Grant) {
+            if (m_commonData.NowMode == SkillMixData.Mode.SkillGrant) {
                 okCancelButton.OKButtonlabel.text = Localization.instance ["SKILLMIX_BUTTON_0"];
 
                 needYp = SkillMixHelper.GetPriceSkillGrant (skill.Rank, skill.Level);
@@ -97,7 +97,7 @@ public class Screen_SkillMixConfirm : MCView
 
     void InitDispLocalizeText (SkillMixData.Mode mode)
     {
-        if (mode == SkillMixData.Mode.Grant) {
+        if (mode == SkillMixData.Mode.SkillGrant) {
             Labels ["PGM_TitleText0"].text = Localization.instance ["SKILLMIX_CONFIRM_GRANT_0"];
             Labels ["PGM_TitleText1"].text = Localization.instance ["SKILLMIX_CONFIRM_GRANT_1"];
         } else {
@@ -233,7 +233,7 @@ public class Screen_SkillMixConfirm : MCView
     /// </summary>
     void DidTapDialogOk ()
     {
-        if (m_commonData.NowMode == SkillMixData.Mode.Grant) {
+        if (m_commonData.NowMode == SkillMixData.Mode.SkillGrant) {
             CallReqApiInheritSkill ();
         } else {
             CallReqApiUpgradeSkill ();

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using PELDETRO;
 using PELDETRO.Net;
+using AnnounceResult = PELDETRO.AnnounceResult;
 
 public class Dialog_AnnounceWorkoutRankingResult : YTSView {
 	public static Dialog_AnnounceWorkoutRankingResult Create( RocVariousResultInfoOt ro, Action didClose )

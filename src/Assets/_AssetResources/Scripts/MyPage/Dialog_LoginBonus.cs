@@ -20,7 +20,7 @@ public class Dialog_LoginBonus : MCView
 
 		m_atlas = Sprites[ "ItemIcon" ].atlas;
 	}
-	public void ViewCreate( RocLoginBonusItem info, bool bNext )
+	public void ViewCreate( RocLoginBonusItem info, bool bNext = false )
 	{
 		m_info = info;
 		Item item = new Item( m_info.ItemTemplateId, m_info.ItemCount );

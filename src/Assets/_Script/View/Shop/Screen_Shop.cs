@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using PELDETRO;
-using YTS.FirstDesRoot;
 using PELDETRO.Net;
 using MeldavelMC.Unity.IO;
 

@@ -6,8 +6,6 @@ using UnityEngine;
 using MeldavelMC.Unity;
 using MeldavelMC.Unity.Net;
 using PELDETRO;
-using YTS.Supervisor;
-using YTS.CardSkill;
 using PELDETRO.Net;
 
 public class ShopData

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using MeldavelMC.Unity.IO;
 using System;
-using YTS.CardSkill;
-using YTS.Supervisor;
 using PELDETRO.Net;
 
 public class ShopSController : MCScreenController

@@ -9,7 +9,7 @@ namespace PELDETRO.StepUpGacha
 		{
 			InitInternalLabel();
 			
-			int yc = PELDETROApp.SharedInstance.MyUser.Info.Static.Yc;
+			int yc = YTSApp.SharedInstance.MyUser.Info.Static.Yc;
 			Labels["PGM_Before"].text = yc.ToString();
 			Labels["PGM_After"].text = (yc - data.UseYC).ToString();
 		}

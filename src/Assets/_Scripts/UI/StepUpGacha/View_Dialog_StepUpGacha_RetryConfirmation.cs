@@ -41,7 +41,7 @@ namespace PELDETRO.StepUpGacha
 			
 			Labels["PGM_RetryNum"].text = redrawNum.ToString();
 
-			int yc = PELDETROApp.SharedInstance.MyUser.Info.Static.Yc;
+			int yc = YTSApp.SharedInstance.MyUser.Info.Static.Yc;
 			if (Labels.ContainsKey("PGM_Before"))
 			{
 				Labels["PGM_Before"].text = yc.ToString();

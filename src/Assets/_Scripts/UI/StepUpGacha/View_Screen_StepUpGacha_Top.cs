@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using PELDETRO.Net;
 
 
 namespace PELDETRO.StepUpGacha
@@ -21,7 +22,7 @@ namespace PELDETRO.StepUpGacha
 
 			stockList = new List<GameObject>();
 
-			PELDETRONetManager.SharedInstance.WillConnectStartNetCommandEvent += WillConnectStartNetCommand;
+			YTSNetManager.SharedInstance.WillConnectStartNetCommandEvent += WillConnectStartNetCommand;
 
 			viewHUD = GameObject.FindObjectOfType(typeof(View_StepUpGacha_HUD)) as View_StepUpGacha_HUD;
 
@@ -31,9 +32,9 @@ namespace PELDETRO.StepUpGacha
 
 		protected override void OnDestroy()
 		{
-			if (PELDETRONetManager.SharedInstance != null)
+			if (YTSNetManager.SharedInstance != null)
 			{
-				PELDETRONetManager.SharedInstance.WillConnectStartNetCommandEvent -= WillConnectStartNetCommand;
+				YTSNetManager.SharedInstance.WillConnectStartNetCommandEvent -= WillConnectStartNetCommand;
 			}
 			if (screenData != null)
 			{
@@ -193,7 +194,7 @@ namespace PELDETRO.StepUpGacha
 			{
 				var logView = BodyList.CreateItem(res).GetComponent<View_ListItem_ScoutCard>();
 				logView.Init(winner, (callback) => {
-					PELDETROScreenNavigator.SharedInstance.GoToSceneStepUpGacha(data.ID, (bSuccess, bExpired) => {
+					YTSScreenNavigator.SharedInstance.GoToSceneStepUpGacha(data.ID, (bSuccess, bExpired) => {
 						callback(bSuccess);
 					});
 				});

@@ -40,7 +40,7 @@ namespace PELDETRO.StepUpGacha
 
 		public void Init(string url)
 		{
-			var acon = new PELDETRO.Net.PELDETRONetConnectInfo(url, (con) => {
+			var acon = new PELDETRO.Net.YTSNetConnectInfo(url, (con) => {
 				if (IsDestroyed)
 				{
 					return;

@@ -28,7 +28,7 @@ public class Dialog_SkillMixCheck : MCView {
 
     private void InitDispLocalizeText(SkillMixData.Mode mode) {
         string prefix = string.Empty;
-        if (mode == SkillMixData.Mode.Get) {
+        if (mode == SkillMixData.Mode.SkillGrant) {
             Labels["PGM_OKButtonLabel"].text = Localization.instance["SKILLMIX_BUTTON_0"];
             prefix = "SKILLMIX_DIALOG_GRANT_";
         }

@@ -56,7 +56,7 @@ public class SecretaryWishSController : MCScreenController
         commonData.DidChangeCategory += ChangeCategory;
 
         // 全リスト取得
-        if (SecretaryWishHelper.CurrentQuestProgress == QuestProgress.None)
+        if (SecretaryWishHelper.CurrentQuestProgress == QuestProgress.Introduction)
         {
             SecretaryWishHelper.RequestUpdateProgress(isSuccess =>
             {
@@ -99,12 +99,12 @@ public class SecretaryWishSController : MCScreenController
         {
             bool isSuccess = !(IsDestroyed || res.IsError);
             if (isSuccess
-                && req.list_type == (int)QuestType.Event)
+                && req.list_type == (int)QuestCategory.Event)
             {
-                var eventList = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocGetQuestList] as RocGetQuestList;
+                var eventList = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocGetQuestList] as RocGetQuestList;
                 if (eventList == null)
                 {
-                    PELDETRONetManager.DispInvalidROErrorDialog(() =>
+                    YTSNetManager.DispInvalidROErrorDialog(() =>
                     {
                         didEnd(false);
                     });

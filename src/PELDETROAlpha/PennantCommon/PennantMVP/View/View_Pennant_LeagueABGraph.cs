@@ -1,8 +1,9 @@
+using PELDETRO;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-public class View_Pennant_LeagueABGraph : PELDETROView
+public class View_Pennant_LeagueABGraph : YTSView
 {
 	const int MaxNodeNum = 6;
 

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using PELDETRO.PennantResult;
 
-public class View_Pennant_LeagueABRanking : PELDETROView
+public class View_Pennant_LeagueABRanking : YTSView
 {
     public UIList indexList;
     public GameObject listitemIndexTitle;

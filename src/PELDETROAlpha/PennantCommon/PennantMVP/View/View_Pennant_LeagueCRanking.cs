@@ -32,7 +32,7 @@ public class View_Pennant_LeagueCRanking : MCView
         ListItem_Pennant_RankingListSortIndex itemTitleIndex = indexList.CreateItem(listitemIndexTitle).gameObject.GetComponent<ListItem_Pennant_RankingListSortIndex>();
         itemTitleIndex.Init(DidTapSort);
 
-        if (mode == LeagueRankingDispMode.Normal)
+        if (mode == LeagueRankingDispMode.Ranking)
         {           
             ListItem_Pennant_RankingListSortIndex itemTitle = rankingList.CreateItem(listitemRankingTitle).gameObject.GetComponent<ListItem_Pennant_RankingListSortIndex>();
             itemTitle.Init(DidTapSort);
@@ -71,7 +71,7 @@ public class View_Pennant_LeagueCRanking : MCView
             itemIndex.ChangeColor(chengIndex);
             itemIndex.InitDisp(screenData, record);
 
-            if (mode == LeagueRankingDispMode.Normal)
+            if (mode == LeagueRankingDispMode.Ranking)
             {
                 View_ListItem_PennantTeamSort item = rankingList.CreateItem(listitemRankingContents).gameObject.GetComponent<View_ListItem_PennantTeamSort>();
                 item.ChangeColor(chengIndex);

@@ -159,6 +159,6 @@ public class View_StepUpGacha_EffectStart : MonoBehaviour {
 
 	private void CutInStepUpSE()
 	{
-		PELDETROSoundControl.SharedInstance.PlaySE(PELDETROSoundClip.SE_StepUp, false);
+		YTSSoundControl.SharedInstance.PlaySE(YTSSoundClip.SE_StepUp, false);
 	}
 }

@@ -31,8 +31,8 @@ namespace PELDETRO.StepUpGacha
 		/// </summary>
 		protected override void OnDestroy()
 		{
-			if (PELDETRONetManager.SharedInstance != null) {
-				PELDETRONetManager.SharedInstance.NetCaches.Clear(ServerClassCode.RocStepGachaRedrawDraw);
+			if (YTSNetManager.SharedInstance != null) {
+				YTSNetManager.SharedInstance.NetCaches.Clear(ServerClassCode.RocStepGachaRedrawDraw);
 			}
 			if (Dock.SharedInstance != null) {
 				Dock.SharedInstance.IsVisible = true;
@@ -102,7 +102,7 @@ namespace PELDETRO.StepUpGacha
 		private IEnumerator DispEffect()
 		{
 			// キャッシュをクリア.
-			PELDETROApp.SharedInstance.CardAssets.ClearMemCache(false);
+			YTSApp.SharedInstance.CardAssets.ClearMemCache(false);
 			yield return Resources.UnloadUnusedAssets();
 			GC.Collect();
 			yield return null;
@@ -286,8 +286,8 @@ namespace PELDETRO.StepUpGacha
 			ItemGachaData.GachaCategory gachaCategory = ItemGachaData.GachaCategory.StepUpGacha;
 			NetCommand command = currentData.IsBoxGacha ? NetCommand.REQ_API_ITEMGACHA_EXEC : NetCommand.REQ_API_ITEMGACHA_EXEC_STEP_UP;
 			MissionHelper.DispItemGacha(gameObject, command, gachaCategory, false, delegate(bool bExecItemGacha) {
-				if (PELDETRONetManager.SharedInstance != null) {
-					PELDETRONetManager.SharedInstance.NetCaches.Clear(ServerClassCode.RocItemGachaExecDrawLots);
+				if (YTSNetManager.SharedInstance != null) {
+					YTSNetManager.SharedInstance.NetCaches.Clear(ServerClassCode.RocItemGachaExecDrawLots);
 				}
 			});
 		}
@@ -305,7 +305,7 @@ namespace PELDETRO.StepUpGacha
 				this.screenData.UpdateGachaList(currentData.ID, (bool bSuccess) => {
 					if (this.screenData.IsNothingGachaData) {
 						CommonDialogFactory.CreateSystemErrorWithClose().Init(Localization.instance["STEPUP_GACHA_ERROR_INVALID_ALL"], () => {
-							PELDETROScreenNavigator.SharedInstance.GoToSceneMypage(delegate(bool bSuccess2) {});
+							YTSScreenNavigator.SharedInstance.GoToSceneMypage(delegate(bool bSuccess2) {});
 						});
 						return;
 					} else if (!bSuccess) {
@@ -398,7 +398,7 @@ namespace PELDETRO.StepUpGacha
 			this.screenData.UpdateGachaList(currentData.ID, (bool bSuccess) => {
 				if (this.screenData.IsNothingGachaData) {
 					CommonDialogFactory.CreateSystemErrorWithClose().Init(Localization.instance["STEPUP_GACHA_ERROR_INVALID_ALL"], () => {
-						PELDETROScreenNavigator.SharedInstance.GoToSceneMypage(delegate(bool bSuccess2) {});
+						YTSScreenNavigator.SharedInstance.GoToSceneMypage(delegate(bool bSuccess2) {});
 					});
 					return;
 				} else if (!bSuccess) {

@@ -1,5 +1,4 @@
 using PELDETRO.Net;
-using PELDETRO.Net.FusionProtocol;
 
 public class ScoreBoardScore
 {

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using PELDETRO.Net;
 using PELDETRO.Raid;
+using PELDETRO;
 
 public class RaidResultSController : MCScreenController, IViewReloadable
 {

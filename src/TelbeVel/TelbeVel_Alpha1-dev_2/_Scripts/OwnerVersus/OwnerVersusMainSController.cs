@@ -81,7 +81,7 @@ public class OwnerVersusMainSController : MCScreenController
             if (bSuccess)
             {
 				MCUIManager.SharedInstance.UnlockBlockBegin();
-				PELDETROApp.SharedInstance.CheckDispNowMaintenanceMsg(() =>
+				YTSApp.SharedInstance.CheckDispNowMaintenanceMsg(() =>
 				{
 					MCUIManager.SharedInstance.UnlockBlockEnd();
 					didEnd(true);
@@ -100,8 +100,8 @@ public class OwnerVersusMainSController : MCScreenController
     public override void OnDispStart()
     {
         //テクスチャ周りをnoticeし直し
-        PELDETROApp.SharedInstance.PartsAssets.ClearMemCache();
-        PELDETROSoundControl.SharedInstance.PlayBGM(PELDETROSoundClip.BGM_Main, true);
+        YTSApp.SharedInstance.PartsAssets.ClearMemCache();
+        YTSSoundControl.SharedInstance.PlayBGM(YTSSoundClip.BGM_Main, true);
         
         Invoke("InitDisp", 0.1f);
     }
@@ -266,7 +266,7 @@ public class OwnerVersusMainSController : MCScreenController
         {
 			if (bSuccess)
             {
-				PELDETROApp.SharedInstance.CheckDispNowMaintenanceMsg(() =>
+				YTSApp.SharedInstance.CheckDispNowMaintenanceMsg(() =>
 				{
 		            DestroyNowScreen();
 		            m_nowScreen = sc.gameObject;

@@ -1,5 +1,3 @@
-using MC.Log;
-using MC.Net;
 using System;
 using UnityEngine;
 using PELDETRO.Net;
@@ -57,12 +55,12 @@ namespace PELDETRO.OwnerVersus
         {
             get
             {
-                var ows = PELDETROParams.GetNowEventOwnerVsControl();
+                var ows = YTSParams.GetNowEventOwnerVsControl();
                 if (ows == null)
                 {
                     return EventTermState.None;
                 }
-                if (ows.end_day <= PELDETRONetManager.SharedInstance.ServerTime)
+                if (ows.end_day <= YTSNetManager.SharedInstance.ServerTime)
                 {
                     return EventTermState.EndDelay;
                 }

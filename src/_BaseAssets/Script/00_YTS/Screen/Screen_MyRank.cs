@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using PELDETRO;
-using YTS.EscapeWeb;
+using PELDETRO.EscapeWeb;
 using PELDETRO.RankBonus;
 
 public class Screen_MyRank : YTSView

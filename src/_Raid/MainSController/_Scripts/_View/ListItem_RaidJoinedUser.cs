@@ -4,7 +4,7 @@ using PELDETRO;
 using PELDETRO.Raid;
 using PELDETRO.Net;
 
-public class ListItem_RaidJoinedUser : PELDETROView
+public class ListItem_RaidJoinedUser : YTSView
 {
 	public GameObject CardAnchor;
 
@@ -42,7 +42,7 @@ public class ListItem_RaidJoinedUser : PELDETROView
 		InitDispSprite();
 		InitDispLabel();
 
-		if(UserInfo.PlayerID == PELDETROApp.SharedInstance.MyUser.Info.Static.PlayerId)
+		if(UserInfo.PlayerID == YTSApp.SharedInstance.MyUser.Info.Static.PlayerId)
 		{
 			HideThanksButton();
 		}

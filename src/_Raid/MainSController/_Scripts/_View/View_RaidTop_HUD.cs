@@ -3,7 +3,6 @@ using System;
 
 using PELDETRO;
 using PELDETRO.Net;
-using PELDETRO.Net.Json;
 using PELDETRO.Raid;
 
 
@@ -25,7 +24,7 @@ public class View_RaidTop_HUD : MCView
 		InitInternalSprite();
 		InitInternalButton();
 		
-		UpdateDisp( PELDETROApp.SharedInstance.MyUser.Info.Static );
+		UpdateDisp( YTSApp.SharedInstance.MyUser.Info.Static );
 		RocPlayerSync.DidChangeEvent += UpdateDisp;
 	}
 

@@ -1,3 +1,4 @@
+using PELDETRO;
 using UnityEngine;
 
 using PELDETRO.Net;
@@ -30,7 +31,7 @@ public class View_RaidTop_Menu : MCView
 		SlideMenu.DidOpenCloseMoveEvent += DidChangeOpen;
 		DidChangeOpen(null, false);
 
-		var situation = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocRaidSituation] as RocRaidSituation;
+		var situation = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocRaidSituation] as RocRaidSituation;
 		if(situation != null) 
 		{
 			DidChangeRaidInfo( situation );

@@ -1,3 +1,4 @@
+using PELDETRO;
 using UnityEngine;
 using System;
 using System.Collections;
@@ -7,6 +8,7 @@ using System.Collections.Generic;
 using PELDETRO.Burst;
 using PELDETRO.Net;
 using PELDETRO.OwnerVersus;
+using RankBonus = PELDETRO.RankBonus;
 
 public class Screen_BurstMainRanking : MCView, IViewReloadable
 {

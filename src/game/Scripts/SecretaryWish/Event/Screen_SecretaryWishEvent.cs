@@ -45,11 +45,11 @@ public class Screen_SecretaryWishEvent : PELDETRO.SecretaryWish.Screen_Secretary
         InitInternal(commonData);
 
         // 秘書おねがい事
-        roQuestList = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocGetQuestList] as RocGetQuestList;
+        roQuestList = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocGetQuestList] as RocGetQuestList;
         if (roQuestList == null)
         {
             // 不正なレスポンスで表示して、ロビーへ
-            PELDETRONetManager.DispInvalidROErrorDialog(() => { });
+            YTSNetManager.DispInvalidROErrorDialog(() => { });
             return;
         }
 
@@ -232,7 +232,7 @@ public class Screen_SecretaryWishEvent : PELDETRO.SecretaryWish.Screen_Secretary
     private void UpdateAchievedFlag()
     {
         var isAchieved = IsExistAchievedQuest();
-        PELDETROApp.SharedInstance.MyUser.Info.Dynamic.UpdateFromEventRewardFlag(isAchieved);
+        YTSApp.SharedInstance.MyUser.Info.Dynamic.UpdateFromEventRewardFlag(isAchieved);
     }
 
     /// <summary>
@@ -243,11 +243,11 @@ public class Screen_SecretaryWishEvent : PELDETRO.SecretaryWish.Screen_Secretary
         foreach (var parrent in roQuestList.QuestInfoList)
         {
             // 自分自身確認
-            if (parrent.State == (int)QuestState.Completed)
+            if (parrent.State == (int)QuestState.Achieved)
             {
                 return true;
             }
-            else if (parrent.ChildQuestInfoList.Any(i => i.State == (int)QuestState.Completed))
+            else if (parrent.ChildQuestInfoList.Any(i => i.State == (int)QuestState.Achieved))
             {
                 return true;
             }
@@ -515,7 +515,7 @@ public class Screen_SecretaryWishEvent : PELDETRO.SecretaryWish.Screen_Secretary
     {
         get
         {
-            return roQuestList.QuestInfoList.Where(i => i.State != (int)QuestState.Received).ToArray();
+            return roQuestList.QuestInfoList.Where(i => i.State != (int)QuestState.ReceivedReward).ToArray();
         }
     }
 

@@ -43,7 +43,7 @@ public class Screen_SecretaryWishNormal : PELDETRO.SecretaryWish.Screen_Secretar
         InitInternal(commonData);
 
         // 秘書おねがい事
-        roQuestList = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocGetQuestList] as RocGetQuestList;
+        roQuestList = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocGetQuestList] as RocGetQuestList;
 
         UpdateDisp();
     }
@@ -276,7 +276,7 @@ public class Screen_SecretaryWishNormal : PELDETRO.SecretaryWish.Screen_Secretar
             }
 
             // 完了していない更新だけ行う
-            if (itemQuest.Data.State != QuestState.Progress)
+            if (itemQuest.Data.State != QuestState.ReceivedOrder)
             {
                 continue;
             }
@@ -300,7 +300,7 @@ public class Screen_SecretaryWishNormal : PELDETRO.SecretaryWish.Screen_Secretar
         detailDlg.Init(data);
 
         // 受注していない情報は非表示
-        if (commonData.IsPrimaryNormal && (data.State == QuestState.Progress))
+        if (commonData.IsPrimaryNormal && (data.State == QuestState.ReceivedOrder))
         {
             detailDlg.HideCloseButton();
         }
@@ -343,7 +343,7 @@ public class Screen_SecretaryWishNormal : PELDETRO.SecretaryWish.Screen_Secretar
             if (roQuestList == null)
             {
                 View_NowLoading.SharedInstance.ForceVisibleOff();
-                PELDETRONetManager.DispInvalidROErrorDialog(null);
+                YTSNetManager.DispInvalidROErrorDialog(null);
                 return;
             }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MaterialUI;
 using PELDETRO.Net;
 using PELDETRO;
 

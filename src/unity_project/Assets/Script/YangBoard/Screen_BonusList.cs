@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using PELDETRO;
-using YTS.EscapeWeb;
+using PELDETRO.EscapeWeb;
 using PELDETRO.RankBonus;
 
 

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using YTSUtil;
 using PELDETRO.Burst;
-using ExEventHandler;
 using PELDETRO.OwnerVersus;
 
 public class Dock : MCView

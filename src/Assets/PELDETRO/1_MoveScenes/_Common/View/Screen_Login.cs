@@ -1,7 +1,6 @@
 using System;
 using PELDETRO;
 using UnityEngine;
-using ExEventHandler;
 
 public class Screen_Login : MainLoginRegistView
 {

@@ -1,5 +1,5 @@
+using PELDETRO;
 using System;
-using YTSUtil;
 using UnityEngine;
 
 /// <summary>

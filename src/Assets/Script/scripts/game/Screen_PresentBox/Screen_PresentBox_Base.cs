@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using MessagePack;
 using System.Collections.Generic;
 using PELDETRO;
 using PELDETRO.Net;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class View_ListItem_OwnerVersusRecordResultMain : PELDETROView
+public class View_ListItem_OwnerVersusRecordResultMain : YTSView
 {
     /**
      * 機体カード描画位置(左).
@@ -103,7 +103,7 @@ public class View_ListItem_OwnerVersusRecordResultMain : PELDETROView
      * */
     private void InitDisp()
     {
-        PELDETRO.MyUserInfo myUser = PELDETROApp.SharedInstance.MyUser;
+        PELDETRO.MyUserInfo myUser = YTSApp.SharedInstance.MyUser;
         PELDETRO.Net.RocPlayerSync itemsSelf = myUser.Info.Static;
 
         // 対戦日時
@@ -261,14 +261,14 @@ public class View_ListItem_OwnerVersusRecordResultMain : PELDETROView
      * */
     private void DidTapMyUser()
     {
-        PELDETRO.Net.RocPlayerSync itemStatic = PELDETROApp.SharedInstance.MyUser.Info.Static;
-        PELDETROScreenNavigator.SharedInstance.GoToSceneUserPage(
+        PELDETRO.Net.RocPlayerSync itemStatic = YTSApp.SharedInstance.MyUser.Info.Static;
+        YTSScreenNavigator.SharedInstance.GoToSceneUserPage(
             itemStatic.PlayerId,
             PELDETRO.UserType.PC,
             UserPageData.Mode.Profile,
             callback =>
             {
-                PELDETROScreenNavigator.SharedInstance.GoToSceneOwnerVersus(
+                YTSScreenNavigator.SharedInstance.GoToSceneOwnerVersus(
                     callback, PELDETRO.OwnerVersus.OwnerVersusScreen.Mode.Record);
             },
             bSuccess => { });
@@ -288,13 +288,13 @@ public class View_ListItem_OwnerVersusRecordResultMain : PELDETROView
      * */
     private void DidTapTargetUser()
     {
-        PELDETROScreenNavigator.SharedInstance.GoToSceneUserPage(
+        YTSScreenNavigator.SharedInstance.GoToSceneUserPage(
             m_resultData.TargetPlayerId,
             PELDETRO.UserType.PC,
             UserPageData.Mode.Profile,
             callback =>
             {
-                PELDETROScreenNavigator.SharedInstance.GoToSceneOwnerVersus(
+                YTSScreenNavigator.SharedInstance.GoToSceneOwnerVersus(
                     callback, PELDETRO.OwnerVersus.OwnerVersusScreen.Mode.Record);
             },
             bSuccess => { });

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class View_ListItem_OwnerVersusRecordResultScore : PELDETROView
+public class View_ListItem_OwnerVersusRecordResultScore : YTSView
 {
     #region class method
 
@@ -60,7 +60,7 @@ public class View_ListItem_OwnerVersusRecordResultScore : PELDETROView
      * */
     private void InitDisp()
     {
-        PELDETRO.Net.RocPlayerSync playerSync = PELDETROApp.SharedInstance.MyUser.Info.Static;
+        PELDETRO.Net.RocPlayerSync playerSync = YTSApp.SharedInstance.MyUser.Info.Static;
         // 自分の情報
         SFLabels["PGM_TeamName1"].Text = playerSync.TeamName;
         SFLabels["PGM_OwnerName1"].Text = playerSync.OwnerName;
@@ -88,14 +88,14 @@ public class View_ListItem_OwnerVersusRecordResultScore : PELDETROView
 
     private void DidTapUser1()
     {
-        PELDETRO.Net.RocPlayerSync itemStatic = PELDETROApp.SharedInstance.MyUser.Info.Static;
-        PELDETROScreenNavigator.SharedInstance.GoToSceneUserPage(
+        PELDETRO.Net.RocPlayerSync itemStatic = YTSApp.SharedInstance.MyUser.Info.Static;
+        YTSScreenNavigator.SharedInstance.GoToSceneUserPage(
             itemStatic.PlayerId,
             PELDETRO.UserType.PC,
             UserPageData.Mode.Profile,
             callback =>
             {
-                PELDETROScreenNavigator.SharedInstance.GoToSceneOwnerVersus(
+                YTSScreenNavigator.SharedInstance.GoToSceneOwnerVersus(
                     callback, PELDETRO.OwnerVersus.OwnerVersusScreen.Mode.Record);
             },
             bSuccess => { });
@@ -103,13 +103,13 @@ public class View_ListItem_OwnerVersusRecordResultScore : PELDETROView
 
     private void DidTapUser2()
     {
-        PELDETROScreenNavigator.SharedInstance.GoToSceneUserPage(
+        YTSScreenNavigator.SharedInstance.GoToSceneUserPage(
             m_resultData.TargetPlayerId,
             PELDETRO.UserType.PC,
             UserPageData.Mode.Profile,
             callback =>
             {
-                PELDETROScreenNavigator.SharedInstance.GoToSceneOwnerVersus(
+                YTSScreenNavigator.SharedInstance.GoToSceneOwnerVersus(
                     callback, PELDETRO.OwnerVersus.OwnerVersusScreen.Mode.Record);
             },
             bSuccess => { });

@@ -29,7 +29,7 @@ public class OwnerVersusResultSController : MCScreenController
 
     public override void OnInit(System.Action<bool> didEnd)
     {
-        RocOwnerVsGame game = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocOwnerVsGame] as RocOwnerVsGame;
+        RocOwnerVsGame game = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocOwnerVsGame] as RocOwnerVsGame;
         m_viewType = m_commonData.ViewType;
         if (m_viewType == PELDETRO.OwnerVersus.OwnerVersusBattleData.BattleViewType.Result)
         {

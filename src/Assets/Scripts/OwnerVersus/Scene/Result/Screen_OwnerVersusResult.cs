@@ -3,16 +3,14 @@ using System.Text.RegularExpressions;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using PELDETRO;
-using FunStats;
 using PELDETRO.Net;
 using PELDETRO.OwnerVersus;
 using PELDETRO.OwnerVersus.Result;
 
 using OwnerVersusBattleData = PELDETRO.OwnerVersus.OwnerVersusBattleData;
 
-public class Screen_OwnerVersusResult : PELDETROView
+public class Screen_OwnerVersusResult : YTSView
 {
     public GameObject ViewAnchor;
     public GameObject RewardInfoAnchor;
@@ -50,11 +48,11 @@ public class Screen_OwnerVersusResult : PELDETROView
         screenData = data;
         this.viewType = viewType;
 
-        RocOwnerVsGame ro = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocOwnerVsGame] as RocOwnerVsGame;
+        RocOwnerVsGame ro = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocOwnerVsGame] as RocOwnerVsGame;
 
         if (ro == null)
         {
-            PELDETRONetManager.DispInvalidROErrorDialog(null);
+            YTSNetManager.DispInvalidROErrorDialog(null);
             return;
         }
 
@@ -272,18 +270,18 @@ public class Screen_OwnerVersusResult : PELDETROView
 
         Dock.SharedInstance.IsVisible = true;
 
-        RocOwnerVsGameInfo ro = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocOwnerVsGameInfo] as RocOwnerVsGameInfo;
+        RocOwnerVsGameInfo ro = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocOwnerVsGameInfo] as RocOwnerVsGameInfo;
 
         if (ro == null)
         {
-            PELDETRONetManager.DispInvalidROErrorDialog(() =>
+            YTSNetManager.DispInvalidROErrorDialog(() =>
             {
                 InitDispResult();
             });
             yield break;
         }
 
-        RocAdviceData roAdvice = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocAdviceData] as RocAdviceData;
+        RocAdviceData roAdvice = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocAdviceData] as RocAdviceData;
 
         ro.ResetPlayersBaseInfo(data);
 
@@ -324,11 +322,11 @@ public class Screen_OwnerVersusResult : PELDETROView
         Dock.SharedInstance.IsVisible = false;
 
 
-        RocOwnerVsGameInfo ro = PELDETRONetManager.SharedInstance.NetCaches[ServerClassCode.RocOwnerVsGameInfo] as RocOwnerVsGameInfo;
+        RocOwnerVsGameInfo ro = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocOwnerVsGameInfo] as RocOwnerVsGameInfo;
 
         if (ro == null)
         {
-            PELDETRONetManager.DispInvalidROErrorDialog(() =>
+            YTSNetManager.DispInvalidROErrorDialog(() =>
             {
                 StartCoroutine(DispScoreboard());
             });

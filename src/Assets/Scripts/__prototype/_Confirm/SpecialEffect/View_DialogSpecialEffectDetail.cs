@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using PELDETRO;
 using PELDETRO.Net;
-using YTS.Moview;
 
 public class View_DialogSpecialEffectDetail : YTSView
 {

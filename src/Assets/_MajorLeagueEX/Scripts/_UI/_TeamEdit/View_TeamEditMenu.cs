@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PELDETRO;
-using YTS.Tool;
 using PELDETRO.Net;
 
 [RequireComponent(typeof(UISlideMenu))]

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PELDETRO;
-using YTS.Tool;
 using System;
 
 // 選手表示一つ一つのスクリプト

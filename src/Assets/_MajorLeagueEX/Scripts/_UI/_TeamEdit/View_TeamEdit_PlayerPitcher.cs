@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using PELDETRO;
-using YTS.Tool;
 
 // 選手表示一つ一つのスクリプト
 public class View_TeamEdit_PlayerPitcher : View_TeamEdit_Player

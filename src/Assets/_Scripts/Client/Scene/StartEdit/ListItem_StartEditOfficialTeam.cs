@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using PELDETRO;
 
 public class ListItem_StartEditOfficialTeam : MCView
 {

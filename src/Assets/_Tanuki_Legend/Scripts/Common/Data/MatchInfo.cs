@@ -10,7 +10,7 @@ namespace PELDETRO
     /// </summary>
     public class MatchInfo
     {
-        public MatchInfo(RocPennantNocheckGame info, MatchInfoType infoType, int pennantID, int seasonNum, int eventType)
+        public MatchInfo(RocPennantNocheckGame info, MatchInfoType infoType, int pennantID, int seasonNum, int eventType = 0)
         {
             InfoType = infoType;
             EventType = eventType;

@@ -121,7 +121,7 @@ public class Dialog_TeamEdit_ChangeConfirm : MCView
 				DidTapClose();
 
 				//このモードを抜けたときに、どこに戻るか
-				TeamEditData.Mode bootMode = m_commonData.NowMode == TeamEditData.Mode.Pitcher ? TeamEditData.Mode.Pitcher : TeamEditData.Mode.Batting;
+				TeamEditData.Mode bootMode = m_commonData.NowMode == TeamEditData.Mode.Pitcher ? TeamEditData.Mode.Pitcher : TeamEditData.Mode.Fielder;
 				//今編集しているセット
 				PELDETRO.TeamSet.SetSourceType bootSetType = this.m_commonData.NowSetSourceType;
 				//力を合わせるを起動

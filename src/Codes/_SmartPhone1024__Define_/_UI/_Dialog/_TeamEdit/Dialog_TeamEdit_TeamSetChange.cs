@@ -34,7 +34,7 @@ public class Dialog_TeamEdit_TeamSetChange : MCView
 
 		m_setSourceIndex = m_commonData.NowSetSourceType.ToSourceIndex();
 
-		OrderSetInfo orderSetInfo = PELDETROApp.SharedInstance.MyUser.OrderSetInfo;
+		OrderSetInfo orderSetInfo = YTSApp.SharedInstance.MyUser.OrderSetInfo;
 		m_setTypeList[ ( int )OrderSetInfo.SetType.Main ] = orderSetInfo.GetSourceTyoeOf( OrderSetInfo.SetType.Main ).ToSourceIndex();
 		m_setTypeList[ ( int )OrderSetInfo.SetType.Raid ] = orderSetInfo.GetSourceTyoeOf( OrderSetInfo.SetType.Raid ).ToSourceIndex();
 		m_setTypeList[ ( int )OrderSetInfo.SetType.OwnerVS ] = orderSetInfo.GetSourceTyoeOf( OrderSetInfo.SetType.OwnerVS ).ToSourceIndex();
@@ -69,7 +69,7 @@ public class Dialog_TeamEdit_TeamSetChange : MCView
 		get
 		{
 			// ひとつでもチームを変更している場合はtrueにする
-			OrderSetInfo orderSetInfo = PELDETROApp.SharedInstance.MyUser.OrderSetInfo;
+			OrderSetInfo orderSetInfo = YTSApp.SharedInstance.MyUser.OrderSetInfo;
 			if( m_setTypeList[ ( int )OrderSetInfo.SetType.Main ] != orderSetInfo.GetSourceTyoeOf( OrderSetInfo.SetType.Main ).ToSourceIndex()
 				|| m_setTypeList[ ( int )OrderSetInfo.SetType.Raid ] != orderSetInfo.GetSourceTyoeOf( OrderSetInfo.SetType.Raid ).ToSourceIndex()
 				|| m_setTypeList[ ( int )OrderSetInfo.SetType.OwnerVS ] != orderSetInfo.GetSourceTyoeOf( OrderSetInfo.SetType.OwnerVS ).ToSourceIndex() )

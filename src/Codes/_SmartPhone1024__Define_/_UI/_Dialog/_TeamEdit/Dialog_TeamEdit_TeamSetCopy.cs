@@ -142,7 +142,7 @@ public class Dialog_TeamEdit_TeamSetCopy : MCView
 	/// </summary>
 	private void UpdateToServer( Action<bool> didEnd )
 	{
-		CardList cardList = PELDETROApp.SharedInstance.MyUser.CardList;
+		CardList cardList = YTSApp.SharedInstance.MyUser.CardList;
 
 		// 操作情報の反映タイミング調整用フラグ
 		m_commonData.TeamSet.IsIgnoreUpdate = true;
@@ -161,7 +161,7 @@ public class Dialog_TeamEdit_TeamSetCopy : MCView
 			}
 
 			// 成功
-			PELDETROApp.SharedInstance.MyUser.CardList.RevertEdit();
+			YTSApp.SharedInstance.MyUser.CardList.RevertEdit();
 
 			CommonDialogFactory.CreateSystemWithClose().Init(
 				Localization.instance[ "TEAMEDIT_TEAMSET_COPY_ResultMessage" ],

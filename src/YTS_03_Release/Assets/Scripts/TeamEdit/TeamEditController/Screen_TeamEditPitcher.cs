@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using PELDETRO;
 using PELDETRO.Net;
-using Util;
 
 /// <summary>
 /// ピッチャーの編成画面 

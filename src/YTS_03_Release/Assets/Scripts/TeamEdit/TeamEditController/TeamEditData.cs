@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using PELDETRO;
 using PELDETRO.Net;
-using Util;
 
 /// <summary>
 /// 編成画面の共通データ.

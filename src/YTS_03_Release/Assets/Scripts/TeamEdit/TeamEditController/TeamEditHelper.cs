@@ -1,7 +1,6 @@
 using PELDETRO;
 using PELDETRO.Net;
 using UnityEngine;
-using Util;
 
 
 public static class TeamEditHelper

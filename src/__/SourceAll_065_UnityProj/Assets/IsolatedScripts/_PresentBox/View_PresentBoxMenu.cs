@@ -1,3 +1,4 @@
+using PELDETRO;
 using UnityEngine;
 
 public class View_PresentBoxMenu : MCView

@@ -110,7 +110,7 @@ namespace PELDETRO.Net
 		//	後攻のリーダーが覚醒か
 		public bool IsBurstLastLeader { get; private set; }
 		//	先攻が自チームか
-		public bool IsMyTeamFast { get { return FastNpcFlag  == 0 && FastPlayerId == PELDETROApp.SharedInstance.MyUser.Info.Static.PlayerId; } }
+		public bool IsMyTeamFast { get { return FastNpcFlag  == 0 && FastPlayerId == YTSApp.SharedInstance.MyUser.Info.Static.PlayerId; } }
 
 		#endregion
 
@@ -304,7 +304,7 @@ namespace PELDETRO.Net
 		{
 			IsBurstFastLeader = false;
 			IsBurstLastLeader = false;
-			MyUserInfo mui = PELDETROApp.SharedInstance.MyUser;
+			MyUserInfo mui = YTSApp.SharedInstance.MyUser;
 			int pid = mui.Info.Static.PlayerId;
 			bool isBurst = mui.CardList.LeaderCard.IsBurst;
 			if (pid == FastPlayerId && FastNpcFlag == 0) {
@@ -321,7 +321,7 @@ namespace PELDETRO.Net
 		{
 			IsBurstFastLeader = false;
 			IsBurstLastLeader = false;
-			MyUserInfo mui = PELDETROApp.SharedInstance.MyUser;
+			MyUserInfo mui = YTSApp.SharedInstance.MyUser;
 			int pid = mui.Info.Static.PlayerId;
 			bool isBurst = mui.CardList.LeaderCard.IsBurst;
 			if (pid == FastPlayerId && FastNpcFlag == 0) {
@@ -337,7 +337,7 @@ namespace PELDETRO.Net
 		public void ResetFastLast()
 		{
 			int notNpcFlag = 0;
-			RocPlayerSync pSync = PELDETROApp.SharedInstance.MyUser.Info.Static;
+			RocPlayerSync pSync = YTSApp.SharedInstance.MyUser.Info.Static;
 			HomePlayerId = 0;
 			FastNpcFlag = notNpcFlag;
 			FastPlayerId = pSync.PlayerId;
@@ -397,8 +397,8 @@ namespace PELDETRO.Net
 		// チュートリアル用
 		public void UpdateTutorialDataFromTemplate_1()
 		{
-			Tm_game_control_list gameInfo = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_game_control>().items[ 0 ];
-			Tm_scoreboard_control_list scoreboardInfo = Array.Find( PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_scoreboard_control>().items,
+			Tm_game_control_list gameInfo = YTSApp.SharedInstance.ParamManager.GetParam<Tm_game_control>().items[ 0 ];
+			Tm_scoreboard_control_list scoreboardInfo = Array.Find( YTSApp.SharedInstance.ParamManager.GetParam<Tm_scoreboard_control>().items,
 																	( i ) => i.scoreboard_id == 1 );
 
 			this.UpdateTutorialDataFromTemplate( gameInfo, scoreboardInfo );
@@ -407,8 +407,8 @@ namespace PELDETRO.Net
 		// チュートリアル用
 		public void UpdateTutorialDataFromTemplate_2()
 		{
-			Tm_game_control_list gameInfo = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_game_control>().items[ 1 ];
-			Tm_scoreboard_control_list scoreboardInfo = Array.Find( PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_scoreboard_control>().items,
+			Tm_game_control_list gameInfo = YTSApp.SharedInstance.ParamManager.GetParam<Tm_game_control>().items[ 1 ];
+			Tm_scoreboard_control_list scoreboardInfo = Array.Find( YTSApp.SharedInstance.ParamManager.GetParam<Tm_scoreboard_control>().items,
 																	( i ) => i.scoreboard_id == 2 );			
 			
 			this.UpdateTutorialDataFromTemplate( gameInfo, scoreboardInfo );
@@ -420,7 +420,7 @@ namespace PELDETRO.Net
 		{
 			// 基本情報
 			bool ownTeamIsFast						= gameInfo.IsMyTeamFast;
-			RocPlayerSync mySync					= PELDETROApp.SharedInstance.MyUser.Info.Static;
+			RocPlayerSync mySync					= YTSApp.SharedInstance.MyUser.Info.Static;
 			this.FastNpcFlag						= 0;
 			this.FastPlayerId						= ownTeamIsFast ?	mySync.PlayerId				: 0;
 			this.FastTeamName						= ownTeamIsFast ?	mySync.TeamName				: gameInfo.secretary_team_name;

@@ -1,3 +1,4 @@
+using PELDETRO;
 public class View_BottomButtonsNormal : MCView
 {
     //--------------------------------------------------

@@ -6,11 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using PELDETRO;
 using PELDETRO.Net;
-using PELDETRO.Net.Model;
 using PELDETRO.MyPage;
-using YTS.Util;
-using YTS.ScreenLogic;
-using YTS.ScreenLogic.RetentionEvent;
 using PELDETRO.Raid;
 
 using PELDETRO.SecretaryWish;

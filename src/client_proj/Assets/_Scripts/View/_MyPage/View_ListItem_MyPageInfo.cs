@@ -3,8 +3,6 @@ using UnityEngine;
 using PELDETRO;
 using PELDETRO.Net;
 using PELDETRO.MyPage;
-using YTS.FriendList;
-using PELDETRO.Net.Model;
 using PELDETRO.OwnerVersus;
 using PELDETRO.Raid;
 

@@ -7,7 +7,6 @@ using UnityEngine;
 using PELDETRO;
 using PELDETRO.Raid;
 using PELDETRO.Net;
-using SDS;
 
 /// <summary>
 /// スコアボード画面「試合結果」

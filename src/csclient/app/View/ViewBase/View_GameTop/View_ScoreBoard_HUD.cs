@@ -105,7 +105,7 @@ public class View_ScoreBoard_HUD : MCView
 	/// <param name="isEnabled">有効/無効</param>
 	public void SetEnableSlideMenuButton(bool isEnabled)
 	{
-		UIButton button = this.Buttons["MenuButton"];
+		UIButton button = this.Buttons["MenuButton"].GetComponent<UIButton>();
 		button.SetEnable(isEnabled);
 	}
 
@@ -117,7 +117,7 @@ public class View_ScoreBoard_HUD : MCView
 	public void SetEnableExitButton(bool isEnabled)
 	{
 		if (!this.Buttons["CloseButton"].gameObject.activeSelf) return;
-		UIButton button = this.Buttons["CloseButton"];
+		UIButton button = this.Buttons["CloseButton"].GetComponent<UIButton>();
 		button.SetEnable(isEnabled);
 	}
 

@@ -1,3 +1,4 @@
+using PELDETRO;
 using UnityEngine;
 using System;
 

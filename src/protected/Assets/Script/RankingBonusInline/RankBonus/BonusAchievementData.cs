@@ -10,7 +10,7 @@ namespace PELDETRO.RankBonus
         public BonusAchievementData(PELDETRO.Net.RocOwnerTrainingCardList ro)
         {
             m_ro = ro;
-            m_templateInfo = PELDETRO.Net.PELDETROParams.GetNowEventOwnerVsControl();
+            m_templateInfo = PELDETRO.Net.YTSParams.GetNowEventOwnerVsControl();
         }
 
         // チャレンジ開始日
@@ -63,8 +63,8 @@ namespace PELDETRO.RankBonus
         {
             get
             {
-                bool personalRank = (PELDETRO.Net.PELDETROParams.GetAchievementBonus(m_ro.CurrentStage) != null);
-                bool personalTarget = (PELDETRO.Net.PELDETROParams.GetAchievementTargetBonus(m_ro.CurrentStage) != null);
+                bool personalRank = (PELDETRO.Net.YTSParams.GetAchievementBonus(m_ro.CurrentStage) != null);
+                bool personalTarget = (PELDETRO.Net.YTSParams.GetAchievementTargetBonus(m_ro.CurrentStage) != null);
 
                 return (personalRank || personalTarget);
             }
@@ -74,8 +74,8 @@ namespace PELDETRO.RankBonus
         {
             get
             {
-                bool allRank = (PELDETRO.Net.PELDETROParams.GetAchievementBonusForAll(m_ro.AllTrainingNum) != null);
-                bool allTarget = (PELDETRO.Net.PELDETROParams.GetAchievementTargetBonusForAll(m_ro.AllTrainingNum) != null);
+                bool allRank = (PELDETRO.Net.YTSParams.GetAchievementBonusForAll(m_ro.AllTrainingNum) != null);
+                bool allTarget = (PELDETRO.Net.YTSParams.GetAchievementTargetBonusForAll(m_ro.AllTrainingNum) != null);
 
                 return (allRank || allTarget);
             }
@@ -101,7 +101,7 @@ namespace PELDETRO.RankBonus
                 {
                     return null;
                 }
-                var prizeList = PELDETRO.Net.PELDETROParams.GetAchievementBonus(m_ro.CurrentStage);
+                var prizeList = PELDETRO.Net.YTSParams.GetAchievementBonus(m_ro.CurrentStage);
                 var bonuses = PELDETRO.EscapeWeb.EscapeWebBehaivour.GetPrizeValueAndNamePairList(prizeList);
                 return bonuses;
             }
@@ -115,7 +115,7 @@ namespace PELDETRO.RankBonus
                 {
                     return null;
                 }
-                var prizeList = PELDETRO.Net.PELDETROParams.GetAchievementBonusForAll(m_ro.AllTrainingNum);
+                var prizeList = PELDETRO.Net.YTSParams.GetAchievementBonusForAll(m_ro.AllTrainingNum);
                 var bonuses = PELDETRO.EscapeWeb.EscapeWebBehaivour.GetPrizeValueAndNamePairList(prizeList);
                 return bonuses;
             }
@@ -129,7 +129,7 @@ namespace PELDETRO.RankBonus
                 {
                     return null;
                 }
-                var prizeList = PELDETRO.Net.PELDETROParams.GetAchievementTargetBonus(m_ro.CurrentStage);
+                var prizeList = PELDETRO.Net.YTSParams.GetAchievementTargetBonus(m_ro.CurrentStage);
                 var bonuses = PELDETRO.EscapeWeb.EscapeWebBehaivour.GetPrizeValueAndNamePairList(prizeList);
                 return bonuses;
             }
@@ -143,7 +143,7 @@ namespace PELDETRO.RankBonus
                 {
                     return null;
                 }
-                var prizeList = PELDETRO.Net.PELDETROParams.GetAchievementTargetBonusForAll(m_ro.AllTrainingNum);
+                var prizeList = PELDETRO.Net.YTSParams.GetAchievementTargetBonusForAll(m_ro.AllTrainingNum);
                 var bonuses = PELDETRO.EscapeWeb.EscapeWebBehaivour.GetPrizeValueAndNamePairList(prizeList);
                 return bonuses;
             }
@@ -158,7 +158,7 @@ namespace PELDETRO.RankBonus
                 {
                     return 0;
                 }
-                var bonuses = PELDETRO.Net.PELDETROParams.GetNextAchievementBonus(m_ro.CurrentStage);
+                var bonuses = PELDETRO.Net.YTSParams.GetNextAchievementBonus(m_ro.CurrentStage);
                 int result = (bonuses != null) ? bonuses[0].ranking_value : 0;
                 return result;
             }
@@ -172,7 +172,7 @@ namespace PELDETRO.RankBonus
                 {
                     return 0;
                 }
-                var bonuses = PELDETRO.Net.PELDETROParams.GetNextAchievementBonusForAll(m_ro.AllTrainingNum);
+                var bonuses = PELDETRO.Net.YTSParams.GetNextAchievementBonusForAll(m_ro.AllTrainingNum);
                 int result = (bonuses != null) ? bonuses[0].ranking_value : 0;
                 return result;
             }
@@ -187,7 +187,7 @@ namespace PELDETRO.RankBonus
                 {
                     return 0;
                 }
-                var bonuses = PELDETRO.Net.PELDETROParams.GetNextAchievementBonus(m_ro.CurrentStage);
+                var bonuses = PELDETRO.Net.YTSParams.GetNextAchievementBonus(m_ro.CurrentStage);
                 int result = (bonuses != null) ? bonuses[0].ranking_value - m_ro.CurrentStage : 0;
                 return result;
             }
@@ -201,7 +201,7 @@ namespace PELDETRO.RankBonus
                 {
                     return 0;
                 }
-                var bonuses = PELDETRO.Net.PELDETROParams.GetNextAchievementBonusForAll(m_ro.AllTrainingNum);
+                var bonuses = PELDETRO.Net.YTSParams.GetNextAchievementBonusForAll(m_ro.AllTrainingNum);
                 int result = (bonuses != null) ? bonuses[0].ranking_value - m_ro.AllTrainingNum : 0;
                 return result;
             }
@@ -212,7 +212,7 @@ namespace PELDETRO.RankBonus
         {
             get
             {
-                var bonuses = PELDETRO.Net.PELDETROParams.GetNextAchievementBonus(m_ro.CurrentStage);
+                var bonuses = PELDETRO.Net.YTSParams.GetNextAchievementBonus(m_ro.CurrentStage);
                 var bonusPrizes = (bonuses != null) ? PELDETRO.EscapeWeb.EscapeWebBehaivour.GetPrizeNameList(bonuses).ToArray() : null;
                 return bonusPrizes;
             }
@@ -222,7 +222,7 @@ namespace PELDETRO.RankBonus
         {
             get
             {
-                var bonuses = PELDETRO.Net.PELDETROParams.GetNextAchievementBonusForAll(m_ro.AllTrainingNum);
+                var bonuses = PELDETRO.Net.YTSParams.GetNextAchievementBonusForAll(m_ro.AllTrainingNum);
                 var bonusPrizes = (bonuses != null) ? PELDETRO.EscapeWeb.EscapeWebBehaivour.GetPrizeNameList(bonuses).ToArray() : null;
                 return bonusPrizes;
             }

@@ -1,3 +1,4 @@
+using PELDETRO;
 using PELDETRO.RankBonus;
 
 public class BonusListSController : MCScreenController
@@ -83,7 +84,7 @@ public class BonusListSController : MCScreenController
             var dialog = CommonDialogFactory.CreateSystemErrorWithClose();
             dialog.Init(Localization.instance["BONUS_LIST_ERROR"], () =>
             {
-                PELDETROScreenNavigator.SharedInstance.GoToSceneMypage((bSuccess) =>
+                YTSScreenNavigator.SharedInstance.GoToSceneMypage((bSuccess) =>
                     {
                     });
             });
@@ -108,7 +109,7 @@ public class BonusListSController : MCScreenController
                 var dialog = CommonDialogFactory.CreateSystemErrorWithClose();
                 dialog.Init(Localization.instance["BONUS_LIST_ERROR"], () =>
                 {
-                    PELDETROScreenNavigator.SharedInstance.GoToSceneMypage((bSuccess) =>
+                    YTSScreenNavigator.SharedInstance.GoToSceneMypage((bSuccess) =>
                         {
                         });
                 });

@@ -1,3 +1,4 @@
+using PELDETRO;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +17,9 @@ public class YTSApp : MonoBehaviour
 		None,
 		Fatal,
 		LackOfLocalStorage,
+		FileReadWriteFail,
+		FileAccessFail,
+		IOException,
 	}
 
 	#endregion

@@ -27,7 +27,7 @@ namespace PELDETRO.SecretaryWish
         }
 
         public static QuestProgress CurrentQuestProgress { get { return (QuestProgress)YTSApp.SharedInstance.MyUser.Info.Static.QuestDialogStep; } }
-        public static bool IsPrimary { get { return CurrentQuestProgress <= QuestProgress.FirstStep; } }
+        public static bool IsPrimary { get { return CurrentQuestProgress <= QuestProgress.PrimaryStart; } }
 
 		public static void RequestUpdateProgress(System.Action<bool> didEnd)
 		{

@@ -163,13 +163,13 @@ namespace PELDETRO.OwnerVersus.Result
             m_screenData = screenData;
 
             // Own User
-            PELDETRO.Net.RocPlayerSync ownUserStatic = PELDETROApp.SharedInstance.MyUser.Info.Static;
+            PELDETRO.Net.RocPlayerSync ownUserStatic = YTSApp.SharedInstance.MyUser.Info.Static;
             m_myName = ownUserStatic.OwnerName;
             m_myTeamName = ownUserStatic.TeamName;
             m_myAbbreviatedTeamName = ownUserStatic.AbbreviatedTeamName;
             m_myFunTeamID = ownUserStatic.FunTeamId;
             m_myLeaderID = ownUserStatic.LeaderCardId;
-            OwnPlayerCard leaderCard = PELDETROApp.SharedInstance.MyUser.CardList.LeaderCard;
+            OwnPlayerCard leaderCard = YTSApp.SharedInstance.MyUser.CardList.LeaderCard;
             m_bBurstMyLeader = leaderCard.IsBurst;
 
             // Opponent User
@@ -439,7 +439,7 @@ namespace PELDETRO.OwnerVersus.Result
             }
         }
 
-        public static PELDETROSoundClip ToSEType(this ResultType type)
+        public static YTSSoundClip ToSEType(this ResultType type)
         {
             switch(type)
             {
@@ -448,7 +448,7 @@ namespace PELDETRO.OwnerVersus.Result
                 case ResultType.WinWithBonus:
                 case ResultType.WinningStreak:
                 case ResultType.MSVictoryEvent:
-                    return PELDETROSoundClip.SE_LevelUp;
+                    return YTSSoundClip.SE_LevelUp;
                 case ResultType.WinRankUp:
                 case ResultType.WinClassUp:
                 case ResultType.MSVictoryRankUp:
@@ -459,14 +459,14 @@ namespace PELDETRO.OwnerVersus.Result
                 case ResultType.WinningStreakClassUp:
                 case ResultType.MSVictoryRankUpEvent:
                 case ResultType.MSVictoryClassUpEvent:
-                    return PELDETROSoundClip.SE_RouletteGet;
+                    return YTSSoundClip.SE_RouletteGet;
                 case ResultType.Lose:
                 case ResultType.LoseRankDown:
                 case ResultType.LoseClassDown:
                 case ResultType.Draw:
-                    return PELDETROSoundClip.SE_LevelDown;
+                    return YTSSoundClip.SE_LevelDown;
                 default:
-                    return PELDETROSoundClip.None;
+                    return YTSSoundClip.None;
             }
         }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 
-public class View_OwnerVersus_BattleResultInfo : PELDETROView
+public class View_OwnerVersus_BattleResultInfo : YTSView
 {
     private readonly Vector3 ICON_SIZE = new Vector3(85f, 51f, 1f);
     public GameObject GoNormalResult;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using PELDETRO;
 using PELDETRO.OwnerVersus.Result;
 
-public class View_OwnerVersus_BattleRewardInfo : PELDETROView
+public class View_OwnerVersus_BattleRewardInfo : YTSView
 {
     public GameObject ResultAnchor;
     public GameObject[] RewardAnchorArray;
@@ -44,7 +44,7 @@ public class View_OwnerVersus_BattleRewardInfo : PELDETROView
 
     private IEnumerator DispResultAnimation()
     {
-        PELDETROSoundControl.SharedInstance.PlaySE(data.ResultTypeDetail.ToSEType(), false);
+        YTSSoundControl.SharedInstance.PlaySE(data.ResultTypeDetail.ToSEType(), false);
 
         GameObject go = MCUIManager.CreateChild(ResultAnchor, data.ResultTypeDetail.CreateResultObject());
 
@@ -68,7 +68,7 @@ public class View_OwnerVersus_BattleRewardInfo : PELDETROView
     {
         for(int i = 0; i < data.RewardTypeList.Count; ++i)
         {
-            PELDETROSoundControl.SharedInstance.PlaySE(PELDETROSoundClip.SE_Stamp);
+            YTSSoundControl.SharedInstance.PlaySE(YTSSoundClip.SE_Stamp);
             
             GameObject go = MCUIManager.CreateChild(RewardAnchorArray[i], data.RewardTypeList[i].CreateRewardObject());
             Animation anim = go.GetComponent<Animation>();

@@ -114,7 +114,7 @@ public class Screen_OwnerVersusBattle : YTSView ,
 
 	private void UpdateDisp()
 	{
-		List.ClearItems(clearData:false);
+		List.ClearItems(false);
 
 		InitTopView();
 
@@ -163,7 +163,7 @@ public class Screen_OwnerVersusBattle : YTSView ,
 			List.AddItem(m_notesView.ListItem);
 		}
 
-		List.Reposition(animated:true);
+		List.Reposition(true);
 	}
 
 	private void InitTopView()
@@ -202,7 +202,7 @@ public class Screen_OwnerVersusBattle : YTSView ,
 	}
 	private void OnUpdateOpenCloseRecover()
 	{
-		List.Reposition(animated:false);
+		List.Reposition(false);
 		DragPanel.RestrictWithinBounds(instant:false);
 	}
 	private void DidOpenCloseRecoverMenu()

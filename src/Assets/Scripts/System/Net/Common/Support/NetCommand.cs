@@ -186,7 +186,16 @@ namespace PELDETRO.Net {
         REQ_API_SET_AUTO_SELL = 152,
 
         /// <summary>サービス終了状態の確認</summary>
-        REQ_API_IS_END_OF_SERVICE = 153
+        REQ_API_IS_END_OF_SERVICE = 153,
+
+        /// <summary>アイテムガチャ実行(BOXガチャ)</summary>
+        REQ_API_ITEMGACHA_EXEC = 154,
+        /// <summary>アイテムガチャ実行(ステップアップガチャ)</summary>
+        REQ_API_ITEMGACHA_EXEC_STEP_UP = 155,
+        /// <summary>レベルアップ時のアイテムガチャ</summary>
+        REQ_API_MISSION_LEVELUP_ITEMGACHA = 156,
+        /// <summary>レベルアップ時のアイテムガチャ(チュートリアル)</summary>
+        REQ_API_MISSION_LEVELUP_ITEMGACHA_FORTUTOR = 157
     }
 
     /// <summary> Roc通信レベルDefine </summary>

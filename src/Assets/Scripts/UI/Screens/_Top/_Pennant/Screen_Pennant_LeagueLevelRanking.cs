@@ -1,5 +1,7 @@
+using PELDETRO;
 using UnityEngine;
 using System;
+using PELDETRO.Pennant;
 
 public class Screen_Pennant_LeagueLevelRanking : MCView {
 	public UIList List;
@@ -39,7 +41,7 @@ public class Screen_Pennant_LeagueLevelRanking : MCView {
 		m_didChange = didChange;
 		m_didTapListItem = didTapListItem;
 
-		PELDETRO.Net.RocPennantRankingInfoList cache = PELDETRONetManager.SharedInstance.NetCaches[PELDETRO.Net.ServerClassCode.RocPennantRankingInfoList] as PELDETRO.Net.RocPennantRankingInfoList;
+		PELDETRO.Net.RocPennantRankingInfoList cache = YTSNetManager.SharedInstance.NetCaches[PELDETRO.Net.ServerClassCode.RocPennantRankingInfoList] as PELDETRO.Net.RocPennantRankingInfoList;
 		UpdateDisp(pageInfo, cache);
 	}
 
@@ -105,18 +107,18 @@ public class Screen_Pennant_LeagueLevelRanking : MCView {
 				return;
 			}
 
-			PELDETRO.Net.RocPennantRankingInfoList ro = PELDETRONetManager.SharedInstance.NetCaches[PELDETRO.Net.ServerClassCode.RocPennantRankingInfoList] as PELDETRO.Net.RocPennantRankingInfoList;
+			PELDETRO.Net.RocPennantRankingInfoList ro = YTSNetManager.SharedInstance.NetCaches[PELDETRO.Net.ServerClassCode.RocPennantRankingInfoList] as PELDETRO.Net.RocPennantRankingInfoList;
 			if( ro == null ) {
 				//一旦、表示しない
 				return;
 			}
 
 			//ここで、TargetIDを検索してなかったら、エラー表示。
-			int myID = PELDETROApp.SharedInstance.MyUser.Info.Static.PlayerId;
+			int myID = YTSApp.SharedInstance.MyUser.Info.Static.PlayerId;
 			if( pageInfo.TargetID == myID ) {
 				if( Array.FindIndex(ro.PennantRankingInfoList, (i) => i.PlayerId == myID) == -1 ) {
 					//いません
-					CommonDialog dlg = CommonDialogFactory.CreateSystemWithClose();
+					View_DialogClose dlg = CommonDialogFactory.CreateSystemWithClose();
 					dlg.Init(Localization.instance["LEAGUE_LV_RANKING_ERROR1"]);
 					return;
 				}
@@ -128,7 +130,7 @@ public class Screen_Pennant_LeagueLevelRanking : MCView {
 					if (pageInfo.FilterMode == PELDETRO.Pennant.PennantFilterType.Friend) {
 						//対象のユーザーが見つからない旨の表示（戻るボタンつきの警告ダイアログ）
 
-						CommonDialog dlg = CommonDialogFactory.CreateSystemWithClose();
+						View_DialogClose dlg = CommonDialogFactory.CreateSystemWithClose();
 						dlg.Init(Localization.instance["LEAGUE_LV_RANKING_ERROR2"]);
 						return;
 					}
@@ -169,7 +171,7 @@ public class Screen_Pennant_LeagueLevelRanking : MCView {
 	}
 	private void DidTapMyRanking() {
 		PELDETRO.Pennant.LeagueLvRankingPageInfo newPageInfo = m_pageInfo.Clone();
-		newPageInfo.TargetID = PELDETROApp.SharedInstance.MyUser.Info.Static.PlayerId;
+		newPageInfo.TargetID = YTSApp.SharedInstance.MyUser.Info.Static.PlayerId;
 		UpdateConnect(newPageInfo);
 	}
 

@@ -2,7 +2,7 @@ using System.Collections;
 using System;
 using UnityEngine;
 
-public class View_ListItem_LeagueLVRanking : PELDETROView {
+public class View_ListItem_LeagueLVRanking : YTSView {
 	public GameObject CardAnchor;
 	public Action<PELDETRO.Net.RocPennantRankingInfo> DidTapBodyEvent;
 
@@ -40,10 +40,10 @@ public class View_ListItem_LeagueLVRanking : PELDETROView {
 
 	private void InitDisp() {
 		//自分なら背景色を変える
-		int myID = PELDETROApp.SharedInstance.MyUser.Info.Static.PlayerId;
+		int myID = YTSApp.SharedInstance.MyUser.Info.Static.PlayerId;
 		if (m_ro.PlayerId == myID) {
 			Sprites["Linebg"].spriteName = "LineBg_Own2";
-		} else if (m_ro.League == (int)global::Def.LEAGUE.PREMIER ) {
+		} else if (m_ro.League == (int)PELDETRO.Pennant.PennantClass.Premiere ) {
 			Sprites["Linebg"].spriteName = "LineBg_Premier";
 		}
 

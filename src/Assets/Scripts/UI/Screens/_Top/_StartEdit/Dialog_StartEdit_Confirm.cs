@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-public class Dialog_StartEdit_Confirm : PELDETROView {
+public class Dialog_StartEdit_Confirm : YTSView {
 	private Action<StartEditData> m_didTapDelegate;
 	private StartEditData m_editData;
 
@@ -13,7 +13,7 @@ public class Dialog_StartEdit_Confirm : PELDETROView {
 		m_editData = editData;
 
 		Labels["PGM_FunTeam"].text = PELDETRO.TeamIDExt.GetName(m_editData.FanTeamId);
-		Labels["PGM_Hometown"].text = PELDETRO.Net.PELDETROParams.GetHometownName(m_editData.HometownId).hometown_name;
+		Labels["PGM_Hometown"].text = PELDETRO.Net.YTSParams.GetHometownName(m_editData.HometownId).hometown_name;
 		SFLabels["PGM_OwnerName"].Text = m_editData.OwnerName;
 		SFLabels["PGM_TeamName"].Text = m_editData.TeamName;
 	}

@@ -30,7 +30,7 @@ public class Dialog_StartEdit_ScrollList : MCView {
 	}
 
 	public void InitDispHomeList(int defaultHomeId) {
-		Tm_hometown_name_list[] ary = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_hometown_name>().items;
+		Tm_hometown_name_list[] ary = YTSApp.SharedInstance.ParamManager.GetParam<Tm_hometown_name>().items;
 
 		ListItem_StartEditHometown obj;
 		int defaultMainIndex = defaultHomeId == -1 ? 0 : defaultHomeId;
@@ -52,11 +52,11 @@ public class Dialog_StartEdit_ScrollList : MCView {
 
 	public void InitDispFanTeamList(int defaultFanTeamId) {
 		ListItem_StartEditOfficialTeam obj;
-		int defaultMainIndex = defaultFanTeamId == -1 ? PELDETROParams.GetTeamViewPriority(1).pb_team_id : defaultFanTeamId;
+		int defaultMainIndex = defaultFanTeamId == -1 ? YTSParams.GetTeamViewPriority(1).pb_team_id : defaultFanTeamId;
 		GameObject centerObj = null;
 
 		for (int i = 0; i < 12; i++) {
-			int teamId = PELDETROParams.GetTeamViewPriority(i + 1).pb_team_id;
+			int teamId = YTSParams.GetTeamViewPriority(i + 1).pb_team_id;
 			obj = CreateObject(ListItemFanTeamPrefab).GetComponent<ListItem_StartEditOfficialTeam>();
 			obj.Init(teamId, delegate(ListItem_StartEditOfficialTeam item) {
 				SetCenterItem(item.gameObject);

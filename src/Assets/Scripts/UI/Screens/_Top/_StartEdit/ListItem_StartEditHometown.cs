@@ -16,7 +16,7 @@ public class ListItem_StartEditHometown : MCView {
 
 		HometownId = hometownId;
 		
-		Labels["PGM_HomeText"].text = PELDETRO.Net.PELDETROParams.GetHometownName(hometownId).hometown_name;
+		Labels["PGM_HomeText"].text = PELDETRO.Net.YTSParams.GetHometownName(hometownId).hometown_name;
 	}
 
 	private void DidTap() {

@@ -1,8 +1,8 @@
+using PELDETRO;
 using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using YTS.Moview;
 using PELDETRO.Net;
 using MeldavelMC.Unity.Net;
 

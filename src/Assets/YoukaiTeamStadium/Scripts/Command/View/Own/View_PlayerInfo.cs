@@ -121,7 +121,7 @@ public class View_PlayerInfo : MCView
 		if (Labels.ContainsKey("PGM_Prm_Cost"))		Labels["PGM_Prm_Cost"].text = card.Cost.ToString();
 		if (Labels.ContainsKey("PGM_MainPosition")) {
 			Labels["PGM_MainPosition"].text = card.IsTypePitcher
-				? card.Proper.GetLongName() // 投手
+				? ((ProperPitcher)card.Proper).GetLongName() // 投手
 				: card.MainPosition.ToDispStr(); // 野手
 		}
 		if (Labels.ContainsKey("PGM_CardVerText"))	Labels["PGM_CardVerText"].text = card.GetSeasonName();

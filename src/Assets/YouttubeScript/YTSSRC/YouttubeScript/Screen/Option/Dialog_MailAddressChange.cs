@@ -1,4 +1,6 @@
+using PELDETRO;
 using UnityEngine;
+using PELDETRO.Net;
 
 public class Dialog_MailAddressChange : MainLoginRegistView
 {

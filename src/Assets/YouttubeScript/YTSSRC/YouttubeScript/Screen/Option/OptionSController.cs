@@ -15,7 +15,7 @@ public class OptionSController : MCScreenController
 
 	public override void OnDispStart()
 	{
-		PELDETRO.SceneDock.Dock.SharedInstance.IsVisible = false;
+		Dock.SharedInstance.IsVisible = false;
 		YTSSoundControl.SharedInstance.PlayBGM (YTSSoundClip.BGM_Title);
 		// シーンの作成
 		MCUIManager.CreateChild (this.gameObject, Resources.Load("_OptionConfig/Screen_Option", typeof(GameObject)) as GameObject);

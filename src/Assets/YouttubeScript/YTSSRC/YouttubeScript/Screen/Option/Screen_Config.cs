@@ -1,3 +1,4 @@
+using PELDETRO;
 using UnityEngine;
 using PELDETRO.Net;
 using PELDETRO.Config.Notification;
@@ -19,7 +20,7 @@ public class Screen_Config : MCView
 	Vector3					m_defaultGravity;
 
 	protected override void OnDestroy() {
-		var wk_dock = PELDETRO.SceneDock.Dock.SharedInstance;
+		var wk_dock = Dock.SharedInstance;
 		if (wk_dock != null) {
 			wk_dock.IsValidGoToDelegate = null;
 			wk_dock.DidGoToErrorEvent -= DidDockGoToError;
@@ -40,7 +41,7 @@ public class Screen_Config : MCView
 		InitInternalButton ();
 		RemoveButton ("DebugMenuButton");
 
-		var wk_dock = PELDETRO.SceneDock.Dock.SharedInstance;
+		var wk_dock = Dock.SharedInstance;
 		wk_dock.IsValidGoToDelegate = IsValidGoToScene;
 		wk_dock.DidGoToErrorEvent += DidDockGoToError;
 		wk_dock.WillChangeSubMenuOpenEvent += WillChangeDockSubMenuOpenEvent;

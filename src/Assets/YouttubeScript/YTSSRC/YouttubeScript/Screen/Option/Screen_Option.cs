@@ -1,3 +1,4 @@
+using PELDETRO;
 using UnityEngine;
 
 // オプション画面
@@ -45,7 +46,7 @@ public class Screen_Option : MCView
 		Buttons ["MailAddButton"].SetEnable (wk_isRegisterd || wk_nowState == PELDETRO.LoginData.State.ChangingMailAddres);
 		if (!LoginControll.IsEndOfService) {
 			// 本登録
-			Buttons ["RegistButton"].SetEnable ((wk_nowState > PELDETRO.LoginData.State.Dummy) && (wk_nowState <= PELDETRO.LoginData.State.Regist_End_Tutorial));
+			Buttons ["RegistButton"].SetEnable ((wk_nowState > PELDETRO.LoginData.State.Dummy) && (wk_nowState <= PELDETRO.LoginData.State.NowRegistering));
 		}
 		// サービス終了によるログイン資格停止中
 		else {
@@ -90,8 +91,8 @@ public class Screen_Option : MCView
 	void DidTapMainRegist()
 	{
 		IsEnableButton = false;
-		var wk_ctrlr = PELDETRO.Screen.MainLogin.MainLoginRegistSController.Create
-			<PELDETRO.Screen.MainLogin.MainLoginRegistSController> ();
+		var wk_ctrlr = MainLoginRegistSController.Create
+			<MainLoginRegistSController> ();
 		wk_ctrlr.DidEndEvent += (bSuccess) => {
 			if(bSuccess){
 				YTSScreenNavigator.SharedInstance.GoToSceneTitle ();

@@ -7,6 +7,7 @@ using PELDETRO;
 using PELDETRO.OwnerVersus;
 using PELDETRO.Net;
 using PELDETRO.Raid;
+using RankBonus = PELDETRO.RankBonus;
 
 
 /////////////////////////////////////////////////////////////////////

@@ -15,7 +15,7 @@ public class FirstPlayDialogController : MCScreenController
 
     public override void OnInit(System.Action<bool> didEnd)
     {
-        if (YTSApp.SharedInstance.LocalData.Login.NowState != ClientLogin.LoginState.NotLogin
+        if (YTSApp.SharedInstance.LocalData.Login.NowState != PELDETRO.LoginData.State.New
             || m_agreementStr != null)
         {
             didEnd(true);
@@ -40,7 +40,7 @@ public class FirstPlayDialogController : MCScreenController
 
     public override void OnDispStart()
     {
-        if (YTSApp.SharedInstance.LocalData.Login.NowState != ClientLogin.LoginState.NotLogin)
+        if (YTSApp.SharedInstance.LocalData.Login.NowState != PELDETRO.LoginData.State.New)
         {
             DidDispEnd(true);
             DidDispEnd = null;

@@ -1,8 +1,9 @@
+using PELDETRO;
 using System.Collections;
 using System.Collections.Generic;
 using PELDETRO.Net;
 
-public class View_ScoreBoard_PlayersScore : PELDETROView
+public class View_ScoreBoard_PlayersScore : YTSView
 {
 	public UnityEngine.GameObject	itemList;
 	public UnityEngine.GameObject	scoreList;

@@ -52,13 +52,13 @@ public class ListItem_RaidTop_Lose : MCView
     {
         IsEnableButton = false;
 
-        PELDETROScreenNavigator.SharedInstance.GoToSceneUserPage(
+        YTSScreenNavigator.SharedInstance.GoToSceneUserPage(
             m_info.RivalID, PELDETRO.UserType.NPC, UserPageData.Mode.Profile,
             (callBack) =>
             {
                 var controller = MCScreenController.Create<RaidMainSController>();
                 controller.BootMode = PELDETRO.Raid.RaidScreen.Mode.ResultList;
-                PELDETROScreenNavigator.SharedInstance.GoToSceneRaid(controller, callBack);
+                YTSScreenNavigator.SharedInstance.GoToSceneRaid(controller, callBack);
             },
             (bool bSuccess) =>
             {
@@ -74,13 +74,13 @@ public class ListItem_RaidTop_Lose : MCView
     {
         IsEnableButton = false;
 
-        PELDETROScreenNavigator.SharedInstance.GoToSceneUserPage(
+        YTSScreenNavigator.SharedInstance.GoToSceneUserPage(
             m_info.OwnerID, PELDETRO.UserType.PC, UserPageData.Mode.Profile,
             (callBack) =>
             {
                 var controller = MCScreenController.Create<RaidMainSController>();
                 controller.BootMode = PELDETRO.Raid.RaidScreen.Mode.ResultList;
-                PELDETROScreenNavigator.SharedInstance.GoToSceneRaid(controller, callBack);
+                YTSScreenNavigator.SharedInstance.GoToSceneRaid(controller, callBack);
             },
             (bool bSuccess) =>
             {

@@ -1,3 +1,4 @@
+using PELDETRO;
 using UnityEngine;
 using PELDETRO.Raid;
 
@@ -54,7 +55,7 @@ public class ListItem_RaidTop_Rival : MCView
             Labels["PGM_TimeLeft"].color = Color.red;
         }
 
-        ulong now = PELDETRONetManager.SharedInstance.ServerTime;
+        ulong now = YTSNetManager.SharedInstance.ServerTime;
 
         if (m_info.ContributionTime < now)
         {
@@ -99,11 +100,11 @@ public class ListItem_RaidTop_Rival : MCView
     {
         IsEnableButton = false;
 
-        PELDETROScreenNavigator.SharedInstance.GoToSceneUserPage(
+        YTSScreenNavigator.SharedInstance.GoToSceneUserPage(
             m_info.RivalID, PELDETRO.UserType.NPC, UserPageData.Mode.Profile,
             (callBack) =>
             {
-                PELDETROScreenNavigator.SharedInstance.GoToSceneRaid(callBack);
+                YTSScreenNavigator.SharedInstance.GoToSceneRaid(callBack);
             },
             (bool bSuccess) =>
             {
@@ -119,11 +120,11 @@ public class ListItem_RaidTop_Rival : MCView
     {
         IsEnableButton = false;
 
-        PELDETROScreenNavigator.SharedInstance.GoToSceneUserPage(
+        YTSScreenNavigator.SharedInstance.GoToSceneUserPage(
             m_info.OwnerID, PELDETRO.UserType.PC, UserPageData.Mode.Profile,
             (callBack) =>
             {
-                PELDETROScreenNavigator.SharedInstance.GoToSceneRaid(callBack);
+                YTSScreenNavigator.SharedInstance.GoToSceneRaid(callBack);
             },
             (bool bSuccess) =>
             {

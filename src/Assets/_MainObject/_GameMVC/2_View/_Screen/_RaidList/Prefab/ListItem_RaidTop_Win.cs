@@ -42,13 +42,13 @@ public class ListItem_RaidTop_Win : MCView
     {
         IsEnableButton = false;
 
-        PELDETROScreenNavigator.SharedInstance.GoToSceneUserPage(
+        YTSScreenNavigator.SharedInstance.GoToSceneUserPage(
             m_info.RivalID, PELDETRO.UserType.NPC, UserPageData.Mode.Profile,
             (callBack) =>
             {
                 var controller = MCScreenController.Create<RaidMainSController>();
                 controller.BootMode = PELDETRO.Raid.RaidScreen.Mode.ResultList;
-                PELDETROScreenNavigator.SharedInstance.GoToSceneRaid(controller, callBack);
+                YTSScreenNavigator.SharedInstance.GoToSceneRaid(controller, callBack);
             },
             (bool bSuccess) =>
             {
@@ -64,13 +64,13 @@ public class ListItem_RaidTop_Win : MCView
     {
         IsEnableButton = false;
 
-        PELDETROScreenNavigator.SharedInstance.GoToSceneUserPage(
+        YTSScreenNavigator.SharedInstance.GoToSceneUserPage(
             m_info.OwnerID, PELDETRO.UserType.PC, UserPageData.Mode.Profile,
             (callBack) =>
             {
                 var controller = MCScreenController.Create<RaidMainSController>();
                 controller.BootMode = PELDETRO.Raid.RaidScreen.Mode.ResultList;
-                PELDETROScreenNavigator.SharedInstance.GoToSceneRaid(controller, callBack);
+                YTSScreenNavigator.SharedInstance.GoToSceneRaid(controller, callBack);
             },
             (bool bSuccess) =>
             {

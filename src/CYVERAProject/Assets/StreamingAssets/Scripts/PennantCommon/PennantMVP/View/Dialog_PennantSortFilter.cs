@@ -45,7 +45,7 @@ namespace PELDETRO.Pennant
                 if( type == m_nowFilter ) centerItem = item;
             }
 
-            List.Reposition( onlyActive: true );
+            List.Reposition( true );
 
             yield return null;
 

@@ -56,7 +56,7 @@ public class View_SkillFilter : MCView
 		IsOpened = false ;
 		SetSelectorState(IsOpened) ;
 		
-		Filter = PELDETROApp.SharedInstance.LocalData.Filter.SkillFilter ;
+		Filter = YTSApp.SharedInstance.LocalData.Filter.SkillFilter ;
 		// 初回起動時は前回の値を無視して初期化する
 		if (IsFirstOpen || LastIsTypePitcher != m_isTypePitcher) {
 			Filter.CategorySelecter = PELDETRO.SkillFilter.CategorySelectType.All ;

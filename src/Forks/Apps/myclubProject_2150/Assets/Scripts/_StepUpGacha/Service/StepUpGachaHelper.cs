@@ -9,7 +9,7 @@ public static class StepUpGachaHelper
 		get
 		{
 			// 0~65535 で16bitなので32bit整数であるintでOK
-			int flags = PELDETROApp.SharedInstance.MyUser.Info.Dynamic.GeneralNotification ;
+			int flags = YTSApp.SharedInstance.MyUser.Info.Dynamic.GeneralNotification ;
 			return ((flags & 16) != 0) ;
 		}
 	}
@@ -18,7 +18,7 @@ public static class StepUpGachaHelper
 	public static void LoseRetryRight()
 	{
 		// 0~65535 で16bitなので32bit整数であるintでOK
-		int flags = PELDETROApp.SharedInstance.MyUser.Info.Dynamic.GeneralNotification ;
+		int flags = YTSApp.SharedInstance.MyUser.Info.Dynamic.GeneralNotification ;
 		flags &= ~16 ;
 	}
 	
@@ -26,7 +26,7 @@ public static class StepUpGachaHelper
 	public static bool IsStepUpGachaPeriod()
 	{
 		// 販売期間をチェック
-		var itemList = PELDETROApp.SharedInstance.ParamManager.GetParam<Tm_stepup_gacha_management>().items ;
+		var itemList = YTSApp.SharedInstance.ParamManager.GetParam<Tm_stepup_gacha_management>().items ;
 		foreach(var i in itemList){
 			if (TemplateValidationHelper.IsValid(i)) {	// 受注期間内かどうか
 				return true ;

@@ -1,8 +1,8 @@
+using PELDETRO;
 using UnityEngine ;
 using System;
 using System.Collections ;
 using System.Collections.Generic ;
-using line.JSONLib ;
 using PELDETRO ;
 using PELDETRO.Net ;
 
@@ -36,8 +36,8 @@ public class StepUpGachaSController : MCScreenController
 
 	public override void OnInit (Action<bool> didEnd)
 	{
-		PELDETROApp.SharedInstance.PartsAssets.ClearMemCache();
-		PELDETROApp.SharedInstance.PartsAssets.LoadAtlas(PartsAssetBundleType.StepUpGacha, (bool bError) => {
+		YTSApp.SharedInstance.PartsAssets.ClearMemCache();
+		YTSApp.SharedInstance.PartsAssets.LoadAtlas(PartsAssetBundleType.StepUpGacha, (bool bError) => {
 			if (bError){
 				didEnd(false) ;
 				return;
@@ -70,7 +70,7 @@ public class StepUpGachaSController : MCScreenController
 			{
 				var dialog = CommonDialogFactory.CreateSystemErrorWithClose();
 				dialog.Init(Localization.instance["STEPUP_GACHA_ERROR_INVALID_ALL"], ()=>{
-					PELDETROScreenNavigator.SharedInstance.GoToSceneMypage((bSuccess_2)=>{}) ;
+					YTSScreenNavigator.SharedInstance.GoToSceneMypage((bSuccess_2)=>{}) ;
 				});
 				didEnd(false) ;
 				return ;
@@ -91,7 +91,7 @@ public class StepUpGachaSController : MCScreenController
 
 	public override void OnDispStart ()
 	{
-		PELDETROSoundControl.SharedInstance.PlayBGM(PELDETROSoundClip.BGM_Main, true);
+		YTSSoundControl.SharedInstance.PlayBGM(YTSSoundClip.BGM_Main, true);
 		screenData.ChangeMode(firstViewMode);
 	}
 
@@ -105,7 +105,7 @@ public class StepUpGachaSController : MCScreenController
 		MCUIManager.SharedInstance.LockInput = true ;
 		
 		ClearCurrentScreen();
-		PELDETROApp.SharedInstance.CardAssets.ClearMemCache(false);
+		YTSApp.SharedInstance.CardAssets.ClearMemCache(false);
 		yield return Resources.UnloadUnusedAssets();
 		System.GC.Collect();
 		yield return null;

@@ -1,3 +1,4 @@
+using PELDETRO;
 using UnityEngine;
 using System;
 using System.Collections;
@@ -395,7 +396,7 @@ public class Screen_Pennant_MatchList : MCView
 		var endIndexNotDummy = GetEndIndexNotDummy(packedInfoArray);
 		var latestMatchInfo = packedInfoArray[endIndexNotDummy];
 
-		var ewObj = PennantEventWindowFactory.CreateEventWindow(WindowType.Collect);
+		var ewObj = PennantEventWindowFactory.CreateEventWindow((int)EventWindowType.PackedResult);
 		if (ewObj == null) { //動作確認用.
 			PennantMatchListHelper.RequestConfirmedGame(latestMatchInfo.PennantID, latestMatchInfo.BeginGameNum, totalGainYP, (isError) => {
 				if (isError) {
@@ -560,7 +561,7 @@ public class Screen_Pennant_MatchList : MCView
 		if (info.IsConfirm == true) {
 			return;
 		}
-		var ewObj = PennantEventWindowFactory.CreateEventWindow(WindowType.Collect);
+		var ewObj = PennantEventWindowFactory.CreateEventWindow((int)EventWindowType.PackedResult);
 		if (ewObj == null) { //動作確認用.
 			PennantMatchListHelper.RequestConfirmedGame(info.PennantID, info.EndGameNum, info.GainYP, (isError) => {
 				if (isError) {

@@ -3,10 +3,8 @@ using System.Collections;
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using PELDETRO.NetLib;
-using PP;
 using PELDETRO.Net;
-using PELDETRO.Global;
+using PELDETRO;
 
 public class Dialog_SkillSelector : MCView
 {

@@ -2,6 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using PELDETRO;
+using PELDETRO.Net;
+using BurstChallenge = PELDETRO.BurstChallenge;
 
 /// <summary>
 /// バーストチャレンジ　友達リストシーケンス

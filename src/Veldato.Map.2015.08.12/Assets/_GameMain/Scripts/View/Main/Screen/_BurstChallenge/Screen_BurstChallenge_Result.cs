@@ -1,6 +1,6 @@
 using UnityEngine;
 using PELDETRO;
-using YTS.Card;
+using BurstChallenge = PELDETRO.BurstChallenge;
 
 /// <summary>
 /// バーストチャレンジ　リザルト画面
@@ -140,7 +140,7 @@ public class Screen_BurstChallenge_Result : MCView {
 		this.CardAnchor.SetActive (false);
 
 		// 友達がいるかどうかで、遷移先シーケンスを切り替える。
-		var sequence = this.bExistFriend ? BurstChallenge.Sequence.ShareTicket : BurstChallenge.Sequence.Finish;
+		var sequence = this.bExistFriend ? BurstChallenge.Sequence.Share : BurstChallenge.Sequence.Finish;
 		this.commonData.GoNextSequence(sequence, (bool bSuccess) => {
 			// 失敗したのでカードを再表示する
 			if(!bSuccess) this.CardAnchor.SetActive(true);

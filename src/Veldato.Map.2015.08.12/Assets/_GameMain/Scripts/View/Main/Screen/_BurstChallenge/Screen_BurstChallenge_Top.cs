@@ -3,6 +3,7 @@ using System.Collections;
 using System;
 using PELDETRO;
 using PELDETRO.BurstChallenge;
+using BurstChallenge = PELDETRO.BurstChallenge;
 
 /// <summary>
 /// バーストチャレンジのTop画面

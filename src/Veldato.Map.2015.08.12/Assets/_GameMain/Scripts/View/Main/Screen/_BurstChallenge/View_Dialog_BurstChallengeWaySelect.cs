@@ -1,5 +1,6 @@
 using UnityEngine;
 using PELDETRO;
+using BurstChallenge = PELDETRO.BurstChallenge;
 
 public class View_Dialog_BurstChallengeWaySelect : MCView {
 

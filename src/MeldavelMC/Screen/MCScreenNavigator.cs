@@ -1,0 +1,159 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// シーン・画面の切替.
+/// 切替の順:
+///  1. 入力ロック → 新画面の OnInit(データ準備). 失敗なら新画面を破棄して旧画面のまま didLoad(false).
+///  2. 成功なら黒フェードイン(IsDisableFadeOnce で1回省略) → WillChangeSceneEvent → 旧画面 Dispose
+///     → シーン読み込み(フレームの終わり) → didLoad(true) → 新画面 OnDispStart → フェードアウト → 入力ロック解除.
+/// </summary>
+public class MCScreenNavigator : MonoBehaviour
+{
+	/// <summary>
+	/// シーンが切り替わる直前(旧画面の破棄前)に呼ばれる.
+	/// </summary>
+	public event Action<MCScreenNavigator> WillChangeSceneEvent;
+
+	/// <summary>
+	/// 次の1回の切替だけフェードしない.
+	/// </summary>
+	public bool IsDisableFadeOnce { get; set; }
+
+	/// <summary>表示中の画面.</summary>
+	MCScreenController m_nowScreen;
+	/// <summary>初期化中(切替中)の画面.</summary>
+	MCScreenController m_nextScreen;
+	MCBlackPanel m_fadePanel;
+
+	void Awake()
+	{
+		Init();
+	}
+
+	/// <summary>
+	/// 初期化. ナビゲータはシーン読み込みで消えない.
+	/// </summary>
+	protected virtual void Init()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+
+	/// <summary>
+	/// 表示中と切替中の画面を破棄する.
+	/// </summary>
+	public void Dispose()
+	{
+		if (m_nextScreen != null)
+		{
+			MCScreenController next = m_nextScreen;
+			m_nextScreen = null;
+			next.Dispose();
+		}
+		if (m_nowScreen != null)
+		{
+			MCScreenController now = m_nowScreen;
+			m_nowScreen = null;
+			now.Dispose();
+		}
+	}
+
+	/// <summary>
+	/// シーン sceneName を読み込んで screen に切り替える. didLoad(成功したか).
+	/// </summary>
+	protected void GoToSceneAndScreen(string sceneName, MCScreenController screen, Action<bool> didLoad)
+	{
+		bool bFade = !IsDisableFadeOnce;
+		IsDisableFadeOnce = false;
+
+		// 前の切替が終わっていなければ取り消す
+		if (m_nextScreen != null && m_nextScreen != screen)
+		{
+			m_nextScreen.Dispose();
+		}
+		m_nextScreen = screen;
+		MCUIManager.SharedInstance.LockInput = true;
+
+		screen.OnInit((bool bSuccess) =>
+		{
+			if (!bSuccess || !IsNextScreen(screen))
+			{
+				if (m_nextScreen == screen)
+				{
+					m_nextScreen = null;
+				}
+				screen.Dispose();
+				MCUIManager.SharedInstance.LockInput = false;
+				if (didLoad != null) didLoad(false);
+				return;
+			}
+			StartCoroutine(ChangeScreen(sceneName, screen, bFade, didLoad));
+		});
+	}
+
+	bool IsNextScreen(MCScreenController screen)
+	{
+		return m_nextScreen == screen && !screen.IsDestroyed;
+	}
+
+	IEnumerator ChangeScreen(string sceneName, MCScreenController screen, bool bFade, Action<bool> didLoad)
+	{
+		if (bFade)
+		{
+			bool bFadeEnd = false;
+			FadePanel.PlayFadeIn(() => bFadeEnd = true);
+			while (!bFadeEnd) yield return null;
+		}
+
+		if (WillChangeSceneEvent != null)
+		{
+			WillChangeSceneEvent(this);
+		}
+
+		if (m_nowScreen != null)
+		{
+			MCScreenController old = m_nowScreen;
+			m_nowScreen = null;
+			old.Dispose();
+		}
+
+		// シーンの入れ替えはフレームの終わりに行われる
+		Application.LoadLevel(sceneName);
+		yield return null;
+
+		if (!IsNextScreen(screen))
+		{
+			if (bFade) FadePanel.IsVisible = false;
+			MCUIManager.SharedInstance.LockInput = false;
+			if (didLoad != null) didLoad(false);
+			yield break;
+		}
+		m_nextScreen = null;
+		m_nowScreen = screen;
+
+		if (didLoad != null) didLoad(true);
+		screen.OnDispStart();
+
+		if (bFade)
+		{
+			bool bFadeEnd = false;
+			FadePanel.PlayFadeOut(() => bFadeEnd = true);
+			while (!bFadeEnd) yield return null;
+		}
+		MCUIManager.SharedInstance.LockInput = false;
+	}
+
+	MCBlackPanel FadePanel
+	{
+		get
+		{
+			if (m_fadePanel == null)
+			{
+				m_fadePanel = MCBlackPanel.Create();
+				MCUIManager.AddChild(gameObject, m_fadePanel.gameObject);
+			}
+			return m_fadePanel;
+		}
+	}
+}

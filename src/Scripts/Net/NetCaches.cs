@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace PELDETRO.Net
+{
+	/// <summary>
+	/// サーバー通信キャッシュ
+	/// 
+	/// 受信したROを種類(ServerClassCode)毎とコマンド毎に保持し、自分のデータ(MyUserInfo)へ反映する
+	/// </summary>
+	public class NetCaches
+	{
+		readonly Dictionary<ServerClassCode, IMsgPack> m_objects = new Dictionary<ServerClassCode, IMsgPack>();
+		readonly Dictionary<NetCommand, List<KeyValuePair<ServerClassCode, IMsgPack>>> m_commandResults = new Dictionary<NetCommand, List<KeyValuePair<ServerClassCode, IMsgPack>>>();
+
+		/// <summary>最後に受信した結果コード(プレイヤーID、セッションID)</summary>
+		public RocResultCode LastResultBase { get; private set; }
+
+		/// <summary>種類毎の最新RO(無ければ null)</summary>
+		public IMsgPack this[ServerClassCode code] {
+			get {
+				IMsgPack ro;
+				return m_objects.TryGetValue(code, out ro) ? ro : null;
+			}
+		}
+
+		/// <summary>コマンドの最新の結果(無ければ null)</summary>
+		public List<KeyValuePair<ServerClassCode, IMsgPack>> this[NetCommand command] {
+			get {
+				List<KeyValuePair<ServerClassCode, IMsgPack>> results;
+				return m_commandResults.TryGetValue(command, out results) ? results : null;
+			}
+		}
+
+		public bool IsExist(ServerClassCode code)
+		{
+			return m_objects.ContainsKey(code);
+		}
+
+		public void Update(NetCommand command, RocResultCode resultBase, List<KeyValuePair<ServerClassCode, IMsgPack>> results)
+		{
+			if (resultBase != null) {
+				LastResultBase = resultBase;
+			}
+			if (results == null) {
+				return;
+			}
+			m_commandResults[command] = new List<KeyValuePair<ServerClassCode, IMsgPack>>(results);
+			foreach (var i in results) {
+				m_objects[i.Key] = i.Value;
+			}
+			UpdateModels(command, results);
+		}
+
+		public void Clear(ServerClassCode code)
+		{
+			m_objects.Remove(code);
+			foreach (var results in m_commandResults.Values) {
+				results.RemoveAll(i => i.Key == code);
+			}
+		}
+
+		/// <summary>ROを全て破棄(セッションの LastResultBase は残す)</summary>
+		public void ClearAll()
+		{
+			m_objects.Clear();
+			m_commandResults.Clear();
+		}
+
+		#region MyUserInfo/TutorialManagerへの反映
+		/// <summary>
+		/// TutorialManager と MyUserInfo の UpdateFrom(RO) へ。MyUserInfo に無いROは Static/Dynamic/CardList/ItemList の UpdateFrom へ。
+		/// プレイヤー情報(Sync/Async)が揃うまではそれ以外を MyUserInfo に反映しない
+		/// </summary>
+		static void UpdateModels(NetCommand command, List<KeyValuePair<ServerClassCode, IMsgPack>> results)
+		{
+			var app = YTSApp.SharedInstance;
+			if (app == null || app.MyUser == null) {
+				return;
+			}
+			var user = app.MyUser;
+			foreach (var i in results) {
+				if (app.Tutorial != null) {
+					Apply(app.Tutorial, command, i.Value);
+				}
+				bool isPlayer = i.Value is RocPlayerSync || i.Value is RocPlayerAsync;
+				if (!isPlayer && (user.Info.Static == null || user.Info.Dynamic == null)) {
+					continue;
+				}
+				if (Apply(user, command, i.Value)) {
+					continue;
+				}
+				foreach (object part in new object[] { user.Info.Static, user.Info.Dynamic, user.CardList, user.ItemList }) {
+					Apply(part, command, i.Value);
+				}
+			}
+			if (user.Info.Static != null) {
+				user.UpdateFromCommand(command);
+			}
+		}
+
+		/// <summary>target の UpdateFrom(RO) か UpdateFrom(NetCommand, RO) を呼ぶ</summary>
+		static bool Apply(object target, NetCommand command, IMsgPack ro)
+		{
+			try {
+				return ApplyInternal(target, command, ro);
+			}
+			catch (TargetInvocationException e) {
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				throw;
+			}
+		}
+
+		static bool ApplyInternal(object target, NetCommand command, IMsgPack ro)
+		{
+			foreach (MethodInfo m in target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)) {
+				if (m.Name != "UpdateFrom") {
+					continue;
+				}
+				ParameterInfo[] ps = m.GetParameters();
+				if (ps.Length == 1 && ps[0].ParameterType == ro.GetType()) {
+					m.Invoke(target, new object[] { ro });
+					return true;
+				}
+				if (ps.Length == 2 && ps[0].ParameterType == typeof(NetCommand) && ps[1].ParameterType == ro.GetType()) {
+					m.Invoke(target, new object[] { command, ro });
+					return true;
+				}
+			}
+			return false;
+		}
+		#endregion
+	}
+}

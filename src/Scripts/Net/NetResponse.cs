@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace PELDETRO.Net
+{
+	/// <summary>
+	/// APIの応答 : MsgPack [ resultBase, [ roc, roc, ... ] ]
+	/// resultBase は RocResultCode、各 roc は先頭が ServerClassCode の配列
+	/// </summary>
+	public class NetResponse
+	{
+		bool m_isForceServerError;
+
+		public NetCommand Command { get; private set; }
+		/// <summary>結果コード(ResultCode, PlayerId, TargetPlayerId, NewSessionId)</summary>
+		public RocResultCode ResultBase { get; private set; }
+		/// <summary>受信したRO(受信順)</summary>
+		public List<KeyValuePair<ServerClassCode, IMsgPack>> ResultObjects { get; private set; }
+		/// <summary>先頭ROの MsgPack データ(ローカル保存用)</summary>
+		public byte[] ResultObjectBytes { get; private set; }
+
+		public bool IsConnectError { get; private set; }
+		public bool IsServerError {
+			get { return m_isForceServerError || (ResultBase != null && ResultCode >= ServerResultCode.FAILURE); }
+		}
+		public bool IsError {
+			get { return IsConnectError || IsServerError; }
+		}
+
+		public ServerResultCode ResultCode {
+			get {
+				if (ResultBase == null) {
+					return ServerResultCode.FATAL_ERROR;
+				}
+				var code = ServerResultCodeHelper.ToResult(ResultBase.ResultCode);
+				return (m_isForceServerError && code < ServerResultCode.FAILURE) ? ServerResultCode.FATAL_ERROR : code;
+			}
+		}
+
+		/// <summary>data が null なら接続エラー、解析できなければサーバーエラー</summary>
+		public NetResponse(NetCommand command, byte[] data)
+		{
+			Command = command;
+			ResultObjects = new List<KeyValuePair<ServerClassCode, IMsgPack>>();
+			if (data == null) {
+				IsConnectError = true;
+				return;
+			}
+			try {
+				object[] top = MsgPackHelper.Unpack(data);
+				var resultBase = new RocResultCode();
+				resultBase.Parse(top[0] as object[]);
+				ResultBase = resultBase;
+				foreach (object[] roc in (object[])top[1]) {
+					var code = (ServerClassCode)Convert.ToInt32(roc[0]);
+					IMsgPack ro = code.CreateInstance();
+					if (ro == null) {
+						continue;
+					}
+					ro.Parse(roc);
+					ResultObjects.Add(new KeyValuePair<ServerClassCode, IMsgPack>(code, ro));
+					if (ResultObjectBytes == null) {
+						ResultObjectBytes = new MsgPack.BoxingPacker().Pack(roc);
+					}
+				}
+			}
+			catch (Exception e) {
+				Debug.LogError("[NetResponse] " + command + " : invalid data\n" + e.Message);
+				ForceServerError();
+			}
+		}
+
+		public void ForceServerError()
+		{
+			m_isForceServerError = true;
+		}
+	}
+}

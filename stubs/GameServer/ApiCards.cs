@@ -1,0 +1,404 @@
+// Stand-in for the game server's APIs of cards, team, items and presents (jobs J06-J08, J12-J18): plain rules on the
+// world's cards and items (a level per 100 exp, costs in YP, a material card goes), answered in the Roc layouts of src/.
+// Not the real server's rules.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+using PELDETRO.Net;
+
+namespace GameServer
+{
+	public static partial class Api
+	{
+		const int MixCostYp = 100, ExpPerMaterial = 100, ExpPerCoach = 100, LimitUpLevels = 5;
+		const int CoachItemId = 20, SkillFrameItemId = 23, LimitUpItemId = 20, ActionDrinkId = 10, GameDrinkId = 11;
+
+		static Card BaseCard(Call c, string key = "card_index") => c.W.Card(c.Int(key)) ?? throw new ApiRefused("no card " + c.Str(key), StandInServer.FAILED);
+
+		/// <summary>Experience for a card: a level per NextExp (level x 100), every ability +1 a level, up to MaxLevel.</summary>
+		static void GainExp(Card card, int exp)
+		{
+			card.Exp += exp;
+			while (card.Level < card.MaxLevel && card.Exp >= card.NextExp)
+			{
+				card.Exp -= card.NextExp;
+				card.Level++;
+				card.NextExp = card.Level * 100;
+				for (int i = 0; i < card.Values.Length; i++) card.Values[i]++;
+			}
+			if (card.Level >= card.MaxLevel) card.Exp = Math.Min(card.Exp, card.NextExp);
+		}
+
+		static void PayYp(Call c, int yp) => c.W.Pay(ref c.W.Player.Yp, yp, "YP");
+
+		#region J06 config
+		static void get_card_protect_flg(Call c) => c.Add(ServerClassCode.RocCardProtectFlg, c.W.Player.CardProtectFlg);
+
+		static void update_card_protect_flg(Call c)
+		{
+			c.W.Player.CardProtectFlg = c.Int("card_protect_flg");
+			get_card_protect_flg(c);
+		}
+
+		static void update_abbreviated_team_name(Call c)
+		{
+			string name = c.Str("abbreviated_team_name");
+			if (name.Length == 0) c.Fail("empty name");
+			c.W.Player.AbbreviatedTeamName = name;
+			c.Add(ServerClassCode.RocUpdateAbbreviatedTeamName, name);
+		}
+
+		/// <summary>RocUpdatePlayerInfo: [code, HomeGroundId, FunTeamId, OwnerName, TeamName, AbbreviatedTeamName, PlayerInfoUpdateFlag].</summary>
+		static void update_player_info(Call c)
+		{
+			var p = c.W.Player;
+			if (c.Has("home_ground_id")) p.HomeGroundId = c.Int("home_ground_id");
+			if (c.Has("fun_team_id")) p.FunTeamId = c.Int("fun_team_id");
+			if (c.Str("owner_name").Length > 0) p.OwnerName = c.Str("owner_name");
+			if (c.Str("team_name").Length > 0) p.TeamName = c.Str("team_name");
+			p.PlayerInfoUpdateFlag = 1;
+			c.Add(ServerClassCode.RocUpdatePlayerInfo, p.HomeGroundId, p.FunTeamId, p.OwnerName, p.TeamName, p.AbbreviatedTeamName, p.PlayerInfoUpdateFlag);
+		}
+
+		/// <summary>RocYcDetail: [code, YcPaid, YcFree]: nothing is bought here (billing is not paid), so all YC is free.</summary>
+		static void scm_get_yc_detail(Call c) => c.Add(ServerClassCode.RocYcDetail, 0, c.W.Player.Yc);
+
+		static void update_team_comment(Call c)
+		{
+			c.W.Player.TeamComment = c.Str("comment");
+			c.Add(ServerClassCode.RocTeamComment, c.W.Player.TeamComment);
+		}
+
+		static void update_beginner_guidance_flag(Call c)
+		{
+			c.W.Player.BeginnerGuidanceFlag = c.Int("beginner_guidance_flag");
+			c.Add(ServerClassCode.RocUpdateBeginnerGuidanceFlag, c.W.Player.BeginnerGuidanceFlag);
+		}
+
+		static void update_secretary_description_read_flg(Call c) => c.W.Player.SecretaryDescriptionReadFlg = c.ULong("secretary_description_read_flg");
+
+		static void set_auto_sell(Call c) => c.W.Player.AutoSell = c.Int("auto_sell_flag");
+		#endregion
+
+		#region J08 tutorial
+		static void tutorial_step(Call c)
+		{
+			c.W.Player.TutorialCount++;
+			c.Add(ServerClassCode.RocTutorialStep, c.W.Player.TutorialCount);
+		}
+		#endregion
+
+		#region J12 team edit
+		/// <summary>update_order: order = JSON [{"idx","pos","bo","lock"}, ...] for team set order_id.
+		/// RocOrderedCardList: [code, [[CardIndex, PositionId, NumBattingOrder, IsLocked], ...], [RocTeamColor]].</summary>
+		static void update_order(Call c)
+		{
+			int set = Math.Clamp(c.Int("order_id"), 0, 2);
+			var changed = new List<Card>();
+			string json = c.Str("order").Trim();
+			if (json.Length > 2)
+				foreach (var e in JsonDocument.Parse(json).RootElement.EnumerateArray())
+				{
+					var card = c.W.Card(e.GetProperty("idx").GetInt32()) ?? throw new ApiRefused("no card", StandInServer.FAILED);
+					card.Positions[set] = e.GetProperty("pos").GetInt32();
+					card.Orders[set] = e.GetProperty("bo").GetInt32();
+					card.Locks[set] = e.GetProperty("lock").GetInt32();
+					changed.Add(card);
+				}
+			var colors = set < c.W.TeamColors.Count ? c.W.TeamColors[set] : new List<int[]>();
+			c.Add(ServerClassCode.RocOrderedCardList,
+				Roc.List(c.W.Cards.Where(x => x.Positions[set] != 0), x => new object[] { x.Index, x.Positions[set], x.Orders[set], x.Locks[set] }),
+				Roc.List(colors, x => Roc.Make(ServerClassCode.RocTeamColor, x[0], x[1])));
+		}
+
+		/// <summary>The team set used for each game kind: RocOrderSet [code, OrderUser].</summary>
+		static void change_order_set(Call c)
+		{
+			c.W.Player.OrderUser = new[] { c.Int("set0"), c.Int("set1"), c.Int("set2") };
+			c.Add(ServerClassCode.RocOrderSet, c.W.Player.OrderUser);
+		}
+		#endregion
+
+		#region J13 player list
+		static void get_warehouse_list(Call c) => c.Add(ServerClassCode.RocWarehouseList, RocCards(c.W, c.W.Cards.Where(x => x.Put != 0)));
+
+		/// <summary>Puts cards into the warehouse (state 1) or takes them out (0). RocWarehouseControl: [code, cards, State, NowNumCard, NowNumPutCard].</summary>
+		static void update_warehouse_control(Call c)
+		{
+			int state = c.Int("warehouse_state");
+			var indexes = c.Ints("card_index_csv");
+			foreach (int i in indexes)
+			{
+				var card = c.W.Card(i) ?? throw new ApiRefused("no card " + i, StandInServer.FAILED);
+				if (state != 0 && (card.Index == c.W.Player.LeaderCardIndex || card.Positions.Any(p => p != 0))) c.Fail("the leader or an ordered card stays");
+				card.Put = state;
+			}
+			if (c.W.NowNumPutCard > c.W.Player.MaxNumPutCard) c.Fail("warehouse full");
+			c.Add(ServerClassCode.RocWarehouseControl, indexes, state, c.W.NowNumCard, c.W.NowNumPutCard);
+		}
+
+		/// <summary>RocLeaderCard: [code, LeaderCardIndex, NotLeaderCardIndex, team colours].</summary>
+		static void set_leader(Call c)
+		{
+			var card = BaseCard(c);
+			int old = c.W.Player.LeaderCardIndex;
+			c.W.Player.LeaderCardIndex = card.Index;
+			c.Add(ServerClassCode.RocLeaderCard, card.Index, old, TeamColors(c.W));
+		}
+
+		/// <summary>RocProtectCard: [code, CardIndex, IsProtected].</summary>
+		static void update_protect(Call c)
+		{
+			var card = BaseCard(c);
+			card.Protected = c.Int("is_protected");
+			c.Add(ServerClassCode.RocProtectCard, card.Index, card.Protected);
+		}
+
+		static void protect_card(Call c) { var card = BaseCard(c); card.Protected = 1; c.Add(ServerClassCode.RocProtectCard, card.Index, 1); }
+		static void unprotect_card(Call c) { var card = BaseCard(c); card.Protected = 0; c.Add(ServerClassCode.RocProtectCard, card.Index, 0); }
+		#endregion
+
+		#region J14 sell
+		/// <summary>The YP a card sells for: Tm_sale_card_calc's price of its rarity, and 10 a level.</summary>
+		static int SalePrice(World w, ulong cardId, int level)
+		{
+			var row = w.PlayerTemplate(cardId);
+			var calc = w.Rows("Tm_sale_card_calc").FirstOrDefault();
+			int rarity = row == null ? 0 : World.I(row, 10);
+			return (calc == null ? 100 : World.I(calc, Math.Min(rarity, 7))) + 10 * (level - 1);
+		}
+
+		/// <summary>RocSellCard: [code, Yp, NowNumCard, CardIndexes].</summary>
+		static void sell_card(Call c)
+		{
+			var indexes = c.Ints("card_index_csv");
+			if (indexes.Length == 0) c.Fail("no card");
+			int yp = indexes.Sum(i => { var card = c.W.Card(i); return card == null ? 0 : SalePrice(c.W, card.Id, card.Level); });
+			c.W.RemoveCards(indexes);
+			c.W.Player.Yp += yp;
+			c.Add(ServerClassCode.RocSellCard, c.W.Player.Yp, c.W.NowNumCard, indexes);
+		}
+		#endregion
+
+		#region J15 card mix
+		/// <summary>Materials give 100 exp each, for 100 YP each. RocUpgradeCardByCard: [code, [base], TargetCardIndexes, NowNumCard, Yp].</summary>
+		static void upgrade_card_by_card(Call c)
+		{
+			var card = BaseCard(c);
+			var targets = c.Ints("target_card_index_csv");
+			if (targets.Length == 0 || targets.Contains(card.Index)) c.Fail("bad materials");
+			PayYp(c, MixCostYp * targets.Length);
+			c.W.RemoveCards(targets);
+			GainExp(card, ExpPerMaterial * targets.Length);
+			c.Add(ServerClassCode.RocUpgradeCardByCard, Roc.One(RocCard(c.W, card)), targets, c.W.NowNumCard, c.W.Player.Yp);
+		}
+
+		/// <summary>Coach items give 100 exp each. RocUpgradeCardByCoach: [code, [base], TargetItemIndex, TargetItemCount(left), Yp].</summary>
+		static void upgrade_card_by_coach(Call c)
+		{
+			var card = BaseCard(c);
+			var item = c.W.ItemByIndex(c.Int("target_item_index")) ?? throw new ApiRefused("no item", StandInServer.FAILED);
+			int count = Math.Max(1, c.Int("target_item_count", 1));
+			PayYp(c, MixCostYp);
+			c.W.UseItem(item.Id, count);
+			GainExp(card, ExpPerCoach * count);
+			c.Add(ServerClassCode.RocUpgradeCardByCoach, Roc.One(RocCard(c.W, card)), item.Index, item.Count, c.W.Player.Yp);
+		}
+
+		/// <summary>A card of the same player raises the max level by 5. RocLimitUpgradeByCard: [code, [base], TargetCardIndex, Yp, NowNumCard].</summary>
+		static void limit_upgrade_by_card(Call c)
+		{
+			var card = BaseCard(c);
+			var target = BaseCard(c, "target_card_index");
+			if (target.Index == card.Index || target.Id != card.Id) c.Fail("not the same player");
+			PayYp(c, MixCostYp);
+			c.W.RemoveCards(new[] { target.Index });
+			card.MaxLevel += LimitUpLevels;
+			c.Add(ServerClassCode.RocLimitUpgradeByCard, Roc.One(RocCard(c.W, card)), target.Index, c.W.Player.Yp, c.W.NowNumCard);
+		}
+
+		/// <summary>A supervisor item raises the max level by 5. RocLimitUpgradeBySv: [code, [base], TargetItemIndex, TargetItemCount, Yp, NowNumItem].</summary>
+		static void limit_upgrade_by_sv(Call c)
+		{
+			var card = BaseCard(c);
+			var item = c.W.ItemByIndex(c.Int("target_item_index")) ?? throw new ApiRefused("no item", StandInServer.FAILED);
+			PayYp(c, MixCostYp);
+			c.W.UseItem(item.Id, 1);
+			card.MaxLevel += LimitUpLevels;
+			c.Add(ServerClassCode.RocLimitUpgradeBySv, Roc.One(RocCard(c.W, card)), item.Index, item.Count, c.W.Player.Yp, c.W.Items.Count(i => i.Count > 0));
+		}
+
+		/// <summary>A special item: every ability +5 and the max level +5.
+		/// RocSpecialUpgrade: [code, [base], TargetItemIndex, TargetItemCount, Yp, NowNumItem, RemovedCardIndex].</summary>
+		static void special_upgrade(Call c)
+		{
+			var card = BaseCard(c);
+			var item = c.W.ItemByIndex(c.Int("target_item_index")) ?? throw new ApiRefused("no item", StandInServer.FAILED);
+			PayYp(c, MixCostYp);
+			c.W.UseItem(item.Id, 1);
+			for (int i = 0; i < card.Values.Length; i++) card.Values[i] += 5;
+			card.MaxLevel += LimitUpLevels;
+			c.Add(ServerClassCode.RocSpecialUpgrade, Roc.One(RocCard(c.W, card)), item.Index, item.Count, c.W.Player.Yp, c.W.Items.Count(i => i.Count > 0), 0);
+		}
+		#endregion
+
+		#region J16 skill mix
+		/// <summary>The material's skill goes to the base card (into skill_index). RocInheritSkill: [code, NowNumCard, Yp, TargetCardIndex, [base]].</summary>
+		static void inherit_skill(Call c)
+		{
+			var card = BaseCard(c);
+			var target = BaseCard(c, "target_card_index");
+			int skillId = c.Int("skill_id");
+			var skill = target.Skills.FirstOrDefault(s => s.Id == skillId) ?? new Skill { Id = skillId };
+			int slot = c.Int("skill_index");
+			if (target.Index == card.Index) c.Fail("same card");
+			if (slot > card.SkillReleaseCount) c.Fail("skill slot not released");
+			PayYp(c, MixCostYp);
+			c.W.RemoveCards(new[] { target.Index });
+			card.Skills.RemoveAll(s => s.Index == slot);
+			card.Skills.Add(new Skill { Id = skill.Id, Level = skill.Level, Index = slot });
+			c.Add(ServerClassCode.RocInheritSkill, c.W.NowNumCard, c.W.Player.Yp, target.Index, Roc.One(RocCard(c.W, card)));
+		}
+
+		static Skill CardSkill(Card card, int skillId) => card.Skills.FirstOrDefault(s => s.Id == skillId) ?? throw new ApiRefused("no skill " + skillId, StandInServer.FAILED);
+
+		/// <summary>A material card raises a skill a level. RocUpgradeSkill: [code, [base], TargetCardIndex, NowNumCard, Yp].</summary>
+		static void upgrade_skill(Call c)
+		{
+			var card = BaseCard(c);
+			var target = BaseCard(c, "target_card_index");
+			var skill = CardSkill(card, c.Int("skill_id"));
+			if (target.Index == card.Index) c.Fail("same card");
+			PayYp(c, MixCostYp);
+			c.W.RemoveCards(new[] { target.Index });
+			skill.Level++;
+			c.Add(ServerClassCode.RocUpgradeSkill, Roc.One(RocCard(c.W, card)), target.Index, c.W.NowNumCard, c.W.Player.Yp);
+		}
+
+		/// <summary>Coach items raise a skill a level each. RocUpgradeSkillByCoach: [code, [base], TargetItemIndex, NowNumItem, Yp].</summary>
+		static void upgrade_skill_by_coach(Call c)
+		{
+			var card = BaseCard(c);
+			var item = c.W.ItemByIndex(c.Int("target_item_index")) ?? throw new ApiRefused("no item", StandInServer.FAILED);
+			int count = Math.Max(1, c.Int("item_count", 1));
+			var skill = CardSkill(card, c.Int("skill_id"));
+			PayYp(c, MixCostYp);
+			c.W.UseItem(item.Id, count);
+			skill.Level += count;
+			c.Add(ServerClassCode.RocUpgradeSkillByCoach, Roc.One(RocCard(c.W, card)), item.Index, item.Count, c.W.Player.Yp);
+		}
+
+		/// <summary>A skill frame item opens a skill slot. RocReleaseSkill: [code, TargetCardIndex, Yp, NowNumItem, ReleaseSkillCount].</summary>
+		static void exec_release_skill(Call c)
+		{
+			var card = BaseCard(c);
+			var item = c.W.UseItem(SkillFrameItemId, 1);
+			card.SkillReleaseCount++;
+			c.Add(ServerClassCode.RocReleaseSkill, card.Index, c.W.Player.Yp, item.Count, card.SkillReleaseCount);
+		}
+		#endregion
+
+		#region J17 items
+		/// <summary>Uses an item: the stamina drink fills the action points, the game drink the game points.
+		/// RocUseItem: [code, ItemIndex, ItemCount(left), UseCount], with RocValueInfo of the point filled.</summary>
+		static void use_item(Call c)
+		{
+			var w = c.W;
+			var item = w.ItemByIndex(c.Int("item_index")) ?? throw new ApiRefused("no item", StandInServer.FAILED);
+			int count = Math.Max(1, c.Int("item_count", 1));
+			w.UseItem(item.Id, count);
+			if (item.Id == ActionDrinkId)
+			{
+				int old = w.Player.ActionPoint;
+				w.Player.ActionPoint = Math.Max(w.Player.ActionPoint, w.Player.MaxActionPoint);
+				c.Add(ServerClassCode.RocValueInfo, 5, old, w.Player.ActionPoint);
+			}
+			else if (item.Id == GameDrinkId)
+			{
+				int old = w.Player.GamePoint;
+				w.Player.GamePoint = Math.Max(w.Player.GamePoint, w.Player.MaxGamePoint);
+				c.Add(ServerClassCode.RocValueInfo, 6, old, w.Player.GamePoint);
+			}
+			c.Add(ServerClassCode.RocUseItem, item.Index, item.Count, item.UseCount);
+		}
+
+		/// <summary>A cheer item (Tm_cheer_point_use_item_list: [itemId, points]) turns into cheer points.
+		/// RocUseCheerPoint: [code, NowCheerPoint, NowCheerPointUseCount].</summary>
+		static void use_cheer_point(Call c)
+		{
+			var w = c.W;
+			int itemId = c.Int("use_item_id");
+			var row = w.Rows("Tm_cheer_point_use_item_list").FirstOrDefault(r => World.I(r, 0) == itemId);
+			if (row == null) c.Fail("not a cheer item");
+			if (w.Player.NowCheerPointUseCount >= w.Player.CheerPointMax) c.Fail("used up today");
+			w.UseItem(itemId, 1);
+			w.Player.CheerPoint += World.I(row, 1);
+			w.Player.NowCheerPointUseCount++;
+			w.Player.LastCheerPointUseDay = World.Now;
+			c.Add(ServerClassCode.RocUseCheerPoint, w.Player.CheerPoint, w.Player.NowCheerPointUseCount);
+		}
+
+		/// <summary>The items after a raid or mission (the client asks to refresh its item cache).</summary>
+		static void cache_update_player_item(Call c) => AddItemList(c);
+		#endregion
+
+		#region J18 present box
+		/// <summary>RocPresentList: [code, Type, PresentTotalCount, presents].</summary>
+		static void get_present_list(Call c)
+		{
+			var list = c.W.Presents.OrderByDescending(p => p.Index).ToList();
+			int offset = c.Int("offset"), count = c.Int("count", list.Count);
+			c.Add(ServerClassCode.RocPresentList, c.Int("present_type"), list.Count,
+				Roc.List(list.Skip(offset).Take(count <= 0 ? list.Count : count), RocPresentInfo));
+		}
+
+		/// <summary>Receives presents: cards join the team, items the item list, points the wallet.
+		/// RocGainPresentInfo: [code, [RocIndexInfo], [RocCard], [RocItem], [RocValueInfo], [RocPointInfo]].</summary>
+		static void gain_present_info(Call c)
+		{
+			var w = c.W;
+			var deleted = Roc.Empty;
+			var cards = new List<Card>();
+			var items = new List<Item>();
+			var values = Roc.Empty;
+			foreach (int index in c.Ints("item_index_csv"))
+			{
+				var p = w.Presents.FirstOrDefault(x => x.Index == index);
+				if (p == null) continue;
+				if (p.Kind == 0)
+				{
+					if (w.NowNumCard + p.Count > w.Player.MaxNumCard) continue;
+					for (int n = 0; n < p.Count; n++) cards.Add(w.NewCard(p.TemplateId));
+				}
+				else if (World.IsPoint((int)p.TemplateId))
+				{
+					int type = (int)p.TemplateId, old = w.GetPoint(type);
+					values.Add(Roc.Make(ServerClassCode.RocValueInfo, type, old, w.AddPoint(type, p.Count)));
+				}
+				else items.Add(w.AddItem((int)p.TemplateId, p.Count));
+				w.Presents.Remove(p);
+				deleted.Add(Roc.Make(ServerClassCode.RocIndexInfo, p.Kind, p.TemplateId, p.Index));
+			}
+			var totals = Roc.List(new[] { 1, 2, 3, 4 }, t => Roc.Make(ServerClassCode.RocPointInfo, t, w.GetPoint(t), w.GetPoint(t)));
+			c.Add(ServerClassCode.RocGainPresentInfo, deleted, RocCards(w, cards), Roc.List(items.Distinct(), RocItem), values, totals);
+		}
+
+		/// <summary>Sells card presents for YP. RocSelPresentCard: [code, Yp, SellYp].</summary>
+		static void sell_present_card(Call c)
+		{
+			var w = c.W;
+			int yp = 0;
+			foreach (int index in c.Ints("present_index_csv"))
+			{
+				var p = w.Presents.FirstOrDefault(x => x.Index == index && x.Kind == 0);
+				if (p == null) c.Fail("not a card present " + index);
+				yp += SalePrice(w, p.TemplateId, 1) * p.Count;
+				w.Presents.Remove(p);
+			}
+			w.Player.Yp += yp;
+			c.Add(ServerClassCode.RocSelPresentCard, w.Player.Yp, yp);
+		}
+		#endregion
+	}
+}

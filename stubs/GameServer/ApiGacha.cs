@@ -1,0 +1,400 @@
+// Stand-in for the game server's APIs of the shop, the purchases and the gachas (jobs J19-J26): draws by the rarity rates
+// of the master tables (param_gacha), prices paid from the world's wallet, drawn cards added to the team (or the present
+// box when it is full), answered in the Roc layouts of src/. Billing itself is the client's stand-in's: unpaid. Not the real server.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+using PELDETRO.Net;
+
+namespace GameServer
+{
+	public static partial class Api
+	{
+		const int ShopPriceYc = 100, ShopPriceMedal = 5, YcPerProduct = 100;
+
+		#region draw helpers
+		/// <summary>Picks count cards: a rarity by the rates (n, r, g, s, ss, us, le), then one of the candidates of it.</summary>
+		static List<ulong> Draw(World w, IEnumerable<(ulong id, int rarity)> candidates, JsonArray rates, int rateCol, int count)
+		{
+			var pool = candidates.ToList();
+			var got = new List<ulong>();
+			if (pool.Count == 0) return got;
+			for (int n = 0; n < count; n++)
+			{
+				var weights = Enumerable.Range(0, 7).Select(r => pool.Any(p => p.rarity == r) ? Math.Max(0, World.I(rates, rateCol + r)) : 0).ToArray();
+				int total = weights.Sum(), roll = total > 0 ? w.Rand.Next(total) : 0, rarity = 0;
+				if (total > 0) while (roll >= weights[rarity]) roll -= weights[rarity++];
+				else rarity = pool[w.Rand.Next(pool.Count)].rarity;
+				var same = pool.Where(p => p.rarity == rarity).ToList();
+				got.Add(same[w.Rand.Next(same.Count)].id);
+			}
+			return got;
+		}
+
+		/// <summary>Drawn cards join the team; past the card limit they go to the present box.
+		/// RocGachaGainItemList: [code, [RocCard], [RocItem], [RocGachaPresent]].</summary>
+		static object[] GainCards(World w, IEnumerable<ulong> ids, string title)
+		{
+			var cards = new List<Card>();
+			var presents = Roc.Empty;
+			foreach (ulong id in ids)
+			{
+				if (w.NowNumCard < w.Player.MaxNumCard) { cards.Add(w.NewCard(id)); continue; }
+				NewPresent(w, 0, id, 1, title);
+				var t = w.PlayerTemplate(id);
+				presents.Add(Roc.Make(ServerClassCode.RocGachaPresent, 1, 1, id, 1, t == null ? new int[15] : Enumerable.Range(28, 15).Select(i => World.I(t, i)).ToArray(),
+					t == null ? 0 : World.I(t, 25), new int[9], Roc.Empty, t == null ? 30 : World.I(t, 26), 0));
+			}
+			return Roc.Make(ServerClassCode.RocGachaGainItemList, RocCards(w, cards), Roc.Empty, presents);
+		}
+
+		/// <summary>Pays a gacha: value type 1 YC, 2 SP, 3 EP (GachaPointType); answers [old, now].</summary>
+		static int[] PayGacha(World w, int valueType, int value)
+		{
+			var p = w.Player;
+			int old;
+			switch (valueType)
+			{
+				case 1: old = p.Yc; w.Pay(ref p.Yc, value, "YC"); return new[] { old, p.Yc };
+				case 2: old = p.Sp; w.Pay(ref p.Sp, value, "SP"); return new[] { old, p.Sp };
+				case 3: old = p.Ep; w.Pay(ref p.Ep, value, "EP"); return new[] { old, p.Ep };
+			}
+			return new[] { 0, 0 };
+		}
+
+		static int Draws(World w, string key) => w.Events.GachaDraws.TryGetValue(key, out var n) ? n : 0;
+		#endregion
+
+		#region J19 shop
+		/// <summary>RocShopItemList: [code, [RocShopItemListInfo], [RocMedalShopItemListInfo]] from Tm_yc_shop_list and Tm_medal_shop_list.</summary>
+		static void get_shop_item_list(Call c)
+		{
+			ulong now = World.Now;
+			int prio = 0;
+			c.Add(ServerClassCode.RocShopItemList,
+				Roc.List(c.W.Rows("Tm_yc_shop_list"), r => Roc.Make(ServerClassCode.RocShopItemListInfo, World.I(r, 0), new[] { World.I(r, 0) }, new[] { 1 },
+					new int[0], new int[0], ShopPriceYc, Draws(c.W, "shop" + World.I(r, 0)), World.I(r, 1), 0, 0, now - 86400, now + 30 * 86400, 0, 0, ++prio,
+					ItemName(c.W, World.I(r, 0)), "", "")),
+				Roc.List(c.W.Rows("Tm_medal_shop_list"), r => Roc.Make(ServerClassCode.RocMedalShopItemListInfo, World.I(r, 0), new[] { World.I(r, 0) }, new[] { 1 },
+					new int[0], new int[0], ShopPriceMedal, Draws(c.W, "medal" + World.I(r, 0)), World.I(r, 1), 0, 0, now - 86400, now + 30 * 86400, 0, 0, ++prio,
+					ItemName(c.W, World.I(r, 0)), "", 0)));
+		}
+
+		static string ItemName(World w, int id) => w.Rows("Tm_item_use_name").Where(r => World.I(r, 0) == id).Select(r => World.S(r, 1)).FirstOrDefault() ?? "";
+
+		/// <summary>Buys for YC, at most count_1day a day. RocBuyShop: [code, NowYc, UseYc, ItemId, Count1day, CountPeriod, [RocItem]].</summary>
+		static void buy_item(Call c) => Buy(c, "Tm_yc_shop_list", "shop", ShopPriceYc, ServerClassCode.RocBuyShop);
+
+		/// <summary>Buys for medals. RocBuyMedalShop: [code, NowMedal, UseMedal, ItemId, Count1day, CountPeriod, [RocItem]].</summary>
+		static void buy_medal_item(Call c) => Buy(c, "Tm_medal_shop_list", "medal", ShopPriceMedal, ServerClassCode.RocBuyMedalShop);
+
+		static void Buy(Call c, string table, string key, int price, ServerClassCode code)
+		{
+			var w = c.W;
+			int id = c.Int("item_template_id"), count = Math.Max(1, c.Int("item_count", 1));
+			var row = w.Rows(table).FirstOrDefault(r => World.I(r, 0) == id) ?? throw new ApiRefused("not in the shop", StandInServer.FAILED);
+			int bought = Draws(w, key + id);
+			if (bought + count > World.I(row, 1)) c.Fail("bought up today");
+			int cost = price * count;
+			if (code == ServerClassCode.RocBuyShop) w.Pay(ref w.Player.Yc, cost, "YC"); else w.Pay(ref w.Player.Medal, cost, "medals");
+			w.Events.GachaDraws[key + id] = bought + count;
+			var item = w.AddItem(id, count);
+			c.Add(code, code == ServerClassCode.RocBuyShop ? w.Player.Yc : w.Player.Medal, cost, id, bought + count, bought + count, Roc.One(RocItem(item)));
+		}
+		#endregion
+
+		#region J20 purchase (the billing stand-in answers unpaid; these answer the server's side)
+		static object[] MonthlyPurchase(World w) =>
+			Roc.Make(ServerClassCode.RocCheckMonthlyPurchase, 0, 0, w.Player.Under20 == 1 ? 5000 : 0, 0, w.Player.Under20 == 1 ? 20 : 0);
+
+		/// <summary>is_under20 = 1 puts a monthly limit. RocCheckMonthlyPurchase: [code, Amount, Scamount, Limit, Sclimit, Maxage].</summary>
+		static void update_birthday(Call c)
+		{
+			c.W.Player.Under20 = c.Int("is_under20") == 1 ? 1 : 0;
+			c.Add(MonthlyPurchase(c.W));
+		}
+
+		static void ios_payment_prior_processing(Call c) => c.Add(MonthlyPurchase(c.W));
+
+		/// <summary>The YC products (every item of the YC shop list as a product of 100 YC a step).
+		/// RocAppleShopList: [code, [[code, ItemTemplateId, AppleId, Yc, StartTime, EndTime, DrawFlag, NewArrived, SaleFlag, ViewPriority]]].</summary>
+		static void get_apple_shop_list(Call c)
+		{
+			ulong now = World.Now;
+			c.Add(ServerClassCode.RocAppleShopList, Roc.List(Enumerable.Range(1, 3), i => Roc.Make(ServerClassCode.RocAppleShopInfo,
+				1000 + i, "yc" + (YcPerProduct * i), YcPerProduct * i, now - 86400, now + 30 * 86400, 1, 0, 0, i)));
+		}
+
+		static void get_android_shop_list(Call c) => get_apple_shop_list(c);
+
+		/// <summary>A finished purchase (only after the billing stand-in was told to succeed): the product's YC is added.
+		/// RocItunesRegistReceipt: [code, NowYc, AddYc, Omake, TransactionFlag].</summary>
+		static void ios_payment_end(Call c)
+		{
+			int product = c.Int("item_template_id") - 1000;
+			if (product < 1 || product > 3) c.Fail("unknown product");
+			int add = YcPerProduct * product;
+			c.W.Player.Yc += add;
+			c.Add(ServerClassCode.RocItunesRegistReceipt, c.W.Player.Yc, add, "", 1);
+		}
+
+		static void android_payment_end(Call c) => ios_payment_end(c);
+
+		static void android_payment_start(Call c)
+		{
+			int product = c.Int("item_template_id") - 1000;
+			if (product < 1 || product > 3) c.Fail("unknown product");
+		}
+		#endregion
+
+		#region J21 special scout (gacha)
+		/// <summary>RocGachaInfoList: [code, [[code, GachaTemplateId, RemainFirstValueCount, [winners], RemainLimitedGachaCount]]].</summary>
+		static void get_gacha_info_list(Call c) => c.Add(ServerClassCode.RocGachaInfoList,
+			Roc.List(c.W.Rows("Tm_gacha_get_card_control").Where(r => World.I(r, 1) == 0), r => Roc.Make(ServerClassCode.RocGachaInfo,
+				World.I(r, 0), Draws(c.W, "gacha" + World.I(r, 0)) == 0 && World.I(r, 8) > 0 ? 1 : 0, Roc.Empty, 99)));
+
+		/// <summary>Draws a gacha (Tm_gacha_get_card_control): use_type 1 pays its points (the first draw at first_value), 2 a ticket.
+		/// RocDrawGachaLots: [code, GachaId, GachaType, UseValueType, UseTicketType, UseValue, NowValue, OldValue,
+		/// RemainFirstValueCount, NowNumCard, RemainLimitedGachaCount], then RocGachaGainItemList.</summary>
+		static void draw_gacha_lots(Call c)
+		{
+			var w = c.W;
+			int id = c.Int("gacha_id"), useType = c.Int("use_type");
+			var ctl = w.Rows("Tm_gacha_get_card_control").FirstOrDefault(r => World.I(r, 0) == id && World.I(r, 1) == 0)
+				?? throw new ApiRefused("no gacha " + id, StandInServer.FAILED);
+			int draws = Draws(w, "gacha" + id);
+			int valueType = 0, ticketType = 0, used = 0;
+			int[] oldNow = { 0, 0 };
+			if (useType == 2)
+			{
+				ticketType = World.I(ctl, 9);
+				used = Math.Max(1, World.I(ctl, 10));
+				if (ticketType < 1 || ticketType > w.Player.GachaTickets.Length) c.Fail("no ticket for this gacha");
+				w.Pay(ref w.Player.GachaTickets[ticketType - 1], used, "tickets");
+			}
+			else
+			{
+				valueType = World.I(ctl, 6);
+				used = draws == 0 && World.I(ctl, 8) > 0 ? World.I(ctl, 8) : World.I(ctl, 7);
+				oldNow = PayGacha(w, valueType, used);
+			}
+			w.Events.GachaDraws["gacha" + id] = draws + 1;
+			int table = World.I(ctl, 2);
+			var cards = Draw(w, w.Rows("Tm_gacha_get_card_list").Where(r => World.I(r, 0) == table && World.I(r, 5) == 0)
+				.Select(r => (World.U(r, 1), World.I(r, 2))), ctl, 14, Math.Max(1, World.I(ctl, 5)));
+			var gain = GainCards(w, cards, "スカウト");
+			c.Add(ServerClassCode.RocDrawGachaLots, id, World.I(ctl, 3), valueType, ticketType, used, oldNow[1], oldNow[0], 0, w.NowNumCard, 99);
+			c.Add(gain);
+		}
+		#endregion
+
+		#region J23 box gacha
+		static JsonArray BoxManagement(World w) => w.Rows("Tm_box_gacha_management").FirstOrDefault();
+
+		/// <summary>The box's stock: Tm_box_gacha_get_special_card_list_0 [card_id, view_priority, stock, rarity] less what was drawn.
+		/// RocBoxGachaStockInfoItem: [code, ItemType, Rarity, PlayersTemplateId, Stock].</summary>
+		static List<object> BoxStock(World w, string prefix, IEnumerable<(ulong id, int stock, int rarity)> items) =>
+			Roc.List(items, s => Roc.Make(ServerClassCode.RocBoxGachaStockInfoItem, 1, s.rarity, s.id, Math.Max(0, s.stock - Draws(w, prefix + s.id))));
+
+		static IEnumerable<(ulong id, int stock, int rarity)> BoxItems(World w) =>
+			w.Rows("Tm_box_gacha_get_special_card_list_0").Select(r => (World.U(r, 0), World.I(r, 2), World.I(r, 3)));
+
+		static object[] BoxInfo(World w)
+		{
+			var mgmt = BoxManagement(w);
+			int replenishMax = mgmt == null ? 0 : World.I(mgmt, 27);
+			var lots = Roc.List(w.Rows("Tm_box_gacha_get_card_control"),
+				r => Roc.Make(ServerClassCode.RocBoxGachaLotInfo, World.I(r, 2), 0));
+			return Roc.Make(ServerClassCode.RocBoxGachaInfo, w.Events.BoxVersion, lots, BoxStock(w, "box", BoxItems(w)), Math.Max(0, replenishMax - w.Events.BoxReplenish));
+		}
+
+		/// <summary>RocGetBoxGachaInfo: [code, [RocBoxGachaInfo: [code, Version, [lots], [stock], RemainReplenishCount]]].</summary>
+		static void get_box_gacha_info(Call c) => c.Add(ServerClassCode.RocGetBoxGachaInfo, Roc.One(BoxInfo(c.W)));
+
+		/// <summary>Draws from the box (Tm_box_gacha_get_card_control: [version, gacha_type, gacha_template_id, use_value]):
+		/// type 0 one card, type 1 ten, paid in YC; a drawn card leaves the stock.</summary>
+		static void box_gacha_draw_lots(Call c)
+		{
+			var w = c.W;
+			int id = c.Int("gacha_id");
+			if (c.Int("version", w.Events.BoxVersion) != w.Events.BoxVersion) c.Fail("old box version");
+			var ctl = w.Rows("Tm_box_gacha_get_card_control").FirstOrDefault(r => World.I(r, 2) == id) ?? throw new ApiRefused("no box gacha " + id, StandInServer.FAILED);
+			int count = World.I(ctl, 1) == 1 ? 10 : 1, cost = World.I(ctl, 3);
+			var left = BoxItems(w).SelectMany(s => Enumerable.Repeat(s.id, Math.Max(0, s.stock - Draws(w, "box" + s.id)))).ToList();
+			if (left.Count == 0) c.Fail("the box is empty");
+			var old = PayGacha(w, 1, cost);
+			var drawn = new List<ulong>();
+			for (int n = 0; n < count && left.Count > 0; n++)
+			{
+				int k = w.Rand.Next(left.Count);
+				drawn.Add(left[k]);
+				w.Events.GachaDraws["box" + left[k]] = Draws(w, "box" + left[k]) + 1;
+				left.RemoveAt(k);
+			}
+			var gain = GainCards(w, drawn, "ボックススカウト");
+			c.Add(ServerClassCode.RocBoxGachaDrawLots, w.Events.BoxVersion, id, World.I(ctl, 1), 1, 0, cost, old[1], old[0], 0, w.NowNumCard, BoxStock(w, "box", BoxItems(w)));
+			c.Add(gain);
+			c.Add(ServerClassCode.RocGetBoxGachaInfo, Roc.One(BoxInfo(w)));
+		}
+
+		/// <summary>Fills the box again (a new version). RocBoxGachaReplenish: [code, Version, RemainReplenishCount].</summary>
+		static void box_gacha_replenish(Call c)
+		{
+			var w = c.W;
+			var mgmt = BoxManagement(w);
+			int max = mgmt == null ? 0 : World.I(mgmt, 27);
+			if (w.Events.BoxReplenish >= max) c.Fail("no more replenishing");
+			foreach (var s in BoxItems(w)) w.Events.GachaDraws.Remove("box" + s.id);
+			w.Events.BoxReplenish++;
+			w.Events.BoxVersion++;
+			c.Add(ServerClassCode.RocBoxGachaReplenish, w.Events.BoxVersion, max - w.Events.BoxReplenish);
+		}
+
+		/// <summary>Exchanges the rest of the box: the box goes to its next version. RocBoxGachaExchange: [code, Version].</summary>
+		static void box_gacha_exchange(Call c)
+		{
+			var w = c.W;
+			foreach (var s in BoxItems(w)) w.Events.GachaDraws.Remove("box" + s.id);
+			w.Events.BoxVersion++;
+			c.Add(ServerClassCode.RocBoxGachaExchange, w.Events.BoxVersion);
+		}
+		#endregion
+
+		#region J24 step-up gacha
+		static IEnumerable<(ulong id, int stock, int rarity)> StepItems(World w, int id) =>
+			w.Rows("Tm_stepup_gacha_get_special_card_list_0").Where(r => World.I(r, 0) == id).Select(r => (World.U(r, 1), World.I(r, 2), World.I(r, 3)));
+
+		/// <summary>RocStepGachaGetInfo: [code, [RocStepGachaInfo: [code, GachaTemplateId, Step, RemainFirstValueCount,
+		/// RemainLimitedGachaCount, RemainRedrawCount, [redraw], [winners], [box stock], RemainReplenishCount]]].</summary>
+		static void step_gacha_get_info(Call c)
+		{
+			var w = c.W;
+			c.Add(ServerClassCode.RocStepGachaGetInfo, Roc.List(w.Rows("Tm_stepup_gacha_management").Where(r => World.I(r, 1) == 0), r =>
+				Roc.Make(ServerClassCode.RocStepGachaInfo, World.I(r, 0), w.Events.StepUpStep, 0, Math.Max(0, World.I(r, 24) - Draws(w, "step" + World.I(r, 0))),
+					0, Roc.Empty, Roc.Empty, BoxStock(w, "stepbox", StepItems(w, World.I(r, 0))), 1)));
+		}
+
+		/// <summary>Draws the step: Tm_stepup_gacha_get_card_control of (gacha, step) sets the count and the YC; the step goes on
+		/// (back to 1 after the last). RocStepGachaRedrawDraw (14 fields), then RocGachaGainItemList.</summary>
+		static void step_gacha_redraw_draw(Call c)
+		{
+			var w = c.W;
+			int id = c.Int("gacha_id");
+			var mgmt = w.Rows("Tm_stepup_gacha_management").FirstOrDefault(r => World.I(r, 0) == id) ?? throw new ApiRefused("no step-up gacha " + id, StandInServer.FAILED);
+			int steps = Math.Max(1, World.I(mgmt, 4)), step = w.Events.StepUpStep;
+			var ctl = w.Rows("Tm_stepup_gacha_get_card_control").FirstOrDefault(r => World.I(r, 0) == id && World.I(r, 1) == step)
+				?? throw new ApiRefused("no step " + step, StandInServer.FAILED);
+			int cost = Draws(w, "step" + id) == 0 && World.I(ctl, 10) > 0 ? World.I(ctl, 10) : World.I(ctl, 9);
+			var old = PayGacha(w, 1, cost);
+			int table = World.I(ctl, 2);
+			var ids = Draw(w, w.Rows("Tm_stepup_gacha_get_card_list_0").Where(r => World.I(r, 0) == table).Select(r => (World.U(r, 1), World.I(r, 2))),
+				ctl, 14, Math.Max(1, World.I(ctl, 4)));
+			w.Events.GachaDraws["step" + id] = Draws(w, "step" + id) + 1;
+			w.Events.StepUpStep = step % steps + 1;
+			var gain = GainCards(w, ids, "ステップアップスカウト");
+			int i = 0;
+			var redraw = Roc.List(ids, x => Roc.Make(ServerClassCode.RocStepGachaRedrawInfo, i++, 2, x, 0, 0));
+			c.Add(ServerClassCode.RocStepGachaRedrawDraw, id, World.I(mgmt, 3), 1, 0, cost, old[1], old[0], 0, w.NowNumCard,
+				Math.Max(0, World.I(mgmt, 24) - Draws(w, "step" + id)), w.Events.StepUpStep, 0, redraw);
+			c.Add(gain);
+		}
+
+		/// <summary>The drawn cards were already kept at the draw: retry and confirm answer the same state.</summary>
+		static void step_gacha_redraw_confirm(Call c) => StepState(c);
+		static void step_gacha_redraw_retry(Call c) => StepState(c);
+
+		static void StepState(Call c)
+		{
+			var w = c.W;
+			int id = c.Int("gacha_id");
+			var mgmt = w.Rows("Tm_stepup_gacha_management").FirstOrDefault(r => World.I(r, 0) == id) ?? throw new ApiRefused("no step-up gacha " + id, StandInServer.FAILED);
+			c.Add(ServerClassCode.RocStepGachaRedrawDraw, id, World.I(mgmt, 3), 1, 0, 0, w.Player.Yc, w.Player.Yc, 0, w.NowNumCard,
+				Math.Max(0, World.I(mgmt, 24) - Draws(w, "step" + id)), w.Events.StepUpStep, 0, Roc.Empty);
+		}
+
+		/// <summary>Draws one card from the step-up box stock, for the current step's YC.
+		/// RocStepGachaBoxDraw: [code, GachaTemplateId, GachaType, UseValueType, UseTicketType, UseValue, NowValue, OldValue,
+		/// RemainFirstValueCount, NowNumCard, RemainLimitedGachaCount, Step, [stock]].</summary>
+		static void step_gacha_box_draw(Call c)
+		{
+			var w = c.W;
+			int id = c.Int("gacha_id");
+			var mgmt = w.Rows("Tm_stepup_gacha_management").FirstOrDefault(r => World.I(r, 0) == id) ?? throw new ApiRefused("no step-up gacha " + id, StandInServer.FAILED);
+			var left = StepItems(w, id).SelectMany(s => Enumerable.Repeat(s.id, Math.Max(0, s.stock - Draws(w, "stepbox" + s.id)))).ToList();
+			if (left.Count == 0) c.Fail("the box is empty");
+			var ctl = w.Rows("Tm_stepup_gacha_get_card_control").FirstOrDefault(r => World.I(r, 0) == id && World.I(r, 1) == w.Events.StepUpStep);
+			int cost = ctl == null ? 0 : World.I(ctl, 9);
+			var old = PayGacha(w, 1, cost);
+			ulong got = left[w.Rand.Next(left.Count)];
+			w.Events.GachaDraws["stepbox" + got] = Draws(w, "stepbox" + got) + 1;
+			var gain = GainCards(w, new[] { got }, "ステップアップスカウト");
+			c.Add(ServerClassCode.RocStepGachaBoxDraw, id, World.I(mgmt, 3), 1, 0, cost, old[1], old[0], 0, w.NowNumCard,
+				Math.Max(0, World.I(mgmt, 24) - Draws(w, "step" + id)), w.Events.StepUpStep, BoxStock(w, "stepbox", StepItems(w, id)));
+			c.Add(gain);
+		}
+
+		/// <summary>Fills the step-up box again. RocStepGachaBoxReplenish: [code, GachaTemplateId, RemainReplenishCount].</summary>
+		static void step_gacha_box_replenish(Call c)
+		{
+			int id = c.Int("gacha_id");
+			foreach (var s in StepItems(c.W, id)) c.W.Events.GachaDraws.Remove("stepbox" + s.id);
+			c.Add(ServerClassCode.RocStepGachaBoxReplenish, id, 0);
+		}
+
+		/// <summary>An item gacha (Tm_item_gacha_control): one of the point items, 100 of it, to the present box.
+		/// RocItemGachaExecDrawLots: [code, ItemGachaId, [RocItemGachaListItem], [RocItemGachaGainItem]].</summary>
+		static object[] ItemGacha(World w, int itemGachaId)
+		{
+			var list = new[] { (1, 2, 500), (2, 3, 100), (3, 10, 1), (4, 20, 1) };
+			var pick = list[w.Rand.Next(list.Length)];
+			NewPresent(w, 1, (ulong)pick.Item2, pick.Item3, "アイテムガチャ");
+			return Roc.Make(ServerClassCode.RocItemGachaExecDrawLots, itemGachaId,
+				Roc.List(list, x => Roc.Make(ServerClassCode.RocItemGachaListItem, x.Item1, x.Item2, x.Item3, 25, x.Item1, 0, 0)),
+				Roc.One(Roc.Make(ServerClassCode.RocItemGachaGainItem, pick.Item1)));
+		}
+
+		static void itemgacha_exec(Call c) => c.Add(ItemGacha(c.W, c.W.Rows("Tm_item_gacha_control").Select(r => World.I(r, 0)).FirstOrDefault()));
+		static void itemgacha_exec_step_up(Call c) => itemgacha_exec(c);
+		static void mission_levelup_itemgacha(Call c) => itemgacha_exec(c);
+		static void mission_levelup_itemgacha_fortutor(Call c) => itemgacha_exec(c);
+		#endregion
+
+		#region J26 secret scout
+		/// <summary>A secret scout: uses the scout present (present_index), draws a card by Tm_secret_scout_get_card_control's
+		/// rarity rates (get_rarity_n.. from column 33). RocExecSpecialScout: [code, PresentIndex, Yc, [RocCard], NowNumCard,
+		/// [RocGachaPresent], ResultType, FreshScoutCount].</summary>
+		static void exec_special_scout(Call c)
+		{
+			var w = c.W;
+			var ctl = w.Rows("Tm_secret_scout_get_card_control").FirstOrDefault(r => World.I(r, 0) == c.Int("scout_id", 1))
+				?? w.Rows("Tm_secret_scout_get_card_control").FirstOrDefault() ?? throw new ApiRefused("no secret scout", StandInServer.FAILED);
+			int presentIndex = c.Int("present_index");
+			var present = w.Presents.FirstOrDefault(p => p.Index == presentIndex);
+			if (present != null) w.Presents.Remove(present);
+			var ids = Draw(w, w.Rows("Tm_players").Select(r => (World.U(r, 0), Math.Min(4, World.I(r, 10)))), ctl, 33, 1);
+			var cards = ids.Select(w.NewCard).ToList();
+			c.Add(ServerClassCode.RocExecSpecialScout, new[] { presentIndex }, w.Player.Yc, RocCards(w, cards), w.NowNumCard, Roc.Empty,
+				cards.Select(x => 1).ToArray(), w.Player.FreshScoutCount);
+		}
+
+		/// <summary>Adds a secret scout to the present box (a friend's help). Answers the friends.</summary>
+		static void add_special_scout(Call c)
+		{
+			NewPresent(c.W, 1, (ulong)c.Int("scout_id", 1), 1, "シークレットスカウト");
+			get_friend_list(c);
+		}
+
+		/// <summary>Shares a scout with friends: answers the friend list (RocFriendInfoList), each shared friend marked.</summary>
+		static void share_special_scout(Call c)
+		{
+			foreach (int id in c.Ints("player_id_csv"))
+			{
+				var f = c.W.Friends.FirstOrDefault(x => x.PlayerId == id);
+				if (f != null) f.RecvScoutSpecially = 1;
+			}
+			get_friend_list(c);
+		}
+		#endregion
+	}
+}

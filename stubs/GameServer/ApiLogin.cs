@@ -1,0 +1,291 @@
+// Stand-in for the game server's APIs of the boot, login and my page (jobs J01, J03, J09, J10), and the Roc arrays that
+// many answers share (card, item, friend, player state). Each method's name is the ApiName it answers (ReqApi*.ApiName);
+// each Roc array is laid out as its Roc*.Parse in src/ reads it. Not the real server.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PELDETRO.Net;
+
+namespace GameServer
+{
+	public static partial class Api
+	{
+		#region shared Roc arrays
+		/// <summary>RocCard: [code, CardId, CardIndex, Created, -, -, IsLeader, -, IsProtected, IsPut, Level, MaxLevel, NowExp,
+		/// NextExp, Condition, Values, Cooperation, ReactionSpeeds, Skills, SkillReleaseCount, AbExpCount, AbExpValues,
+		/// AbExpReactionSpeeds, SpecialEffectId, NewPosisionId, NewNumBattingOrder, NewIsLocked].</summary>
+		public static object[] RocCard(World w, Card c) => Roc.Make(ServerClassCode.RocCard,
+			c.Id, c.Index, c.Created, 0, 0, c.Index == w.Player.LeaderCardIndex ? 1 : 0, 0, c.Protected, c.Put,
+			c.Level, c.MaxLevel, c.Exp, c.NextExp, c.Condition, c.Values, c.Cooperation, c.ReactionSpeeds,
+			Roc.List(c.Skills, s => RocSkill(s)), c.SkillReleaseCount, c.AbExpCount, c.AbExpValues, c.AbExpReactionSpeeds,
+			c.SpecialEffectId, c.Positions, c.Orders, c.Locks);
+
+		public static List<object> RocCards(World w, IEnumerable<Card> cards) => Roc.List(cards, c => RocCard(w, c));
+
+		/// <summary>RocSkill: [code, SkillId, SkillLevel, Values, ReactionSpeeds, SkillIndex]; Values are the 15 ability gains
+		/// that Skill.CalcuSkillAbility reads (plain rule: the level for each).</summary>
+		public static object[] RocSkill(Skill s) => Roc.Make(ServerClassCode.RocSkill, s.Id, s.Level, Enumerable.Repeat(s.Level, 15).ToArray(), new int[0], s.Index);
+
+		/// <summary>RocItem: [code, ItemId, ItemIndex, ItemCount, UseCount].</summary>
+		public static object[] RocItem(Item i) => Roc.Make(ServerClassCode.RocItem, i.Id, i.Index, i.Count, i.UseCount);
+
+		/// <summary>RocTeamColorList per team set: [code, [[code, TeamColorId, InvocationRate], ...]].</summary>
+		public static List<object> TeamColors(World w) => Roc.List(w.TeamColors, set =>
+			Roc.Make(ServerClassCode.RocTeamColorList, Roc.List(set, c => Roc.Make(ServerClassCode.RocTeamColor, c[0], c[1]))));
+
+		/// <summary>RocFriendInfo (24 fields in the order of its Parse).</summary>
+		public static object[] RocFriendInfo(Friend f) => Roc.Make(ServerClassCode.RocFriendInfo,
+			f.PlayerId, f.FriendIndex, f.State, f.Place, f.RegisterDate, f.RecvScoutSpecially, f.OwnerName, f.TeamName, f.LeaderCardId,
+			f.AbExpCount, f.Level, f.FunTeamId, f.PennantClass, f.PennantRanking, 30, f.LastLoginDate, f.NowTeamCost,
+			f.PennantLeagueLevel, f.TeamPower, f.RecvRaidCount, f.LastRaidAttackTime, f.OwnerClass, f.RecvAbilityExplosion);
+
+		/// <summary>RocPresentInfo: [code, TemplateId, Index, Count, SendPlayerId, MessageId, RegisterDate, DeleteDate, TitleMsg,
+		/// OperationMsg, CardSkill, PlayerName, Value00, Value01, SpecialEffectId].</summary>
+		public static object[] RocPresentInfo(Present p) => Roc.Make(ServerClassCode.RocPresentInfo,
+			p.TemplateId, p.Index, p.Count, p.SendPlayerId, p.MessageId, p.RegisterDate, p.DeleteDate, p.Title, p.Message,
+			Roc.Empty, p.PlayerName, p.Value00, p.Value01, p.SpecialEffectId);
+
+		static object[] PlayerSync(World w)
+		{
+			var p = w.Player;
+			int[] t = p.GachaTickets;
+			int T(int i) => i < t.Length ? t[i] : 0;
+			ulong now = World.Now;
+			var leader = w.Leader;
+			return Roc.Make(ServerClassCode.RocPlayerSync,
+				p.PlayerId, p.HomeGroundId, p.FunTeamId, p.OwnerName, p.TeamName, p.AbbreviatedTeamName, p.SelfIntroduction,
+				p.Level, p.Exp, leader != null ? leader.Id : 0UL, p.PennantRanking, p.PennantWinningPercentage, p.PennantGamesPlayed,
+				p.PennantWins, p.PennantLosses, p.PennantLeagueNum, p.PennantClass, p.EventNum, p.PennantLeagueLevel,
+				p.NowTeamCost, p.MaxTeamCost, p.ActionPoint, p.MaxActionPoint, now, now, p.GamePoint, p.MaxGamePoint,
+				p.CheerPoint, p.Yp, p.Yc, p.Sp, p.Ep, p.MaxNumCard, w.NowNumCard, p.MaxNumPutCard, w.NowNumPutCard,
+				p.TutorialCount, 0, 0, p.GoldTicketCount, p.PlatinumTicketCount, p.LastCheerPointUseDay, p.NowCheerPointUseCount,
+				p.FriendMax, p.IsBirthday, p.SnsFlag, p.PlayerInfoUpdateFlag, p.BeginnerGuidanceFlag, T(0), T(1), T(2),
+				p.QuestDialogStep, p.OwnerVsRank, now, p.OwnerVsPoint, p.MaxOwnerVsPoint, T(3), T(4), T(5),
+				p.PushNotificationBits, p.FreshScoutCount, 0, 0UL, 0UL, p.SpecialCoachingTicketCount, T(6), T(7), T(8), T(9), T(10),
+				p.CheerPointMax, p.CheerPointCount1day);
+		}
+
+		static object[] PlayerAsync(World w)
+		{
+			var p = w.Player;
+			var lb = w.LoginBonus;
+			bool bonus = lb.Items.Count > 0 && lb.LastGainDay < DayStart(World.Now);
+			return Roc.Make(ServerClassCode.RocPlayerAsync,
+				p.PlayerId, 0, 0, 0, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, 0,
+				w.Friends.Count(f => f.State == FriendOk), w.Friends.Count(f => f.State == FriendAppliedToMe), 0, bonus ? 1 : 0, 0,
+				w.Rows("Tm_quiz_control").Any() ? 1 : 0, 0, p.SecretaryDescriptionReadFlg, 0, 0);
+		}
+
+		/// <summary>The start of the (JST) day of a time, as the client's daily resets count.</summary>
+		public static ulong DayStart(ulong t) => (t + 9 * 3600) / 86400 * 86400 - 9 * 3600;
+
+		/// <summary>RocCardList: [code, cards, team colours].</summary>
+		static void AddCardList(Call c) => c.Add(ServerClassCode.RocCardList, RocCards(c.W, c.W.Cards), TeamColors(c.W));
+
+		static void AddItemList(Call c) => c.Add(ServerClassCode.RocItemList, Roc.List(c.W.Items, RocItem));
+		#endregion
+
+		#region J01 boot
+		static void is_end_of_service(Call c) => c.Add(ServerClassCode.RocIsEndOfService, c.W.EndOfService);
+
+		/// <summary>The app log upload: taken and dropped.</summary>
+		static void debug_send_app_log(Call c) { }
+		#endregion
+
+		#region J03 login
+		/// <summary>RocScmDummyLogin: [code, Password, IsCreatePlayer, TutorialCount, IsInterim, ServerTime].</summary>
+		static void scm_dummy_login(Call c)
+		{
+			var p = c.W.Player;
+			c.W.SessionId++;
+			if (p.Password.Length == 0) p.Password = "pw" + p.PlayerId;
+			c.Add(ServerClassCode.RocScmDummyLogin, p.Password, p.TeamName.Length > 0 ? 1 : 0, p.TutorialCount, 1, World.Now);
+		}
+
+		/// <summary>Login with the registered mail address and password (refused with ERROR_LOGIN_01 otherwise).
+		/// RocScmRegularLogin: [code, IsCreatePlayer, TutorialCount, IsInterim, ServerTime, IsJustAge, TotalYc, PurchaseLimit].</summary>
+		static void scm_regular_login(Call c)
+		{
+			var p = c.W.Player;
+			if (p.Registered == 0 || c.Str("acc_id") != p.AccountId || c.Str("acc_pw") != p.Password) c.Fail("wrong account or password", ErrorLogin);
+			c.W.SessionId++;
+			c.Add(ServerClassCode.RocScmRegularLogin, p.TeamName.Length > 0 ? 1 : 0, p.TutorialCount, 0, World.Now, 1, p.Yc, 0);
+		}
+
+		static void dummy_login(Call c) => scm_dummy_login(c);
+
+		/// <summary>ServerResultCodeHelper's ERROR_LOGIN_01.</summary>
+		const int ErrorLogin = 0x8009;
+
+		static void CheckPassword(Call c, string key)
+		{
+			if (c.W.Player.Registered != 0 && c.Str(key) != c.W.Player.Password) c.Fail("wrong password", ErrorLogin);
+		}
+
+		/// <summary>New player: name, team and home ground; the tutorial starts over.</summary>
+		static void create_player(Call c)
+		{
+			var p = c.W.Player;
+			if (c.Str("team_name").Length == 0 || c.Str("owner_name").Length == 0) c.Fail("names are required");
+			p.TeamName = c.Str("team_name");
+			p.OwnerName = c.Str("owner_name");
+			p.HomeGroundId = c.Int("home_ground_id");
+			p.FunTeamId = c.Int("fun_team_id");
+			c.Add(PlayerSync(c.W));
+		}
+
+		static void get_player_sync(Call c)
+		{
+			c.Add(PlayerSync(c.W));
+			if (c.W.Player.DebugFlags != 0) c.Add(ServerClassCode.RocDebugFlags, c.W.Player.DebugFlags);
+		}
+
+		static void get_player_async(Call c) => c.Add(PlayerAsync(c.W));
+		static void get_card_list(Call c) => AddCardList(c);
+		static void get_item_list(Call c) => AddItemList(c);
+
+		/// <summary>RocFriendInfoList: [code, TargetPlayerId, FriendCount, friends]; offset/count page the list.</summary>
+		static void get_friend_list(Call c)
+		{
+			var list = c.W.Friends.ToList();
+			int offset = c.Int("offset"), count = c.Int("count", list.Count);
+			var page = list.Skip(offset).Take(count <= 0 ? list.Count : count);
+			c.TargetPlayerId = c.Int("target_player_id", c.W.Player.PlayerId);
+			c.Add(ServerClassCode.RocFriendInfoList, c.TargetPlayerId, list.Count, Roc.List(page, RocFriendInfo));
+		}
+
+		/// <summary>A campaign serial: nothing is given for unknown serials (an empty list).</summary>
+		static void recieve_campaign_present(Call c) => c.Add(ServerClassCode.RocCampaignPresent, Roc.Empty);
+
+		static void push_notification_update_device_token(Call c) { }
+
+		static void push_notification_control(Call c)
+		{
+			if (c.Has("reception_bit_flg")) c.W.Player.PushNotificationBits = c.Int("reception_bit_flg");
+			c.Add(ServerClassCode.RocPushNotificationControl, c.W.Player.PushNotificationBits);
+		}
+
+		static void update_noah_id(Call c) { }
+		#endregion
+
+		#region J04-J05 account
+		/// <summary>Registers a mail address and password for the (provisional) account. RocScmRegistrationInfo: [code, AccId, AccPw].</summary>
+		static void scm_change_account(Call c)
+		{
+			var p = c.W.Player;
+			if (c.Str("new_acc_id").Length == 0 || c.Str("new_acc_pw").Length == 0) c.Fail("mail address and password are required");
+			CheckPassword(c, "now_acc_pw");
+			p.AccountId = c.Str("new_acc_id");
+			p.Password = c.Str("new_acc_pw");
+			p.Registered = 1;
+			c.Add(ServerClassCode.RocScmRegistrationInfo, p.AccountId, p.Password);
+		}
+
+		/// <summary>Changes the mail address. RocScmChangeMail: [code, AccId].</summary>
+		static void scm_change_accid(Call c)
+		{
+			var p = c.W.Player;
+			if (p.Registered == 0 || c.Str("now_acc_id") != p.AccountId) c.Fail("not this account", ErrorLogin);
+			CheckPassword(c, "acc_pw");
+			if (c.Str("new_acc_id").Length == 0) c.Fail("empty mail address");
+			p.AccountId = c.Str("new_acc_id");
+			c.Add(ServerClassCode.RocScmChangeMail, p.AccountId);
+		}
+
+		/// <summary>Changes the password. RocScmChangePassword: [code, AccPw].</summary>
+		static void scm_change_password(Call c)
+		{
+			var p = c.W.Player;
+			if (p.Registered == 0 || c.Str("acc_id") != p.AccountId) c.Fail("not this account", ErrorLogin);
+			CheckPassword(c, "now_acc_pw");
+			if (c.Str("new_acc_pw").Length == 0) c.Fail("empty password");
+			p.Password = c.Str("new_acc_pw");
+			c.Add(ServerClassCode.RocScmChangePassword, p.Password);
+		}
+		#endregion
+
+		#region J09 my page
+		/// <summary>RocGetAdBannerList: [code, [[code, AdBannerId, IsImpossible, ViewPriority, Category, StartTime, EndTime,
+		/// ActionId, Url, BannerUrl, TickerText, GachaDestinationId], ...]].</summary>
+		static void get_ad_banner_list(Call c)
+		{
+			ulong now = World.Now;
+			c.Add(ServerClassCode.RocGetAdBannerList, Roc.List(c.W.Banners, b => Roc.Make(ServerClassCode.RocAdBannerList,
+				b.Id, 0, b.Priority, b.Category, now - 86400, now + 30 * 86400, b.ActionId, b.Url, b.BannerUrl, b.Ticker, b.GachaDestinationId)));
+		}
+
+		/// <summary>RocLoginBonusEventInfo: [code, LoginBonusId, Step, NextSpecialStep, StepStartTime, normal item gacha,
+		/// special item gacha, NextNormalItemId, NextNormalItemCount, NextSpecialItemId, NextSpecialItemCount].</summary>
+		static void login_bonus_get_info(Call c)
+		{
+			var lb = c.W.LoginBonus;
+			int[] next = lb.Items.Count > 0 ? lb.Items[lb.Step % lb.Items.Count] : new[] { 0, 0 };
+			int[] special = lb.Items.Count > 0 ? lb.Items[Math.Min(lb.NextSpecialStep, lb.Items.Count) - 1] : new[] { 0, 0 };
+			object[] noGacha = Roc.Make(ServerClassCode.RocItemGachaExecDrawLots, 0, Roc.Empty, Roc.Empty);
+			c.Add(ServerClassCode.RocLoginBonusEventInfo, lb.Id, lb.Step, lb.NextSpecialStep, DayStart(World.Now), noGacha, noGacha,
+				next[0], next[1], special[0], special[1]);
+		}
+
+		static void login_bonus_event_get_info(Call c) => login_bonus_get_info(c);
+
+		/// <summary>The day's login bonus, once a day: the step's item goes to the present box.
+		/// RocLoginBonusItemList: [code, [RocLoginBonusItem], [RocLoginBonusNews], [next RocLoginBonusItem], IsLoginBonusIcon].</summary>
+		static void gain_login_bonus(Call c)
+		{
+			var w = c.W;
+			var lb = w.LoginBonus;
+			var got = Roc.Empty;
+			ulong today = DayStart(World.Now);
+			if (lb.Items.Count > 0 && lb.LastGainDay < today)
+			{
+				int[] it = lb.Items[lb.Step % lb.Items.Count];
+				lb.Step++;
+				lb.LastGainDay = today;
+				var present = NewPresent(w, 1, (ulong)it[0], it[1], lb.Title);
+				got.Add(Roc.Make(ServerClassCode.RocLoginBonusItem, present.Index, it[0], it[1], lb.Title, lb.Text, ""));
+			}
+			var nextItems = Roc.Empty;
+			if (lb.Items.Count > 0)
+			{
+				int[] n = lb.Items[lb.Step % lb.Items.Count];
+				nextItems.Add(Roc.Make(ServerClassCode.RocLoginBonusItem, 0, n[0], n[1], lb.Title, lb.Text, ""));
+			}
+			var news = lb.NewsUrl.Length > 0 ? Roc.One(Roc.Make(ServerClassCode.RocLoginBonusNews, lb.NewsUrl, lb.NewsText)) : Roc.Empty;
+			c.Add(ServerClassCode.RocLoginBonusItemList, got, news, nextItems, 1);
+		}
+
+		/// <summary>RocVariousResultList: [code, VariousResultFlg, [RocVariousResultInfo], RocVariousResultInfoOt]: nothing to announce.</summary>
+		static void get_various_result(Call c) => c.Add(ServerClassCode.RocVariousResultList, 0, Roc.Empty,
+			Roc.Make(ServerClassCode.RocVariousResultInfoOt, 0, new ulong[0], new int[0]));
+
+		/// <summary>RocPennantId: [code, PennantNum, PennantIdBefore, PennantIdNow, PennantClassBefore, PennantClassNow].</summary>
+		static void get_pennant_id(Call c)
+		{
+			var p = c.W.Player;
+			c.Add(ServerClassCode.RocPennantId, p.PennantLeagueNum, p.PennantId, p.PennantId, p.PennantClass, p.PennantClass);
+		}
+
+		/// <summary>RocPennantCardInfo: [code, [[PennantNum, GamesPlayed, Value0..9] per card asked, in the order asked]].</summary>
+		static void get_pennant_card_info(Call c)
+		{
+			c.TargetPlayerId = c.Int("target_player_id", c.W.Player.PlayerId);
+			var rows = c.Ints("card_index_csv").Select(i => (object)new object[] { c.W.Player.PennantLeagueNum, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 }).ToList();
+			c.Add(ServerClassCode.RocPennantCardInfo, rows);
+		}
+		#endregion
+
+		#region presents (shared by login bonus, gacha, J18)
+		public static Present NewPresent(World w, int kind, ulong templateId, int count, string title)
+		{
+			var p = new Present
+			{
+				Kind = kind, TemplateId = templateId, Count = count, Title = title ?? "",
+				Index = w.Presents.Count == 0 ? 1 : w.Presents.Max(x => x.Index) + 1,
+				RegisterDate = World.Now, DeleteDate = World.Now + 30 * 86400,
+			};
+			w.Presents.Add(p);
+			return p;
+		}
+		#endregion
+	}
+}

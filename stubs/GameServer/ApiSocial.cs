@@ -1,0 +1,345 @@
+// Stand-in for the game server's social APIs (jobs J37-J43): user pages, message boards, friends (states of
+// FriendUserState: 1 applied, 2 applied to me, 3 friend), invites, SNS and the secretary's quests, on the world's
+// players and messages, answered in the Roc layouts of src/. Not the real server.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PELDETRO.Net;
+
+namespace GameServer
+{
+	public static partial class Api
+	{
+		const int FriendApplied = 1, FriendAppliedToMe = 2, FriendOk = 3;
+
+		#region J37 user page
+		/// <summary>RocTeam (28 values) of the player or of another one (target_player_id).</summary>
+		static void get_team(Call c)
+		{
+			var w = c.W;
+			var p = w.Player;
+			int target = c.Int("target_player_id", p.PlayerId);
+			c.TargetPlayerId = target;
+			if (target == 0 || target == p.PlayerId)
+			{
+				var leader = w.Leader;
+				c.Add(ServerClassCode.RocTeam, p.TeamName, p.OwnerName, (ulong)p.PlayerId, p.NowTeamCost, p.MaxTeamCost, p.Level, p.PennantLeagueLevel,
+					p.PennantLeagueNum, p.PennantRanking, p.PennantWins, w.Friends.Count(f => f.State == FriendOk), p.FriendMax, p.FunTeamId, p.HomeGroundId,
+					w.Events.Album.Count * 100 / Math.Max(1, w.Rows("Tm_players").Count()), p.PennantClass, p.TeamComment, World.Now, 0, TeamPower(w),
+					leader?.Id ?? 0UL, leader?.Level ?? 1, leader?.AbExpCount ?? 0, 0, p.OwnerClass, p.OwnerClass, 0);
+				return;
+			}
+			var f = w.Someone(target) ?? throw new ApiRefused("no player " + target, StandInServer.FAILED);
+			c.Add(ServerClassCode.RocTeam, f.TeamName, f.OwnerName, (ulong)f.PlayerId, f.NowTeamCost, 100, f.Level, f.PennantLeagueLevel, 1, f.PennantRanking, 0,
+				0, 30, f.FunTeamId, 0, 0, f.PennantClass, f.Comment, f.LastLoginDate, w.Friends.Contains(f) ? f.State : 0, f.TeamPower, f.LeaderCardId, 1,
+				f.AbExpCount, 0, f.OwnerClass, f.OwnerClass, 0);
+		}
+
+		/// <summary>RocStartingMembers: [code, [RocCard], OrderUser, OrderPower, OrderCost]: the ordered cards of team set 0
+		/// (another player: its leader card only, as the world keeps no cards of others).</summary>
+		static void get_starting_members(Call c)
+		{
+			var w = c.W;
+			int target = c.Int("target_player_id", w.Player.PlayerId);
+			c.TargetPlayerId = target;
+			var cards = target == 0 || target == w.Player.PlayerId ? w.Cards.Where(x => x.Positions[0] > 0).ToList() : new List<Card>();
+			var leaderOfOther = target != w.Player.PlayerId && target != 0 ? w.Someone(target) : null;
+			var rocs = RocCards(w, cards);
+			if (leaderOfOther != null)
+			{
+				var card = new Card { Index = 1, Id = leaderOfOther.LeaderCardId, Created = World.Now };
+				rocs.Add(Roc.Make(ServerClassCode.RocCard, card.Id, 1, card.Created, 0, 0, 1, 0, 0, 0, 1, 30, 0, 100, 2, card.Values, 0, card.ReactionSpeeds,
+					Roc.Empty, 0, 0, card.AbExpValues, card.AbExpReactionSpeeds, 0, new[] { 1, 1, 1 }, new[] { 1, 1, 1 }, new int[3]));
+			}
+			c.Add(ServerClassCode.RocStartingMembers, rocs, w.Player.OrderUser, new[] { TeamPower(w), TeamPower(w), TeamPower(w) }, new[] { w.Player.NowTeamCost, w.Player.NowTeamCost, w.Player.NowTeamCost });
+		}
+
+		/// <summary>RocAlbum: [code, PlayersTemplateIds]: the players the player has had (and now has).</summary>
+		static void get_album(Call c)
+		{
+			var w = c.W;
+			c.TargetPlayerId = c.Int("target_player_id", w.Player.PlayerId);
+			var ids = w.Events.Album.Select(i => (ulong)i).Concat(w.Cards.Select(x => x.Id)).Distinct().OrderBy(i => i).ToArray();
+			c.Add(ServerClassCode.RocAlbum, ids);
+		}
+
+		static void get_pennant_collection(Call c) => c.Add(ServerClassCode.RocPennantCollection, Roc.Empty);
+		static void get_pennant_players_collection(Call c) => c.Add(ServerClassCode.RocPennantPlayersCollection, Roc.Empty);
+		static void get_pennant_season_history(Call c) => c.Add(ServerClassCode.RocPennantSeasonHistory, Roc.Empty);
+
+		/// <summary>Another player's card (RocFriendInfo).</summary>
+		static void get_other_player_info(Call c)
+		{
+			var f = c.W.Someone(c.Int("target_player_id")) ?? throw new ApiRefused("no player", StandInServer.FAILED);
+			c.TargetPlayerId = f.PlayerId;
+			c.Add(RocFriendInfo(f));
+		}
+		#endregion
+
+		#region J38 message board
+		/// <summary>RocMessageBoardList: [code, TargetPlayerId, MessageCount, [RocMessageBoardInfo: code, SendPlayerId, SendPlayerName,
+		/// MessageIndex, Message, RegisterDate, LeaderCardId, AbExpCount]].</summary>
+		static void get_message_board_list(Call c)
+		{
+			var w = c.W;
+			int target = c.Int("target_player_id", w.Player.PlayerId);
+			c.TargetPlayerId = target;
+			var list = w.Messages.Where(m => m.BoardPlayerId == target).OrderByDescending(m => m.Index).ToList();
+			int offset = c.Int("offset"), count = c.Int("count", list.Count);
+			c.Add(ServerClassCode.RocMessageBoardList, target, list.Count, Roc.List(list.Skip(offset).Take(count <= 0 ? list.Count : count),
+				m => Roc.Make(ServerClassCode.RocMessageBoardInfo, m.SendPlayerId, m.SendPlayerName, m.Index, m.Message, m.RegisterDate, m.LeaderCardId, 0)));
+		}
+
+		static BoardMessage Write(World w, int target, string message)
+		{
+			if (string.IsNullOrEmpty(message)) throw new ApiRefused("empty message", StandInServer.FAILED);
+			var m = new BoardMessage
+			{
+				BoardPlayerId = target, SendPlayerId = w.Player.PlayerId, SendPlayerName = w.Player.OwnerName, Message = message, RegisterDate = World.Now,
+				LeaderCardId = w.Leader?.Id ?? 0, Index = w.Messages.Where(x => x.BoardPlayerId == target).Select(x => x.Index).DefaultIfEmpty(0).Max() + 1,
+			};
+			w.Messages.Add(m);
+			return m;
+		}
+
+		/// <summary>Writing on another player's board gives a cheer point once a day per board (up to the day's max).
+		/// RocWriteMessageBoardComment: [code, OldCheerPoint, NowCheerPoint, GainCheerPoint, CheerPointMax, CheerPointCount1day].</summary>
+		static void write_message_board_comment(Call c)
+		{
+			var w = c.W;
+			int target = c.Int("target_player_id", w.Player.PlayerId);
+			Write(w, target, c.Str("message"));
+			int old = w.Player.CheerPoint, gain = target != w.Player.PlayerId && w.Player.CheerPointCount1day < w.Player.CheerPointMax ? 1 : 0;
+			w.Player.CheerPoint += gain;
+			w.Player.CheerPointCount1day += gain;
+			c.TargetPlayerId = target;
+			c.Add(ServerClassCode.RocWriteMessageBoardComment, old, w.Player.CheerPoint, gain, w.Player.CheerPointMax, w.Player.CheerPointCount1day);
+		}
+
+		/// <summary>The same message on several boards (target_player_id_list, comma separated).
+		/// RocWriteMsgBoardCommentMulti (6 values) and a RocWriteMsgBoardCommentItem [code, TargetPlayerId, GainCheerPoint] per board.</summary>
+		static void write_message_board_comment_multi(Call c)
+		{
+			var w = c.W;
+			int old = w.Player.CheerPoint, total = 0;
+			foreach (int target in c.Ints("target_player_id_list"))
+			{
+				Write(w, target, c.Str("message"));
+				int gain = target != w.Player.PlayerId && w.Player.CheerPointCount1day < w.Player.CheerPointMax ? 1 : 0;
+				w.Player.CheerPoint += gain;
+				w.Player.CheerPointCount1day += gain;
+				total += gain;
+				c.Add(ServerClassCode.RocWriteMsgBoardCommentItem, target, gain);
+			}
+			c.Add(ServerClassCode.RocWriteMsgBoardCommentMulti, old, w.Player.CheerPoint, total, w.Player.CheerPointMax, w.Player.CheerPointCount1day);
+		}
+
+		/// <summary>Deletes a message of the player's board (or one the player wrote). RocDeleteMessageBoardComment: [code, TargetPlayerId, MessageIndex].</summary>
+		static void delete_message_board_comment(Call c)
+		{
+			var w = c.W;
+			int target = c.Int("target_player_id", w.Player.PlayerId), index = c.Int("message_index");
+			var m = w.Messages.FirstOrDefault(x => x.BoardPlayerId == target && x.Index == index) ?? throw new ApiRefused("no message", StandInServer.FAILED);
+			if (target != w.Player.PlayerId && m.SendPlayerId != w.Player.PlayerId) c.Fail("not the player's message");
+			w.Messages.Remove(m);
+			c.TargetPlayerId = target;
+			c.Add(ServerClassCode.RocDeleteMessageBoardComment, target, index);
+		}
+
+		/// <summary>The NG-word check: the words of data/ng_words.txt (one a line) are masked with '*'.
+		/// RocUserInputCheckText: [code, AfterCheckText].</summary>
+		static void user_input_check_text(Call c)
+		{
+			string text = c.Str("input_text");
+			foreach (string word in c.W.NgWords)
+				if (word.Length > 0) text = text.Replace(word, new string('*', word.Length));
+			c.Add(ServerClassCode.RocUserInputCheckText, text);
+		}
+		#endregion
+
+		#region J39 friends
+		static object[] PlayerState(int id, int state) => Roc.Make(ServerClassCode.RocPlayerState, id, state);
+
+		/// <summary>Applies to a player (an application to me is taken as a friendship). RocPlayerState: [code, PlayerId, State].</summary>
+		static void friend_application(Call c)
+		{
+			var w = c.W;
+			int id = c.Int("target_playerid");
+			var f = w.Friends.FirstOrDefault(x => x.PlayerId == id);
+			if (f == null)
+			{
+				var other = w.Others.FirstOrDefault(x => x.PlayerId == id) ?? throw new ApiRefused("no player " + id, StandInServer.FAILED);
+				if (w.Friends.Count(x => x.State == FriendOk) >= w.Player.FriendMax) c.Fail("friend list full");
+				w.Others.Remove(other);
+				other.State = FriendApplied;
+				other.Place = c.Int("place");
+				other.FriendIndex = w.Friends.Select(x => x.FriendIndex).DefaultIfEmpty(0).Max() + 1;
+				other.RegisterDate = World.Now;
+				w.Friends.Add(other);
+				f = other;
+			}
+			else if (f.State == FriendAppliedToMe) f.State = FriendOk;
+			c.TargetPlayerId = id;
+			c.Add(PlayerState(id, f.State));
+		}
+
+		/// <summary>Answers an application: 1 accept, 2 refuse, 3 take back my own. RocPlayerState: [code, PlayerId, State].</summary>
+		static void friend_answer(Call c)
+		{
+			var w = c.W;
+			int id = c.Int("target_playerid"), answer = c.Int("answer_type");
+			var f = w.Friends.FirstOrDefault(x => x.PlayerId == id) ?? throw new ApiRefused("no application", StandInServer.FAILED);
+			int state;
+			if (answer == 1 && f.State == FriendAppliedToMe) state = f.State = FriendOk;
+			else if ((answer == 2 && f.State == FriendAppliedToMe) || (answer == 3 && f.State == FriendApplied))
+			{
+				w.Friends.Remove(f);
+				w.Others.Add(f);
+				state = 0;
+			}
+			else throw new ApiRefused("the application has changed", StandInServer.FAILED);
+			c.TargetPlayerId = id;
+			c.Add(PlayerState(id, state));
+		}
+
+		/// <summary>Ends friendships. RocPlayerStateList: [code, [RocPlayerState], DeleteCount].</summary>
+		static void friend_deletes(Call c)
+		{
+			var w = c.W;
+			var states = Roc.Empty;
+			foreach (int id in c.Ints("playerid_csv"))
+			{
+				var f = w.Friends.FirstOrDefault(x => x.PlayerId == id);
+				if (f == null) continue;
+				w.Friends.Remove(f);
+				f.State = 0;
+				w.Others.Add(f);
+				states.Add(PlayerState(id, 0));
+			}
+			c.Add(ServerClassCode.RocPlayerStateList, states, states.Count);
+		}
+		#endregion
+
+		#region J40 invite
+		static object[] InviteInfo(Friend f) => Roc.Make(ServerClassCode.RocInvitePlayerInfo, f.PlayerId, f.OwnerName, f.TeamName, f.LeaderCardId, f.Level,
+			f.FunTeamId, f.LastLoginDate, f.NowTeamCost, f.TeamPower, f.RegisterDate, f.State == FriendOk ? 1 : 0);
+
+		/// <summary>RocInvitePlayerList: [code, IsInvite, IsInvitePlayer, InviteId, InviteCountMax, InviteCountNow, [invitees], [my inviter]].</summary>
+		static void invite_invitee_list(Call c)
+		{
+			var w = c.W;
+			var invitees = w.Friends.Concat(w.Others).Where(f => w.Events.Invitees.Contains(f.PlayerId)).ToList();
+			var inviter = w.Someone(w.Events.InvitedBy);
+			var ctl = w.Rows("Tm_invite_management").FirstOrDefault();
+			c.Add(ServerClassCode.RocInvitePlayerList, ctl != null ? 1 : 0, inviter != null ? 1 : 0, w.Events.InviteId, ctl == null ? 0 : World.I(ctl, 4),
+				invitees.Count, Roc.List(invitees, InviteInfo), inviter == null ? Roc.Empty : Roc.One(InviteInfo(inviter)));
+		}
+
+		/// <summary>Registers the player who invited me (target_player_id), once; both get the invite prize (1000 YP) in the present box.</summary>
+		static void invite_register(Call c)
+		{
+			var w = c.W;
+			int id = c.Int("target_player_id");
+			if (w.Events.InvitedBy != 0) c.Fail("already registered");
+			if (w.Someone(id) == null) c.Fail("no player " + id);
+			w.Events.InvitedBy = id;
+			NewPresent(w, 1, 2, 1000, "招待特典");
+			invite_invitee_list(c);
+		}
+
+		static void invite_amenity_list(Call c) => invite_invitee_list(c);
+		#endregion
+
+		#region J41 SNS
+		/// <summary>RocSnsInfo: [code, TwitterPostButtonState, FacebookPostButtonState]: 1 while the entry prize is not taken.</summary>
+		static void sns_get_info(Call c) => c.Add(ServerClassCode.RocSnsInfo, c.W.Events.SnsPrize.Contains(1) ? 0 : 1, c.W.Events.SnsPrize.Contains(2) ? 0 : 1);
+
+		/// <summary>RocSnsPostMessage: [code, TwitterPostMessage, FacebookPostMessage]: the text to post (the post itself is the client's SNS stand-in's).</summary>
+		static void post_sns_message(Call c)
+		{
+			string text = c.Str("message").Length > 0 ? c.Str("message") : c.W.Player.TeamName + " で野球カードを遊んでいます";
+			c.Add(ServerClassCode.RocSnsPostMessage, text, text);
+		}
+
+		/// <summary>The SNS entry prize (Tm_sns_cooperation_prize_list), once per SNS. RocReceiveSnsEntryPresent: [code, [RocPresentInfo]].</summary>
+		static void receive_sns_entry_present(Call c)
+		{
+			var w = c.W;
+			int sns = Math.Max(1, c.Int("sns_type", 1));
+			var got = Roc.Empty;
+			if (!w.Events.SnsPrize.Contains(sns))
+			{
+				w.Events.SnsPrize.Add(sns);
+				var row = w.Rows("Tm_sns_cooperation_prize_list").FirstOrDefault();
+				got.Add(RocPresentInfo(NewPresent(w, 1, row == null ? 2UL : World.U(row, 1), row == null ? 500 : World.I(row, 2), "SNS連携特典")));
+			}
+			c.Add(ServerClassCode.RocReceiveSnsEntryPresent, got);
+		}
+		#endregion
+
+		#region J42 secretary wishes (quests)
+		/// <summary>A quest of Tm_quest_list ([quest_template_id, secretary_quest_id, parent_child_id, quest_category_0, ...,
+		/// point_prize_id 8, point_prize_count 9, ..., item_prize_id_0 12, item_prize_count_0 13, ...]) is achieved by one count of
+		/// its category. RocQuestInfo: [code, QuestTemplateId, State (0 going, 1 achieved, 2 received), GachaDestinationId, NowCount,
+		/// MaxCount, [children]].</summary>
+		static object[] QuestInfo(World w, Quest q)
+		{
+			const int max = 1;
+			int state = q.Received != 0 ? 2 : q.ConditionCount >= max ? 1 : 0;
+			return Roc.Make(ServerClassCode.RocQuestInfo, q.Id, state, 0, Math.Min(q.ConditionCount, max), max, Roc.Empty);
+		}
+
+		/// <summary>RocGetQuestList: [code, QuestCount, [RocQuestInfo], ServerTime, GeneralNotification].</summary>
+		static void get_quest_list(Call c)
+		{
+			var w = c.W;
+			foreach (var r in w.Rows("Tm_quest_list"))
+				if (!w.Quests.Any(q => q.Id == World.I(r, 0))) w.Quests.Add(new Quest { Id = World.I(r, 0) });
+			c.Add(ServerClassCode.RocGetQuestList, w.Quests.Count, Roc.List(w.Quests, q => QuestInfo(w, q)), World.Now, 0);
+		}
+
+		/// <summary>Counts towards the quests of a condition (condition_id = the quest's quest_category_0, column 3).
+		/// RocQuestUpdateConditionCount: [code, ConditionId].</summary>
+		static void quest_update_condition_count(Call c)
+		{
+			var w = c.W;
+			int cond = c.Int("condition_id"), add = Math.Max(1, c.Int("add_count", 1));
+			foreach (var r in w.Rows("Tm_quest_list").Where(r => World.I(r, 3) == cond))
+			{
+				var q = w.Quests.FirstOrDefault(x => x.Id == World.I(r, 0));
+				if (q == null) w.Quests.Add(q = new Quest { Id = World.I(r, 0) });
+				q.ConditionCount += add;
+			}
+			c.Add(ServerClassCode.RocQuestUpdateConditionCount, cond);
+		}
+
+		/// <summary>The secretary's dialog goes a step on. RocQuestUpdateStep: [code, QuestDialogStep].</summary>
+		static void quest_update_step(Call c)
+		{
+			c.W.Player.QuestDialogStep++;
+			c.Add(ServerClassCode.RocQuestUpdateStep, c.W.Player.QuestDialogStep);
+		}
+
+		/// <summary>Takes an achieved quest's rewards (the point prize and the item prize of Tm_quest_list) to the present box.
+		/// RocQuestReceiveReward: [code, QuestTemplateId, [[code, RewardItemId, RewardItemCount]]].</summary>
+		static void quest_receive_reward(Call c)
+		{
+			var w = c.W;
+			int id = c.Int("quest_template_id");
+			var q = w.Quests.FirstOrDefault(x => x.Id == id) ?? throw new ApiRefused("no quest " + id, StandInServer.FAILED);
+			var row = w.Rows("Tm_quest_list").FirstOrDefault(r => World.I(r, 0) == id) ?? throw new ApiRefused("no quest " + id, StandInServer.FAILED);
+			if (q.Received != 0 || q.ConditionCount < 1) c.Fail("not achieved");
+			q.Received = 1;
+			var rewards = Roc.Empty;
+			foreach (int col in new[] { 8, 12 })
+			{
+				int item = World.I(row, col), count = World.I(row, col + 1);
+				if (item <= 0 || count <= 0) continue;
+				NewPresent(w, 1, (ulong)item, count, "秘書のお願い");
+				rewards.Add(Roc.Make(ServerClassCode.RocQuestReceiveRewardItem, item, count));
+			}
+			c.Add(ServerClassCode.RocQuestReceiveReward, id, rewards);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,30 @@
+// Stand-in for the game server: the console entry. `dotnet run --project stubs/GameServer -- 5080 [seedDir]` listens on
+// 127.0.0.1:5080 until Enter or Ctrl+C. Not the real server.
+using System;
+using System.Threading;
+
+namespace GameServer
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			int port = 5080;
+			if (args.Length > 0 && !int.TryParse(args[0], out port))
+			{
+				Console.Error.WriteLine("usage: GameServer [port] [seedDir]");
+				return 2;
+			}
+			using (var server = StandInServer.Start(port, args.Length > 1 ? args[1] : null))
+			{
+				server.Log = Console.WriteLine;
+				Console.WriteLine("game-server stand-in on http://127.0.0.1:" + port + "/ (Enter or Ctrl+C ends it)");
+				var quit = new ManualResetEventSlim();
+				Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
+				new Thread(() => { try { if (Console.ReadLine() != null) quit.Set(); } catch (Exception) { } }) { IsBackground = true }.Start();
+				quit.Wait();
+			}
+			return 0;
+		}
+	}
+}

@@ -1,0 +1,284 @@
+// Stand-in for the game server's player database: one player's world, seeded from data/world.json and kept in memory,
+// so that what a request changes shows in the next answer. Plain rules only; not the real server's data model.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using PELDETRO.Net;
+
+namespace GameServer
+{
+	public sealed class Player
+	{
+		public int PlayerId, HomeGroundId, FunTeamId, Level = 1, Exp, NextExp = 100, LeaderCardIndex;
+		public string OwnerName = "", TeamName = "", AbbreviatedTeamName = "", SelfIntroduction = "", TeamComment = "";
+		public int PennantRanking, PennantWinningPercentage, PennantGamesPlayed, PennantWins, PennantLosses, PennantLeagueNum = 1,
+			PennantClass = 1, PennantLeagueLevel = 1, PennantId = 1, EventNum;
+		public int NowTeamCost, MaxTeamCost = 100, ActionPoint = 10, MaxActionPoint = 10, GamePoint = 3, MaxGamePoint = 3;
+		public int CheerPoint, CheerPointMax = 10, CheerPointCount1day, NowCheerPointUseCount;
+		public ulong LastCheerPointUseDay;
+		public int Yp, Yc, Sp, Ep, Medal, MaxNumCard = 100, MaxNumPutCard = 100, TutorialCount = 10, FriendMax = 30;
+		public int GoldTicketCount, PlatinumTicketCount, SpecialCoachingTicketCount, FreshScoutCount;
+		public int[] GachaTickets = new int[11];
+		public int IsBirthday, SnsFlag, PlayerInfoUpdateFlag, BeginnerGuidanceFlag, QuestDialogStep, PushNotificationBits = -1;
+		public int OwnerVsRank = 1, OwnerVsPoint = 5, MaxOwnerVsPoint = 5, OwnerClass = 1, CardProtectFlg = 1, AutoSell;
+		/// <summary>1 when the player said to be under 20 (update_birthday): a monthly purchase limit.</summary>
+		public int Under20, DebugFlags;
+		public ulong SecretaryDescriptionReadFlg;
+		public string AccountId = "", Password = "";
+		/// <summary>1 once a mail address and password are registered (scm_change_account); a provisional account before.</summary>
+		public int Registered;
+		public int[] OrderUser = { 1, 2, 3 };
+		public int OrderId;
+	}
+
+	public sealed class Card
+	{
+		public int Index;
+		public ulong Id;
+		public ulong Created;
+		public int Level = 1, MaxLevel = 30, Exp, NextExp = 100, Condition = 2, Cooperation, SkillReleaseCount, AbExpCount, SpecialEffectId;
+		public int Protected, Put;
+		public int[] Values = new int[15], ReactionSpeeds = new int[9], AbExpValues = new int[15], AbExpReactionSpeeds = new int[9];
+		public List<Skill> Skills = new List<Skill>();
+		/// <summary>Position, batting order and lock of each of the three team sets.</summary>
+		public int[] Positions = new int[3], Orders = new int[3], Locks = new int[3];
+	}
+
+	public sealed class Skill
+	{
+		public int Id, Level = 1, Index;
+	}
+
+	public sealed class Item
+	{
+		public int Id, Index, Count, UseCount;
+	}
+
+	public sealed class Friend
+	{
+		public int PlayerId, FriendIndex, State = 1, Place, RecvScoutSpecially, Level = 1, FunTeamId, PennantClass = 1, PennantRanking,
+			NowTeamCost, PennantLeagueLevel = 1, TeamPower, RecvRaidCount, OwnerClass = 1, RecvAbilityExplosion, AbExpCount;
+		public string OwnerName = "", TeamName = "", Comment = "";
+		public ulong LeaderCardId, RegisterDate, LastLoginDate, LastRaidAttackTime;
+	}
+
+	public sealed class Present
+	{
+		/// <summary>Kind: 0 card (TemplateId = card id), 1 item (TemplateId = item id), 2 point (Value00 = point type).</summary>
+		public int Kind, Index, Count = 1, SendPlayerId, MessageId, Value00, Value01, SpecialEffectId;
+		public ulong TemplateId, RegisterDate, DeleteDate;
+		public string Title = "", Message = "", PlayerName = "";
+	}
+
+	public sealed class BoardMessage
+	{
+		public int BoardPlayerId, SendPlayerId, Index;
+		public string SendPlayerName = "", Message = "";
+		public ulong RegisterDate, LeaderCardId;
+	}
+
+	public sealed class Banner
+	{
+		public int Id, Priority, Category, ActionId, GachaDestinationId;
+		public string Url = "", BannerUrl = "", Ticker = "";
+	}
+
+	public sealed class LoginBonus
+	{
+		public int Id = 1, Step, NextSpecialStep = 7, Gained;
+		public ulong LastGainDay;
+		/// <summary>Per step: [itemId, count].</summary>
+		public List<int[]> Items = new List<int[]>();
+		public string Title = "", Text = "", NewsUrl = "", NewsText = "";
+	}
+
+	public sealed class Quest
+	{
+		public int Id, Step, ConditionCount, Received;
+	}
+
+	public sealed class MissionProgress
+	{
+		public int Id, Paragraph = 1, Game = 1, Inning, Cleared;
+		public List<int> HPoints = new List<int>(), VPoints = new List<int>();
+	}
+
+	/// <summary>State of the events and modes (raid, owner versus, quiz, gachas, hometown, pennant).</summary>
+	public sealed class EventState
+	{
+		public int RaidId = 1, RaidTemplateId = 1, RaidHp = 1000, RaidMaxHp = 1000, RaidPoint, RaidRanking, RaidResultGained;
+		public int OvWin, OvLose, OvDraw, OvRanking = 1, OvPoint;
+		public List<int> QuizAnswered = new List<int>();
+		public Dictionary<string, int> GachaDraws = new Dictionary<string, int>();
+		public int StepUpStep = 1, BoxVersion = 1, BoxReplenish;
+		public Dictionary<string, int> BoxDrawn = new Dictionary<string, int>();
+		public int HometownCount = 1, InviteId = 100001;
+		public List<int> Album = new List<int>();
+		public int AbExpRanking, AbExpArousal, AbExpChallenges, Trainings, LastOvRival;
+		public List<int> PickupCards = new List<int>(), LastOvGame = new List<int>();
+		/// <summary>Burst history: [result, time, execType, cardId].</summary>
+		public List<int[]> AbExpHistory = new List<int[]>();
+		/// <summary>Hometown rewards waiting: [itemIndex, areaId, rank].</summary>
+		public List<int[]> Guerdons = new List<int[]>();
+		public List<PennantGame> PennantGames = new List<PennantGame>();
+		public List<int> Invitees = new List<int>(), SnsPrize = new List<int>();
+		public int InvitedBy;
+	}
+
+	public sealed class World
+	{
+		static readonly JsonSerializerOptions s_json = new JsonSerializerOptions
+		{
+			PropertyNamingPolicy = JsonNamingPolicy.SnakeCaseLower,
+			IncludeFields = true,
+			ReadCommentHandling = JsonCommentHandling.Skip,
+			AllowTrailingCommas = true,
+		};
+
+		public Player Player = new Player();
+		public List<Card> Cards = new List<Card>();
+		public List<Item> Items = new List<Item>();
+		public List<Friend> Friends = new List<Friend>();
+		/// <summary>Other players met in searches, rankings and owner versus (not friends).</summary>
+		public List<Friend> Others = new List<Friend>();
+		public List<Present> Presents = new List<Present>();
+		public List<BoardMessage> Messages = new List<BoardMessage>();
+		public List<Banner> Banners = new List<Banner>();
+		public LoginBonus LoginBonus = new LoginBonus();
+		public List<Quest> Quests = new List<Quest>();
+		public List<MissionProgress> Missions = new List<MissionProgress>();
+		/// <summary>Team colours of each team set: [colorId, rate].</summary>
+		public List<List<int[]>> TeamColors = new List<List<int[]>>();
+		public EventState Events = new EventState();
+		public int EndOfService;
+
+		/// <summary>Master tables by name (rows as JSON arrays), from data/master/param_*.json.</summary>
+		[System.Text.Json.Serialization.JsonIgnore] public Dictionary<string, JsonArray> Master = new Dictionary<string, JsonArray>();
+		/// <summary>The words the input check masks (data/ng_words.txt, one a line).</summary>
+		[System.Text.Json.Serialization.JsonIgnore] public List<string> NgWords = new List<string>();
+		[System.Text.Json.Serialization.JsonIgnore] public int SessionId = 1;
+		[System.Text.Json.Serialization.JsonIgnore] public Random Rand = new Random(1);
+
+		public static ulong Now => (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+		public static World Load(string seedDir)
+		{
+			var w = JsonSerializer.Deserialize<World>(File.ReadAllText(Path.Combine(seedDir, "world.json")), s_json);
+			foreach (var file in Directory.GetFiles(Path.Combine(seedDir, "master"), "param_*.json"))
+				foreach (var table in JsonNode.Parse(File.ReadAllText(file)).AsObject())
+					w.Master[table.Key] = table.Value.AsArray();
+			string ng = Path.Combine(seedDir, "ng_words.txt");
+			if (File.Exists(ng)) w.NgWords = File.ReadAllLines(ng).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")).ToList();
+			ulong now = Now;
+			foreach (var c in w.Cards) if (c.Created == 0) c.Created = now - 86400;
+			foreach (var p in w.Presents) { if (p.RegisterDate == 0) p.RegisterDate = now - 3600; if (p.DeleteDate == 0) p.DeleteDate = now + 30 * 86400; }
+			foreach (var m in w.Messages) if (m.RegisterDate == 0) m.RegisterDate = now - 7200;
+			foreach (var f in w.Friends.Concat(w.Others)) { if (f.RegisterDate == 0) f.RegisterDate = now - 86400; if (f.LastLoginDate == 0) f.LastLoginDate = now - 600; }
+			return w;
+		}
+
+		#region master data
+		public IEnumerable<JsonArray> Rows(string table) =>
+			Master.TryGetValue(table, out var rows) ? rows.Select(r => r.AsArray()) : Enumerable.Empty<JsonArray>();
+
+		public static int I(JsonArray row, int i) => row.Count > i && row[i] != null && row[i].GetValueKind() == JsonValueKind.Number ? (int)row[i].GetValue<double>() : 0;
+		public static ulong U(JsonArray row, int i) => row.Count > i && row[i] != null && row[i].GetValueKind() == JsonValueKind.Number ? (ulong)row[i].GetValue<double>() : 0;
+		public static string S(JsonArray row, int i) => row.Count > i && row[i] != null ? row[i].ToString() : "";
+
+		/// <summary>The Tm_players row of a card id (template).</summary>
+		public JsonArray PlayerTemplate(ulong id) => Rows("Tm_players").FirstOrDefault(r => U(r, 0) == id);
+		#endregion
+
+		#region cards
+		public Card Card(int index) => Cards.FirstOrDefault(c => c.Index == index);
+		public int NowNumCard => Cards.Count(c => c.Put == 0);
+		public int NowNumPutCard => Cards.Count(c => c.Put != 0);
+		public Card Leader => Card(Player.LeaderCardIndex) ?? Cards.FirstOrDefault();
+
+		/// <summary>A new card of a template: level 1, abilities from the template's first values.</summary>
+		public Card NewCard(ulong id)
+		{
+			var card = new Card { Index = Cards.Count == 0 ? 1 : Cards.Max(c => c.Index) + 1, Id = id, Created = Now };
+			var row = PlayerTemplate(id);
+			if (row != null)
+			{
+				// Tm_players: 25 cooperation, 26 lv_max, 28.. value_00.. (the abilities at level 1)
+				card.Cooperation = I(row, 25);
+				card.MaxLevel = Math.Max(1, I(row, 26));
+				for (int i = 0; i < card.Values.Length; i++) card.Values[i] = I(row, 28 + i);
+				for (int i = 0; i < card.ReactionSpeeds.Length; i++) card.ReactionSpeeds[i] = 50;
+			}
+			Cards.Add(card);
+			return card;
+		}
+
+		/// <summary>Removes cards; a leader, a protected card or a card in the order can not go.</summary>
+		public void RemoveCards(IEnumerable<int> indexes)
+		{
+			var list = indexes.Select(i => Card(i) ?? throw new ApiRefused("no card " + i, StandInServer.FAILED)).ToList();
+			foreach (var c in list)
+				if (c.Index == Player.LeaderCardIndex || c.Protected != 0)
+					throw new ApiRefused("card " + c.Index + " is the leader or protected", StandInServer.FAILED);
+			foreach (var c in list) Cards.Remove(c);
+		}
+		#endregion
+
+		#region items
+		public Item Item(int id) => Items.FirstOrDefault(i => i.Id == id);
+		public Item ItemByIndex(int index) => Items.FirstOrDefault(i => i.Index == index);
+
+		public Item AddItem(int id, int count)
+		{
+			var item = Item(id);
+			if (item == null)
+			{
+				item = new Item { Id = id, Index = Items.Count == 0 ? 1 : Items.Max(i => i.Index) + 1 };
+				Items.Add(item);
+			}
+			item.Count += count;
+			return item;
+		}
+
+		/// <summary>Takes count of an item; refused when the player has fewer.</summary>
+		public Item UseItem(int id, int count)
+		{
+			var item = Item(id);
+			if (item == null || item.Count < count) throw new ApiRefused("not enough of item " + id, StandInServer.FAILED);
+			item.Count -= count;
+			item.UseCount += count;
+			return item;
+		}
+		#endregion
+
+		#region points
+		/// <summary>Point types (the point item ids of Tm_item_use): 1 YC, 2 YP, 3 SP, 4 EP, 5 medal.</summary>
+		public static bool IsPoint(int itemId) => itemId >= 1 && itemId <= 5;
+
+		public int GetPoint(int type) => type switch { 1 => Player.Yc, 2 => Player.Yp, 3 => Player.Sp, 4 => Player.Ep, 5 => Player.Medal, _ => 0 };
+
+		public int AddPoint(int type, int value)
+		{
+			switch (type)
+			{
+				case 1: Player.Yc += value; break;
+				case 2: Player.Yp += value; break;
+				case 3: Player.Sp += value; break;
+				case 4: Player.Ep += value; break;
+				case 5: Player.Medal += value; break;
+			}
+			return GetPoint(type);
+		}
+
+		public void Pay(ref int wallet, int cost, string what)
+		{
+			if (wallet < cost) throw new ApiRefused("not enough " + what, StandInServer.FAILED);
+			wallet -= cost;
+		}
+		#endregion
+
+		public Friend Someone(int playerId) => Friends.Concat(Others).FirstOrDefault(f => f.PlayerId == playerId);
+	}
+}

@@ -1,0 +1,55 @@
+// One game on the engine stand-in against the game-server stand-in on a free port, as examples/Boot starts it.
+extern alias GS;
+using System;
+using System.IO;
+using GS::GameServer;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	public sealed class GameHost : IDisposable
+	{
+		public readonly StandInServer Server;
+		readonly string m_dataDir;
+
+		/// <param name="seedDir">the server's seed folder; null for the one shipped with it.</param>
+		public GameHost(string seedDir = null)
+		{
+			EngineLoop.Reset();
+			m_dataDir = Path.Combine(Path.GetTempPath(), "peldetro-test-" + Guid.NewGuid().ToString("N"));
+			Environment.SetEnvironmentVariable("UNITY_DATA_DIR", m_dataDir);
+			int port = StandInServer.FreePort();
+			Server = StandInServer.Start(port, seedDir);
+			BootScene.MapHosts("127.0.0.1:" + port);
+			BootScene.Build();
+		}
+
+		public bool RunUntil(Func<bool> cond, int maxFrames = 3000) => EngineLoop.RunUntil(cond, maxFrames);
+
+		public string Screen => EngineLoop.DumpScreen();
+
+		/// <summary>A copy of the server's shipped seed in a temporary folder, for a test that changes it.</summary>
+		public static string CopySeed()
+		{
+			string src = Path.Combine(AppContext.BaseDirectory, "data");
+			string dst = Path.Combine(Path.GetTempPath(), "peldetro-seed-" + Guid.NewGuid().ToString("N"));
+			foreach (var f in Directory.GetFiles(src, "*", SearchOption.AllDirectories))
+			{
+				var to = Path.Combine(dst, Path.GetRelativePath(src, f));
+				Directory.CreateDirectory(Path.GetDirectoryName(to));
+				File.Copy(f, to);
+			}
+			return dst;
+		}
+
+		public void Dispose()
+		{
+			EngineLoop.Reset();
+			Server.Dispose();
+			try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
+		}
+	}
+}
