@@ -24,6 +24,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SecondBootReadsTheSavedVersionFileAndData()
+		{
+			using (var game = new GameHost())
+			{
+				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_LoginAgreement(Clone)") != null));
+				GameObject.Find("Dialog_LoginAgreement(Clone)").SendMessage("DidTapNext");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage));
+
+				game.Restart();
+				Assert.True(game.RunUntil(() => YTSApp.IsReady || GameObject.Find("Dialog_LoginAgreement(Clone)") != null));
+				Assert.Equal(YTSApp.ErrorStateType.None, YTSApp.SharedInstance.ErrorState);
+				Assert.Null(GameObject.Find("Dialog_SystemError(Clone)"));
+			}
+		}
+
+		[Fact]
 		public void VersionFileNamingAHostOutsideTheWhiteListEndsInTheFatalError()
 		{
 			using (var game = new GameHost())

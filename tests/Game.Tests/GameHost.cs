@@ -27,6 +27,13 @@ namespace Game.Tests
 			BootScene.Build();
 		}
 
+		/// <summary>Starts the app again on the same device (its saved data kept) and the same server.</summary>
+		public void Restart()
+		{
+			EngineLoop.Reset();
+			BootScene.Build();
+		}
+
 		public bool RunUntil(Func<bool> cond, int maxFrames = 3000) => EngineLoop.RunUntil(cond, maxFrames);
 
 		public string Screen => EngineLoop.DumpScreen();

@@ -61,7 +61,7 @@ namespace PELDETRO.Net
 					ro.Parse(roc);
 					ResultObjects.Add(new KeyValuePair<ServerClassCode, IMsgPack>(code, ro));
 					if (ResultObjectBytes == null) {
-						ResultObjectBytes = new MsgPack.BoxingPacker().Pack(roc);
+						ResultObjectBytes = new MsgPack.BoxingPacker().Pack(ToPackable(roc));
 					}
 				}
 			}
@@ -69,6 +69,20 @@ namespace PELDETRO.Net
 				Debug.LogError("[NetResponse] " + command + " : invalid data\n" + e.Message);
 				ForceServerError();
 			}
+		}
+
+		/// <summary>
+		/// 受信した文字列(byte[])を文字列に戻して再パックできる形にする
+		/// (BoxingPacker は byte[] を数値の配列として書くため)
+		/// </summary>
+		static object ToPackable(object o)
+		{
+			var bytes = o as byte[];
+			if (bytes != null) {
+				return System.Text.Encoding.UTF8.GetString(bytes);
+			}
+			var array = o as object[];
+			return array == null ? o : Array.ConvertAll(array, ToPackable);
 		}
 
 		public void ForceServerError()

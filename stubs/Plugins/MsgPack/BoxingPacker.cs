@@ -2,6 +2,7 @@
 // src/ (MsgPackHelper, LocalData, VersionManager, LocalPennantRoc ...); the wire work is NuGet MessagePack's reader/writer.
 // Answers in the form the callers read: str and bin as byte[], arrays as object[], maps as Dictionary<object,object>,
 // integers as boxed long (ulong above long.MaxValue), float32 as float, float64 as double.
+// Pack writes a byte[] as an array of numbers, as any array (Tm_version_list_list.Unpack reads its byte fields back so).
 using System;
 using System.Buffers;
 using System.Collections;
@@ -34,7 +35,6 @@ namespace MsgPack
 			{
 				case null: w.WriteNil(); return;
 				case string s: w.Write(s); return;
-				case byte[] b: w.Write(b); return;
 				case bool v: w.Write(v); return;
 				case Enum e:
 					if (Convert.GetTypeCode(e) == TypeCode.UInt64) w.Write(Convert.ToUInt64(e)); else w.Write(Convert.ToInt64(e));
