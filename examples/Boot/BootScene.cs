@@ -44,7 +44,7 @@ public static class BootScene
 		app.AddComponent<YTSNotification>();
 		var cards = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("CardAssetManager"));
 		cards.transform.parent = app.transform;
-		app.AddComponent<YTSApp>();
+		app.AddComponent<YTSApp>().IsLaunchFromBoot = true;
 
 		new GameObject("BootController").AddComponent<BootController>();
 		return app;

@@ -1,4 +1,4 @@
-// J01-J03, J09: the boot (version file, downloads, end-of-service check), the first-play agreement, the login and my page.
+// J01-J03: the boot (version file, downloads, end-of-service check), the title, the first-play terms and the login.
 using PELDETRO;
 using UnityEngine;
 using Xunit;
@@ -8,18 +8,26 @@ namespace Game.Tests
 	public class BootTests
 	{
 		[Fact]
-		public void BootShowsTheAgreementThenLogsInToMyPage()
+		public void BootReachesTheTitleScreen()
 		{
 			using (var game = new GameHost())
 			{
-				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_LoginAgreement(Clone)") != null));
-				Assert.Contains("ListItem_LoginAgreement:", game.Screen);
-
-				GameObject.Find("Dialog_LoginAgreement(Clone)").SendMessage("DidTapNext");
-				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage));
-				Assert.True(game.RunUntil(() => game.Screen.Contains("Screen_MypageMain")));
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Title));
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Title") != null));
+				Assert.True(game.RunUntil(() => game.Screen.Contains("webview http://app.game.example/web/title")));
 				Assert.Equal(YTSApp.ErrorStateType.None, YTSApp.SharedInstance.ErrorState);
+			}
+		}
+
+		[Fact]
+		public void StartOnTheTitleShowsTheTermsThenLogsInToMyPage()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TeamName:")));
 				Assert.True(YTSApp.SharedInstance.MyUser.IsFixedPlayerId);
+				Assert.Equal(YTSApp.ErrorStateType.None, YTSApp.SharedInstance.ErrorState);
 			}
 		}
 
@@ -28,12 +36,9 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_LoginAgreement(Clone)") != null));
-				GameObject.Find("Dialog_LoginAgreement(Clone)").SendMessage("DidTapNext");
-				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage));
-
+				game.LoginToMyPage();
 				game.Restart();
-				Assert.True(game.RunUntil(() => YTSApp.IsReady || GameObject.Find("Dialog_LoginAgreement(Clone)") != null));
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance != null && YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Title));
 				Assert.Equal(YTSApp.ErrorStateType.None, YTSApp.SharedInstance.ErrorState);
 				Assert.Null(GameObject.Find("Dialog_SystemError(Clone)"));
 			}

@@ -27,6 +27,16 @@ namespace Game.Tests
 			BootScene.Build();
 		}
 
+		/// <summary>Boots to the title, taps Start, agrees to the terms (first play) and waits for my page.</summary>
+		public void LoginToMyPage()
+		{
+			Assert.True(RunUntil(() => GameObject.Find("Screen_Title") != null), "title screen");
+			GameObject.Find("Screen_Title").SendMessage("DidTapStart");
+			Assert.True(RunUntil(() => GameObject.Find("Dialog_LoginAgreement(Clone)") != null), "terms of use");
+			GameObject.Find("Dialog_LoginAgreement(Clone)").SendMessage("DidTapNext");
+			Assert.True(RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == PELDETRO.YTSScene.Mypage), "my page");
+		}
+
 		/// <summary>Starts the app again on the same device (its saved data kept) and the same server.</summary>
 		public void Restart()
 		{
