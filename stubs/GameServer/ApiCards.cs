@@ -11,24 +11,39 @@ namespace GameServer
 {
 	public static partial class Api
 	{
-		const int MixCostYp = 100, ExpPerMaterial = 100, ExpPerCoach = 100, LimitUpLevels = 5;
-		const int CoachItemId = 20, SkillFrameItemId = 23, LimitUpItemId = 20, ActionDrinkId = 10, GameDrinkId = 11;
+		const int MixCostYp = 100, LimitUpLevels = 5;
+		const int SkillFrameItemId = 23, ActionDrinkId = 10, GameDrinkId = 11;
 
 		static Card BaseCard(Call c, string key = "card_index") => c.W.Card(c.Int(key)) ?? throw new ApiRefused("no card " + c.Str(key), StandInServer.FAILED);
 
-		/// <summary>Experience for a card: a level per NextExp (level x 100), every ability +1 a level, up to MaxLevel.</summary>
-		static void GainExp(Card card, int exp)
+		/// <summary>Experience for a card by Tm_players_growth [rarity, level, total exp to reach it]: NowExp is the exp into the
+		/// level, NextExp the level's span; every ability +1 a level, up to MaxLevel.</summary>
+		static void GainExp(World w, Card card, int exp)
 		{
-			card.Exp += exp;
-			while (card.Level < card.MaxLevel && card.Exp >= card.NextExp)
+			int rarity = Rarity(w, card.Id);
+			var growth = w.Rows("Tm_players_growth").Where(r => World.I(r, 0) == rarity).ToDictionary(r => World.I(r, 1), r => World.I(r, 2));
+			int Need(int level) => growth.TryGetValue(level, out var v) ? v : (level - 1) * 100;
+			int total = Need(card.Level) + card.Exp + exp;
+			while (card.Level < card.MaxLevel && total >= Need(card.Level + 1))
 			{
-				card.Exp -= card.NextExp;
 				card.Level++;
-				card.NextExp = card.Level * 100;
 				for (int i = 0; i < card.Values.Length; i++) card.Values[i]++;
 			}
-			if (card.Level >= card.MaxLevel) card.Exp = Math.Min(card.Exp, card.NextExp);
+			card.NextExp = Need(card.Level + 1) - Need(card.Level);
+			card.Exp = Math.Min(total - Need(card.Level), card.Level >= card.MaxLevel ? 0 : card.NextExp);
 		}
+
+		/// <summary>Tm_players' rarity of a card id (0-4, 10 ultra star, 15 legend).</summary>
+		static int Rarity(World w, ulong cardId) { var row = w.PlayerTemplate(cardId); return row == null ? 0 : World.I(row, 10); }
+
+		/// <summary>The rarity as an index of the master's per-rarity columns n, r, g, s, ss, us, le.</summary>
+		static int RarityIndex(int rarity) => rarity == 15 ? 6 : rarity == 10 ? 5 : Math.Clamp(rarity, 0, 4);
+
+		/// <summary>A column of Tm_compose_card_calc (the costs and exp of card mix, as the client reckons them).</summary>
+		static int Compose(World w, int column) { var row = w.Rows("Tm_compose_card_calc").FirstOrDefault(); return row == null ? 0 : World.I(row, column); }
+
+		/// <summary>A Tm_item_use column of an item (4 item_value_0, 5 item_value_1).</summary>
+		static int ItemValue(World w, int itemId, int column) { var row = w.Rows("Tm_item_use").FirstOrDefault(r => World.I(r, 0) == itemId); return row == null ? 0 : World.I(row, column); }
 
 		static void PayYp(Call c, int yp) => c.W.Pay(ref c.W.Player.Yp, yp, "YP");
 
@@ -66,7 +81,8 @@ namespace GameServer
 
 		static void update_team_comment(Call c)
 		{
-			c.W.Player.TeamComment = c.Str("comment");
+			// the comment is the player's self-introduction (player sync) and the team comment others see (get_team)
+			c.W.Player.TeamComment = c.W.Player.SelfIntroduction = c.Str("comment");
 			c.Add(ServerClassCode.RocTeamComment, c.W.Player.TeamComment);
 		}
 
@@ -160,13 +176,14 @@ namespace GameServer
 		#endregion
 
 		#region J14 sell
-		/// <summary>The YP a card sells for: Tm_sale_card_calc's price of its rarity, and 10 a level.</summary>
-		static int SalePrice(World w, ulong cardId, int level)
+		/// <summary>The YP a card sells for, by Tm_sale_card_calc [coefficient%, base x7, a skill x7, a level x7] of its rarity
+		/// (0-4, 10 ultra star, 15 legend), as the client shows it.</summary>
+		static int SalePrice(World w, ulong cardId, int level, int skills)
 		{
-			var row = w.PlayerTemplate(cardId);
 			var calc = w.Rows("Tm_sale_card_calc").FirstOrDefault();
-			int rarity = row == null ? 0 : World.I(row, 10);
-			return (calc == null ? 100 : World.I(calc, Math.Min(rarity, 7))) + 10 * (level - 1);
+			if (calc == null) return 0;
+			int r = RarityIndex(Rarity(w, cardId));
+			return (int)(World.I(calc, 0) / 100.0f * (World.I(calc, 1 + r) + World.I(calc, 15 + r) * level + World.I(calc, 8 + r) * skills));
 		}
 
 		/// <summary>RocSellCard: [code, Yp, NowNumCard, CardIndexes].</summary>
@@ -174,7 +191,7 @@ namespace GameServer
 		{
 			var indexes = c.Ints("card_index_csv");
 			if (indexes.Length == 0) c.Fail("no card");
-			int yp = indexes.Sum(i => { var card = c.W.Card(i); return card == null ? 0 : SalePrice(c.W, card.Id, card.Level); });
+			int yp = indexes.Sum(i => { var card = c.W.Card(i); return card == null ? 0 : SalePrice(c.W, card.Id, card.Level, card.Skills.Count); });
 			c.W.RemoveCards(indexes);
 			c.W.Player.Yp += yp;
 			c.Add(ServerClassCode.RocSellCard, c.W.Player.Yp, c.W.NowNumCard, indexes);
@@ -182,27 +199,43 @@ namespace GameServer
 		#endregion
 
 		#region J15 card mix
-		/// <summary>Materials give 100 exp each, for 100 YP each. RocUpgradeCardByCard: [code, [base], TargetCardIndexes, NowNumCard, Yp].</summary>
+		/// <summary>Material cards give exp (exp_standard + a level + a skill of their rarity) x exp_players_coefficient%, for
+		/// point_standard of their rarity x point_players_coefficient% YP each.
+		/// RocUpgradeCardByCard: [code, [base], TargetCardIndexes, NowNumCard, Yp].</summary>
 		static void upgrade_card_by_card(Call c)
 		{
 			var card = BaseCard(c);
 			var targets = c.Ints("target_card_index_csv");
 			if (targets.Length == 0 || targets.Contains(card.Index)) c.Fail("bad materials");
-			PayYp(c, MixCostYp * targets.Length);
+			if (card.Level >= card.MaxLevel) c.Fail("level max");
+			var materials = targets.Select(i => c.W.Card(i) ?? throw new ApiRefused("no card " + i, StandInServer.FAILED)).ToList();
+			int yp = 0, exp = 0;
+			foreach (var m in materials)
+			{
+				int r = RarityIndex(Rarity(c.W, m.Id));
+				yp += (int)(Compose(c.W, 26 + r) * (Compose(c.W, 36) / 100.0f));
+				exp += (int)((Compose(c.W, r * 3) + Compose(c.W, r * 3 + 1) * m.Level + Compose(c.W, r * 3 + 2) * m.Skills.Count) * (Compose(c.W, 24) / 100.0f));
+			}
+			if (c.W.Player.Yp < yp) c.Fail("not enough YP");
 			c.W.RemoveCards(targets);
-			GainExp(card, ExpPerMaterial * targets.Length);
+			PayYp(c, yp);
+			GainExp(c.W, card, exp);
 			c.Add(ServerClassCode.RocUpgradeCardByCard, Roc.One(RocCard(c.W, card)), targets, c.W.NowNumCard, c.W.Player.Yp);
 		}
 
-		/// <summary>Coach items give 100 exp each. RocUpgradeCardByCoach: [code, [base], TargetItemIndex, TargetItemCount(left), Yp].</summary>
+		/// <summary>Coach items (their item_value_0: 0 n, 1 r, 2 sr) give exp_standard_coach x exp_coach_coefficient% each, for
+		/// point_standard_coach x count x point_coach_coefficient% YP. RocUpgradeCardByCoach: [code, [base], TargetItemIndex, TargetItemCount(left), Yp].</summary>
 		static void upgrade_card_by_coach(Call c)
 		{
 			var card = BaseCard(c);
 			var item = c.W.ItemByIndex(c.Int("target_item_index")) ?? throw new ApiRefused("no item", StandInServer.FAILED);
 			int count = Math.Max(1, c.Int("target_item_count", 1));
-			PayYp(c, MixCostYp);
+			int grade = Math.Clamp(ItemValue(c.W, item.Id, 4), 0, 2);
+			if (card.Level >= card.MaxLevel) c.Fail("level max");
+			if (item.Count < count) c.Fail("not enough coaches");
+			PayYp(c, (int)(Compose(c.W, 33 + grade) * count * (Compose(c.W, 37) / 100.0f)));
 			c.W.UseItem(item.Id, count);
-			GainExp(card, ExpPerCoach * count);
+			GainExp(c.W, card, (int)(Compose(c.W, 21 + grade) * (Compose(c.W, 25) / 100.0f)) * count);
 			c.Add(ServerClassCode.RocUpgradeCardByCoach, Roc.One(RocCard(c.W, card)), item.Index, item.Count, c.W.Player.Yp);
 		}
 
@@ -323,20 +356,29 @@ namespace GameServer
 			c.Add(ServerClassCode.RocUseItem, item.Index, item.Count, item.UseCount);
 		}
 
-		/// <summary>A cheer item (Tm_cheer_point_use_item_list: [itemId, points]) turns into cheer points.
-		/// RocUseCheerPoint: [code, NowCheerPoint, NowCheerPointUseCount].</summary>
+		/// <summary>Spends cheer points (Tm_cheer_point_use_item_list: [itemId, use_cheer_point]) for that item's effect: the action
+		/// (or game) points filled by its Tm_item_use item_value_0 % of the maximum; CheerPointCount1day uses a day.
+		/// RocUseCheerPoint: [code, NowCheerPoint, NowCheerPointUseCount], with RocValueInfo of the point filled.</summary>
 		static void use_cheer_point(Call c)
 		{
 			var w = c.W;
+			var p = w.Player;
 			int itemId = c.Int("use_item_id");
 			var row = w.Rows("Tm_cheer_point_use_item_list").FirstOrDefault(r => World.I(r, 0) == itemId);
-			if (row == null) c.Fail("not a cheer item");
-			if (w.Player.NowCheerPointUseCount >= w.Player.CheerPointMax) c.Fail("used up today");
-			w.UseItem(itemId, 1);
-			w.Player.CheerPoint += World.I(row, 1);
-			w.Player.NowCheerPointUseCount++;
-			w.Player.LastCheerPointUseDay = World.Now;
-			c.Add(ServerClassCode.RocUseCheerPoint, w.Player.CheerPoint, w.Player.NowCheerPointUseCount);
+			var item = w.Rows("Tm_item_use").FirstOrDefault(r => World.I(r, 0) == itemId);
+			if (row == null || item == null) c.Fail("not a cheer item");
+			if (p.LastCheerPointUseDay < DayStart(World.Now)) p.NowCheerPointUseCount = 0;
+			if (p.NowCheerPointUseCount >= p.CheerPointCount1day) c.Fail("used up today");
+			if (p.CheerPoint < World.I(row, 1)) c.Fail("not enough cheer points");
+			p.CheerPoint -= World.I(row, 1);
+			p.NowCheerPointUseCount++;
+			p.LastCheerPointUseDay = World.Now;
+			bool game = World.I(item, 1) == 11;
+			int old = game ? p.GamePoint : p.ActionPoint, max = game ? p.MaxGamePoint : p.MaxActionPoint;
+			int now = Math.Min(max, old + max * World.I(item, 4) / 100);
+			if (game) p.GamePoint = now; else p.ActionPoint = now;
+			c.Add(ServerClassCode.RocValueInfo, game ? 6 : 5, old, now);
+			c.Add(ServerClassCode.RocUseCheerPoint, p.CheerPoint, p.NowCheerPointUseCount);
 		}
 
 		/// <summary>The items after a raid or mission (the client asks to refresh its item cache).</summary>
@@ -393,7 +435,7 @@ namespace GameServer
 			{
 				var p = w.Presents.FirstOrDefault(x => x.Index == index && x.Kind == 0);
 				if (p == null) c.Fail("not a card present " + index);
-				yp += SalePrice(w, p.TemplateId, 1) * p.Count;
+				yp += SalePrice(w, p.TemplateId, 1, 0) * p.Count;
 				w.Presents.Remove(p);
 			}
 			w.Player.Yp += yp;

@@ -72,14 +72,18 @@ namespace GameServer
 		{
 			ulong now = World.Now;
 			int prio = 0;
+			// Count1day / CountPeriod are what is left to buy (the client's Count1DayNow / CountLimitNow)
 			c.Add(ServerClassCode.RocShopItemList,
 				Roc.List(c.W.Rows("Tm_yc_shop_list"), r => Roc.Make(ServerClassCode.RocShopItemListInfo, World.I(r, 0), new[] { World.I(r, 0) }, new[] { 1 },
-					new int[0], new int[0], ShopPriceYc, Draws(c.W, "shop" + World.I(r, 0)), World.I(r, 1), 0, 0, now - 86400, now + 30 * 86400, 0, 0, ++prio,
+					new int[0], new int[0], ShopPriceYc, Left(c.W, "shop", r, 1), World.I(r, 1), Left(c.W, "shop", r, 3), World.I(r, 3), now - 86400, now + 30 * 86400, 0, 0, ++prio,
 					ItemName(c.W, World.I(r, 0)), "", "")),
 				Roc.List(c.W.Rows("Tm_medal_shop_list"), r => Roc.Make(ServerClassCode.RocMedalShopItemListInfo, World.I(r, 0), new[] { World.I(r, 0) }, new[] { 1 },
-					new int[0], new int[0], ShopPriceMedal, Draws(c.W, "medal" + World.I(r, 0)), World.I(r, 1), 0, 0, now - 86400, now + 30 * 86400, 0, 0, ++prio,
+					new int[0], new int[0], ShopPriceMedal, Left(c.W, "medal", r, 1), World.I(r, 1), Left(c.W, "medal", r, 2), World.I(r, 2), now - 86400, now + 30 * 86400, 0, 0, ++prio,
 					ItemName(c.W, World.I(r, 0)), "", 0)));
 		}
+
+		/// <summary>What is left to buy of a shop row under the limit in column col (0 when the row has no such limit).</summary>
+		static int Left(World w, string key, JsonArray row, int col) => World.I(row, col) == 0 ? 0 : Math.Max(0, World.I(row, col) - Draws(w, key + World.I(row, 0)));
 
 		static string ItemName(World w, int id) => w.Rows("Tm_item_use_name").Where(r => World.I(r, 0) == id).Select(r => World.S(r, 1)).FirstOrDefault() ?? "";
 
@@ -94,24 +98,31 @@ namespace GameServer
 			var w = c.W;
 			int id = c.Int("item_template_id"), count = Math.Max(1, c.Int("item_count", 1));
 			var row = w.Rows(table).FirstOrDefault(r => World.I(r, 0) == id) ?? throw new ApiRefused("not in the shop", StandInServer.FAILED);
-			int bought = Draws(w, key + id);
-			if (bought + count > World.I(row, 1)) c.Fail("bought up today");
+			int bought = Draws(w, key + id), periodCol = code == ServerClassCode.RocBuyShop ? 3 : 2;
+			if (World.I(row, 1) > 0 && bought + count > World.I(row, 1)) c.Fail("bought up today");
+			if (World.I(row, periodCol) > 0 && bought + count > World.I(row, periodCol)) c.Fail("bought up for the period");
 			int cost = price * count;
-			if (code == ServerClassCode.RocBuyShop) w.Pay(ref w.Player.Yc, cost, "YC"); else w.Pay(ref w.Player.Medal, cost, "medals");
+			if (code == ServerClassCode.RocBuyShop) w.Pay(ref w.Player.Yc, cost, "YC"); else w.UseItem(5, cost);
 			w.Events.GachaDraws[key + id] = bought + count;
 			var item = w.AddItem(id, count);
-			c.Add(code, code == ServerClassCode.RocBuyShop ? w.Player.Yc : w.Player.Medal, cost, id, bought + count, bought + count, Roc.One(RocItem(item)));
+			c.Add(code, code == ServerClassCode.RocBuyShop ? w.Player.Yc : w.GetPoint(5), cost, id, Left(w, key, row, 1), Left(w, key, row, periodCol), Roc.One(RocItem(item)));
 		}
 		#endregion
 
 		#region J20 purchase (the billing stand-in answers unpaid; these answer the server's side)
-		static object[] MonthlyPurchase(World w) =>
-			Roc.Make(ServerClassCode.RocCheckMonthlyPurchase, 0, 0, w.Player.Under20 == 1 ? 5000 : 0, 0, w.Player.Under20 == 1 ? 20 : 0);
+		/// <summary>Under 20 the month's purchases are limited to 5000 (a minor, Maxage 1); else no limit to reach.</summary>
+		static object[] MonthlyPurchase(World w)
+		{
+			int limit = w.Player.Under20 == 1 ? 5000 : int.MaxValue;
+			return Roc.Make(ServerClassCode.RocCheckMonthlyPurchase, w.Player.PurchasedYc, w.Player.PurchasedYc, limit, limit, w.Player.Under20);
+		}
 
 		/// <summary>is_under20 = 1 puts a monthly limit. RocCheckMonthlyPurchase: [code, Amount, Scamount, Limit, Sclimit, Maxage].</summary>
 		static void update_birthday(Call c)
 		{
 			c.W.Player.Under20 = c.Int("is_under20") == 1 ? 1 : 0;
+			c.W.Player.IsBirthday = 1;
+			c.Add(PlayerSync(c.W));
 			c.Add(MonthlyPurchase(c.W));
 		}
 
@@ -135,7 +146,9 @@ namespace GameServer
 			int product = c.Int("item_template_id") - 1000;
 			if (product < 1 || product > 3) c.Fail("unknown product");
 			int add = YcPerProduct * product;
+			if (c.W.Player.PurchasedYc + add > (c.W.Player.Under20 == 1 ? 5000 : int.MaxValue)) c.Fail("over the monthly limit");
 			c.W.Player.Yc += add;
+			c.W.Player.PurchasedYc += add;
 			c.Add(ServerClassCode.RocItunesRegistReceipt, c.W.Player.Yc, add, "", 1);
 		}
 
@@ -192,70 +205,104 @@ namespace GameServer
 		#region J23 box gacha
 		static JsonArray BoxManagement(World w) => w.Rows("Tm_box_gacha_management").FirstOrDefault();
 
-		/// <summary>The box's stock: Tm_box_gacha_get_special_card_list_0 [card_id, view_priority, stock, rarity] less what was drawn.
-		/// RocBoxGachaStockInfoItem: [code, ItemType, Rarity, PlayersTemplateId, Stock].</summary>
-		static List<object> BoxStock(World w, string prefix, IEnumerable<(ulong id, int stock, int rarity)> items) =>
-			Roc.List(items, s => Roc.Make(ServerClassCode.RocBoxGachaStockInfoItem, 1, s.rarity, s.id, Math.Max(0, s.stock - Draws(w, prefix + s.id))));
+		/// <summary>Rarity columns of Tm_box_gacha_management's stock_players_n.. (15..21): N R G S SS US LE.</summary>
+		static readonly int[] BoxRarities = { 0, 1, 2, 3, 4, 10, 15 };
 
-		static IEnumerable<(ulong id, int stock, int rarity)> BoxItems(World w) =>
-			w.Rows("Tm_box_gacha_get_special_card_list_0").Select(r => (World.U(r, 0), World.I(r, 2), World.I(r, 3)));
+		/// <summary>What the box holds, less what was drawn since it was filled: the special cards of
+		/// Tm_box_gacha_get_special_card_list_0 [card_id, view_priority, stock, rarity] (id = the card), and per rarity the rest of
+		/// the management's stock_players_x (id = 0, any card of that rarity).</summary>
+		static List<(ulong id, int stock, int rarity)> BoxItems(World w)
+		{
+			var mgmt = BoxManagement(w);
+			var specials = w.Rows("Tm_box_gacha_get_special_card_list_0").Select(r => (id: World.U(r, 0), stock: World.I(r, 2), rarity: World.I(r, 3))).ToList();
+			var items = specials.Select(x => (x.id, Math.Max(0, x.stock - Draws(w, "box" + x.id)), x.rarity)).ToList();
+			for (int i = 0; mgmt != null && i < BoxRarities.Length; i++)
+			{
+				int r = BoxRarities[i], stock = World.I(mgmt, 15 + i) - specials.Where(x => x.rarity == r).Sum(x => x.stock);
+				if (stock > 0) items.Add((0UL, Math.Max(0, stock - Draws(w, "boxr" + r)), r));
+			}
+			return items;
+		}
+
+		/// <summary>RocBoxGachaStockInfoItem: [code, ItemType (1 a card), Rarity, PlayersTemplateId, Stock].</summary>
+		static List<object> BoxStock(IEnumerable<(ulong id, int stock, int rarity)> items) =>
+			Roc.List(items, s => Roc.Make(ServerClassCode.RocBoxGachaStockInfoItem, 1, s.rarity, s.id, s.stock));
+
+		/// <summary>The stock of items whose draws are counted under prefix + id.</summary>
+		static List<object> BoxStock(World w, string prefix, IEnumerable<(ulong id, int stock, int rarity)> items) =>
+			BoxStock(items.Select(s => (s.id, Math.Max(0, s.stock - Draws(w, prefix + s.id)), s.rarity)));
 
 		static object[] BoxInfo(World w)
 		{
 			var mgmt = BoxManagement(w);
-			int replenishMax = mgmt == null ? 0 : World.I(mgmt, 27);
+			int resets = mgmt == null ? 0 : World.I(mgmt, 3);
 			var lots = Roc.List(w.Rows("Tm_box_gacha_get_card_control"),
 				r => Roc.Make(ServerClassCode.RocBoxGachaLotInfo, World.I(r, 2), 0));
-			return Roc.Make(ServerClassCode.RocBoxGachaInfo, w.Events.BoxVersion, lots, BoxStock(w, "box", BoxItems(w)), Math.Max(0, replenishMax - w.Events.BoxReplenish));
+			return Roc.Make(ServerClassCode.RocBoxGachaInfo, w.Events.BoxVersion, lots, BoxStock(BoxItems(w)), Math.Max(0, resets - w.Events.BoxReplenish));
 		}
 
 		/// <summary>RocGetBoxGachaInfo: [code, [RocBoxGachaInfo: [code, Version, [lots], [stock], RemainReplenishCount]]].</summary>
 		static void get_box_gacha_info(Call c) => c.Add(ServerClassCode.RocGetBoxGachaInfo, Roc.One(BoxInfo(c.W)));
 
 		/// <summary>Draws from the box (Tm_box_gacha_get_card_control: [version, gacha_type, gacha_template_id, use_value]):
-		/// type 0 one card, type 1 ten, paid in YC; a drawn card leaves the stock.</summary>
+		/// types 0 and 2 one card, 1 and 3 ten, paid in EP; each drawn unit leaves the box (a rarity's unit gives a card of that rarity).
+		/// Answers RocBoxGachaDrawLots, RocGachaLotItemList [code, [[code, ItemType, ItemTemplateId, ItemCount, ItemDstType, ItemDstIndex,
+		/// IsRareFlag (S and up)]]], RocGachaGainItemList.</summary>
 		static void box_gacha_draw_lots(Call c)
 		{
 			var w = c.W;
 			int id = c.Int("gacha_id");
 			if (c.Int("version", w.Events.BoxVersion) != w.Events.BoxVersion) c.Fail("old box version");
 			var ctl = w.Rows("Tm_box_gacha_get_card_control").FirstOrDefault(r => World.I(r, 2) == id) ?? throw new ApiRefused("no box gacha " + id, StandInServer.FAILED);
-			int count = World.I(ctl, 1) == 1 ? 10 : 1, cost = World.I(ctl, 3);
-			var left = BoxItems(w).SelectMany(s => Enumerable.Repeat(s.id, Math.Max(0, s.stock - Draws(w, "box" + s.id)))).ToList();
+			int count = World.I(ctl, 1) % 2 == 1 ? 10 : 1, cost = World.I(ctl, 3);
+			var left = BoxItems(w).SelectMany(s => Enumerable.Repeat((s.id, s.rarity), s.stock)).ToList();
 			if (left.Count == 0) c.Fail("the box is empty");
-			var old = PayGacha(w, 1, cost);
+			var old = PayGacha(w, 3, cost);
 			var drawn = new List<ulong>();
 			for (int n = 0; n < count && left.Count > 0; n++)
 			{
 				int k = w.Rand.Next(left.Count);
-				drawn.Add(left[k]);
-				w.Events.GachaDraws["box" + left[k]] = Draws(w, "box" + left[k]) + 1;
+				var (cardId, rarity) = left[k];
+				string key = cardId != 0 ? "box" + cardId : "boxr" + rarity;
+				w.Events.GachaDraws[key] = Draws(w, key) + 1;
 				left.RemoveAt(k);
+				if (cardId == 0)
+				{
+					var same = w.Rows("Tm_players").Where(r => World.I(r, 10) == rarity).Select(r => World.U(r, 0)).ToList();
+					cardId = same.Count > 0 ? same[w.Rand.Next(same.Count)] : w.Rows("Tm_players").Select(r => World.U(r, 0)).First();
+				}
+				drawn.Add(cardId);
 			}
 			var gain = GainCards(w, drawn, "ボックススカウト");
-			c.Add(ServerClassCode.RocBoxGachaDrawLots, w.Events.BoxVersion, id, World.I(ctl, 1), 1, 0, cost, old[1], old[0], 0, w.NowNumCard, BoxStock(w, "box", BoxItems(w)));
+			c.Add(ServerClassCode.RocBoxGachaDrawLots, w.Events.BoxVersion, id, World.I(ctl, 1), 3, 0, cost, old[1], old[0], 0, w.NowNumCard, BoxStock(BoxItems(w)));
+			c.Add(ServerClassCode.RocGachaLotItemList, Roc.List(drawn, x => Roc.Make(ServerClassCode.RocGachaLotItem, 1, x, 1, 0, 0,
+				World.I(w.PlayerTemplate(x) ?? new JsonArray(), 10) >= 3 ? 1 : 0)));
 			c.Add(gain);
-			c.Add(ServerClassCode.RocGetBoxGachaInfo, Roc.One(BoxInfo(w)));
 		}
 
-		/// <summary>Fills the box again (a new version). RocBoxGachaReplenish: [code, Version, RemainReplenishCount].</summary>
+		/// <summary>Fills the box again (a new version), at most reset_count times. RocBoxGachaReplenish: [code, Version, RemainReplenishCount].</summary>
 		static void box_gacha_replenish(Call c)
 		{
 			var w = c.W;
 			var mgmt = BoxManagement(w);
-			int max = mgmt == null ? 0 : World.I(mgmt, 27);
+			int max = mgmt == null ? 0 : World.I(mgmt, 3);
 			if (w.Events.BoxReplenish >= max) c.Fail("no more replenishing");
-			foreach (var s in BoxItems(w)) w.Events.GachaDraws.Remove("box" + s.id);
+			ClearBox(w);
 			w.Events.BoxReplenish++;
 			w.Events.BoxVersion++;
 			c.Add(ServerClassCode.RocBoxGachaReplenish, w.Events.BoxVersion, max - w.Events.BoxReplenish);
+		}
+
+		static void ClearBox(World w)
+		{
+			foreach (var key in w.Events.GachaDraws.Keys.Where(k => k.StartsWith("box", StringComparison.Ordinal)).ToList()) w.Events.GachaDraws.Remove(key);
 		}
 
 		/// <summary>Exchanges the rest of the box: the box goes to its next version. RocBoxGachaExchange: [code, Version].</summary>
 		static void box_gacha_exchange(Call c)
 		{
 			var w = c.W;
-			foreach (var s in BoxItems(w)) w.Events.GachaDraws.Remove("box" + s.id);
+			ClearBox(w);
 			w.Events.BoxVersion++;
 			c.Add(ServerClassCode.RocBoxGachaExchange, w.Events.BoxVersion);
 		}

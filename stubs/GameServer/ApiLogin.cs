@@ -58,7 +58,7 @@ namespace GameServer
 				p.PennantWins, p.PennantLosses, p.PennantLeagueNum, p.PennantClass, p.EventNum, p.PennantLeagueLevel,
 				p.NowTeamCost, p.MaxTeamCost, p.ActionPoint, p.MaxActionPoint, now, now, p.GamePoint, p.MaxGamePoint,
 				p.CheerPoint, p.Yp, p.Yc, p.Sp, p.Ep, p.MaxNumCard, w.NowNumCard, p.MaxNumPutCard, w.NowNumPutCard,
-				p.TutorialCount, 0, 0, p.GoldTicketCount, p.PlatinumTicketCount, p.LastCheerPointUseDay, p.NowCheerPointUseCount,
+				p.TutorialCount, TeamValue(w, 2), TeamValue(w, 3), p.GoldTicketCount, p.PlatinumTicketCount, p.LastCheerPointUseDay, p.NowCheerPointUseCount,
 				p.FriendMax, p.IsBirthday, p.SnsFlag, p.PlayerInfoUpdateFlag, p.BeginnerGuidanceFlag, T(0), T(1), T(2),
 				p.QuestDialogStep, p.OwnerVsRank, now, p.OwnerVsPoint, p.MaxOwnerVsPoint, T(3), T(4), T(5),
 				p.PushNotificationBits, p.FreshScoutCount, 0, 0UL, 0UL, p.SpecialCoachingTicketCount, T(6), T(7), T(8), T(9), T(10),
@@ -73,7 +73,7 @@ namespace GameServer
 			return Roc.Make(ServerClassCode.RocPlayerAsync,
 				p.PlayerId, 0, 0, 0, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, 0,
 				w.Friends.Count(f => f.State == FriendOk), w.Friends.Count(f => f.State == FriendAppliedToMe), 0, bonus ? 1 : 0, 0,
-				w.Rows("Tm_quiz_control").Any() ? 1 : 0, 0, p.SecretaryDescriptionReadFlg, 0, 0);
+				w.Rows("Tm_quiz_control").Any() ? 1 : 0, 0, p.SecretaryDescriptionReadFlg, w.Results.Count > 0 ? 1 : 0, 0);
 		}
 
 		/// <summary>The start of the (JST) day of a time, as the client's daily resets count.</summary>
@@ -88,8 +88,8 @@ namespace GameServer
 		#region J01 boot
 		static void is_end_of_service(Call c) => c.Add(ServerClassCode.RocIsEndOfService, c.W.EndOfService);
 
-		/// <summary>The app log upload: taken and dropped.</summary>
-		static void debug_send_app_log(Call c) { }
+		/// <summary>The app log upload: kept in World.AppLogs.</summary>
+		static void debug_send_app_log(Call c) => c.W.AppLogs.Add(c.Str("log_text"));
 		#endregion
 
 		#region J03 login
@@ -122,16 +122,20 @@ namespace GameServer
 			if (c.W.Player.Registered != 0 && c.Str(key) != c.W.Player.Password) c.Fail("wrong password", ErrorLogin);
 		}
 
-		/// <summary>New player: name, team and home ground; the tutorial starts over.</summary>
+		/// <summary>New player (once): name, team and home ground. Answers the player and the starting team (the seed's cards and
+		/// team sets), which the client does not ask for after creating.</summary>
 		static void create_player(Call c)
 		{
 			var p = c.W.Player;
+			if (p.TeamName.Length > 0) c.Fail("the player is created already");
 			if (c.Str("team_name").Length == 0 || c.Str("owner_name").Length == 0) c.Fail("names are required");
 			p.TeamName = c.Str("team_name");
 			p.OwnerName = c.Str("owner_name");
 			p.HomeGroundId = c.Int("home_ground_id");
 			p.FunTeamId = c.Int("fun_team_id");
 			c.Add(PlayerSync(c.W));
+			c.Add(PlayerAsync(c.W));
+			get_card_list(c);
 		}
 
 		static void get_player_sync(Call c)
@@ -140,8 +144,21 @@ namespace GameServer
 			if (c.W.Player.DebugFlags != 0) c.Add(ServerClassCode.RocDebugFlags, c.W.Player.DebugFlags);
 		}
 
-		static void get_player_async(Call c) => c.Add(PlayerAsync(c.W));
-		static void get_card_list(Call c) => AddCardList(c);
+		/// <summary>With RocRaidSituation: [code, RaidActive (a rival is out), RaidResult (a beaten rival's reward not taken)], which my page reads.</summary>
+		static void get_player_async(Call c)
+		{
+			var e = c.W.Events;
+			c.Add(PlayerAsync(c.W));
+			if (IsLoginBonusDue(c.W)) c.Add(LoginBonusList(c.W));
+			c.Add(ServerClassCode.RocRaidSituation, e.RaidHp > 0 ? 1 : 0, e.RaidHp <= 0 && e.RaidResultGained == 0 ? 1 : 0);
+		}
+		/// <summary>The cards, and with them which team set each game kind uses (RocOrderSet [code, OrderUser]: per set, the bits
+		/// of the kinds it plays: 1 pennant, 2 raid, 4 owner versus), which team edit reads.</summary>
+		static void get_card_list(Call c)
+		{
+			AddCardList(c);
+			c.Add(ServerClassCode.RocOrderSet, c.W.Player.OrderUser);
+		}
 		static void get_item_list(Call c) => AddItemList(c);
 
 		/// <summary>RocFriendInfoList: [code, TargetPlayerId, FriendCount, friends]; offset/count page the list.</summary>
@@ -228,35 +245,52 @@ namespace GameServer
 
 		static void login_bonus_event_get_info(Call c) => login_bonus_get_info(c);
 
-		/// <summary>The day's login bonus, once a day: the step's item goes to the present box.
-		/// RocLoginBonusItemList: [code, [RocLoginBonusItem], [RocLoginBonusNews], [next RocLoginBonusItem], IsLoginBonusIcon].</summary>
+		/// <summary>RocLoginBonusItemList: [code, [the day's RocLoginBonusItem (LoginBonusIndex = its step, from 1) while not taken],
+		/// [RocLoginBonusNews], [the next day's RocLoginBonusItem], IsLoginBonusIcon]; RocLoginBonusItem: [code, LoginBonusIndex,
+		/// ItemTemplateId, ItemCount, LoginBonusTitle, LoginBonusText0, LoginBonusText1].</summary>
+		static object[] LoginBonusList(World w)
+		{
+			var lb = w.LoginBonus;
+			var today = Roc.Empty;
+			var next = Roc.Empty;
+			if (IsLoginBonusDue(w))
+				for (int i = 0; i < 2; i++)
+				{
+					int[] it = lb.Items[(lb.Step + i) % lb.Items.Count];
+					(i == 0 ? today : next).Add(Roc.Make(ServerClassCode.RocLoginBonusItem, i == 0 ? lb.Step + 1 : 0, it[0], it[1], lb.Title, lb.Text, ""));
+				}
+			var news = today.Count > 0 && lb.NewsUrl.Length > 0 ? Roc.One(Roc.Make(ServerClassCode.RocLoginBonusNews, lb.NewsUrl, lb.NewsText)) : Roc.Empty;
+			return Roc.Make(ServerClassCode.RocLoginBonusItemList, today, news, next, today.Count);
+		}
+
+		static bool IsLoginBonusDue(World w) => w.LoginBonus.Items.Count > 0 && w.LoginBonus.LastGainDay < DayStart(World.Now);
+
+		/// <summary>Takes the day's login bonus (login_bonus_index as the list gave it; once a day): the item goes to the present
+		/// box. Answers the player's counts and the list with nothing left to take.</summary>
 		static void gain_login_bonus(Call c)
 		{
 			var w = c.W;
 			var lb = w.LoginBonus;
-			var got = Roc.Empty;
-			ulong today = DayStart(World.Now);
-			if (lb.Items.Count > 0 && lb.LastGainDay < today)
-			{
-				int[] it = lb.Items[lb.Step % lb.Items.Count];
-				lb.Step++;
-				lb.LastGainDay = today;
-				var present = NewPresent(w, 1, (ulong)it[0], it[1], lb.Title);
-				got.Add(Roc.Make(ServerClassCode.RocLoginBonusItem, present.Index, it[0], it[1], lb.Title, lb.Text, ""));
-			}
-			var nextItems = Roc.Empty;
-			if (lb.Items.Count > 0)
-			{
-				int[] n = lb.Items[lb.Step % lb.Items.Count];
-				nextItems.Add(Roc.Make(ServerClassCode.RocLoginBonusItem, 0, n[0], n[1], lb.Title, lb.Text, ""));
-			}
-			var news = lb.NewsUrl.Length > 0 ? Roc.One(Roc.Make(ServerClassCode.RocLoginBonusNews, lb.NewsUrl, lb.NewsText)) : Roc.Empty;
-			c.Add(ServerClassCode.RocLoginBonusItemList, got, news, nextItems, 1);
+			if (!IsLoginBonusDue(w) || c.Int("login_bonus_index") != lb.Step + 1) c.Fail("no login bonus to take");
+			int[] it = lb.Items[lb.Step % lb.Items.Count];
+			lb.Step++;
+			lb.LastGainDay = DayStart(World.Now);
+			NewPresent(w, 1, (ulong)it[0], it[1], lb.Title);
+			c.Add(PlayerAsync(w));
+			c.Add(LoginBonusList(w));
 		}
 
-		/// <summary>RocVariousResultList: [code, VariousResultFlg, [RocVariousResultInfo], RocVariousResultInfoOt]: nothing to announce.</summary>
-		static void get_various_result(Call c) => c.Add(ServerClassCode.RocVariousResultList, 0, Roc.Empty,
-			Roc.Make(ServerClassCode.RocVariousResultInfoOt, 0, new ulong[0], new int[0]));
+		/// <summary>The results waiting to be announced, once (they are then taken off).
+		/// RocVariousResultList: [code, VariousResultFlg, [RocVariousResultInfo], RocVariousResultInfoOt]; RocVariousResultInfo:
+		/// [code, VariousResultType, Ranking, Value00, Value01, Value02]; RocVariousResultInfoOt (workout): [code, type, CardIds, CardLevels].</summary>
+		static void get_various_result(Call c)
+		{
+			var results = c.W.Results.ToList();
+			c.W.Results.Clear();
+			c.Add(ServerClassCode.RocVariousResultList, results.Count > 0 ? 1 : 0,
+				Roc.List(results, r => Roc.Make(ServerClassCode.RocVariousResultInfo, r[0], r[1], r[2], r[3], r[4])),
+				Roc.Make(ServerClassCode.RocVariousResultInfoOt, 6, new ulong[0], new int[0]));
+		}
 
 		/// <summary>RocPennantId: [code, PennantNum, PennantIdBefore, PennantIdNow, PennantClassBefore, PennantClassNow].</summary>
 		static void get_pennant_id(Call c)

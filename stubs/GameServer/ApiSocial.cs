@@ -63,9 +63,38 @@ namespace GameServer
 			c.Add(ServerClassCode.RocAlbum, ids);
 		}
 
-		static void get_pennant_collection(Call c) => c.Add(ServerClassCode.RocPennantCollection, Roc.Empty);
+		/// <summary>RocPennantCollection: [code, [normal league's 21 counts, premiere's]] (another player: none won as far as the world knows).</summary>
+		static void get_pennant_collection(Call c)
+		{
+			var w = c.W;
+			c.TargetPlayerId = c.Int("target_player_id", w.Player.PlayerId);
+			bool self = c.TargetPlayerId == w.Player.PlayerId;
+			c.Add(ServerClassCode.RocPennantCollection, w.Events.Collection.Select(l => (object)(self ? l : new int[l.Length])).ToList());
+		}
+
 		static void get_pennant_players_collection(Call c) => c.Add(ServerClassCode.RocPennantPlayersCollection, Roc.Empty);
-		static void get_pennant_season_history(Call c) => c.Add(ServerClassCode.RocPennantSeasonHistory, Roc.Empty);
+
+		/// <summary>RocPennantSeasonHistory: [code, [finished seasons]] and RocPennantScoreHistory: [code, [normal, premiere]: GamesPlayed,
+		/// Wins, Losses, WinningPercentage, then 11 team totals the world does not keep]. Another player: no seasons, no games.</summary>
+		static void get_pennant_season_history(Call c)
+		{
+			var w = c.W;
+			var p = w.Player;
+			c.TargetPlayerId = c.Int("target_player_id", p.PlayerId);
+			bool self = c.TargetPlayerId == p.PlayerId;
+			c.Add(ServerClassCode.RocPennantSeasonHistory, self ? w.Events.Seasons.Cast<object>().ToList() : Roc.Empty);
+			var leagues = new List<object>();
+			for (int league = 0; league < 2; league++)
+			{
+				var row = new int[15];
+				if (self && (league == 1) == (p.PennantClass == 3))
+				{
+					row[0] = p.PennantGamesPlayed; row[1] = p.PennantWins; row[2] = p.PennantLosses; row[3] = p.PennantWinningPercentage;
+				}
+				leagues.Add(row);
+			}
+			c.Add(ServerClassCode.RocPennantScoreHistory, leagues);
+		}
 
 		/// <summary>Another player's card (RocFriendInfo).</summary>
 		static void get_other_player_info(Call c)
@@ -158,9 +187,12 @@ namespace GameServer
 		#endregion
 
 		#region J39 friends
+		/// <summary>RocPlayerState: [code, PlayerId, State]: what the request made of the relation, as the client reads it:
+		/// 1 now friends, 2 gone from the list (refused, taken back, ended), 3 nothing more (an application sent).</summary>
 		static object[] PlayerState(int id, int state) => Roc.Make(ServerClassCode.RocPlayerState, id, state);
+		const int BecameFriends = 1, Removed = 2, Unchanged = 3;
 
-		/// <summary>Applies to a player (an application to me is taken as a friendship). RocPlayerState: [code, PlayerId, State].</summary>
+		/// <summary>Applies to a player (an application to me is taken as a friendship).</summary>
 		static void friend_application(Call c)
 		{
 			var w = c.W;
@@ -178,24 +210,36 @@ namespace GameServer
 				w.Friends.Add(other);
 				f = other;
 			}
-			else if (f.State == FriendAppliedToMe) f.State = FriendOk;
+			else if (f.State == FriendAppliedToMe)
+			{
+				f.State = FriendOk;
+				c.TargetPlayerId = id;
+				c.Add(PlayerState(id, BecameFriends));
+				return;
+			}
 			c.TargetPlayerId = id;
-			c.Add(PlayerState(id, f.State));
+			c.Add(PlayerState(id, Unchanged));
+			c.Add(RocFriendInfo(f));	// the client lists the application it sent
 		}
 
-		/// <summary>Answers an application: 1 accept, 2 refuse, 3 take back my own. RocPlayerState: [code, PlayerId, State].</summary>
+		/// <summary>Answers an application: 1 accept, 2 refuse, 3 take back my own.</summary>
 		static void friend_answer(Call c)
 		{
 			var w = c.W;
 			int id = c.Int("target_playerid"), answer = c.Int("answer_type");
 			var f = w.Friends.FirstOrDefault(x => x.PlayerId == id) ?? throw new ApiRefused("no application", StandInServer.FAILED);
 			int state;
-			if (answer == 1 && f.State == FriendAppliedToMe) state = f.State = FriendOk;
+			if (answer == 1 && f.State == FriendAppliedToMe)
+			{
+				f.State = FriendOk;
+				state = BecameFriends;
+			}
 			else if ((answer == 2 && f.State == FriendAppliedToMe) || (answer == 3 && f.State == FriendApplied))
 			{
 				w.Friends.Remove(f);
+				f.State = 0;
 				w.Others.Add(f);
-				state = 0;
+				state = Removed;
 			}
 			else throw new ApiRefused("the application has changed", StandInServer.FAILED);
 			c.TargetPlayerId = id;
@@ -214,7 +258,7 @@ namespace GameServer
 				w.Friends.Remove(f);
 				f.State = 0;
 				w.Others.Add(f);
-				states.Add(PlayerState(id, 0));
+				states.Add(PlayerState(id, Removed));
 			}
 			c.Add(ServerClassCode.RocPlayerStateList, states, states.Count);
 		}
@@ -231,7 +275,8 @@ namespace GameServer
 			var invitees = w.Friends.Concat(w.Others).Where(f => w.Events.Invitees.Contains(f.PlayerId)).ToList();
 			var inviter = w.Someone(w.Events.InvitedBy);
 			var ctl = w.Rows("Tm_invite_management").FirstOrDefault();
-			c.Add(ServerClassCode.RocInvitePlayerList, ctl != null ? 1 : 0, inviter != null ? 1 : 0, w.Events.InviteId, ctl == null ? 0 : World.I(ctl, 4),
+			// IsInvite: the player has registered who invited it; IsInvitePlayer: it still may (a campaign is on), as Screen_Invite reads them
+			c.Add(ServerClassCode.RocInvitePlayerList, inviter != null ? 1 : 0, ctl != null && inviter == null ? 1 : 0, w.Events.InviteId, ctl == null ? 0 : World.I(ctl, 4),
 				invitees.Count, Roc.List(invitees, InviteInfo), inviter == null ? Roc.Empty : Roc.One(InviteInfo(inviter)));
 		}
 
@@ -261,7 +306,7 @@ namespace GameServer
 			c.Add(ServerClassCode.RocSnsPostMessage, text, text);
 		}
 
-		/// <summary>The SNS entry prize (Tm_sns_cooperation_prize_list), once per SNS. RocReceiveSnsEntryPresent: [code, [RocPresentInfo]].</summary>
+		/// <summary>The SNS entry prize (Tm_sns_cooperation_prize_list row "twitter_0" / "facebook_0"), once per SNS. RocReceiveSnsEntryPresent: [code, [RocPresentInfo]].</summary>
 		static void receive_sns_entry_present(Call c)
 		{
 			var w = c.W;
@@ -270,7 +315,7 @@ namespace GameServer
 			if (!w.Events.SnsPrize.Contains(sns))
 			{
 				w.Events.SnsPrize.Add(sns);
-				var row = w.Rows("Tm_sns_cooperation_prize_list").FirstOrDefault();
+				var row = w.Rows("Tm_sns_cooperation_prize_list").FirstOrDefault(r => World.S(r, 0) == (sns == 2 ? "facebook_0" : "twitter_0"));
 				got.Add(RocPresentInfo(NewPresent(w, 1, row == null ? 2UL : World.U(row, 1), row == null ? 500 : World.I(row, 2), "SNS連携特典")));
 			}
 			c.Add(ServerClassCode.RocReceiveSnsEntryPresent, got);

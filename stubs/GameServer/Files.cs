@@ -17,6 +17,10 @@ namespace GameServer
 	{
 		/// <summary>The bytes served for every asset bundle (the engine stand-in loads any non-empty bundle as blank placeholders).</summary>
 		public static readonly byte[] BlankBundle = Encoding.ASCII.GetBytes("UnityFS\0stand-in blank asset bundle\0");
+		/// <summary>A card image's bundle (CardTextureManager): its main asset is the photo's material.</summary>
+		static readonly byte[] CardImageBundle = Encoding.ASCII.GetBytes("UnityFS\0stand-in card image\0\0Material");
+		/// <summary>An explanation image's bundle (SecretaryExplainCache): its main asset is a texture.</summary>
+		static readonly byte[] TextureBundle = Encoding.ASCII.GetBytes("UnityFS\0stand-in texture\0\0Texture2D");
 		/// <summary>The small card frames' bundle: it holds only these (CardFrameAsset.LoadFrame "etc14s.dat").</summary>
 		static readonly byte[] SmallFrameBundle = Encoding.ASCII.GetBytes("UnityFS\0stand-in blank asset bundle\0" + string.Join("\n",
 			new[] { "Card_Small_2013", "Card_Small_N", "Card_Small_S", "Card_Small_US", "Card_Small_US_NowPrinting", "Card_Small_LE",
@@ -53,10 +57,12 @@ namespace GameServer
 					if (file == "1.dat") return Cached("cardpack1", () => CardPack(world));
 					if (file == "etc14s.dat") return SmallFrameBundle;
 					return file.StartsWith("etc", StringComparison.Ordinal) ? BlankBundle : null;
+				case "abundle_explain":
+					return TextureBundle;
 				case "abundle_parts":
 				case "abundle_sv_card":
-				case "abundle_explain":
 				case "img_adbanner":
+				case "img_gacha":
 					return BlankBundle;
 			}
 			return null;
@@ -102,7 +108,7 @@ namespace GameServer
 		static byte[] CardPack(World world)
 		{
 			var cards = world.Rows("Tm_players").Select(r => World.S(r, 3)).Distinct()
-				.Select(img => (object)new object[] { img, BlankBundle, BlankBundle }).ToArray();
+				.Select(img => (object)new object[] { img, CardImageBundle, CardImageBundle }).ToArray();
 			return Pack(new object[] { 1, 1, cards });
 		}
 

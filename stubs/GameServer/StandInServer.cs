@@ -155,6 +155,8 @@ namespace GameServer
 					call.Result = e is ApiRefused r ? r.Code : FAILED;
 				}
 				call.Add(ServerClassCode.RocServertime, World.Now);
+				var m = World.Maintenance;
+				if (m != null) call.Add(ServerClassCode.RocEmergencyMaintenance, m.StartTime, m.EndTime, m.Title, m.Message, m.Id, m.RedisplayTime);
 				var top = new object[]
 				{
 					new object[] { call.Result, World.Player.PlayerId, call.TargetPlayerId, World.SessionId },

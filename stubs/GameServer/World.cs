@@ -16,16 +16,19 @@ namespace GameServer
 		public string OwnerName = "", TeamName = "", AbbreviatedTeamName = "", SelfIntroduction = "", TeamComment = "";
 		public int PennantRanking, PennantWinningPercentage, PennantGamesPlayed, PennantWins, PennantLosses, PennantLeagueNum = 1,
 			PennantClass = 1, PennantLeagueLevel = 1, PennantId = 1, EventNum;
-		public int NowTeamCost, MaxTeamCost = 100, ActionPoint = 10, MaxActionPoint = 10, GamePoint = 3, MaxGamePoint = 3;
+		/// <summary>Game and owner-versus points count in hundredths, as the client reads them (100 = one point).</summary>
+		public int NowTeamCost, MaxTeamCost = 100, ActionPoint = 10, MaxActionPoint = 10, GamePoint = 300, MaxGamePoint = 300;
 		public int CheerPoint, CheerPointMax = 10, CheerPointCount1day, NowCheerPointUseCount;
 		public ulong LastCheerPointUseDay;
-		public int Yp, Yc, Sp, Ep, Medal, MaxNumCard = 100, MaxNumPutCard = 100, TutorialCount = 10, FriendMax = 30;
+		public int Yp, Yc, Sp, Ep, MaxNumCard = 100, MaxNumPutCard = 100, TutorialCount = 10, FriendMax = 30;
 		public int GoldTicketCount, PlatinumTicketCount, SpecialCoachingTicketCount, FreshScoutCount;
 		public int[] GachaTickets = new int[11];
 		public int IsBirthday, SnsFlag, PlayerInfoUpdateFlag, BeginnerGuidanceFlag, QuestDialogStep, PushNotificationBits = -1;
-		public int OwnerVsRank = 1, OwnerVsPoint = 5, MaxOwnerVsPoint = 5, OwnerClass = 1, CardProtectFlg = 1, AutoSell;
+		public int OwnerVsRank = 1, OwnerVsPoint = 500, MaxOwnerVsPoint = 500, OwnerClass = 1, CardProtectFlg = 1, AutoSell;
 		/// <summary>1 when the player said to be under 20 (update_birthday): a monthly purchase limit.</summary>
 		public int Under20, DebugFlags;
+		/// <summary>YC bought with money this month (android/ios_payment_end).</summary>
+		public int PurchasedYc;
 		public ulong SecretaryDescriptionReadFlg;
 		public string AccountId = "", Password = "";
 		/// <summary>1 once a mail address and password are registered (scm_change_account); a provisional account before.</summary>
@@ -59,7 +62,7 @@ namespace GameServer
 
 	public sealed class Friend
 	{
-		public int PlayerId, FriendIndex, State = 1, Place, RecvScoutSpecially, Level = 1, FunTeamId, PennantClass = 1, PennantRanking,
+		public int PlayerId, FriendIndex, State, Place, RecvScoutSpecially, Level = 1, FunTeamId, PennantClass = 1, PennantRanking,
 			NowTeamCost, PennantLeagueLevel = 1, TeamPower, RecvRaidCount, OwnerClass = 1, RecvAbilityExplosion, AbExpCount;
 		public string OwnerName = "", TeamName = "", Comment = "";
 		public ulong LeaderCardId, RegisterDate, LastLoginDate, LastRaidAttackTime;
@@ -90,6 +93,9 @@ namespace GameServer
 	{
 		public int Id = 1, Step, NextSpecialStep = 7, Gained;
 		public ulong LastGainDay;
+		/// <summary>Seed setting: 1 when the day's bonus counts as taken at the server's start (so a login goes to my page
+		/// without the bonus dialog); 0 for a seed whose first login of the day gets it.</summary>
+		public int TakenToday;
 		/// <summary>Per step: [itemId, count].</summary>
 		public List<int[]> Items = new List<int[]>();
 		public string Title = "", Text = "", NewsUrl = "", NewsText = "";
@@ -110,6 +116,8 @@ namespace GameServer
 	public sealed class EventState
 	{
 		public int RaidId = 1, RaidTemplateId = 1, RaidHp = 1000, RaidMaxHp = 1000, RaidPoint, RaidRanking, RaidResultGained;
+		/// <summary>Attacks made on the raid rival; relief requests sent for it (one allowed).</summary>
+		public int RaidBattles, RaidReliefCount;
 		public int OvWin, OvLose, OvDraw, OvRanking = 1, OvPoint;
 		public List<int> QuizAnswered = new List<int>();
 		public Dictionary<string, int> GachaDraws = new Dictionary<string, int>();
@@ -126,6 +134,16 @@ namespace GameServer
 		public List<PennantGame> PennantGames = new List<PennantGame>();
 		public List<int> Invitees = new List<int>(), SnsPrize = new List<int>();
 		public int InvitedBy;
+		/// <summary>Finished pennant seasons: [season, class, leagueRank, interLeagueRank, ctRank, csRank, leagueLevel].</summary>
+		public List<int[]> Seasons = new List<int[]>();
+		/// <summary>Pennant prizes and titles won, per league (normal, premiere): the 21 counts of the collection.</summary>
+		public int[][] Collection = { new int[21], new int[21] };
+	}
+
+	public sealed class Maintenance
+	{
+		public int Id = 1, StartTime, EndTime, RedisplayTime = 60;
+		public string Title = "", Message = "";
 	}
 
 	public sealed class World
@@ -154,6 +172,12 @@ namespace GameServer
 		public List<List<int[]>> TeamColors = new List<List<int[]>>();
 		public EventState Events = new EventState();
 		public int EndOfService;
+		/// <summary>Results of ended rankings that my page announces once: [VariousResultType, Ranking, Value00 (term start), Value01 (term end), Value02].</summary>
+		public List<int[]> Results = new List<int[]>();
+		/// <summary>An emergency maintenance notice that every answer carries while it is set (RocEmergencyMaintenance).</summary>
+		public Maintenance Maintenance;
+		/// <summary>The app logs the client sent (debug_send_app_log), as the server collects them.</summary>
+		[System.Text.Json.Serialization.JsonIgnore] public List<string> AppLogs = new List<string>();
 
 		/// <summary>Master tables by name (rows as JSON arrays), from data/master/param_*.json.</summary>
 		[System.Text.Json.Serialization.JsonIgnore] public Dictionary<string, JsonArray> Master = new Dictionary<string, JsonArray>();
@@ -173,6 +197,7 @@ namespace GameServer
 			string ng = Path.Combine(seedDir, "ng_words.txt");
 			if (File.Exists(ng)) w.NgWords = File.ReadAllLines(ng).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")).ToList();
 			ulong now = Now;
+			if (w.LoginBonus.TakenToday != 0) w.LoginBonus.LastGainDay = now;
 			foreach (var c in w.Cards) if (c.Created == 0) c.Created = now - 86400;
 			foreach (var p in w.Presents) { if (p.RegisterDate == 0) p.RegisterDate = now - 3600; if (p.DeleteDate == 0) p.DeleteDate = now + 30 * 86400; }
 			foreach (var m in w.Messages) if (m.RegisterDate == 0) m.RegisterDate = now - 7200;
@@ -254,10 +279,10 @@ namespace GameServer
 		#endregion
 
 		#region points
-		/// <summary>Point types (the point item ids of Tm_item_use): 1 YC, 2 YP, 3 SP, 4 EP, 5 medal.</summary>
+		/// <summary>Point types (the point item ids of Tm_item_use): 1 YC, 2 YP, 3 SP, 4 EP, 5 medal (kept as item 5, as the client counts it).</summary>
 		public static bool IsPoint(int itemId) => itemId >= 1 && itemId <= 5;
 
-		public int GetPoint(int type) => type switch { 1 => Player.Yc, 2 => Player.Yp, 3 => Player.Sp, 4 => Player.Ep, 5 => Player.Medal, _ => 0 };
+		public int GetPoint(int type) => type switch { 1 => Player.Yc, 2 => Player.Yp, 3 => Player.Sp, 4 => Player.Ep, 5 => Item(5)?.Count ?? 0, _ => 0 };
 
 		public int AddPoint(int type, int value)
 		{
@@ -267,7 +292,7 @@ namespace GameServer
 				case 2: Player.Yp += value; break;
 				case 3: Player.Sp += value; break;
 				case 4: Player.Ep += value; break;
-				case 5: Player.Medal += value; break;
+				case 5: AddItem(5, value); break;
 			}
 			return GetPoint(type);
 		}

@@ -257,7 +257,7 @@ public class UICheckbox : MonoBehaviour
 /// <summary>A bar whose foreground is scaled along x by sliderValue (0..1).</summary>
 public class UISlider : MonoBehaviour
 {
-	public Transform foreground;
+	[PlaceholderAsset(InPrefab = true)] public Transform foreground;
 	[SerializeField] float rawValue = 1f;
 	Vector3 mFullSize;
 	bool mHasFullSize;

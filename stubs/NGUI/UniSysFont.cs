@@ -54,6 +54,13 @@ public class UISysFontInput : MonoBehaviour
 		}
 	}
 
+	/// <summary>Without a label set, the input draws with the system-font label on its object or below it.</summary>
+	void Awake()
+	{
+		if (label == null) label = GetComponentInChildren<UISysFontLabel>();
+		if (label != null && mText.Length > 0) label.Text = mText;
+	}
+
 	void OnClick()
 	{
 		if (enabled && UICamera.IsTouchable(this)) selected = true;

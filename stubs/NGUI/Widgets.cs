@@ -81,7 +81,7 @@ public class UIWidget : MonoBehaviour
 public class UILabel : UIWidget, IUILabel, IScreenText
 {
 	[SerializeField] string mText = "";
-	[SerializeField] UIFont mFont;
+	[SerializeField, PlaceholderAsset] UIFont mFont;
 	[SerializeField] bool mEncoding = true;
 	[SerializeField] UIFont.SymbolStyle mSymbols = UIFont.SymbolStyle.Uncolored;
 
@@ -108,7 +108,7 @@ public class UILabel : UIWidget, IUILabel, IScreenText
 /// <summary>A sprite of an atlas, drawn by name.</summary>
 public class UISprite : UIWidget, IScreenText
 {
-	[SerializeField] UIAtlas mAtlas;
+	[SerializeField, PlaceholderAsset] UIAtlas mAtlas;
 	[SerializeField] string mSpriteName = "";
 
 	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
@@ -136,7 +136,7 @@ public class UITiledSprite : UISprite { }
 /// <summary>A widget drawing a whole texture.</summary>
 public class UITexture : UIWidget
 {
-	[SerializeField] Material mMaterial;
+	[SerializeField, PlaceholderAsset] Material mMaterial;
 	[SerializeField] Texture mTexture;
 
 	public Material material { get { return mMaterial; } set { mMaterial = value; } }

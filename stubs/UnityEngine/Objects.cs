@@ -51,6 +51,8 @@ namespace UnityEngine
 		internal readonly List<Component> m_Components = new List<Component>();
 		internal Transform m_Transform;
 		internal bool m_Active = true, m_InScene, m_Placeholder, m_KeepOnLoad;
+		/// <summary>The root of a placeholder prefab (or of a copy of one), not one of its blank children.</summary>
+		internal bool m_PrefabRoot;
 		internal int m_FillDepth;
 		string m_Tag = "Untagged";
 
@@ -119,14 +121,16 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			var c = FindComponent(type);
-			if (c == null && m_Placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) c = AddComponent(type);
+			if (c == null && m_Placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !Resources.s_AddedByCode.Contains(type)) c = AddComponent(type);
 			return c;
 		}
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public T GetComponentInChildren<T>()
 		{
 			var found = Walk(false).SelectMany(g => g.m_Components).FirstOrDefault(c => !c.m_Destroyed && c is T);
-			if (found == null && m_Placeholder) return GetComponent<T>();
+			// a placeholder holds the drawn parts (the stand-in libraries' components) anywhere, the game's scripts only on a
+			// prefab's root: a blank child (an anchor, a field's object) holds none until the game puts one there
+			if (found == null && m_Placeholder && (m_PrefabRoot || Placeholders.IsStandIn(typeof(T)))) return GetComponent<T>();
 			return (T)(object)found;
 		}
 		public T[] GetComponents<T>() => m_Components.Where(c => !c.m_Destroyed).OfType<T>().ToArray();
@@ -317,6 +321,9 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 	}
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+	/// <summary>Stand-in only (not Unity's): a stand-in library's serialized field that a prefab always sets, to a shared asset
+	/// or (InPrefab) to a part of the prefab itself; on a placeholder it gets a blank one (see Placeholders.Fill).</summary>
+	[AttributeUsage(AttributeTargets.Field)] public sealed class PlaceholderAssetAttribute : Attribute { public bool InPrefab { get; set; } }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)]

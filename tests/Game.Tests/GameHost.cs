@@ -27,13 +27,17 @@ namespace Game.Tests
 			BootScene.Build();
 		}
 
-		/// <summary>Boots to the title, taps Start, agrees to the terms (first play) and waits for my page.</summary>
+		/// <summary>Boots to the title, taps Start, agrees to the terms (first play), plays on with the provisional account
+		/// and waits for my page.</summary>
 		public void LoginToMyPage()
 		{
 			Assert.True(RunUntil(() => GameObject.Find("Screen_Title") != null), "title screen");
 			GameObject.Find("Screen_Title").SendMessage("DidTapStart");
 			Assert.True(RunUntil(() => GameObject.Find("Dialog_LoginAgreement(Clone)") != null), "terms of use");
 			GameObject.Find("Dialog_LoginAgreement(Clone)").SendMessage("DidTapNext");
+			// A provisional (dummy) account is told so at each automatic login: Play goes on.
+			Assert.True(RunUntil(() => GameObject.Find("Dialog_ProvisionalPlay(Clone)") != null), "provisional play notice");
+			GameObject.Find("Dialog_ProvisionalPlay(Clone)").SendMessage("DidTapPlay");
 			Assert.True(RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == PELDETRO.YTSScene.Mypage), "my page");
 		}
 

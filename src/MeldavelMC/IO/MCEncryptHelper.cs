@@ -15,8 +15,15 @@ namespace MeldavelMC.Unity.IO
 	{
 		const int IVSize = 16;
 
+		/// <summary>
+		/// 暗号化ファイルを読んで復号する. ファイルが無ければ null.
+		/// </summary>
 		public static byte[] ReadFromFile(string key, string path)
 		{
+			if (!File.Exists(path))
+			{
+				return null;
+			}
 			return DecryptData(key, File.ReadAllBytes(path));
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -26,6 +27,8 @@ public class MCScreenNavigator : MonoBehaviour
 	/// <summary>初期化中(切替中)の画面.</summary>
 	MCScreenController m_nextScreen;
 	MCBlackPanel m_fadePanel;
+	/// <summary>切替を始めた時にあったルートの GameObject.</summary>
+	HashSet<GameObject> m_rootsBeforeInit = new HashSet<GameObject>();
 
 	void Awake()
 	{
@@ -73,6 +76,7 @@ public class MCScreenNavigator : MonoBehaviour
 			m_nextScreen.Dispose();
 		}
 		m_nextScreen = screen;
+		m_rootsBeforeInit = RootObjects();
 		MCUIManager.SharedInstance.LockInput = true;
 
 		screen.OnInit((bool bSuccess) =>
@@ -90,6 +94,16 @@ public class MCScreenNavigator : MonoBehaviour
 			}
 			StartCoroutine(ChangeScreen(sceneName, screen, bFade, didLoad));
 		});
+	}
+
+	static HashSet<GameObject> RootObjects()
+	{
+		var roots = new HashSet<GameObject>();
+		foreach (Transform t in FindObjectsOfType(typeof(Transform)))
+		{
+			if (t.parent == null) roots.Add(t.gameObject);
+		}
+		return roots;
 	}
 
 	bool IsNextScreen(MCScreenController screen)
@@ -118,6 +132,11 @@ public class MCScreenNavigator : MonoBehaviour
 			old.Dispose();
 		}
 
+		// 新画面が OnInit 中に作ったもの(子画面のコントローラ等)はシーンの入れ替えで消さない
+		foreach (GameObject go in RootObjects())
+		{
+			if (!m_rootsBeforeInit.Contains(go)) DontDestroyOnLoad(go);
+		}
 		// シーンの入れ替えはフレームの終わりに行われる
 		Application.LoadLevel(sceneName);
 		yield return null;

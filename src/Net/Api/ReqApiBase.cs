@@ -15,9 +15,6 @@ namespace PELDETRO.Net
 		const ulong JST_OFFSET = 9 * 60 * 60;
 		const ulong ONE_DAY = 24 * 60 * 60;
 
-		// コマンド毎の次回更新時刻(サーバー時刻)
-		static readonly Dictionary<NetCommand, ulong> s_nextTimes = new Dictionary<NetCommand, ulong>();
-
 		/// <summary>コマンド(NetCommandExtension.ToRequest で設定)</summary>
 		public NetCommand Command { get; internal set; }
 
@@ -30,7 +27,8 @@ namespace PELDETRO.Net
 		public bool IsDailyReset {
 			get {
 				ulong next;
-				return !s_nextTimes.TryGetValue(Command, out next) || NowTime >= next;
+				var times = NextTimes;
+				return times == null || !times.TryGetValue(Command, out next) || NowTime >= next;
 			}
 		}
 
@@ -46,7 +44,18 @@ namespace PELDETRO.Net
 		/// <summary>通信成功時に次回更新時刻(次の日付変更)を記録</summary>
 		public void UpdateNextTime()
 		{
-			s_nextTimes[Command] = DayStart(NowTime) + ONE_DAY;
+			var times = NextTimes;
+			if (times != null) {
+				times[Command] = DayStart(NowTime) + ONE_DAY;
+			}
+		}
+
+		/// <summary>コマンド毎の次回更新時刻(サーバー時刻): 通信キャッシュが持つ</summary>
+		static Dictionary<NetCommand, ulong> NextTimes {
+			get {
+				var net = YTSNetManager.SharedInstance;
+				return (net != null && net.NetCaches != null) ? net.NetCaches.NextTimes : null;
+			}
 		}
 
 		static ulong NowTime {

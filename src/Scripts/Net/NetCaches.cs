@@ -16,6 +16,9 @@ namespace PELDETRO.Net
 		/// <summary>最後に受信した結果コード(プレイヤーID、セッションID)</summary>
 		public RocResultCode LastResultBase { get; private set; }
 
+		/// <summary>コマンド毎の次回更新時刻(日付変更, サーバー時刻): ReqApiBase.IsDailyReset が読む。ClearAll でも残す</summary>
+		internal readonly Dictionary<NetCommand, ulong> NextTimes = new Dictionary<NetCommand, ulong>();
+
 		/// <summary>種類毎の最新RO(無ければ null)</summary>
 		public IMsgPack this[ServerClassCode code] {
 			get {
@@ -47,6 +50,12 @@ namespace PELDETRO.Net
 			}
 			m_commandResults[command] = new List<KeyValuePair<ServerClassCode, IMsgPack>>(results);
 			foreach (var i in results) {
+				// 保持中の他のROへ反映(購入で一覧の残り回数が変わる等)。受け取らないROはその中の一覧の各ROへ。プレイヤー情報は UpdateModels で MyUserInfo へ
+				foreach (var cached in new List<IMsgPack>(m_objects.Values)) {
+					if (cached != i.Value && !(cached is RocPlayerSync) && !(cached is RocPlayerAsync) && !Apply(cached, command, i.Value)) {
+						ApplyToItems(cached, command, i.Value);
+					}
+				}
 				m_objects[i.Key] = i.Value;
 			}
 			UpdateModels(command, results);
@@ -69,7 +78,7 @@ namespace PELDETRO.Net
 
 		#region MyUserInfo/TutorialManagerへの反映
 		/// <summary>
-		/// TutorialManager と MyUserInfo の UpdateFrom(RO) へ。MyUserInfo に無いROは Static/Dynamic/CardList/ItemList の UpdateFrom へ。
+		/// LoginData(保存まで)、TutorialManager と MyUserInfo の UpdateFrom(RO) へ。MyUserInfo に無いROは Static/Dynamic/CardList/ItemList の UpdateFrom へ。
 		/// プレイヤー情報(Sync/Async)が揃うまではそれ以外を MyUserInfo に反映しない
 		/// </summary>
 		static void UpdateModels(NetCommand command, List<KeyValuePair<ServerClassCode, IMsgPack>> results)
@@ -80,6 +89,11 @@ namespace PELDETRO.Net
 			}
 			var user = app.MyUser;
 			foreach (var i in results) {
+				// ログイン・アカウント系のROは端末のログイン情報(LoginData)へ反映して保存する
+				if (app.LocalData != null && Apply(app.LocalData.Login, command, i.Value)) {
+					app.LocalData.WriteToFile();
+					continue;
+				}
 				if (app.Tutorial != null) {
 					Apply(app.Tutorial, command, i.Value);
 				}
@@ -96,6 +110,19 @@ namespace PELDETRO.Net
 			}
 			if (user.Info.Static != null) {
 				user.UpdateFromCommand(command);
+			}
+		}
+
+		/// <summary>target が持つROの一覧(IMsgPack[] のプロパティ)の各ROへ反映する</summary>
+		static void ApplyToItems(object target, NetCommand command, IMsgPack ro)
+		{
+			foreach (PropertyInfo p in target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)) {
+				var items = typeof(IMsgPack[]).IsAssignableFrom(p.PropertyType) && p.GetIndexParameters().Length == 0 ? p.GetValue(target, null) as IMsgPack[] : null;
+				if (items != null) {
+					foreach (var item in items) {
+						if (item != null) Apply(item, command, ro);
+					}
+				}
 			}
 		}
 

@@ -17,7 +17,10 @@ namespace PELDETRO.Net
 		public RocResultCode ResultBase { get; private set; }
 		/// <summary>受信したRO(受信順)</summary>
 		public List<KeyValuePair<ServerClassCode, IMsgPack>> ResultObjects { get; private set; }
-		/// <summary>先頭ROの MsgPack データ(ローカル保存用)</summary>
+		/// <summary>
+		/// 応答を [resultBase, RocServertime, RO, RO, ...] の並び(要素2がAPIの主RO、要素3がその次のRO)で
+		/// 再パックした MsgPack データ(ローカル保存用、LocalPennantRoc.GetLocal が読む)
+		/// </summary>
 		public byte[] ResultObjectBytes { get; private set; }
 
 		public bool IsConnectError { get; private set; }
@@ -52,6 +55,7 @@ namespace PELDETRO.Net
 				var resultBase = new RocResultCode();
 				resultBase.Parse(top[0] as object[]);
 				ResultBase = resultBase;
+				var saved = new List<object> { top[0], null };
 				foreach (object[] roc in (object[])top[1]) {
 					var code = (ServerClassCode)Convert.ToInt32(roc[0]);
 					IMsgPack ro = code.CreateInstance();
@@ -60,10 +64,13 @@ namespace PELDETRO.Net
 					}
 					ro.Parse(roc);
 					ResultObjects.Add(new KeyValuePair<ServerClassCode, IMsgPack>(code, ro));
-					if (ResultObjectBytes == null) {
-						ResultObjectBytes = new MsgPack.BoxingPacker().Pack(ToPackable(roc));
+					if (code == ServerClassCode.RocServertime) {
+						saved[1] = roc;
+					} else {
+						saved.Add(roc);
 					}
 				}
+				ResultObjectBytes = new MsgPack.BoxingPacker().Pack(ToPackable(saved.ToArray()));
 			}
 			catch (Exception e) {
 				Debug.LogError("[NetResponse] " + command + " : invalid data\n" + e.Message);

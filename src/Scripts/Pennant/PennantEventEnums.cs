@@ -74,17 +74,17 @@ public enum PennantEventWindowType
 	EventPennantPlayoff,	// プレイオフ
 }
 
-/// <summary>個人タイトルの種別</summary>
+/// <summary>個人タイトルの種別(RocIndividualRankingType の番号: 打率で表示する首位打者と防御率)</summary>
 public enum IndividualAwardType
 {
-	Hit = 4,	// 最多安打
+	Hit = 0,	// 首位打者(打率)
 	ERA = 5,	// 最優秀防御率
 }
 
-/// <summary>試合日(1節7日)</summary>
+/// <summary>試合日(シーズンの何日目か、1から。PennantHelper.GetDayInSeasonFromEventType と同じ数え方)</summary>
 public enum GameDay
 {
-	Day_1,
+	Day_1 = 1,
 	Day_2,
 	Day_3,
 	Day_4,

@@ -14,7 +14,8 @@ public class UISwitch : MonoBehaviour
 	/// <summary>つまみが動く時間(秒)</summary>
 	public float Duration = 0.15f;
 
-	bool m_bLeft = true;
+	/// <summary>置いた時は右側(カード強化の素材はカード側、ペナントはBリーグ側: 呼び元は左へ SwitchImmediately で切り替える)</summary>
+	bool m_bLeft = false;
 
 	/// <summary>
 	/// 左側になっているか.

@@ -86,8 +86,9 @@ namespace PELDETRO.Net
 		RocAlbum = 79,
 		RocPennantGameFielder = 80,
 		RocPennantGamePitcher = 81,
-		RocPennantGameScoreboard = 82,
-		RocAppleShopInfo = 83,
+		// LocalPennantRoc はスコアボードの保存ファイル(コード83)からアドバイスデータを読むので、この2つは入れ替えた値
+		RocPennantGameScoreboard = 83,
+		RocAppleShopInfo = 82,
 		RocAppleShopList = 84,
 		RocPennantGameDigest = 85,
 		RocPennantDigestScene = 86,

@@ -25,7 +25,6 @@ public class PresentBoxData
 
 	Mode m_nowMode = Mode.Whole;
 	RocPresentList m_list;
-	IMsgPack m_appliedGain;
 
 	public Mode NowMode
 	{
@@ -34,7 +33,7 @@ public class PresentBoxData
 
 	/// <summary>
 	/// 今のモードのプレゼント一覧.
-	/// 一覧取得後に受け取ったプレゼント(gain_present_info の結果)は一覧から除く.
+	/// 一覧取得後に受け取ったプレゼント(gain_present_info の結果)は、通信キャッシュが保持中の一覧(これ)へ反映して除いている.
 	/// </summary>
 	public PresentItem[] Items
 	{
@@ -42,11 +41,6 @@ public class PresentBoxData
 		{
 			if (m_list == null) {
 				return new PresentItem[0];
-			}
-			var gain = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocGainPresentInfo] as RocGainPresentInfo;
-			if (gain != null && gain != m_appliedGain) {
-				m_appliedGain = gain;
-				m_list.UpdateFrom(gain);
 			}
 			return m_list.PresentInfoList.Select(i => new PresentItem(i)).ToArray();
 		}
@@ -103,7 +97,6 @@ public class PresentBoxData
 			var list = res.IsError ? null : YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocPresentList] as RocPresentList;
 			if (list != null) {
 				m_list = list;
-				m_appliedGain = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocGainPresentInfo];
 				list.SendChangeEvent();
 			}
 			didEnd(list != null);

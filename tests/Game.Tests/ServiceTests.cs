@@ -1,0 +1,382 @@
+// J46-J57: the services under the screens (net layer, save data, master data, card images, texts, sound, notifications,
+// web pages, errors, app log, banners), each driven through the running program from the boot or my page.
+extern alias GS;
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using GS::GameServer;
+using MeldavelMC.Unity.IO;
+using PELDETRO;
+using PELDETRO.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ServiceTests
+	{
+		#region helpers
+		static GameObject Find(string name) => GameObject.Find(name);
+
+		/// <summary>Sends a request as the screens do and runs frames until it ends; returns its answer.</summary>
+		static NetResponse Send(GameHost game, ReqApiBase req, Func<bool> onTheWay = null)
+		{
+			NetResponse answer = null;
+			req.ConnectToServer(res => answer = res);
+			Assert.True(game.RunUntil(() => answer != null || (onTheWay != null && onTheWay())), req.ApiName + " ended");
+			return answer;
+		}
+
+		/// <summary>Taps the close button of the system error dialog, after checking that it says the text.</summary>
+		static void CloseErrorDialog(GameHost game, string says)
+		{
+			Assert.True(game.RunUntil(() => Find("Dialog_SystemError(Clone)") != null), "error dialog");
+			Assert.Contains(says, game.Screen);
+			Find("Dialog_SystemError(Clone)").SendMessage("DidTap");
+		}
+
+		static bool AtTitle => YTSScreenNavigator.SharedInstance != null && YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Title && Find("Screen_Title") != null;
+
+		/// <summary>A seed copy with one master table's rows changed.</summary>
+		static string SeedWithMaster(string file, string table, Action<JsonArray> change)
+		{
+			string seed = GameHost.CopySeed();
+			string path = Path.Combine(seed, "master", file + ".json");
+			var json = JsonNode.Parse(File.ReadAllText(path));
+			change(json[table].AsArray());
+			File.WriteAllText(path, json.ToJsonString());
+			return seed;
+		}
+		#endregion
+
+		#region J46 net layer
+		[Fact]
+		public void ARequestBringsTheServersStateIntoTheCacheThePlayerAndMyPage()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				game.Server.World.Player.Yc = 4321;
+				var res = Send(game, NetCommand.REQ_API_GET_PLAYER_SYNC.ToRequest());
+				Assert.False(res.IsError);
+				var sync = (RocPlayerSync)YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocPlayerSync];
+				Assert.Equal(4321, sync.Yc);
+				Assert.Equal(4321, YTSApp.SharedInstance.MyUser.Info.Static.Yc);
+				Assert.NotNull(YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocServertime]);
+				Dock.SharedInstance.DidTapMyPage();
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_YCNum: 4,321")), "my page shows the new YC");
+			}
+		}
+
+		[Fact]
+		public void ARequestFailingItsIsValidRulesIsNotSentAndEndsInTheErrorDialog()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				int sent = 0;
+				game.Server.Log = line => { if (line.Contains("/api/update_abbreviated_team_name")) sent++; };
+				var req = (ReqApiUpdateAbbreviatedTeamName)NetCommand.REQ_API_UPDATE_ABBREVIATED_TEAM_NAME.ToRequest();
+				Assert.False(req.IsValid());	// the required name is missing
+				NetResponse answer = null;
+				req.ConnectToServer(res => answer = res);
+				CloseErrorDialog(game, "通信に失敗しました");
+				Assert.True(game.RunUntil(() => answer != null));
+				Assert.True(answer.IsError);
+				Assert.Equal(0, sent);
+			}
+		}
+
+		[Fact]
+		public void AServerErrorCodeAndARefusedConnectionEachEndInTheErrorDialog()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				// a server error code: its dialog, then the recovery its code names
+				game.Server.ForcedResult = StandInServer.FAILED;
+				NetResponse answer = null;
+				NetCommand.REQ_API_GET_PLAYER_ASYNC.ToRequest().ConnectToServer(res => answer = res);
+				Assert.True(game.RunUntil(() => Find("Dialog_SystemError(Clone)") != null));
+				game.Server.ForcedResult = 0;
+				CloseErrorDialog(game, "(エラーコード:32768)");
+				// the recovery of a fatal server error: the app boots again to the title
+				Assert.True(game.RunUntil(() => AtTitle), "rebooted to the title");
+				Assert.Null(answer);
+
+				// a refused connection: the dialog, then the request ends as an error and the screen stays
+				game.Server.Stop();
+				answer = null;
+				NetCommand.REQ_API_GET_PLAYER_ASYNC.ToRequest().ConnectToServer(res => answer = res);
+				CloseErrorDialog(game, "通信に失敗しました");
+				Assert.True(game.RunUntil(() => answer != null));
+				Assert.True(answer.IsConnectError);
+				Assert.Equal(YTSScene.Title, YTSScreenNavigator.SharedInstance.NowScene);
+			}
+		}
+		#endregion
+
+		#region J47 local save data
+		[Fact]
+		public void TheSavedAccountIsReadOnTheNextBootAndACorruptSaveIsDeletedAfterTheErrorDialog()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				string password = game.Server.World.Player.Password;
+				Assert.Equal(password, YTSApp.SharedInstance.LocalData.Login.Password);
+
+				game.Restart();
+				Assert.True(game.RunUntil(() => AtTitle));
+				Assert.Equal(password, YTSApp.SharedInstance.LocalData.Login.Password);
+
+				// a save of another layout (an older app's): read as the fatal error, deleted, then a fresh one
+				MCEncryptHelper.WriteToFile(StandInServer.Pack(new object[] { 1, 2 }), "SAVE_DATA_KEY_PLACEHOLDER", LocalData.FilePath);
+				game.Restart();
+				CloseErrorDialog(game, "エラーが発生しました");
+				Assert.True(game.RunUntil(() => AtTitle), "a fresh save, then the title");
+				Assert.True(MCEncryptHelper.ReadFromFile("SAVE_DATA_KEY_PLACEHOLDER", LocalData.FilePath).Length > 10, "a full save again");
+
+				// a save that does not decrypt: the device's storage is taken for broken and the app quits
+				MCEncryptHelper.WriteToFile(new byte[] { 0x91, 1 }, "ANOTHER_KEY", LocalData.FilePath);
+				game.Restart();
+				CloseErrorDialog(game, "ローカルストレージ容量が足りません");
+				Assert.True(game.RunUntil(() => EngineLoop.QuitRequested), "the app quits");
+			}
+		}
+		#endregion
+
+		#region J48 master data
+		[Fact]
+		public void MyPageShowsTheLeadersNameFromTheTablesTheBootLoaded()
+		{
+			string seed = SeedWithMaster("param_card", "Tm_players_name", rows =>
+			{
+				foreach (JsonArray row in rows) if ((long)row[0] == 10010001) row[4] = "MATSUI_HIDEKI";
+			});
+			using (var game = new GameHost(seed))
+			{
+				game.LoginToMyPage();
+				Assert.True(game.RunUntil(() => game.Screen.Contains("Myoji: MATSUI") && game.Screen.Contains("Name: HIDEKI")));
+				Assert.Equal("MATSUI_HIDEKI", YTSParams.GetPlayerName(10010001).alphabet_name);
+				// an id that the table lacks: no row, as the callers that check for one expect
+				Assert.Null(YTSParams.GetPlayerName(99999999));
+				Assert.Equal(string.Empty, YTSParams.GetClassName(99999));
+			}
+		}
+
+		[Fact]
+		public void ACorruptSavedParamFileIsDownloadedAgainOnTheNextBoot()
+		{
+			using (var game = new GameHost())
+			{
+				Assert.True(game.RunUntil(() => AtTitle));
+				string dir = ClientDefine.ParameterDirectoryPath;
+				string file = dir + MCEncryptHelper.ToHashKey(VersionType.param_card.ToString()) + ".dat";
+				Assert.True(File.Exists(file));
+				File.WriteAllBytes(file, new byte[40]);
+				int downloads = 0;
+				game.Server.Log = line => { if (line.Contains("param_card.dat")) downloads++; };
+				game.Restart();
+				Assert.True(game.RunUntil(() => game.Screen.Contains("データの読み込みに失敗しました")), "the boot's error");
+				((Component)UnityEngine.Object.FindObjectOfType(typeof(Screen_BootLoad))).SendMessage("DidTapRetry");
+				Assert.True(game.RunUntil(() => AtTitle && downloads > 0), "the title after a fresh download");
+				Assert.NotNull(YTSParams.GetPlayerName(10010001));
+			}
+		}
+		#endregion
+
+		#region J49 card images
+		[Fact]
+		public void MyPagesLeaderCardShowsItsImageFromTheCardPack()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				Assert.True(game.RunUntil(() => game.Screen.Contains("Card_Large2015")));
+				var card = UnityEngine.Object.FindObjectOfType(typeof(CardLarge)) as CardLarge;
+				Assert.NotNull(card);
+				// the photo's material came from the card pack's bundle saved at boot (no stand-in dummy photo)
+				Assert.True(game.RunUntil(() => YTSApp.SharedInstance.CardAssets.TextureL.TouchCache(card.Info.ImgID)), "the card's photo");
+			}
+		}
+		#endregion
+
+		#region J50 localized text
+		[Fact]
+		public void TheTextsDownloadedAtBootAreShownAndAnUnknownKeyShowsItself()
+		{
+			string seed = GameHost.CopySeed();
+			File.AppendAllText(Path.Combine(seed, "localize.txt"), "\nMYPAGE_SCOUT_TICKET\tチケットでスカウトできます\n");
+			using (var game = new GameHost(seed))
+			{
+				game.LoginToMyPage();
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Text: チケットでスカウトできます")));
+				Assert.Equal("NO_SUCH_TEXT_KEY", Localization.instance["NO_SUCH_TEXT_KEY"]);
+			}
+		}
+		#endregion
+
+		#region J51 sound
+		[Fact]
+		public void MyPagePlaysItsMusicAndTheMuteSwitchOfTheOptionsIsKeptAcrossBoots()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				var sound = YTSSoundControl.SharedInstance;
+				Assert.True(game.RunUntil(() => sound.IsPlayBGM && sound.GetComponent<AudioSource>().clip.name == "YTO02_main"));
+
+				game.Restart();
+				Assert.True(game.RunUntil(() => AtTitle));
+				Find("Screen_Title").SendMessage("DidTapOption");
+				Assert.True(game.RunUntil(() => Find("Screen_Option") != null || UnityEngine.Object.FindObjectOfType(typeof(Screen_Option)) != null));
+				((Component)UnityEngine.Object.FindObjectOfType(typeof(Screen_Option))).SendMessage("DidTapSound");
+				Assert.True(game.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Screen_ConfigSound)) != null));
+				var dialog = (Screen_ConfigSound)UnityEngine.Object.FindObjectOfType(typeof(Screen_ConfigSound));
+				game.RunUntil(() => false, 5);
+				Assert.True(dialog.SwitchBGM.IsLeft);
+				dialog.SwitchBGM.SendMessage("OnClick");
+				Assert.True(YTSSoundControl.SharedInstance.IsMuteBGM);
+				Assert.Equal(0f, YTSSoundControl.SharedInstance.GetComponent<AudioSource>().volume);
+
+				game.Restart();
+				Assert.True(game.RunUntil(() => AtTitle));
+				Assert.True(YTSSoundControl.SharedInstance.IsMuteBGM);
+				Assert.False(YTSSoundControl.SharedInstance.IsMuteSE);
+			}
+		}
+		#endregion
+
+		#region J52-J53 notifications
+		[Fact]
+		public void TurningAPushNotificationOffInTheConfigIsSentAndKept()
+		{
+			using (var game = new GameHost())
+			{
+				game.Server.World.Player.PushNotificationBits = 0;	// all on
+				game.LoginToMyPage();
+				YTSScreenNavigator.SharedInstance.GoToSceneConfig();
+				Assert.True(game.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Screen_Config)) != null && YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Config));
+				((Component)UnityEngine.Object.FindObjectOfType(typeof(Screen_Config))).SendMessage("DidTapPushNotification");
+				Assert.True(game.RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(PELDETRO.Config.Notification.View_ListItem_PushNotice)).Length > 0));
+				var items = UnityEngine.Object.FindObjectsOfType(typeof(PELDETRO.Config.Notification.View_ListItem_PushNotice)).Cast<PELDETRO.Config.Notification.View_ListItem_PushNotice>().ToArray();
+				var gamePoint = items.Single(i => i.Type == PELDETRO.Config.Notification.NotificationSettingType.GamePoint);
+				gamePoint.DidTapSwitchDelegate(gamePoint);
+				((Component)UnityEngine.Object.FindObjectOfType(typeof(PELDETRO.Config.Notification.View_Config_PushNotification))).SendMessage("DidTapDecide");
+				Assert.True(game.RunUntil(() => game.Server.World.Player.PushNotificationBits == 2), "the server keeps the game point's bit");
+				Assert.True(game.RunUntil(() => YTSApp.SharedInstance.MyUser.Info.Static.PushNotificationReceptionBitFlg == 2));
+			}
+		}
+
+		[Fact]
+		public void GoingToTheBackgroundSchedulesTheRemindersThatAreOnAndComingBackCancelsThem()
+		{
+			using (var game = new GameHost())
+			{
+				var p = game.Server.World.Player;
+				p.PushNotificationBits = 2;	// the game point's reminder off
+				p.ActionPoint = 3;
+				p.GamePoint = 1;
+				game.LoginToMyPage();
+				AndroidJavaObject.Calls.Clear();
+				EngineLoop.SendApplicationPause(true);
+				var scheduled = AndroidJavaObject.Calls.Where(c => c.Method == "ScheduleNotification").Select(c => (int)c.Args[0] - 4096).ToList();
+				Assert.Contains((int)PELDETRO.Notification.LocalNotificationType.RecoveryActionPoint, scheduled);
+				Assert.DoesNotContain((int)PELDETRO.Notification.LocalNotificationType.RecoveryGamePoint, scheduled);
+				Assert.DoesNotContain((int)PELDETRO.Notification.LocalNotificationType.RecoveryOwnerVsPoint, scheduled);	// full
+				AndroidJavaObject.Calls.Clear();
+				EngineLoop.SendApplicationPause(false);
+				Assert.Contains(AndroidJavaObject.Calls, c => c.Method == "ClearNotification");
+			}
+		}
+		#endregion
+
+		#region J54 web pages, J57 banners
+		[Fact]
+		public void AfterTheServiceHasEndedTheStartOpensTheServiceEndPage()
+		{
+			using (var game = new GameHost())
+			{
+				game.Server.World.EndOfService = 1;
+				Assert.True(game.RunUntil(() => AtTitle));
+				Find("Screen_Title").SendMessage("DidTapStart");
+				Assert.True(game.RunUntil(() => Find("Dialog_LoginAgreement(Clone)") != null), "terms of use");
+				Find("Dialog_LoginAgreement(Clone)").SendMessage("DidTapNext");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("webview http://app.game.example/web/service_end_")), "the service end page");
+				var view = (WebViewObject)UnityEngine.Object.FindObjectsOfType(typeof(WebViewObject)).First(w => ((WebViewObject)w).Url.Contains("service_end"));
+				view.CallFromJS("WebViewClose");
+				Assert.True(game.RunUntil(() => !game.Screen.Contains("service_end")));
+				Assert.NotEqual(YTSScene.Mypage, YTSScreenNavigator.SharedInstance.NowScene);
+			}
+		}
+
+		[Fact]
+		public void MyPagesBannerShowsItsImageAndATapOpensItsPage()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				Assert.True(game.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(ListItem_Banner)) != null), "a banner");
+				var banner = (ListItem_Banner)UnityEngine.Object.FindObjectOfType(typeof(ListItem_Banner));
+				Assert.True(game.RunUntil(() => banner.GetComponentsInChildren<UITexture>().Any(t => t.mainTexture != null)), "its image");
+				banner.SendMessage("OnPress", true);
+				banner.SendMessage("OnPress", false);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("webview " + game.Server.World.Banners[0].Url)));
+			}
+		}
+		#endregion
+
+		#region J55 errors, maintenance, app update
+		[Fact]
+		public void AMaintenanceNoticeIsShownOnMyPageOnce()
+		{
+			using (var game = new GameHost())
+			{
+				game.Server.World.Maintenance = new Maintenance { Id = 7, Title = "緊急メンテナンス", Message = "15時から停止します" };
+				game.LoginToMyPage();
+				Assert.True(game.RunUntil(() => Find("Dialog_Maintenance(Clone)") != null));
+				Assert.Contains("15時から停止します", game.Screen);
+				Find("Dialog_Maintenance(Clone)").SendMessage("DidTapOk");
+				Assert.True(game.RunUntil(() => Find("Dialog_Maintenance(Clone)") == null));
+				Dock.SharedInstance.DidTapMyPage();
+				game.RunUntil(() => false, 200);
+				Assert.Null(Find("Dialog_Maintenance(Clone)"));
+			}
+		}
+
+		[Fact]
+		public void AVersionFileWithoutThisAppsVersionAsksForTheUpdate()
+		{
+			string seed = SeedWithMaster("version", "Tm_version_list", rows => rows[0][0] = 10030000);
+			using (var game = new GameHost(seed))
+			{
+				Assert.True(game.RunUntil(() => Find("Dialog_SystemClose(Clone)") != null));
+				Assert.Contains("新しいバージョンのアプリがあります", game.Screen);
+				game.RunUntil(() => false, 100);
+				Assert.NotEqual(YTSScene.Title, YTSScreenNavigator.SharedInstance.NowScene);
+			}
+		}
+		#endregion
+
+		#region J56 app log
+		[Fact]
+		public void TheLogOfABootThatDidNotReachMyPageIsSentOnTheNextBoot()
+		{
+			using (var game = new GameHost())
+			{
+				Assert.True(game.RunUntil(() => AtTitle));
+				game.Restart();
+				Assert.True(game.RunUntil(() => game.Server.World.AppLogs.Count == 1), "the log sent");
+				Assert.Contains("LogBegin", game.Server.World.AppLogs[0]);
+				Assert.True(game.RunUntil(() => AtTitle));
+				game.LoginToMyPage();
+				game.Restart();
+				Assert.True(game.RunUntil(() => AtTitle));
+				Assert.Single(game.Server.World.AppLogs);	// the boot that reached my page sent nothing
+			}
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,311 @@
+// J19-J26: the shop, the YC purchase (billing stand-in unpaid unless the test says otherwise), the gachas (special scout,
+// gacha top, box, step-up, lineup) and the secret scout.
+extern alias GS;
+using GS::GameServer;
+using PELDETRO;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Game.Tests
+{
+	public class ShopGachaTests
+	{
+		readonly ITestOutputHelper m_out;
+		public ShopGachaTests(ITestOutputHelper o) { m_out = o; }
+
+		static void Tap(string name, string handler) => GameObject.Find(name).SendMessage(handler);
+		static T Find<T>() where T : Component => (T)Object.FindObjectOfType(typeof(T));
+
+		void Wait(GameHost game, System.Func<bool> cond, string what)
+		{
+			if (!game.RunUntil(cond)) { m_out.WriteLine(game.Screen); Assert.Fail(what); }
+		}
+
+		void WaitFor(GameHost game, string name) => Wait(game, () => GameObject.Find(name) != null, name);
+
+		/// <summary>After the app started again: from the title to my page (the provisional-play notice when it comes).</summary>
+		void LoginAgain(GameHost game)
+		{
+			WaitFor(game, "Screen_Title");
+			Tap("Screen_Title", "DidTapStart");
+			var tapped = new System.Collections.Generic.HashSet<GameObject>();
+			for (int i = 0; i < 3000 && YTSScreenNavigator.SharedInstance.NowScene != YTSScene.Mypage; i++)
+			{
+				EngineLoop.Step();
+				foreach (var (dialog, ok) in new[] { ("Dialog_LoginAgreement(Clone)", "DidTapNext"), ("Dialog_ProvisionalPlay(Clone)", "DidTapPlay") })
+				{
+					var go = GameObject.Find(dialog);
+					if (go != null && tapped.Add(go)) go.SendMessage(ok);
+				}
+			}
+			Wait(game, () => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage, "my page");
+		}
+
+		void OpenShop(GameHost game)
+		{
+			Dock.SharedInstance.SendMessage("DidTapButton5");
+			Wait(game, () => game.Screen.Contains("PGM_NameText: スタミナドリンク") && GameObject.Find("View_Shop_HUD(Clone)") != null, "shop");
+		}
+
+		/// <summary>Buy YC on the shop's HUD: the age check when asked, then the store's product list.</summary>
+		void OpenStore(GameHost game, string ageAnswer = "DidTapAdult")
+		{
+			Tap("View_Shop_HUD(Clone)", "DidTapBuyYC");
+			Wait(game, () => GameObject.Find("Dialog_AgeCheck(Clone)") != null || Find<View_ProductScrollList>() != null, "age check or store");
+			if (GameObject.Find("Dialog_AgeCheck(Clone)") != null) Tap("Dialog_AgeCheck(Clone)", ageAnswer);
+		}
+
+		void WaitForProducts(GameHost game) => Wait(game, () => Find<View_ProductScrollList>() != null && game.Screen.Contains("title: yc100"), "products");
+
+		#region J19 shop
+		[Fact]
+		public void ShopBuysAnItemForYcAndAMedalItemForMedals()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				OpenShop(game);
+				Assert.Contains("PGM_YC: 3,000", game.Screen);
+				Assert.Contains("PGM_Medal: 10", game.Screen);
+				var item = Find<ListItem_ShopItem>();   // the stamina drink: 100 YC, 5 a day, 3 owned
+				item.transform.Find("PGM_BuyNum").GetComponent<UILabel>().text = "1";  // the prefab's count label starts at 1
+				item.SendMessage("DidTapBuy");
+				WaitFor(game, "Dialog_ShopCheck");
+				Tap("Dialog_ShopCheck", "DidTapYes");
+				WaitFor(game, "Dialog_ShopResult");
+				Wait(game, () => game.Screen.Contains("PGM_YC: 2,900") && game.Screen.Contains("PGM_ItemLeft: 4") && game.Screen.Contains("PGM_HaveNum: 4"), "bought");
+				Assert.Equal(4, game.Server.World.Item(10).Count);
+
+				Tap("Screen_Shop", "DidTapMedalShop");
+				Wait(game, () => Find<ListItem_MedalShopItem>() != null, "medal shop");
+				Tap("Dialog_ShopResult", "DidTapClose");
+				var medalItem = Find<ListItem_MedalShopItem>();   // the coach: 5 medals, 3 a day, 5 owned
+				Wait(game, () => game.Screen.Contains("PGM_NameText: コーチ"), "coach");
+				medalItem.transform.Find("PGM_BuyNum").GetComponent<UILabel>().text = "1";
+				medalItem.SendMessage("DidTapBuy");
+				WaitFor(game, "Dialog_ShopCheck");
+				Tap("Dialog_ShopCheck", "DidTapYes");
+				WaitFor(game, "Dialog_ShopResult");
+				Wait(game, () => game.Screen.Contains("PGM_Medal: 5") && game.Screen.Contains("PGM_ItemLeft: 2") && game.Screen.Contains("PGM_HaveNum: 6"), "bought for medals");
+				Assert.Equal(5, game.Server.World.Item(5).Count);
+				Assert.Contains("PGM_YC: 2,900", game.Screen);
+			}
+		}
+		#endregion
+
+		#region J20 purchase of YC
+		[Fact]
+		public void BuyingYcIsCancelledUnlessTheStorePaysThenTheYcIsAdded()
+		{
+			using (var game = new GameHost())
+			{
+				IABPlugin.ResetForTest();
+				game.LoginToMyPage();
+				OpenShop(game);
+				OpenStore(game);
+				WaitForProducts(game);
+				Find<View_ProductScrollList>().SendMessage("DidTapPurchase");   // the store stand-in answers unpaid
+				WaitFor(game, "Dialog_PurchaseResult");
+				Assert.Contains("IAB_PURCHASE_CANCEL", game.Screen);
+				Tap("Dialog_PurchaseResult", "DidTapClose");
+				Wait(game, () => Find<View_ProductScrollList>() == null, "store closed");
+				Assert.Equal(3000, game.Server.World.Player.Yc);
+				Assert.Contains("PGM_YC: 3,000", game.Screen);
+
+				OpenStore(game);   // the age was answered: straight to the store
+				WaitForProducts(game);
+				IABPlugin.SetNextPurchaseResultForTest(true);
+				Find<View_ProductScrollList>().SendMessage("DidTapPurchase");
+				WaitFor(game, "Dialog_PurchaseSuccess");
+				Assert.Equal(3100, game.Server.World.Player.Yc);
+				Wait(game, () => game.Screen.Contains("PGM_YC: 3,100"), "YC on the HUD");
+			}
+		}
+		[Fact]
+		public void APaidPurchaseTheServerDidNotTakeIsSentAgainWhenTheStoreOpensNextTime()
+		{
+			using (var game = new GameHost())
+			{
+				IABPlugin.ResetForTest();
+				game.LoginToMyPage();
+				OpenShop(game);
+				OpenStore(game);
+				WaitForProducts(game);
+				game.Server.ForcedResult = StandInServer.FAILED;   // the receipt does not reach the server
+				IABPlugin.SetNextPurchaseResultForTest(true);
+				Find<View_ProductScrollList>().SendMessage("DidTapPurchase");
+				WaitFor(game, "Dialog_SystemError(Clone)");
+				game.Server.ForcedResult = 0;
+				Assert.Equal(3000, game.Server.World.Player.Yc);
+				Tap("Dialog_SystemError(Clone)", "DidTap");   // the app starts again
+
+				LoginAgain(game);
+				OpenShop(game);
+				Tap("View_Shop_HUD(Clone)", "DidTapBuyYC");
+				WaitFor(game, "Dialog_PurchaseSuccess");   // the store's unconsumed purchase is sent first
+				Assert.Equal(3100, game.Server.World.Player.Yc);
+				Wait(game, () => game.Screen.Contains("PGM_YC: 3,100"), "YC on the HUD");
+			}
+		}
+
+		[Fact]
+		public void AMinorIsWarnedAndStoppedAtTheMonthlyLimit()
+		{
+			using (var game = new GameHost())
+			{
+				IABPlugin.ResetForTest();
+				game.LoginToMyPage();
+				OpenShop(game);
+				OpenStore(game, "DidTapChild");
+				WaitFor(game, "Dialog_LongMessage(Clone)");   // the minor's warning before the store
+				Assert.Contains("IAP_MINOR_ATTENTION", game.Screen);
+				Tap("Dialog_LongMessage(Clone)", "DidTap");
+				WaitForProducts(game);
+				Find<View_ProductScrollList>().SendMessage("DidTapCancel");
+				Wait(game, () => Find<View_ProductScrollList>() == null, "store closed");
+
+				game.Server.World.Player.PurchasedYc = 5000;   // this month's purchases reached the minor's limit
+				Tap("View_Shop_HUD(Clone)", "DidTapBuyYC");
+				WaitFor(game, "Dialog_LimitOver(Clone)");
+				Assert.Null(Find<View_ProductScrollList>());
+			}
+		}
+
+		[Fact]
+		public void TooFewYcForAShopItemOffersTheYcPurchase()
+		{
+			using (var game = new GameHost())
+			{
+				game.Server.World.Player.Yc = 50;
+				game.LoginToMyPage();
+				OpenShop(game);
+				var item = Find<ListItem_ShopItem>();
+				item.transform.Find("PGM_BuyNum").GetComponent<UILabel>().text = "1";
+				item.SendMessage("DidTapBuy");
+				WaitFor(game, "Dialog_LackOfYC(Clone)");
+				Tap("Dialog_LackOfYC(Clone)", "DidTapYes");
+				WaitFor(game, "Dialog_AgeCheck(Clone)");
+				Assert.Null(GameObject.Find("Dialog_ShopCheck"));
+			}
+		}
+		#endregion
+
+		#region J21 special scout, J22 gacha top
+		void OpenGachaTop(GameHost game)
+		{
+			Dock.SharedInstance.SendMessage("DidTapGacha");
+			Wait(game, () => game.Screen.Contains("ListItemGachaTransition_Normal") && game.Screen.Contains("PGM_YCNum: 3,000"), "gacha top");
+		}
+
+		static void TapGachaTop(string item, string handler) =>
+			GameObject.Find("Screen_GachaTop").transform.Find("List/" + item).SendMessage(handler);
+
+		[Fact]
+		public void SpecialScoutDrawsACardForItsFirstTimePriceThenCostsTheFullPrice()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				int cards = game.Server.World.Cards.Count;
+				OpenGachaTop(game);
+				TapGachaTop("ListItemGachaTransition_Normal", "DidTapScout");
+				Wait(game, () => game.Screen.Contains("PGM_PriceNum_One: 300→100"), "scout, first draw at 100 YC");
+				Find<View_ListItem_ScoutButton>().SendMessage("DidTapPoint");
+				WaitFor(game, "Dialog_ScoutConfiguration(Clone)");
+				Tap("Dialog_ScoutConfiguration(Clone)", "DidTapYes");
+				WaitFor(game, "Screen_SpecialScout_Result");
+				Wait(game, () => game.Screen.Contains("PGM_PlayerName: ") && game.Screen.Contains("PGM_YcNum: 2,900"), "the drawn card, 100 YC paid");
+				Assert.Equal(cards + 1, game.Server.World.Cards.Count);
+				Assert.Contains(YTSApp.SharedInstance.MyUser.CardList.List, c => c.Index == game.Server.World.Cards[cards].Index);
+
+				Tap("Screen_SpecialScout_Result", "DidTapReturn");
+				Wait(game, () => GameObject.Find("Screen_SpecialScout_Result") == null && game.Screen.Contains("PGM_PriceNum_One: 300\n"), "back to the scout at the full price");
+				Assert.Equal(2900, game.Server.World.Player.Yc);
+			}
+		}
+		[Fact]
+		public void GachaTopDuringTheRaidLeadsToTheBoxGachaWhichDrawsFromItsStockForEp()
+		{
+			using (var game = new GameHost())
+			{
+				game.Server.World.Player.Ep = 1000;
+				game.LoginToMyPage();
+				OpenGachaTop(game);
+				Assert.Contains("ListItemGachaTransition_Box", game.Screen);   // a raid event and a step-up period are on
+				Assert.Contains("ListItemGachaTransition_StepUp", game.Screen);
+				Assert.Contains("PGM_EPNum: 1,000", game.Screen);
+				int cards = game.Server.World.Cards.Count;
+				TapGachaTop("ListItemGachaTransition_Box", "DidTapBoxGacha");
+				WaitFor(game, "ListItem_BoxGachaStockHead");
+				Tap("ListItem_BoxGachaStockHead", "DidTapOpen");   // opens the stock list
+				Wait(game, () => game.Screen.Contains("PGM_Label: PLAYER_RARITY_Normal") && game.Screen.Contains("PGM_Stock:   50"), "the box's stock");
+				Find<ListItem_BoxGachaScout>().SendMessage("DidTapButton01");   // the veteran scout, 100 EP
+				WaitFor(game, "Dialog_BoxGachaConfiguration");
+				Assert.Contains("PGM_After: 900", game.Screen);
+				Tap("Dialog_BoxGachaConfiguration", "DidTapYes");
+				Wait(game, () => game.Screen.Contains("View_BoxGachaResult") && game.Screen.Contains("PGM_PlayerName: ") && game.Screen.Contains("PGM_EPNum: 900"), "the drawn card");
+				Assert.Equal(cards + 1, game.Server.World.Cards.Count);
+				Assert.Contains("ListItem_BoxGachaStockList2New", game.Screen);   // the stock that changed
+				Assert.Equal(95, ShopGachaStock(game));
+			}
+		}
+
+		/// <summary>What the box still holds, as its screen counts it.</summary>
+		static int ShopGachaStock(GameHost game)
+		{
+			int n = 0;
+			foreach (var item in Screen_BoxGacha.SharedInstance.GetStockInfoList()) n += item.Stock;
+			return n;
+		}
+
+		#endregion
+
+		#region J24 step-up gacha
+		[Fact]
+		public void StepUpGachaDrawsTheStepsCardsForItsYcAndGoesToTheNextStep()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				int cards = game.Server.World.Cards.Count;
+				OpenGachaTop(game);
+				TapGachaTop("ListItemGachaTransition_StepUp", "DidTapStepUpGacha");
+				Wait(game, () => game.Screen.Contains("PGM_YC_Price1: 100") && Find<PELDETRO.StepUpGacha.View_ListItem_StepUpGacha_Exec>() != null, "step 1 at 100 YC");
+				Find<PELDETRO.StepUpGacha.View_ListItem_StepUpGacha_Exec>().SendMessage("DidTapExec");
+				WaitFor(game, "Dialog_StepUpGacha_Configuration");
+				Tap("Dialog_StepUpGacha_Configuration", "DidTapYes");
+				WaitFor(game, "Screen_ScoutRareUp_Top(Clone)");   // the draw's show
+				Tap("Screen_ScoutRareUp_Top(Clone)", "DidTapSkip");
+				Wait(game, () => Object.FindObjectsOfType(typeof(PELDETRO.StepUpGacha.View_ListItem_StepUpGacha_GainCard)).Length == 3, "step 1's three cards");
+				Assert.Equal(cards + 3, game.Server.World.Cards.Count);
+				Assert.Equal(2900, game.Server.World.Player.Yc);
+				Assert.Equal(2, game.Server.World.Events.StepUpStep);
+			}
+		}
+
+		#endregion
+
+		#region J25 gacha lineup
+		[Fact]
+		public void TheScoutsLineupListsItsCardsWithTheirRarities()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				OpenGachaTop(game);
+				TapGachaTop("ListItemGachaTransition_Normal", "DidTapScout");
+				Wait(game, () => Find<View_ListItem_ScoutTickets>() != null && game.Screen.Contains("PGM_PriceNum_One"), "scout");
+				Find<View_ListItem_ScoutTickets>().SendMessage("DidTapLineUp");
+				Wait(game, () => game.Screen.Contains("Screen_GachaLineup") && game.Screen.Contains("ListItem_GachaLineup\n"), "lineup");
+				// the featured cards (the gacha's S and up), then each card of its table with the rarity it comes in
+				Assert.Contains("PGM_Name: 田中　五郎", game.Screen);
+				Assert.Contains("RarityIcon: RarityIcon_SS", game.Screen);
+				Assert.Contains("RaritySprites0: RarityIcon_G", game.Screen);
+				Assert.DoesNotContain("RaritySprites1\n", game.Screen);
+				Assert.Null(GameObject.Find("Screen_SpecialScout"));   // the scout is hidden under the lineup
+			}
+		}
+		#endregion
+	}
+}
