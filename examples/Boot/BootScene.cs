@@ -109,6 +109,18 @@ public static class BootScene
 		// team edit analysis: the radar diagram's mesh, a vertex per analysed parameter and the centre
 		Resources.RegisterPrefabInit(typeof(Screen_TeamEditAnalyze), c => ((Screen_TeamEditAnalyze)c).DiagramMesh.mesh.vertices =
 			new Vector3[Enum.GetValues(typeof(PELDETRO.TeamEdit.AnalysisParams)).Length + 1]);
+		// the secretary's advice: a radar diagram each for the own team and the rival (a vertex per analysed parameter and the centre),
+		// a highlight anchor per parameter
+		Resources.RegisterPrefabArray(typeof(Screen_SecretaryAdvice), "DiagramMesh", 2, (o, i) => ((MeshFilter)o).mesh.vertices =
+			new Vector3[Enum.GetValues(typeof(PELDETRO.SecretaryAdvice.AnalysisParams)).Length + 1]);
+		Resources.RegisterPrefabArray(typeof(Screen_SecretaryAdvice), "EffectAnchor", Enum.GetValues(typeof(PELDETRO.SecretaryAdvice.AnalysisParams)).Length);
+		// and its message window: three lines of twenty characters a page
+		Resources.RegisterPrefabInit(typeof(Screen_SecretaryAdvice), c =>
+		{
+			var message = c.transform.Find("PGM_Message").GetComponent<UILabelChangeSpeedExtension>();
+			message.MaxLineCount = 3;
+			message.MaxLineTextLength = 20;
+		});
 		// my page's result announcements: the secretary's text tells its dialog when it has been read
 		Resources.RegisterPrefabInit(typeof(Dialog_AnnounceRankingResult), c => TellsWhenRead(((Dialog_AnnounceRankingResult)c).SecretaryLabel, c));
 		Resources.RegisterPrefabInit(typeof(Dialog_AnnounceLeagueRankingResult), c => TellsWhenRead(((Dialog_AnnounceLeagueRankingResult)c).SecretaryTextLabel, c));
@@ -127,6 +139,9 @@ public static class BootScene
 		Resources.RegisterPrefabArray(typeof(Screen_ScoreBoard_Result), "WinLoseIcons", 2);	// the win/lose mark of the top and bottom team
 		Resources.RegisterPrefabArray(typeof(View_RaidScore), "WinLoseIcon", 1);	// the raid scoreboard's result mark
 		Resources.RegisterAddedByCode(typeof(Screen_Quiz));	// QuizSController adds it to the quiz prefab itself
+		// the workout: an anchor per training card, and the five state panels (complete, entered, not entered, and their late forms)
+		Resources.RegisterPrefabArray(typeof(PELDETRO.OwnerVersus.Workout.View_ListItem_OwnerVersusWorkout), "PlayerAnchorArray", 3);
+		Resources.RegisterPrefabArray(typeof(PELDETRO.OwnerVersus.Workout.View_ListItem_OwnerVersusWorkout), "StateSprites", 5);
 		// the dock's sub-menus and their entries (grouped as View_ListItem_DockSubMenu.Mode's comments group them)
 		RegisterDockSubMenu("_Common/View_DockPlayerMenu", M.TeamEdit, M.CardMix, M.CardMixLimit, M.SkillExpand, M.SkillGrant, M.SkillUp, M.Burst, M.CardSell, M.PlayerList);
 		RegisterDockSubMenu("_Common/View_DockMissionMenu", M.Mission, M.Raid, M.Pennant, M.Owner, M.SecretaryWish, M.Hometown);

@@ -410,7 +410,7 @@ namespace GameServer
 		#region J26 secret scout
 		/// <summary>A secret scout: uses the scout present (present_index), draws a card by Tm_secret_scout_get_card_control's
 		/// rarity rates (get_rarity_n.. from column 33). RocExecSpecialScout: [code, PresentIndex, Yc, [RocCard], NowNumCard,
-		/// [RocGachaPresent], ResultType, FreshScoutCount].</summary>
+		/// [RocGachaPresent], ResultType, FreshScoutCount], and the friend list (RocFriendInfoList).</summary>
 		static void exec_special_scout(Call c)
 		{
 			var w = c.W;
@@ -423,6 +423,7 @@ namespace GameServer
 			var cards = ids.Select(w.NewCard).ToList();
 			c.Add(ServerClassCode.RocExecSpecialScout, new[] { presentIndex }, w.Player.Yc, RocCards(w, cards), w.NowNumCard, Roc.Empty,
 				cards.Select(x => 1).ToArray(), w.Player.FreshScoutCount);
+			get_friend_list(c);	// the friends the scout can be shared with (SecretScoutSController.SuccessEnd)
 		}
 
 		/// <summary>Adds a secret scout to the present box (a friend's help). Answers the friends.</summary>

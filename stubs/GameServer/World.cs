@@ -127,6 +127,8 @@ namespace GameServer
 		public List<int> Album = new List<int>();
 		public int AbExpRanking, AbExpArousal, AbExpChallenges, Trainings, LastOvRival;
 		public List<int> PickupCards = new List<int>(), LastOvGame = new List<int>();
+		/// <summary>Owner training: each row's stage and the index of the card it trains.</summary>
+		public Dictionary<int, int> TrainingStages = new Dictionary<int, int>(), TrainingCards = new Dictionary<int, int>();
 		/// <summary>Burst history: [result, time, execType, cardId].</summary>
 		public List<int[]> AbExpHistory = new List<int[]>();
 		/// <summary>Hometown rewards waiting: [itemIndex, areaId, rank].</summary>

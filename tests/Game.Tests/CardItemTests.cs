@@ -196,5 +196,69 @@ namespace Game.Tests
 				Assert.Contains(YTSApp.SharedInstance.MyUser.CardList.List.First(c => c.Index == 4).SkillList.List, k => k.ID == 2);
 			}
 		}
+
+		[Fact]
+		public void SkillUpWithAMaterialCardOfTheSameSkillRaisesItsLevel()
+		{
+			string seed = GameHost.CopySeed();
+			string file = System.IO.Path.Combine(seed, "world.json");
+			var world = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file));
+			world["cards"][14]["skills"] = System.Text.Json.Nodes.JsonNode.Parse("[{\"id\": 1, \"level\": 1, \"index\": 0}]");	// card 15 has card 1's skill
+			System.IO.File.WriteAllText(file, world.ToJsonString());
+			using (var game = new GameHost(seed))
+			{
+				game.LoginToMyPage();
+				TapDock(game, "DidTapPlayer", "スキル強化");
+				Assert.True(game.RunUntil(() => Listed<Screen_SkillMixSelectBase>() != null), game.Screen);
+				TapCard(game, Find<Screen_SkillMixSelectBase>(), 1);
+				// the switch to material players, then card 1's skill, then the card of the same skill
+				Assert.True(game.RunUntil(() => Find<Screen_SkillMixSelectSlotUp>()?.GetComponentInChildren<ListItem_SkillSlot>() != null), game.Screen);
+				if (!Screen_SkillMixSelectSlotUp.IsSwitchPlayer)
+					Find<Screen_SkillMixSelectSlotUp>().SubSwitch.SendMessage("OnClick");
+				TapEntry<Screen_SkillMixSelectSlotUp>(game, "ど根性");
+				Assert.True(game.RunUntil(() => Listed<Screen_SkillMixSelectSub>() != null), game.Screen);
+				TapCard(game, Find<Screen_SkillMixSelectSub>(), 15);
+				Assert.True(game.RunUntil(() => Find<Screen_SkillMixConfirm>() != null), game.Screen);
+				Find<Screen_SkillMixConfirm>().SendMessage("DidTapOk");
+				Assert.True(game.RunUntil(() => Find<Dialog_SkillMixCheck>() != null), game.Screen);
+				Find<Dialog_SkillMixCheck>().SendMessage("DidTapOk");
+				for (int i = 0; i < 10 && !game.RunUntil(() => Find<Screen_SkillMixResultUp>() != null, 100); i++)
+					foreach (var effect in UnityEngine.Object.FindObjectsOfType(typeof(MCView)).Cast<Component>().Where(v => v.GetType().Name.StartsWith("Screen_MixEffectResult")))
+						effect.SendMessage("DidTap");
+				Assert.True(Find<Screen_SkillMixResultUp>() != null, game.Screen);
+				Assert.Equal(2, game.Server.World.Card(1).Skills.Single(k => k.Id == 1).Level);
+				Assert.Null(game.Server.World.Card(15));
+				Assert.Equal(2, YTSApp.SharedInstance.MyUser.CardList.List.First(c => c.Index == 1).SkillList.GetSkillById(1).Level);
+			}
+		}
+
+		[Fact]
+		public void SkillExpandListsOnlyBurstCardsAndOpensTheirFourthSlotForTheFrameItem()
+		{
+			string seed = GameHost.CopySeed();
+			string file = System.IO.Path.Combine(seed, "world.json");
+			var world = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file));
+			world["cards"][1]["ab_exp_count"] = 1;	// card 2 has had its ability explosion
+			System.IO.File.WriteAllText(file, world.ToJsonString());
+			using (var game = new GameHost(seed))
+			{
+				game.LoginToMyPage();
+				TapDock(game, "DidTapPlayer", "スキル枠拡張");
+				int[] Shown() => Find<Screen_SkillMixSelectBase>()?.GetComponentsInChildren<View_ListItem_Player_Base>()
+					.Where(i => i.Player != null).Select(i => i.Player.Index).ToArray() ?? new int[0];
+				Assert.True(game.RunUntil(() => Shown().Length > 0), game.Screen);
+				Assert.Equal(new[] { 2 }, Shown());
+				TapCard(game, Find<Screen_SkillMixSelectBase>(), 2);
+				Assert.True(game.RunUntil(() => Find<Screen_SkillExpandConfirm>() != null), game.Screen);
+				Find<Screen_SkillExpandConfirm>().SendMessage("DidTapUse");
+				for (int i = 0; i < 10 && !game.RunUntil(() => Find<Screen_SkillExpandResult>() != null, 100); i++)
+					foreach (var effect in UnityEngine.Object.FindObjectsOfType(typeof(MCView)).Cast<Component>().Where(v => v.GetType().Name.StartsWith("Screen_MixEffectResult")))
+						effect.SendMessage("DidTap");
+				Assert.True(Find<Screen_SkillExpandResult>() != null, game.Screen);
+				Assert.Equal("4", Label(Find<Screen_SkillExpandResult>(), "PGM_SkillFrame_After"));
+				Assert.Equal(1, game.Server.World.Card(2).SkillReleaseCount);
+				Assert.Equal(0, game.Server.World.Item(23)?.Count ?? 0);
+			}
+		}
 	}
 }

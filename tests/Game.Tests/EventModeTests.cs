@@ -154,5 +154,89 @@ namespace Game.Tests
 			}
 		}
 		#endregion
+
+		#region J31 owner training (workout)
+		[Fact]
+		public void TheWorkoutShowsOneCardPerTrainingRowAndATrainingEvolvesItsCard()
+		{
+			using (var game = new GameHost())
+			{
+				Enter(game, n => n.GoToSceneOwnerVersus(b => { }, PELDETRO.OwnerVersus.OwnerVersusScreen.Mode.Workout), YTSScene.OwnerVersus);
+				Assert.True(game.RunUntil(() => Find<PELDETRO.OwnerVersus.Workout.View_WorkoutPlayer>() != null), "the training cards");
+				Assert.Contains("PGM_Name: 山田　太郎", game.Screen);	// the three rows' cards
+				Assert.Contains("PGM_Name: 佐藤　次郎", game.Screen);
+				Assert.Contains("PGM_Name: 鈴木　三郎", game.Screen);
+				GameObject.Find("View_WorkoutPlayer").SendMessage("DidTapWorkout");
+				Tap<Dialog_Workout_Check>(game, "DidTapOk");
+				var w = game.Server.World;
+				Assert.True(game.RunUntil(() => w.Events.Trainings == 1), "trained");
+				Assert.Equal(10010006UL, w.Card(1).Id);	// the star evolved into the row's ultra star
+				Assert.True(game.RunUntil(() => game.Screen.Contains("Name_jp: 伊藤　六郎")), "the result shows the ultra star");
+				Tap<Screen_WorkoutLimitUpEffect>(game, "DidTap");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TryNum: 2") && game.Screen.Contains("RarityIcon: icon_us2")), "the card and the count updated");
+			}
+		}
+		#endregion
+
+		#region J32-J33 super burst
+		[Fact]
+		public void TheSuperBurstTopListsThePickedUpCards()
+		{
+			using (var game = new GameHost())
+			{
+				Enter(game, n => n.GoToSceneBurstMain(b => { }), YTSScene.BurstMain);
+				Assert.True(game.RunUntil(() => Find<View_ListItem_Player>() != null), "the pickup cards");
+				Assert.Contains("PGM_Name: 佐藤　次郎", game.Screen);	// the seed's pickup cards 2, 3 and 4
+				Assert.Contains("PGM_Name: 鈴木　三郎", game.Screen);
+				Assert.Contains("PGM_Name: 高橋　四郎", game.Screen);
+			}
+		}
+
+		[Fact]
+		public void WithNothingPickedUpTheTopOffersAPickupThatChoosesThreeCardsForItsPrice()
+		{
+			using (var game = new GameHost())
+			{
+				var w = game.Server.World;
+				w.Events.PickupCards.Clear();
+				w.Player.Yp = 12000;
+				Enter(game, n => n.GoToSceneBurstMain(b => { }), YTSScene.BurstMain);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PickupButton")), "the not-picked-up view");
+				Assert.Null(Find<View_ListItem_Player>());
+				Tap<Screen_BurstMainTop>(game, "DidTapPickup");
+				Tap<Dialog_BurstMainPickup>(game, "DidTapYes");
+				Assert.True(game.RunUntil(() => Find<View_ListItem_Player>() != null), "the picked cards");
+				Assert.Equal(3, w.Events.PickupCards.Count);
+				Assert.Equal(2000, w.Player.Yp);	// 10000 YP and a ticket
+				Assert.Equal(0, w.Player.SpecialCoachingTicketCount);
+			}
+		}
+
+		[Fact]
+		public void ABurstChallengeOfTheFirstPickupCardIsPaidAndShowsItsResult()
+		{
+			using (var game = new GameHost())
+			{
+				Enter(game, n => n.GoToSceneBurstMain(b => { }), YTSScene.BurstMain);
+				Tap<Screen_BurstMainTop>(game, "DidTapChallenge");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NeedYP")), "the challenge's cost");
+				Tap<Dialog_BurstMainChallenge>(game, "DidTapYes");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstChallenge), "the challenge");
+				var w = game.Server.World;
+				w.Rand = new System.Random(0);	// the server's draw: a success
+				Tap<Screen_BurstChallenge_Top>(game, "DidTapPaid");
+				Tap<View_Dialog_BurstChallenge_LegendaryCoachPractice>(game, "DidTapYes");
+				Tap<View_BurstChallenge_Drama>(game, "DidTapNext");	// the training
+				EngineLoop.Step();
+				Tap<View_BurstChallenge_Drama>(game, "DidTapNext");	// the success
+				Tap<View_BurstChallenge_Awakening>(game, "DidTapNext");
+				Assert.True(game.RunUntil(() => Find<Screen_BurstChallenge_Result>() != null), "the result");
+				Assert.Contains("PGM_AbilityNum0: 43 (+2)", game.Screen);	// 佐藤, the first pickup card: every ability +2
+				Assert.Equal(1, w.Card(2).AbExpCount);
+				Assert.Equal(4000, w.Player.Yp);	// the first challenge's 1000 YP and 50 YC
+				Assert.Equal(2950, w.Player.Yc);
+			}
+		}
+		#endregion
 	}
 }

@@ -181,5 +181,46 @@ namespace Game.Tests
 				Assert.Null(GameObject.Find("Screen_Pennant_ScheduleResult"));
 			}
 		}
+
+		[Fact]
+		public void APennantGameConfirmedFromTheMatchListShowsItsScoreboardAndTheSecretarysAdvice()
+		{
+			using (var game = NewGame())
+			{
+				var pg = GS::GameServer.Api.PlayPennantGame(game.Server.World);
+				game.LoginToMyPage();
+				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
+				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && game.Screen.Contains("PGM_NumberOfGames")), game.Screen);
+				Tap("Screen_Pennant_MatchList", "DidTapScoreboard");		// the game not yet seen is the one selected
+				Assert.True(game.RunUntil(() => GameObject.Find("View_ScoreBoard_ResultHUD") != null && !string.IsNullOrEmpty(Label(game, "PGM_Bottom9"))), game.Screen);
+				Assert.Equal(1, pg.Checked);
+				Assert.Equal(pg.FastScore.ToString(), Label(game, "PGM_TopTotal"));
+				Assert.Equal(pg.LastScore.ToString(), Label(game, "PGM_BottomTotal"));
+
+				Tap("View_ScoreBoard_ResultHUD", "DidTapAdviceButton");		// the secretary reads the two orders
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_SecretaryAdvice") != null && Label(game, "PGM_Message") == "アドバイス0"), game.Screen);	// Tm_advice_list, the default advice
+			}
+		}
+
+		[Fact]
+		public void APennantGamesDigestNamesItsTwoTeamsAndEndsInItsScoreboard()
+		{
+			using (var game = NewGame())
+			{
+				var pg = GS::GameServer.Api.PlayPennantGame(game.Server.World);
+				game.LoginToMyPage();
+				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
+				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && game.Screen.Contains("PGM_NumberOfGames")), game.Screen);
+				Tap("Screen_Pennant_MatchList", "DidTapDispDigest");
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Digest") != null), game.Screen);
+				Assert.Contains("PGM_Team_v: パワフルズ", game.Screen);		// the teams by their places in the season's team list
+				Assert.Contains("PGM_Team_h: レッドスターズ", game.Screen);
+				Assert.True(game.RunUntil(() => GameObject.Find("View_ScoreBoard_ResultHUD") != null && !string.IsNullOrEmpty(Label(game, "PGM_Bottom9"))), game.Screen);
+				Assert.Equal(1, pg.Checked);
+				Assert.Equal(pg.FastScore.ToString(), Label(game, "PGM_TopTotal"));
+			}
+		}
 	}
 }

@@ -111,6 +111,9 @@ namespace Game.Tests
 				Tap("Screen_Title", "DidTapOption");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Option") != null), "options");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_ID: owner@example.com")), game.Screen);
+				Tap("Screen_Option", "DidTapLicense");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("MessagePack 2.5.307")), game.Screen);
+				Tap("Dialog_Agreement(Clone)", "DidTapClose");
 				Tap("Screen_Option", "DidTapChangePassward");
 				Dialog_PasswordChange dialog = null;
 				Assert.True(game.RunUntil(() => (dialog = Find<Dialog_PasswordChange>()) != null), "password dialog");

@@ -1,6 +1,7 @@
 // J19-J26: the shop, the YC purchase (billing stand-in unpaid unless the test says otherwise), the gachas (special scout,
 // gacha top, box, step-up, lineup) and the secret scout.
 extern alias GS;
+using System.Linq;
 using GS::GameServer;
 using PELDETRO;
 using UnityEngine;
@@ -304,6 +305,59 @@ namespace Game.Tests
 				Assert.Contains("RaritySprites0: RarityIcon_G", game.Screen);
 				Assert.DoesNotContain("RaritySprites1\n", game.Screen);
 				Assert.Null(GameObject.Find("Screen_SpecialScout"));   // the scout is hidden under the lineup
+			}
+		}
+		#endregion
+
+		#region J26 secret scout
+		[Fact]
+		public void ASecretScoutFromThePresentBoxDrawsACardAndUsesThePresent()
+		{
+			string seed = GameHost.CopySeed();
+			string file = System.IO.Path.Combine(seed, "world.json");
+			var world = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file));
+			world["presents"].AsArray().Add(System.Text.Json.Nodes.JsonNode.Parse(
+				"{\"kind\": 1, \"index\": 4, \"template_id\": 200001, \"count\": 1, \"title\": \"シークレットスカウト\", \"message\": \"友達からのスカウトです\"}"));
+			System.IO.File.WriteAllText(file, world.ToJsonString());
+			using (var game = new GameHost(seed))
+			{
+				game.LoginToMyPage();
+				int cards = game.Server.World.Cards.Count;
+				Dock.SharedInstance.SendMessage("DidTapEtc");
+				System.Func<View_ListItem_DockSubMenu> entry = () => Object.FindObjectsOfType(typeof(View_ListItem_DockSubMenu)).Cast<View_ListItem_DockSubMenu>()
+					.FirstOrDefault(e => e.GetComponentsInChildren<UILabel>().Any(l => l.text == "プレゼントボックス"));
+				Wait(game, () => entry() != null, "dock entry");
+				entry().SendMessage("DidTap");
+				System.Func<View_ListItem_Present> present = () => Object.FindObjectsOfType(typeof(View_ListItem_Present)).Cast<View_ListItem_Present>()
+					.FirstOrDefault(v => v.GetComponentsInChildren<UILabel>().Any(l => l.text == "シークレットスカウト"));
+				Wait(game, () => present() != null, "the scout present");
+				present().SendMessage("DidTapReceipt");
+				Wait(game, () => Find<Screen_SecretScout_Top>() != null, "secret scout top");
+				Find<Screen_SecretScout_Top>().SendMessage("DidTapNormalScout");
+				WaitFor(game, "Dialog_SecretScout_ConfirmNormal(Clone)");
+				Tap("Dialog_SecretScout_ConfirmNormal(Clone)", "DidTapYes");
+				Wait(game, () => Find<Screen_SecretScout_Effect>() != null, "effect");
+				for (int i = 0; i < 20 && Find<Screen_SecretScout_Success>() == null; i++)
+				{
+					var effect = Find<Screen_SecretScout_Effect>();
+					if (effect != null) { effect.SendMessage("DidTapStartBody"); effect.SendMessage("DidTapResult"); }
+					game.RunUntil(() => Find<Screen_SecretScout_Success>() != null, 30);
+				}
+				Wait(game, () => Find<Screen_SecretScout_Success>() != null, "the drawn card");
+				Assert.Equal(cards + 1, game.Server.World.Cards.Count);
+				Assert.DoesNotContain(game.Server.World.Presents, p => p.Index == 4);
+				Assert.Contains(YTSApp.SharedInstance.MyUser.CardList.List, c => c.Index == game.Server.World.Cards[cards].Index);
+
+				// the card's back, then on to share the scout with the friends (all 3 checked: Tm_secret_scout_extra allows 5 a success)
+				Find<Screen_SecretScout_Success>().SendMessage("DidTapReverse");
+				Find<Screen_SecretScout_Success>().SendMessage("DidTapEnd");
+				Wait(game, () => Find<Screen_SecretScout_Friend>()?.List.Items.Count == 3, "friends to share with");
+				Find<Screen_SecretScout_Friend>().SendMessage("DidTapSend");
+				WaitFor(game, "Dialog_SecretScout_Sended(Clone)");
+				Assert.All(game.Server.World.Friends, f => Assert.Equal(1, f.RecvScoutSpecially));
+				// closed, the scout (from the system: no thanks to send) goes back to the present box
+				Tap("Dialog_SecretScout_Sended(Clone)", "DidTap");
+				Wait(game, () => Find<PresentBoxSController>() != null && Find<SecretScoutSController>() == null, "back to the present box");
 			}
 		}
 		#endregion

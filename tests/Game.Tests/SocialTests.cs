@@ -196,5 +196,26 @@ namespace Game.Tests
 				Assert.Equal(1, game.Server.World.Quests[0].Received);
 			}
 		}
+
+		#region J43 first-time feature explanations
+		[Fact]
+		public void AFeaturesFirstOpeningShowsItsExplanationPagesAndReadingThemMarksOnlyItAsRead()
+		{
+			ulong presentBox = FirstDescriptType.PresentBox.GetFlag(), itemList = FirstDescriptType.ItemList.GetFlag();
+			using (var game = LoginAndOpen(View_ListItem_DockSubMenu.Mode.PresentBox, g => g.Server.World.Player.SecretaryDescriptionReadFlg = 0xFFFFFFFFUL & ~(presentBox | itemList)))
+			{
+				// the explanation's pages, each with the texture of its downloaded bundle, then the close button
+				Func<View_SecretaryExplain> view = () => Find<View_SecretaryExplain>();
+				Assert.True(game.RunUntil(() => view() != null && view().List.Items.Count > 0 && view().Buttons["CloseButton"].gameObject.activeSelf), game.Screen);
+				var pages = view().GetComponentsInChildren<UITexture>();
+				Assert.NotEmpty(pages);
+				Assert.All(pages, t => Assert.IsType<Texture2D>(t.mainTexture));
+				Assert.NotNull(Find<PresentBoxSController>());
+				view().SendMessage("DidTapEnd");
+				Assert.True(game.RunUntil(() => Find<SecretaryExplainSController>() == null), game.Screen);
+				Assert.Equal(0xFFFFFFFFUL & ~itemList, game.Server.World.Player.SecretaryDescriptionReadFlg);
+			}
+		}
+		#endregion
 	}
 }

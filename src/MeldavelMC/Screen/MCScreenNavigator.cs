@@ -29,6 +29,10 @@ public class MCScreenNavigator : MonoBehaviour
 	MCBlackPanel m_fadePanel;
 	/// <summary>切替を始めた時にあったルートの GameObject.</summary>
 	HashSet<GameObject> m_rootsBeforeInit = new HashSet<GameObject>();
+	/// <summary>切替を始めた時に画面アンカーの下にあったもの.</summary>
+	HashSet<GameObject> m_anchorChildrenBeforeInit = new HashSet<GameObject>();
+	/// <summary>最初の切替の前から画面アンカーの下にあるもの(起動シーンの常駐 UI: ドック等). シーンの入れ替えで消さない.</summary>
+	HashSet<GameObject> m_anchorResidents;
 
 	void Awake()
 	{
@@ -77,6 +81,8 @@ public class MCScreenNavigator : MonoBehaviour
 		}
 		m_nextScreen = screen;
 		m_rootsBeforeInit = RootObjects();
+		m_anchorChildrenBeforeInit = AnchorChildren();
+		if (m_anchorResidents == null) m_anchorResidents = m_anchorChildrenBeforeInit;
 		MCUIManager.SharedInstance.LockInput = true;
 
 		screen.OnInit((bool bSuccess) =>
@@ -104,6 +110,18 @@ public class MCScreenNavigator : MonoBehaviour
 			if (t.parent == null) roots.Add(t.gameObject);
 		}
 		return roots;
+	}
+
+	/// <summary>画面アンカー(タグ "ScreenAnchor")の子.</summary>
+	static HashSet<GameObject> AnchorChildren()
+	{
+		var children = new HashSet<GameObject>();
+		GameObject anchor = GameObject.FindWithTag("ScreenAnchor");
+		if (anchor != null)
+		{
+			foreach (Transform t in anchor.transform) children.Add(t.gameObject);
+		}
+		return children;
 	}
 
 	bool IsNextScreen(MCScreenController screen)
@@ -136,6 +154,11 @@ public class MCScreenNavigator : MonoBehaviour
 		foreach (GameObject go in RootObjects())
 		{
 			if (!m_rootsBeforeInit.Contains(go)) DontDestroyOnLoad(go);
+		}
+		// 旧シーンが画面アンカーの下に置いたもの(HUD・メニュー等)はシーンと共に消える
+		foreach (GameObject go in m_anchorChildrenBeforeInit)
+		{
+			if (go != null && !m_anchorResidents.Contains(go)) Destroy(go);
 		}
 		// シーンの入れ替えはフレームの終わりに行われる
 		Application.LoadLevel(sceneName);

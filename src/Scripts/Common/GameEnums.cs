@@ -4,7 +4,7 @@
 public enum ScoreBoardType
 {
 	Normal,
-	Pennant,
+	Pennant = Normal,	// ペナントの試合(結果表示は通常の試合と同じ)
 	Mission,
 	Raid,
 	OwnerVersus,
