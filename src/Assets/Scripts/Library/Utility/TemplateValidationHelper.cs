@@ -100,34 +100,6 @@ public static class TemplateValidationHelper
 		return limit;
 	}
 
-	/// <summary>
-	/// 秘書クエストの、指定時刻から見た期限(UNIX時間).
-	/// </summary>
-	public static ulong GetTimeLimit(Tm_quest_control_list quest, ulong baseTime)
-	{
-		return GetTimeLimit(new QuestValidity(quest), baseTime);
-	}
-
-	/// <summary>秘書クエスト制御の有効期間(曜日・レベル・開始時刻の制限は無い)</summary>
-	class QuestValidity : IValiditySettings
-	{
-		readonly Tm_quest_control_list m_quest;
-
-		public QuestValidity(Tm_quest_control_list quest)
-		{
-			m_quest = quest;
-		}
-
-		public int IsImpossible { get { return m_quest.is_impossible; } }
-		public ulong StartDay { get { return m_quest.start_day; } }
-		public ulong EndDay { get { return m_quest.end_day; } }
-		public ulong StartTime { get { return 0; } }
-		public ulong EndTime { get { return m_quest.end_time; } }
-		public int OfTheWeek { get { return 0; } }
-		public int MinLevel { get { return 0; } }
-		public int MaxLevel { get { return 0; } }
-	}
-
 	static bool IsValidTime(IValiditySettings settings, ulong unixTime)
 	{
 		ulong start = settings.StartTime;
