@@ -68,6 +68,8 @@ namespace Game.Tests
 
 		public void Dispose()
 		{
+			// the process would end here: the open screen lets go of the static events it listens to
+			if (YTSScreenNavigator.SharedInstance != null) YTSScreenNavigator.SharedInstance.Dispose();
 			EngineLoop.Reset();
 			Server.Dispose();
 			try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
