@@ -134,6 +134,8 @@ namespace GameServer
 		/// <summary>Hometown rewards waiting: [itemIndex, areaId, rank].</summary>
 		public List<int[]> Guerdons = new List<int[]>();
 		public List<PennantGame> PennantGames = new List<PennantGame>();
+		/// <summary>The games of a pennant season, and the last season event the player has looked at (8 = the season's closing).</summary>
+		public int PennantSeasonGames = 144, PennantEventChecked;
 		public List<int> Invitees = new List<int>(), SnsPrize = new List<int>();
 		public int InvitedBy;
 		/// <summary>Finished pennant seasons: [season, class, leagueRank, interLeagueRank, ctRank, csRank, leagueLevel].</summary>

@@ -222,5 +222,34 @@ namespace Game.Tests
 				Assert.Equal(pg.FastScore.ToString(), Label(game, "PGM_TopTotal"));
 			}
 		}
+
+		[Fact]
+		public void AfterTheSeasonsLastGameTheClosingEventGivesTheAwardOfThePlayersRank()
+		{
+			using (var game = NewGame())
+			{
+				var w = game.Server.World;
+				w.Events.PennantSeasonGames = 2;
+				GS::GameServer.Api.PlayPennantGame(w).Checked = 1;		// the season's two games, already looked at
+				GS::GameServer.Api.PlayPennantGame(w).Checked = 1;
+				int yp = w.Player.Yp;
+				game.LoginToMyPage();
+				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
+				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && game.Screen.Contains("PENNANT_EVENT_CONFIRM_BTN_TITLE")), game.Screen);
+				Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent");			// the closing event: MVP, titles, the result
+				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_Pennant_EventDailyMVP(Clone)") != null), game.Screen);
+				Assert.True(w.Player.Yp - yp >= 1000, "the award of the rank: 1000 YP for the 6th ... 6000 for the 1st");
+				Assert.Equal((w.Player.Yp - yp) + "YP獲得", Label(game, "PGM_PrizeYP1"));
+				foreach (var names in new[] { "Dialog_Pennant_EventDailyMVP", "Screen_Pennant_EventPersonalTitle", "Dialog_PennantEventResult|Dialog_PennantEventResultFailure" })
+				{
+					GameObject window = null;
+					Assert.True(game.RunUntil(() => (window = names.Split('|').Select(n => GameObject.Find(n + "(Clone)")).FirstOrDefault(g => g != null)) != null), game.Screen);
+					window.GetComponent<PennantEventWindow>().Duration = 0.2f;		// the prefab's slide
+					window.SendMessage("DidTap");
+				}
+				Assert.True(game.RunUntil(() => w.Events.PennantEventChecked == 8 && Object.FindObjectOfType(typeof(PennantEventWindow)) == null), game.Screen);
+			}
+		}
 	}
 }

@@ -70,7 +70,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("[Error]", log);
 				Assert.Contains("PGM_TeamName: パワフルズ", screen);
 				Assert.Contains("RankFlag_num: RankFlag_num_03", screen);			// pennant ranking 3
-				Assert.Contains("PGM_Text: MYPAGE_RAID_FULL_AND_EXIST", screen);	// a raid rival is out (RocRaidSituation)
+				Assert.Contains("PGM_Text: レイドのライバルが出現中です", screen);	// a raid rival is out (RocRaidSituation)
 				Assert.Contains("ListItem_MyPageInfoPresent", screen);				// presents waiting
 			}
 		}
@@ -149,7 +149,7 @@ namespace Game.Tests
 			{
 				ToMyPage(game);
 				SwapFirstTwoBatters(game);
-				Assert.True(game.RunUntil(() => game.Screen.Contains("TEAMEDIT_UPDATE_ERROR_1_Title")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("コストオーバー")), game.Screen);
 				Assert.Equal(1, game.Server.World.Card(5).Orders[0]);
 			}
 		}
@@ -229,7 +229,7 @@ namespace Game.Tests
 			{
 				ToMyPage(game);
 				var option = OpenOptions(game, 3);
-				Assert.Equal("PLAYERLIST_WAREHOUSE_IN_REGULAR", option.Labels["PGM_Note"].text);
+				Assert.Equal("オーダー中の選手は預けられません", option.Labels["PGM_Note"].text);
 				Assert.False(option.Buttons["StoreButton"].GetEnable());
 
 				OpenOptions(game, 12).SendMessage("DidTapWarehouse");

@@ -108,7 +108,7 @@ namespace Game.Tests
 				WaitForProducts(game);
 				Find<View_ProductScrollList>().SendMessage("DidTapPurchase");   // the store stand-in answers unpaid
 				WaitFor(game, "Dialog_PurchaseResult");
-				Assert.Contains("IAB_PURCHASE_CANCEL", game.Screen);
+				Assert.Contains("購入をキャンセルしました。", game.Screen);
 				Tap("Dialog_PurchaseResult", "DidTapClose");
 				Wait(game, () => Find<View_ProductScrollList>() == null, "store closed");
 				Assert.Equal(3000, game.Server.World.Player.Yc);
@@ -160,7 +160,7 @@ namespace Game.Tests
 				OpenShop(game);
 				OpenStore(game, "DidTapChild");
 				WaitFor(game, "Dialog_LongMessage(Clone)");   // the minor's warning before the store
-				Assert.Contains("IAP_MINOR_ATTENTION", game.Screen);
+				Assert.Contains("未成年の方のご購入は月5000円までです（今月のご購入 0円）", game.Screen);
 				Tap("Dialog_LongMessage(Clone)", "DidTap");
 				WaitForProducts(game);
 				Find<View_ProductScrollList>().SendMessage("DidTapCancel");
@@ -240,7 +240,7 @@ namespace Game.Tests
 				TapGachaTop("ListItemGachaTransition_Box", "DidTapBoxGacha");
 				WaitFor(game, "ListItem_BoxGachaStockHead");
 				Tap("ListItem_BoxGachaStockHead", "DidTapOpen");   // opens the stock list
-				Wait(game, () => game.Screen.Contains("PGM_Label: PLAYER_RARITY_Normal") && game.Screen.Contains("PGM_Stock:   50"), "the box's stock");
+				Wait(game, () => game.Screen.Contains("PGM_Label: ノーマル") && game.Screen.Contains("PGM_Stock:   50"), "the box's stock");
 				Find<ListItem_BoxGachaScout>().SendMessage("DidTapButton01");   // the veteran scout, 100 EP
 				WaitFor(game, "Dialog_BoxGachaConfiguration");
 				Assert.Contains("PGM_After: 900", game.Screen);

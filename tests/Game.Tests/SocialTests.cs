@@ -60,7 +60,7 @@ namespace Game.Tests
 				var dialog = Find<Dialog_CommentInput>();
 				dialog.MessageInput.text = "優勝めざします";
 				dialog.SendMessage("DidTapOk");     // the input check, then the confirmation
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_WindowTitle: USERPAGE_COMMENT_TITLE_1")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_WindowTitle: この内容で登録しますか？")), game.Screen);
 				dialog.SendMessage("DidTapOk");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Message: 優勝めざします")), game.Screen);
 				Assert.Equal("優勝めざします", game.Server.World.Player.SelfIntroduction);
@@ -88,7 +88,7 @@ namespace Game.Tests
 				var input = Find<Dialog_SendMsg_Input>();
 				input.MessageInput.text = "また対戦しましょう";
 				input.SendMessage("DidTapSend");     // the input check
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_SendButton: MESSAGE_BUTTON_1")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_SendButton: 送信する")), game.Screen);
 				input.SendMessage("DidTapSend");
 				Assert.True(game.RunUntil(() => Find<Dialog_SendMsg_Result>() != null), game.Screen);
 				m_out.WriteLine(game.Screen);
@@ -171,11 +171,11 @@ namespace Game.Tests
 		{
 			using (var game = LoginAndOpen(View_ListItem_DockSubMenu.Mode.SNS, g => g.Server.World.Player.SnsFlag = 1))
 			{
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TwiMsg: SNS_LETS_SIGN_IN")), game.Screen);
-				Assert.Contains("PGM_Tw_Present: SNS_TAG_PRESENT_SIGN_IN スタミナドリンク x 1", game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TwiMsg: サインインしてプレゼントをもらおう")), game.Screen);
+				Assert.Contains("PGM_Tw_Present: サインインで スタミナドリンク x 1", game.Screen);
 				Find<Screen_SNS_Top>().SendMessage("DidTapTW");     // the sign-in service stand-in answers: not signed in
 				game.RunUntil(() => false, 60);
-				Assert.Contains("PGM_TwiMsg: SNS_LETS_SIGN_IN", game.Screen);
+				Assert.Contains("PGM_TwiMsg: サインインしてプレゼントをもらおう", game.Screen);
 				Assert.Empty(game.Server.World.Events.SnsPrize);
 				Assert.Null(Find<View_DialogClose>());
 			}
