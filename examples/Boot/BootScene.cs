@@ -7,8 +7,18 @@ using PELDETRO.Net;
 using UnityEngine;
 using M = View_ListItem_DockSubMenu.Mode;
 
-public static class BootScene
+public static partial class BootScene
 {
+	// What each area's prefabs and scenes held (one file each, BootScene.<area>.cs)
+	static partial void RegisterLaunch();
+	static partial void RegisterHome();
+	static partial void RegisterCards();
+	static partial void RegisterShop();
+	static partial void RegisterModes();
+	static partial void RegisterEvents();
+	static partial void RegisterSocial();
+	static partial void RegisterServices();
+
 	/// <summary>Sends every host that the code names (YTSServerHelper's URLs) to the stand-in at hostAndPort.</summary>
 	public static void MapHosts(string hostAndPort)
 	{
@@ -55,6 +65,15 @@ public static class BootScene
 		Application.RegisterScene("skillMix", () => UnityEngine.Object.Instantiate(Resources.Load("_SkillMix/View_SkillMix_HUD")));
 		Application.RegisterScene("itemList", () => UnityEngine.Object.Instantiate(Resources.Load("_ItemList/View_ItemListMenu")));
 		Application.RegisterScene("Mission", () => { UnityEngine.Object.Instantiate(Resources.Load("_Mission/View_Mission_HUD")); UnityEngine.Object.Instantiate(Resources.Load("_Common/View_BottomFooter")); });
+
+		RegisterLaunch();
+		RegisterHome();
+		RegisterCards();
+		RegisterShop();
+		RegisterModes();
+		RegisterEvents();
+		RegisterSocial();
+		RegisterServices();
 
 		var camera = new GameObject("UICamera");
 		camera.AddComponent<Camera>();
@@ -114,10 +133,10 @@ public static class BootScene
 		Resources.RegisterPrefabArray(typeof(Screen_SecretaryAdvice), "DiagramMesh", 2, (o, i) => ((MeshFilter)o).mesh.vertices =
 			new Vector3[Enum.GetValues(typeof(PELDETRO.SecretaryAdvice.AnalysisParams)).Length + 1]);
 		Resources.RegisterPrefabArray(typeof(Screen_SecretaryAdvice), "EffectAnchor", Enum.GetValues(typeof(PELDETRO.SecretaryAdvice.AnalysisParams)).Length);
-		// and its message window: three lines of twenty characters a page
-		Resources.RegisterPrefabInit(typeof(Screen_SecretaryAdvice), c =>
+		// every secretary text of the prefabs (the advice's, the dialogs', the tutorial's ...): three lines of twenty characters a page
+		Resources.RegisterPrefabInit(typeof(UILabelChangeSpeedExtension), c =>
 		{
-			var message = c.transform.Find("PGM_Message").GetComponent<UILabelChangeSpeedExtension>();
+			var message = (UILabelChangeSpeedExtension)c;
 			message.MaxLineCount = 3;
 			message.MaxLineTextLength = 20;
 		});
