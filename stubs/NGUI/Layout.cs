@@ -157,6 +157,19 @@ public class UIDragPanelContents : MonoBehaviour
 	{
 		if (draggablePanel == null) draggablePanel = NGUITools.FindOwnInParents<UIDraggablePanel>(gameObject);
 	}
+
+	/// <summary>A touch on the contents goes down or up: the panel is pressed.</summary>
+	void OnPress(bool pressed)
+	{
+		if (draggablePanel == null) draggablePanel = NGUITools.FindOwnInParents<UIDraggablePanel>(gameObject);
+		if (enabled && draggablePanel != null) draggablePanel.Press(pressed);
+	}
+
+	/// <summary>The touch moved: the panel is dragged.</summary>
+	void OnDrag(Vector2 delta)
+	{
+		if (enabled && draggablePanel != null) draggablePanel.Drag(delta);
+	}
 }
 
 /// <summary>Springs the draggable panel above so that the child nearest the clip centre sits at the centre.</summary>

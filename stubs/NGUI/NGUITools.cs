@@ -8,16 +8,12 @@ public static class NGUITools
 {
 	static GameObject sSoundObject;
 
-	/// <summary>The first component of type T on the object or one of its parents.</summary>
+	/// <summary>The first component of type T on the object or one of its parents; where none has one, what the object
+	/// itself answers (a placeholder of a prefab answers with one added).</summary>
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
 		if (go == null) return null;
-		for (var t = go.transform; t != null; t = t.parent)
-		{
-			var comp = t.GetComponent<T>();
-			if (comp != null) return comp;
-		}
-		return null;
+		return FindOwnInParents<T>(go) ?? go.GetComponent<T>();
 	}
 
 	/// <summary>The first component of type T the object or a parent already has (never adds one).</summary>

@@ -138,10 +138,11 @@ namespace UnityEngine
 
 	public enum KeyCode { None = 0, Escape = 27, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
 
-	/// <summary>No keyboard, no touches; the gyroscope is off and reads rest.</summary>
+	/// <summary>No keyboard, no touches: a key is down only for the frame after the host's EngineLoop.PressKey; the gyroscope is off and reads rest.</summary>
 	public static class Input
 	{
-		public static bool GetKey(KeyCode key) => false;
+		internal static readonly HashSet<KeyCode> s_Pressed = new HashSet<KeyCode>();
+		public static bool GetKey(KeyCode key) => s_Pressed.Contains(key);
 		public static bool multiTouchEnabled { get; set; }
 		public static Gyroscope gyro { get; } = new Gyroscope();
 	}

@@ -51,6 +51,7 @@ namespace UnityEngine
 				Lifecycle.Broadcast("LateUpdate");
 				Coroutines.RunEndOfFrame();
 				Scene.EndOfFrame();
+				Input.s_Pressed.Clear();
 			}
 			finally { s_InFrame = false; s_Frame++; }
 		}
@@ -108,6 +109,32 @@ namespace UnityEngine
 
 		/// <summary>Sends OnApplicationPause(paused) to the active scripts, as a device does when the app goes to the background.</summary>
 		public static void SendApplicationPause(bool paused) => Lifecycle.Broadcast("OnApplicationPause", paused);
+
+		/// <summary>The active GameObjects in screen order (as DumpScreen prints them: each root, then its children depth first).</summary>
+		public static List<GameObject> ScreenObjects()
+		{
+			var list = new List<GameObject>();
+			foreach (var r in Scene.Roots()) Collect(r, list);
+			return list;
+		}
+		static void Collect(GameObject g, List<GameObject> list)
+		{
+			if (!g.activeInHierarchy) return;
+			list.Add(g);
+			foreach (var ch in g.transform.m_Children.ToArray()) Collect(ch.m_GameObject, list);
+		}
+
+		/// <summary>The texts that an active object and its active children show (labels' texts), as DumpScreen prints them.</summary>
+		public static IEnumerable<string> ShownTexts(GameObject g)
+		{
+			var list = new List<GameObject>();
+			Collect(g, list);
+			return list.SelectMany(o => o.m_Components.Where(c => !c.m_Destroyed && !(c is Behaviour b && !b.enabled)).OfType<IScreenText>())
+				.Select(c => c.ScreenText).Where(s => !string.IsNullOrEmpty(s));
+		}
+
+		/// <summary>Holds a key of the device (the back key is KeyCode.Escape) down for the next frame, as a press and release.</summary>
+		public static void PressKey(KeyCode key) => Input.s_Pressed.Add(key);
 	}
 
 	/// <summary>The GameObjects that are in the scene (not prefab assets), in creation order.</summary>

@@ -52,6 +52,11 @@ namespace Game.Tests
 
 		public string Screen => EngineLoop.DumpScreen();
 
+		/// <summary>The program's input (UserInput): a tap, typing, a drag on what the screen shows; each asserts that it reached its object.</summary>
+		public void Tap(string spec, string method) => Assert.True(UserInput.Tap(spec, method), "tap " + spec + " " + method);
+		public void Type(string spec, string text) => Assert.True(UserInput.Type(spec, text), "type into " + spec);
+		public void Drag(string spec, float dx, float dy) => Assert.True(UserInput.Drag(spec, dx, dy), "drag " + spec);
+
 		/// <summary>A copy of the server's shipped seed in a temporary folder, for a test that changes it.</summary>
 		public static string CopySeed()
 		{
