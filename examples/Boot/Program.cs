@@ -43,7 +43,7 @@ public static class Program
 				break;
 			case "type":
 				if (words.Count < 2) goto default;
-				string text = string.Join(" ", words.GetRange(2, words.Count - 2));
+				string text = string.Join(" ", words.GetRange(2, words.Count - 2)).Replace("\\b", "\b");	// \b deletes a character
 				result = UserInput.Type(words[1], text) ? "typed into " + words[1] : "no input field at " + words[1];
 				break;
 			case "drag":
