@@ -11,8 +11,7 @@ namespace GameServer
 {
 	public static partial class Api
 	{
-		const int MixCostYp = 100, LimitUpLevels = 5;
-		const int SkillFrameItemId = 23, ActionDrinkId = 10, GameDrinkId = 11;
+		const int SkillFrameItemId = 23;
 
 		static Card BaseCard(Call c, string key = "card_index") => c.W.Card(c.Int(key)) ?? throw new ApiRefused("no card " + c.Str(key), StandInServer.FAILED);
 
@@ -240,56 +239,119 @@ namespace GameServer
 			c.Add(ServerClassCode.RocUpgradeCardByCoach, Roc.One(RocCard(c.W, card)), item.Index, item.Count, c.W.Player.Yp);
 		}
 
-		/// <summary>A card of the same player raises the max level by 5. RocLimitUpgradeByCard: [code, [base], TargetCardIndex, Yp, NowNumCard].</summary>
+		/// <summary>The client's CardRarity of a card id (PlayerCard.Rarity): the rarity 0-4; an ultra star (10) by its season_ver
+		/// (2 anim 8, 3 sign 7, 5 and 6 event 6, 7 growth 9, else 5); a legend (15) 10, or 11 (s-legend) for season_ver 9.</summary>
+		static int CardRarity(World w, ulong id)
+		{
+			var row = w.PlayerTemplate(id);
+			int rarity = row == null ? 0 : World.I(row, 10), ver = row == null ? 0 : World.I(row, 6);
+			if (rarity == 10) return ver == 2 ? 8 : ver == 3 ? 7 : ver == 5 || ver == 6 ? 6 : ver == 7 ? 9 : 5;
+			if (rarity == 15) return ver == 9 ? 11 : 10;
+			return Math.Clamp(rarity, 0, 4);
+		}
+
+		/// <summary>Tm_compose_card_calc's max_point_standard_players_* and max_count_manager_players_* of each CardRarity, as
+		/// CardMixHelper lists them (n, r, g, s, ss, us, us, us3, us2, us, le, le2).</summary>
+		static readonly int[] s_maxUpPrice = { 38, 39, 40, 41, 42, 43, 43, 46, 45, 43, 44, 47 }, s_maxUpItemCount = { 53, 54, 55, 56, 57, 58, 58, 61, 60, 58, 59, 62 };
+
+		/// <summary>One limit break: the max level +1, up to the card's Tm_players lv_max_evolution.</summary>
+		static void LimitUp(Call c, Card card)
+		{
+			var row = c.W.PlayerTemplate(card.Id);
+			int evoMax = row == null ? card.MaxLevel : World.I(row, 27);
+			if (card.MaxLevel >= evoMax) c.Fail("limit broken to the end");
+			card.MaxLevel++;
+		}
+
+		/// <summary>A card of the same person and rarity breaks the limit, for max_point_standard_players_* x
+		/// max_point_players_coefficient% YP (CardMixHelper.GetPriceMaxUpCard).
+		/// RocLimitUpgradeByCard: [code, [base], TargetCardIndex, Yp, NowNumCard].</summary>
 		static void limit_upgrade_by_card(Call c)
 		{
 			var card = BaseCard(c);
 			var target = BaseCard(c, "target_card_index");
-			if (target.Index == card.Index || target.Id != card.Id) c.Fail("not the same player");
-			PayYp(c, MixCostYp);
+			var a = c.W.PlayerTemplate(card.Id);
+			var b = c.W.PlayerTemplate(target.Id);
+			if (target.Index == card.Index || a == null || b == null || World.I(a, 2) != World.I(b, 2) || World.I(a, 10) != World.I(b, 10)) c.Fail("not the same player");
+			int yp = (int)(Compose(c.W, s_maxUpPrice[CardRarity(c.W, card.Id)]) * (Compose(c.W, 51) / 100.0f));
+			if (c.W.Player.Yp < yp) c.Fail("not enough YP");
+			LimitUp(c, card);
 			c.W.RemoveCards(new[] { target.Index });
-			card.MaxLevel += LimitUpLevels;
+			PayYp(c, yp);
 			c.Add(ServerClassCode.RocLimitUpgradeByCard, Roc.One(RocCard(c.W, card)), target.Index, c.W.Player.Yp, c.W.NowNumCard);
 		}
 
-		/// <summary>A supervisor item raises the max level by 5. RocLimitUpgradeBySv: [code, [base], TargetItemIndex, TargetItemCount, Yp, NowNumItem].</summary>
+		/// <summary>Supervisor items of the card's team (Tm_item_use item_value_0 0, item_value_1 the team, 13 for an s-legend) break
+		/// the limit: max_count_manager_players_* of them, for max_point_standard_manager_n (le, le2) x that count x
+		/// max_point_manager_coefficient% YP (CardMixHelper.GetPriceMaxUpSuperVisor).
+		/// RocLimitUpgradeBySv: [code, [base], TargetItemIndex, TargetItemCount, Yp, NowNumItem].</summary>
 		static void limit_upgrade_by_sv(Call c)
 		{
 			var card = BaseCard(c);
 			var item = c.W.ItemByIndex(c.Int("target_item_index")) ?? throw new ApiRefused("no item", StandInServer.FAILED);
-			PayYp(c, MixCostYp);
-			c.W.UseItem(item.Id, 1);
-			card.MaxLevel += LimitUpLevels;
+			int rarity = CardRarity(c.W, card.Id), count = Compose(c.W, s_maxUpItemCount[rarity]);
+			int team = rarity == 11 ? 13 : World.I(c.W.PlayerTemplate(card.Id), 8);
+			if (ItemValue(c.W, item.Id, 4) != 0 || ItemValue(c.W, item.Id, 5) != team) c.Fail("not a supervisor of the card's team");
+			int yp = (int)(Compose(c.W, rarity == 10 ? 49 : rarity == 11 ? 50 : 48) * count * (Compose(c.W, 52) / 100.0f));
+			if (c.W.Player.Yp < yp) c.Fail("not enough YP");
+			LimitUp(c, card);
+			c.W.UseItem(item.Id, count);
+			PayYp(c, yp);
 			c.Add(ServerClassCode.RocLimitUpgradeBySv, Roc.One(RocCard(c.W, card)), item.Index, item.Count, c.W.Player.Yp, c.W.Items.Count(i => i.Count > 0));
 		}
 
-		/// <summary>A special item: every ability +5 and the max level +5.
+		/// <summary>Special items of the card's team (item_value_0 1) evolve it into its Tm_players evolution_players_template_id:
+		/// evolution_count_manager_players_* of them, for evolution_point_standard_players_* x that count x
+		/// evolution_point_players_coefficient% YP (CardMixHelper.GetPriceSpecialSuperVisor). The evolved card keeps its level;
+		/// its abilities and max level are the new template's (a level adds 1 to each ability).
 		/// RocSpecialUpgrade: [code, [base], TargetItemIndex, TargetItemCount, Yp, NowNumItem, RemovedCardIndex].</summary>
 		static void special_upgrade(Call c)
 		{
 			var card = BaseCard(c);
 			var item = c.W.ItemByIndex(c.Int("target_item_index")) ?? throw new ApiRefused("no item", StandInServer.FAILED);
-			PayYp(c, MixCostYp);
-			c.W.UseItem(item.Id, 1);
-			for (int i = 0; i < card.Values.Length; i++) card.Values[i] += 5;
-			card.MaxLevel += LimitUpLevels;
+			var row = c.W.PlayerTemplate(card.Id);
+			var evolved = row == null ? null : c.W.PlayerTemplate(World.U(row, 12));
+			if (evolved == null) c.Fail("no evolution");
+			int r = RarityIndex(Rarity(c.W, card.Id)), count = Compose(c.W, 70 + r);
+			if (ItemValue(c.W, item.Id, 4) != 1 || ItemValue(c.W, item.Id, 5) != World.I(row, 8)) c.Fail("not a special item of the card's team");
+			int yp = (int)(Compose(c.W, 63 + r) * count * (Compose(c.W, 69) / 100.0f));
+			if (c.W.Player.Yp < yp) c.Fail("not enough YP");
+			c.W.UseItem(item.Id, count);
+			PayYp(c, yp);
+			card.Id = World.U(evolved, 0);
+			card.MaxLevel = Math.Max(card.Level, World.I(evolved, 26));
+			for (int i = 0; i < card.Values.Length; i++) card.Values[i] = World.I(evolved, 28 + i) + card.Level - 1;
 			c.Add(ServerClassCode.RocSpecialUpgrade, Roc.One(RocCard(c.W, card)), item.Index, item.Count, c.W.Player.Yp, c.W.Items.Count(i => i.Count > 0), 0);
 		}
 		#endregion
 
 		#region J16 skill mix
-		/// <summary>The material's skill goes to the base card (into skill_index). RocInheritSkill: [code, NowNumCard, Yp, TargetCardIndex, [base]].</summary>
+		/// <summary>A column of Tm_compose_skill_calc (the costs of skill mix, as SkillMixHelper reckons them).</summary>
+		static int SkillCalc(World w, int column) { var row = w.Rows("Tm_compose_skill_calc").FirstOrDefault(); return row == null ? 0 : World.I(row, column); }
+
+		/// <summary>Tm_skill's rank (0 d .. 5 ss) and lv_max of a skill.</summary>
+		static int SkillRank(World w, int skillId) { var row = w.Rows("Tm_skill").FirstOrDefault(r => World.I(r, 0) == skillId); return row == null ? 0 : Math.Clamp(World.I(row, 3), 0, 5); }
+		static int SkillLevelMax(World w, int skillId) { var row = w.Rows("Tm_skill").FirstOrDefault(r => World.I(r, 0) == skillId); return row == null ? 1 : World.I(row, 7); }
+
+		/// <summary>The YP of a rank's price plus a level's price x levels, each x its coefficient% (SkillMixHelper.GetPriceSkillGrant
+		/// from column 0, GetPriceSkillUp from column 14: 6 ranks, the rank coefficient, 6 ranks by level, the level coefficient).</summary>
+		static int SkillPrice(World w, int column, int rank, int levels) =>
+			(int)(SkillCalc(w, column + rank) * (SkillCalc(w, column + 6) / 100f)) + (int)(SkillCalc(w, column + 7 + rank) * levels * (SkillCalc(w, column + 13) / 100f));
+
+		/// <summary>The material's skill goes to the base card (into skill_index), for the grant price of its rank and level.
+		/// RocInheritSkill: [code, NowNumCard, Yp, TargetCardIndex, [base]].</summary>
 		static void inherit_skill(Call c)
 		{
 			var card = BaseCard(c);
 			var target = BaseCard(c, "target_card_index");
-			int skillId = c.Int("skill_id");
-			var skill = target.Skills.FirstOrDefault(s => s.Id == skillId) ?? new Skill { Id = skillId };
+			var skill = CardSkill(target, c.Int("skill_id"));
 			int slot = c.Int("skill_index");
 			if (target.Index == card.Index) c.Fail("same card");
-			if (slot > card.SkillReleaseCount) c.Fail("skill slot not released");
-			PayYp(c, MixCostYp);
+			if (slot > card.SkillReleaseCount + 2) c.Fail("skill slot not released");
+			int yp = SkillPrice(c.W, 0, SkillRank(c.W, skill.Id), skill.Level - 1);
+			if (c.W.Player.Yp < yp) c.Fail("not enough YP");
 			c.W.RemoveCards(new[] { target.Index });
+			PayYp(c, yp);
 			card.Skills.RemoveAll(s => s.Index == slot);
 			card.Skills.Add(new Skill { Id = skill.Id, Level = skill.Level, Index = slot });
 			c.Add(ServerClassCode.RocInheritSkill, c.W.NowNumCard, c.W.Player.Yp, target.Index, Roc.One(RocCard(c.W, card)));
@@ -297,64 +359,88 @@ namespace GameServer
 
 		static Skill CardSkill(Card card, int skillId) => card.Skills.FirstOrDefault(s => s.Id == skillId) ?? throw new ApiRefused("no skill " + skillId, StandInServer.FAILED);
 
-		/// <summary>A material card raises a skill a level. RocUpgradeSkill: [code, [base], TargetCardIndex, NowNumCard, Yp].</summary>
+		/// <summary>A material card with the same skill raises it by that skill's level (up to the skill's lv_max), for the skill-up
+		/// price of its rank and the levels. RocUpgradeSkill: [code, [base], TargetCardIndex, NowNumCard, Yp].</summary>
 		static void upgrade_skill(Call c)
 		{
 			var card = BaseCard(c);
 			var target = BaseCard(c, "target_card_index");
 			var skill = CardSkill(card, c.Int("skill_id"));
+			var same = CardSkill(target, skill.Id);
 			if (target.Index == card.Index) c.Fail("same card");
-			PayYp(c, MixCostYp);
+			int levels = Math.Min(same.Level, SkillLevelMax(c.W, skill.Id) - skill.Level);
+			if (levels <= 0) c.Fail("skill level max");
+			int yp = SkillPrice(c.W, 14, SkillRank(c.W, skill.Id), levels - 1);
+			if (c.W.Player.Yp < yp) c.Fail("not enough YP");
 			c.W.RemoveCards(new[] { target.Index });
-			skill.Level++;
+			PayYp(c, yp);
+			skill.Level += levels;
 			c.Add(ServerClassCode.RocUpgradeSkill, Roc.One(RocCard(c.W, card)), target.Index, c.W.NowNumCard, c.W.Player.Yp);
 		}
 
-		/// <summary>Coach items raise a skill a level each. RocUpgradeSkillByCoach: [code, [base], TargetItemIndex, NowNumItem, Yp].</summary>
+		/// <summary>Skill coach items (Tm_item_use item_value_0: the rank they teach) raise a skill of that rank a level each, for
+		/// strength_point_skill_rank_coach_* x strength_point_skill_rank_coach_coefficient% YP each (SkillMixHelper.GetPriceSkillUpByCoach).
+		/// RocUpgradeSkillByCoach: [code, [base], TargetItemIndex, NowNumItem, Yp].</summary>
 		static void upgrade_skill_by_coach(Call c)
 		{
 			var card = BaseCard(c);
 			var item = c.W.ItemByIndex(c.Int("target_item_index")) ?? throw new ApiRefused("no item", StandInServer.FAILED);
 			int count = Math.Max(1, c.Int("item_count", 1));
 			var skill = CardSkill(card, c.Int("skill_id"));
-			PayYp(c, MixCostYp);
+			int rank = Math.Clamp(ItemValue(c.W, item.Id, 4), 0, 5);
+			if (rank != SkillRank(c.W, skill.Id)) c.Fail("a coach of another rank");
+			if (skill.Level + count > SkillLevelMax(c.W, skill.Id)) c.Fail("over the skill's level max");
+			int yp = (int)(SkillCalc(c.W, 28 + rank) * (SkillCalc(c.W, 34) / 100f)) * count;
+			if (c.W.Player.Yp < yp) c.Fail("not enough YP");
 			c.W.UseItem(item.Id, count);
+			PayYp(c, yp);
 			skill.Level += count;
 			c.Add(ServerClassCode.RocUpgradeSkillByCoach, Roc.One(RocCard(c.W, card)), item.Index, item.Count, c.W.Player.Yp);
 		}
 
-		/// <summary>A skill frame item opens a skill slot. RocReleaseSkill: [code, TargetCardIndex, Yp, NowNumItem, ReleaseSkillCount].</summary>
+		/// <summary>Skill frame items open a skill slot of a burst card: Tm_release_skill_frame_calc's release_item_n of them and
+		/// release_point_n YP for the n-th (SkillMixHelper.GetSkillExpandUseItemNum, GetPriceSkillExpand).
+		/// RocReleaseSkill: [code, TargetCardIndex, Yp, NowNumItem, ReleaseSkillCount].</summary>
 		static void exec_release_skill(Call c)
 		{
 			var card = BaseCard(c);
-			var item = c.W.UseItem(SkillFrameItemId, 1);
+			var row = c.W.Rows("Tm_release_skill_frame_calc").FirstOrDefault();
+			int n = card.SkillReleaseCount;
+			if (card.AbExpCount <= 0 || n >= 3 || row == null) c.Fail("no slot to open");
+			int yp = World.I(row, 3 + n);
+			if (c.W.Player.Yp < yp) c.Fail("not enough YP");
+			var item = c.W.UseItem(SkillFrameItemId, World.I(row, n));
+			PayYp(c, yp);
 			card.SkillReleaseCount++;
 			c.Add(ServerClassCode.RocReleaseSkill, card.Index, c.W.Player.Yp, item.Count, card.SkillReleaseCount);
 		}
 		#endregion
 
 		#region J17 items
-		/// <summary>Uses an item: the stamina drink fills the action points, the game drink the game points.
-		/// RocUseItem: [code, ItemIndex, ItemCount(left), UseCount], with RocValueInfo of the point filled.</summary>
+		/// <summary>Uses an item for the effect its Tm_item_use row names [id, item_use_type, category, count_max, item_value_0, ...]:
+		/// action points +item_value_0 % of the maximum (10, and the mission drink 30), game or owner-versus points +item_value_0
+		/// (in hundredths, 11 and 15), the card or warehouse capacity +item_value_0 (12, 13); within count_1day uses a day.
+		/// RocUseItem: [code, ItemIndex, ItemCount(left), UseCount(left today)], with RocValueInfo of the value changed.</summary>
 		static void use_item(Call c)
 		{
 			var w = c.W;
+			var p = w.Player;
 			var item = w.ItemByIndex(c.Int("item_index")) ?? throw new ApiRefused("no item", StandInServer.FAILED);
-			int count = Math.Max(1, c.Int("item_count", 1));
+			var row = w.Rows("Tm_item_use").FirstOrDefault(r => World.I(r, 0) == item.Id);
+			int count = Math.Max(1, c.Int("item_count", 1)), value = row == null ? 0 : World.I(row, 4) * count;
+			int useType = row == null ? 0 : World.I(row, 1), type, old, now;
+			if (!new[] { 10, 30, 11, 15, 12, 13 }.Contains(useType)) c.Fail("item " + item.Id + " has no effect to use");
 			w.UseItem(item.Id, count);
-			if (item.Id == ActionDrinkId)
+			switch (useType)
 			{
-				int old = w.Player.ActionPoint;
-				w.Player.ActionPoint = Math.Max(w.Player.ActionPoint, w.Player.MaxActionPoint);
-				c.Add(ServerClassCode.RocValueInfo, 5, old, w.Player.ActionPoint);
+				case 10: case 30: type = 5; old = p.ActionPoint; now = p.ActionPoint = Math.Min(p.MaxActionPoint, old + p.MaxActionPoint * value / 100); break;
+				case 11: type = 6; old = p.GamePoint; now = p.GamePoint = Math.Min(p.MaxGamePoint, old + value); break;
+				case 15: type = 7; old = p.OwnerVsPoint; now = p.OwnerVsPoint = Math.Min(p.MaxOwnerVsPoint, old + value); break;
+				case 12: type = 8; old = p.MaxNumCard; now = p.MaxNumCard = Math.Min(300, old + value); break;
+				default: type = 9; old = p.MaxNumPutCard; now = p.MaxNumPutCard = old + value; break;	// 13
 			}
-			else if (item.Id == GameDrinkId)
-			{
-				int old = w.Player.GamePoint;
-				w.Player.GamePoint = Math.Max(w.Player.GamePoint, w.Player.MaxGamePoint);
-				c.Add(ServerClassCode.RocValueInfo, 6, old, w.Player.GamePoint);
-			}
-			c.Add(ServerClassCode.RocUseItem, item.Index, item.Count, item.UseCount);
+			c.Add(ServerClassCode.RocValueInfo, type, old, now);
+			c.Add(ServerClassCode.RocUseItem, item.Index, item.Count, item.UsesLeft);
 		}
 
 		/// <summary>Spends cheer points (Tm_cheer_point_use_item_list: [itemId, use_cheer_point]) for that item's effect: the action
@@ -387,12 +473,17 @@ namespace GameServer
 		#endregion
 
 		#region J18 present box
-		/// <summary>RocPresentList: [code, Type, PresentTotalCount, presents].</summary>
+		/// <summary>The present_type (PresentBoxData.Mode) that lists a present, by its template id's band as the client's
+		/// ResultObjectHelper.ToTemplateIDType reckons it: 1 player card (1000000-), 2 secret scout (200000-), 3 item (1-99999).</summary>
+		static int PresentType(ulong templateId) => templateId >= 1000000 ? 1 : templateId >= 200000 ? 2 : templateId >= 100000 ? -1 : 3;
+
+		/// <summary>The presents of a present_type (0: all). RocPresentList: [code, Type, PresentTotalCount, presents].</summary>
 		static void get_present_list(Call c)
 		{
-			var list = c.W.Presents.OrderByDescending(p => p.Index).ToList();
+			int type = c.Int("present_type");
+			var list = c.W.Presents.Where(p => type == 0 || PresentType(p.TemplateId) == type).OrderByDescending(p => p.Index).ToList();
 			int offset = c.Int("offset"), count = c.Int("count", list.Count);
-			c.Add(ServerClassCode.RocPresentList, c.Int("present_type"), list.Count,
+			c.Add(ServerClassCode.RocPresentList, type, list.Count,
 				Roc.List(list.Skip(offset).Take(count <= 0 ? list.Count : count), RocPresentInfo));
 		}
 
@@ -421,7 +512,8 @@ namespace GameServer
 				}
 				else items.Add(w.AddItem((int)p.TemplateId, p.Count));
 				w.Presents.Remove(p);
-				deleted.Add(Roc.Make(ServerClassCode.RocIndexInfo, p.Kind, p.TemplateId, p.Index));
+				// Type 0: received (2 would be a card sold because the box is full)
+				deleted.Add(Roc.Make(ServerClassCode.RocIndexInfo, 0, p.TemplateId, p.Index));
 			}
 			var totals = Roc.List(new[] { 1, 2, 3, 4 }, t => Roc.Make(ServerClassCode.RocPointInfo, t, w.GetPoint(t), w.GetPoint(t)));
 			c.Add(ServerClassCode.RocGainPresentInfo, deleted, RocCards(w, cards), Roc.List(items.Distinct(), RocItem), values, totals);

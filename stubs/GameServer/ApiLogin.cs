@@ -26,8 +26,8 @@ namespace GameServer
 		/// that Skill.CalcuSkillAbility reads (plain rule: the level for each).</summary>
 		public static object[] RocSkill(Skill s) => Roc.Make(ServerClassCode.RocSkill, s.Id, s.Level, Enumerable.Repeat(s.Level, 15).ToArray(), new int[0], s.Index);
 
-		/// <summary>RocItem: [code, ItemId, ItemIndex, ItemCount, UseCount].</summary>
-		public static object[] RocItem(Item i) => Roc.Make(ServerClassCode.RocItem, i.Id, i.Index, i.Count, i.UseCount);
+		/// <summary>RocItem: [code, ItemId, ItemIndex, ItemCount, UseCount (the uses left today)].</summary>
+		public static object[] RocItem(Item i) => Roc.Make(ServerClassCode.RocItem, i.Id, i.Index, i.Count, i.UsesLeft);
 
 		/// <summary>RocTeamColorList per team set: [code, [[code, TeamColorId, InvocationRate], ...]].</summary>
 		public static List<object> TeamColors(World w) => Roc.List(w.TeamColors, set =>

@@ -57,7 +57,15 @@ namespace GameServer
 
 	public sealed class Item
 	{
-		public int Id, Index, Count, UseCount;
+		public int Id, Index, Count;
+		/// <summary>Uses made on the day that starts at UseDay; a new day counts afresh.</summary>
+		public int UseCount;
+		public ulong UseDay;
+		/// <summary>Tm_item_use count_1day of the item (0: no daily limit), from the master.</summary>
+		[System.Text.Json.Serialization.JsonIgnore] public int Count1Day;
+
+		/// <summary>The uses left today, as RocItem.UseCount tells the client (999, the client's USE_COUNT_INFINITY, without a limit).</summary>
+		public int UsesLeft => Count1Day <= 0 ? 999 : Math.Max(0, Count1Day - (UseDay == Api.DayStart(World.Now) ? UseCount : 0));
 	}
 
 	public sealed class Friend
@@ -203,6 +211,7 @@ namespace GameServer
 			ulong now = Now;
 			if (w.LoginBonus.TakenToday != 0) w.LoginBonus.LastGainDay = now;
 			foreach (var c in w.Cards) if (c.Created == 0) c.Created = now - 86400;
+			foreach (var i in w.Items) i.Count1Day = w.Count1Day(i.Id);
 			foreach (var p in w.Presents) { if (p.RegisterDate == 0) p.RegisterDate = now - 3600; if (p.DeleteDate == 0) p.DeleteDate = now + 30 * 86400; }
 			foreach (var m in w.Messages) if (m.RegisterDate == 0) m.RegisterDate = now - 7200;
 			foreach (var f in w.Friends.Concat(w.Others)) { if (f.RegisterDate == 0) f.RegisterDate = now - 86400; if (f.LastLoginDate == 0) f.LastLoginDate = now - 600; }
@@ -259,23 +268,29 @@ namespace GameServer
 		public Item Item(int id) => Items.FirstOrDefault(i => i.Id == id);
 		public Item ItemByIndex(int index) => Items.FirstOrDefault(i => i.Index == index);
 
+		/// <summary>Tm_item_use count_1day: the uses a day an item allows (0: no limit).</summary>
+		public int Count1Day(int id) { var row = Rows("Tm_item_use").FirstOrDefault(r => I(r, 0) == id); return row == null ? 0 : I(row, 7); }
+
 		public Item AddItem(int id, int count)
 		{
 			var item = Item(id);
 			if (item == null)
 			{
-				item = new Item { Id = id, Index = Items.Count == 0 ? 1 : Items.Max(i => i.Index) + 1 };
+				item = new Item { Id = id, Index = Items.Count == 0 ? 1 : Items.Max(i => i.Index) + 1, Count1Day = Count1Day(id) };
 				Items.Add(item);
 			}
 			item.Count += count;
 			return item;
 		}
 
-		/// <summary>Takes count of an item; refused when the player has fewer.</summary>
+		/// <summary>Takes count of an item; refused when the player has fewer, or when its uses of the day are spent.</summary>
 		public Item UseItem(int id, int count)
 		{
 			var item = Item(id);
 			if (item == null || item.Count < count) throw new ApiRefused("not enough of item " + id, StandInServer.FAILED);
+			if (item.Count1Day > 0 && item.UsesLeft < count) throw new ApiRefused("item " + id + " used up today", StandInServer.FAILED);
+			ulong today = Api.DayStart(Now);
+			if (item.UseDay != today) { item.UseDay = today; item.UseCount = 0; }
 			item.Count -= count;
 			item.UseCount += count;
 			return item;

@@ -1,4 +1,5 @@
-// J14-J18: card sell, card mix, skill mix, item list & use, present box.
+// J12-J18: team edit, player list, card sell, card mix, skill mix, item list & use, present box.
+extern alias GS;
 using System;
 using System.Linq;
 using PELDETRO;
@@ -12,11 +13,17 @@ namespace Game.Tests
 		/// <summary>Opens a dock tab's sub-menu (DidTapPlayer, DidTapEtc) and taps its entry that reads label.</summary>
 		static void TapDock(GameHost game, string tab, string label)
 		{
-			Dock.SharedInstance.SendMessage(tab);
-			View_ListItem_DockSubMenu Entry() => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_DockSubMenu)).Cast<View_ListItem_DockSubMenu>()
-				.FirstOrDefault(e => e.GetComponentsInChildren<UILabel>().Any(l => l.text == label));
-			Assert.True(game.RunUntil(() => Entry() != null), "dock entry " + label + "\n" + game.Screen);
-			Entry().SendMessage("DidTap");
+			Assert.True(game.RunUntil(() => UserInput.Tap("Dock(Clone)", tab)), "the dock\n" + game.Screen);	// once my page lets it be tapped
+			Assert.True(game.RunUntil(() => UserInput.Find("ListItemPrefab[" + label + "]") != null), "dock entry " + label + "\n" + game.Screen);
+			game.Tap("ListItemPrefab[" + label + "]", "DidTap");
+		}
+
+		/// <summary>A tap on a view's button, which sends its handler to the view: refused (the test fails) when the button is off.</summary>
+		static void TapButton(Component view, string button, string handler)
+		{
+			var go = view.GetComponentsInChildren<UIButton>(true).FirstOrDefault(b => b.gameObject.name == button)?.gameObject ?? view.gameObject;
+			Assert.True(UICamera.ColliderOn(go), button + " of " + view.name + " is off");
+			view.SendMessage(handler);
 		}
 
 		static T Find<T>() where T : Component => UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
@@ -103,47 +110,169 @@ namespace Game.Tests
 			}
 		}
 
-		[Fact]
-		public void UsingAStaminaDrinkFillsTheActionPoints()
+		#region J13 player list
+		static View_ListItem_Player_Base ListItemOf(int cardIndex) => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_Player_Base))
+			.OfType<View_ListItem_Player_Base>().FirstOrDefault(i => i.Player != null && i.Player.Index == cardIndex);
+
+		/// <summary>Opens the options of the listed card with that index (the list shows 10 cards a page).</summary>
+		static View_ListItem_PlayerOption OpenOptions(GameHost game, int cardIndex)
 		{
-			using (var game = new GameHost())
-			{
-				game.Server.World.Player.ActionPoint = 2;
-				game.LoginToMyPage();
-				TapDock(game, "DidTapEtc", "アイテム");
-				Component Drink() => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_ItemUse)).Cast<Component>()
-					.FirstOrDefault(v => Label(v, "PGM_nameText") == "スタミナドリンク");
-				Assert.True(game.RunUntil(() => Drink() != null), game.Screen);
-				Drink().SendMessage("DidTapUse");
-				Assert.True(game.RunUntil(() => Find<Screen_ItemUse>() != null));
-				Find<Screen_ItemUse>().SendMessage("DidTapUse");
-				Assert.True(game.RunUntil(() => Find<Dialog_ItemUseResult>() != null), game.Screen);
-				Assert.Equal("10", Label(Find<Dialog_ItemUseResult>(), "PGM_EffectAfter"));
-				Assert.Equal(2, game.Server.World.Item(10).Count);
-				Assert.Equal(10, game.Server.World.Player.ActionPoint);
-			}
+			Assert.True(game.RunUntil(() => Find<View_ListItem_PageSkip>() != null && ListItemOf(1 + Find<View_ListItem_PageSkip>().PageIndex * 10) != null), game.Screen);
+			if (ListItemOf(cardIndex) == null) Find<View_ListItem_PageSkip>().SendMessage("DidTapNext");
+			Assert.True(game.RunUntil(() => ListItemOf(cardIndex) != null), game.Screen);
+			game.RunUntil(() => false, 30);
+			ListItemOf(cardIndex).SendMessage("DidTapOption");
+			Assert.True(game.RunUntil(() => Find<View_ListItem_PlayerOption>() != null && Find<View_ListItem_PlayerOption>().IsOpen), game.Screen);
+			game.RunUntil(() => false, 30);
+			return Find<View_ListItem_PlayerOption>();
 		}
 
 		[Fact]
-		public void ReceivingACardPresentAddsTheCardAndTakesThePresentOut()
+		public void ProtectingOrStoringACardChangesThatCardAlone()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				TapDock(game, "DidTapPlayer", "保有カード");
+				var cards = YTSApp.SharedInstance.MyUser.CardList;
+				TapButton(OpenOptions(game, 2), "ProtectButton", "DidTapProtect");
+				Assert.True(game.RunUntil(() => game.Server.World.Card(2).Protected == 1), game.Screen);
+				Assert.True(game.RunUntil(() => cards.List.First(c => c.Index == 2).IsProtected));
+				Assert.Equal(new[] { 1, 2 }, cards.List.Where(c => c.IsProtected).Select(c => c.Index).OrderBy(i => i));	// card 1 was protected before
+
+				TapButton(OpenOptions(game, 12), "StoreButton", "DidTapWarehouse");
+				Assert.True(game.RunUntil(() => game.Server.World.Card(12).Put == 1), game.Screen);
+				Assert.True(game.RunUntil(() => ListItemOf(12) == null && ListItemOf(13) != null), game.Screen);
+				Assert.Equal(new[] { 12 }, cards.ListOfWarehouse.Select(c => c.Index));
+				Assert.Equal(game.Server.World.Cards.Count - 1, cards.List.Length);
+			}
+		}
+		#endregion
+
+		#region J17 item use
+		/// <summary>The item list's entry of an item, by the name it shows.</summary>
+		static View_ListItem_ItemUse ItemEntry(string name) => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_ItemUse)).Cast<View_ListItem_ItemUse>()
+			.FirstOrDefault(v => Label(v, "PGM_nameText") == name);
+
+		[Fact]
+		public void AStaminaDrinkWithUsesLeftFillsTheActionPointsAndCountsTheDaysUsesDown()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				// a mission inning spends 5 of the 10 action points
+				Assert.True(game.RunUntil(() => UserInput.Find("ListItem_MypageIcon_Mission(Clone)") != null), game.Screen);
+				game.Tap("ListItem_MypageIcon_Mission(Clone)", "DidTap");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Start")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 1")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => game.Server.World.Player.ActionPoint == 5 && game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
+
+				TapDock(game, "DidTapEtc", "アイテム");
+				Assert.True(game.RunUntil(() => ItemEntry("スタミナドリンク") != null && Label(ItemEntry("スタミナドリンク"), "PGM_message") != ""), game.Screen);
+				Assert.Equal("本日の使用回数(0/5)", Label(ItemEntry("スタミナドリンク"), "PGM_message"));
+				TapButton(ItemEntry("スタミナドリンク"), "UseButton", "DidTapUse");
+				Assert.True(game.RunUntil(() => Find<Screen_ItemUse>() != null));
+				Assert.Equal("10", Label(Find<Screen_ItemUse>(), "PGM_EffectAfter"));
+				Find<Screen_ItemUse>().SendMessage("DidTapUse");
+				Assert.True(game.RunUntil(() => Find<Dialog_ItemUseResult>() != null), game.Screen);
+				Assert.Equal(2, game.Server.World.Item(10).Count);
+				Assert.Equal(10, game.Server.World.Player.ActionPoint);
+				Find<Dialog_ItemUseResult>().SendMessage("DidTapClose");
+				// back in the list: one use of five made today; with the action points full the drink can't be used now
+				Assert.True(game.RunUntil(() => Find<Dialog_ItemUseResult>() == null && ItemEntry("スタミナドリンク") != null
+					&& Label(ItemEntry("スタミナドリンク"), "PGM_numText") == "2"), game.Screen);
+				Assert.Equal(1, YTSApp.SharedInstance.MyUser.ItemList.List.First(i => i.ID == 10).TodayUseCount);
+				Assert.Equal("現在使用できません", Label(ItemEntry("スタミナドリンク"), "PGM_message"));
+				Assert.False(UICamera.ColliderOn(UseButton(ItemEntry("スタミナドリンク"))));
+			}
+		}
+
+		static GameObject UseButton(Component entry) => entry.GetComponentsInChildren<UIButton>(true).First(b => b.name == "UseButton").gameObject;
+
+		/// <summary>A game whose stamina drink has had five uses (its daily limit) on the day that starts at useDay, with 2 action points.</summary>
+		static GameHost DrinkUsedUp(ulong useDay)
+		{
+			var game = new GameHost();
+			var drink = game.Server.World.Item(10);
+			drink.UseCount = 5;
+			drink.UseDay = useDay;
+			game.Server.World.Player.ActionPoint = 2;
+			game.LoginToMyPage();
+			TapDock(game, "DidTapEtc", "アイテム");
+			Assert.True(game.RunUntil(() => ItemEntry("スタミナドリンク") != null && Label(ItemEntry("スタミナドリンク"), "PGM_message") != ""), game.Screen);
+			return game;
+		}
+
+		[Fact]
+		public void ADrinkUsedUpTodayIsRefusedAndANewDayCountsItsUsesAfresh()
+		{
+			ulong today = GS::GameServer.Api.DayStart(GS::GameServer.World.Now);
+			using (var game = DrinkUsedUp(today))
+			{
+				Assert.Equal("本日の使用上限に達しました(5/5)", Label(ItemEntry("スタミナドリンク"), "PGM_message"));
+				Assert.False(UICamera.ColliderOn(UseButton(ItemEntry("スタミナドリンク"))));
+			}
+			using (var game = DrinkUsedUp(today - 86400))
+			{
+				Assert.Equal("本日の使用回数(0/5)", Label(ItemEntry("スタミナドリンク"), "PGM_message"));
+				TapButton(ItemEntry("スタミナドリンク"), "UseButton", "DidTapUse");
+				Assert.True(game.RunUntil(() => Find<Screen_ItemUse>() != null));
+				Find<Screen_ItemUse>().SendMessage("DidTapUse");
+				Assert.True(game.RunUntil(() => Find<Dialog_ItemUseResult>() != null), game.Screen);
+				Assert.Equal(1, game.Server.World.Item(10).UseCount);
+				Assert.Equal(today, game.Server.World.Item(10).UseDay);
+			}
+		}
+		#endregion
+
+		#region J18 present box
+		static View_ListItem_Present[] Presents() => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_Present)).Cast<View_ListItem_Present>()
+			.Where(v => !v.name.StartsWith("ListItem_PresentReceipt")).ToArray();
+
+		/// <summary>Opens the present box's menu and taps a tab (DidTapWhole, DidTapCard, DidTapScout, DidTapItem); waits for its list.</summary>
+		static void TapTab(GameHost game, string tab, PresentBoxData.Mode mode)
+		{
+			game.Tap("View_PresentBoxMenu", "DidTapOpenClose");
+			game.RunUntil(() => false, 30);
+			game.Tap("View_PresentBoxMenu", tab);
+			Assert.True(game.RunUntil(() => Find<Screen_PresentBox_Base>() != null && Find<Screen_PresentBox_Base>().GetType() != typeof(Screen_PresentBox_Base)
+				&& Presents().Length > 0 && Find<PresentBoxSController>() != null), game.Screen);
+			game.RunUntil(() => false, 30);
+		}
+
+		[Fact]
+		public void EachTabOfThePresentBoxListsItsOwnPresentsAndEachIsReceived()
 		{
 			using (var game = new GameHost())
 			{
 				game.LoginToMyPage();
 				TapDock(game, "DidTapEtc", "プレゼントボックス");
-				int presents = game.Server.World.Presents.Count;
-				// the card present in the box's list (the received one shows again as the receipt, above the list)
-				Component Present() => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_Present)).Cast<Component>()
-					.FirstOrDefault(v => !v.name.StartsWith("ListItem_PresentReceipt") && Label(v, "PGM_TitleText") == "ログインボーナス");
-				Assert.True(game.RunUntil(() => Present() != null), game.Screen);
-				Present().SendMessage("DidTapReceipt");
-				Assert.True(game.RunUntil(() => Present() == null && game.Screen.Contains("ListItem_PresentReceipt")), game.Screen);
-				Assert.Contains("PGM_ListMaxNum: " + (presents - 1), game.Screen);
-				Assert.Equal(presents - 1, game.Server.World.Presents.Count);
+				Assert.True(game.RunUntil(() => Presents().Length == game.Server.World.Presents.Count), game.Screen);
+				string Titles() => string.Join(",", Presents().Select(v => Label(v, "PGM_TitleText")).OrderBy(t => t, StringComparer.Ordinal));
+
+				TapTab(game, "DidTapCard", PresentBoxData.Mode.PlayerCard);
+				Assert.True(game.RunUntil(() => Titles() == "ログインボーナス"), Titles());
+				Presents()[0].SendMessage("DidTapReceipt");
+				Assert.True(game.RunUntil(() => Presents().Length == 0 && game.Screen.Contains("ListItem_PresentReceipt")), game.Screen);
 				int added = game.Server.World.Cards.Max(c => c.Index);
 				Assert.Contains(YTSApp.SharedInstance.MyUser.CardList.List, c => c.Index == added && c.ID == 10010005);
+
+				TapTab(game, "DidTapScout", PresentBoxData.Mode.SecretScout);
+				Assert.Equal("スカウト招待", Titles());
+
+				TapTab(game, "DidTapItem", PresentBoxData.Mode.Item);
+				Assert.Equal("お詫び,イベント報酬", Titles());
+				Presents().First(v => Label(v, "PGM_TitleText") == "イベント報酬").SendMessage("DidTapReceipt");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_YPNum: 6,000")), game.Screen);
+				game.RunUntil(() => false, 30);
+				Assert.Null(Find<Dialog_PresentBoxAutoSell>());		// received as it is, not sold
+				Assert.Equal("お詫び", Titles());
+				Assert.Equal(6000, game.Server.World.Player.Yp);
 			}
 		}
+		#endregion
 
 		[Fact]
 		public void MixTheServerRefusesForLackOfYpEndsInTheErrorDialogAndKeepsTheMaterial()
@@ -184,6 +313,7 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Listed<Screen_SkillMixSelectSub>() != null), game.Screen);
 				TapCard(game, Find<Screen_SkillMixSelectSub>(), 14);
 				Assert.True(game.RunUntil(() => Find<Screen_SkillMixConfirm>() != null), game.Screen);
+				Assert.Equal("1", Label(Find<Screen_SkillMixConfirm>(), "PGM_NeedYP"));
 				Find<Screen_SkillMixConfirm>().SendMessage("DidTapOk");
 				Assert.True(game.RunUntil(() => Find<Dialog_SkillMixCheck>() != null), game.Screen);
 				Find<Dialog_SkillMixCheck>().SendMessage("DidTapOk");
@@ -194,18 +324,14 @@ namespace Game.Tests
 				Assert.Contains(game.Server.World.Card(4).Skills, k => k.Id == 2 && k.Index == 0);
 				Assert.Null(game.Server.World.Card(14));
 				Assert.Contains(YTSApp.SharedInstance.MyUser.CardList.List.First(c => c.Index == 4).SkillList.List, k => k.ID == 2);
+				Assert.Equal(5000 - 1, game.Server.World.Player.Yp);		// charged what the confirmation showed
 			}
 		}
 
 		[Fact]
 		public void SkillUpWithAMaterialCardOfTheSameSkillRaisesItsLevel()
 		{
-			string seed = GameHost.CopySeed();
-			string file = System.IO.Path.Combine(seed, "world.json");
-			var world = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file));
-			world["cards"][14]["skills"] = System.Text.Json.Nodes.JsonNode.Parse("[{\"id\": 1, \"level\": 1, \"index\": 0}]");	// card 15 has card 1's skill
-			System.IO.File.WriteAllText(file, world.ToJsonString());
-			using (var game = new GameHost(seed))
+			using (var game = new GameHost())
 			{
 				game.LoginToMyPage();
 				TapDock(game, "DidTapPlayer", "スキル強化");
@@ -219,6 +345,7 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Listed<Screen_SkillMixSelectSub>() != null), game.Screen);
 				TapCard(game, Find<Screen_SkillMixSelectSub>(), 15);
 				Assert.True(game.RunUntil(() => Find<Screen_SkillMixConfirm>() != null), game.Screen);
+				Assert.Equal("1", Label(Find<Screen_SkillMixConfirm>(), "PGM_NeedYP"));
 				Find<Screen_SkillMixConfirm>().SendMessage("DidTapOk");
 				Assert.True(game.RunUntil(() => Find<Dialog_SkillMixCheck>() != null), game.Screen);
 				Find<Dialog_SkillMixCheck>().SendMessage("DidTapOk");
@@ -229,26 +356,22 @@ namespace Game.Tests
 				Assert.Equal(2, game.Server.World.Card(1).Skills.Single(k => k.Id == 1).Level);
 				Assert.Null(game.Server.World.Card(15));
 				Assert.Equal(2, YTSApp.SharedInstance.MyUser.CardList.List.First(c => c.Index == 1).SkillList.GetSkillById(1).Level);
+				Assert.Equal(5000 - 1, game.Server.World.Player.Yp);
 			}
 		}
 
 		[Fact]
 		public void SkillExpandListsOnlyBurstCardsAndOpensTheirFourthSlotForTheFrameItem()
 		{
-			string seed = GameHost.CopySeed();
-			string file = System.IO.Path.Combine(seed, "world.json");
-			var world = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file));
-			world["cards"][1]["ab_exp_count"] = 1;	// card 2 has had its ability explosion
-			System.IO.File.WriteAllText(file, world.ToJsonString());
-			using (var game = new GameHost(seed))
+			using (var game = new GameHost())
 			{
 				game.LoginToMyPage();
 				TapDock(game, "DidTapPlayer", "スキル枠拡張");
 				int[] Shown() => Find<Screen_SkillMixSelectBase>()?.GetComponentsInChildren<View_ListItem_Player_Base>()
 					.Where(i => i.Player != null).Select(i => i.Player.Index).ToArray() ?? new int[0];
 				Assert.True(game.RunUntil(() => Shown().Length > 0), game.Screen);
-				Assert.Equal(new[] { 2 }, Shown());
-				TapCard(game, Find<Screen_SkillMixSelectBase>(), 2);
+				Assert.Equal(new[] { 20 }, Shown());		// card 20 has had its ability explosion
+				TapCard(game, Find<Screen_SkillMixSelectBase>(), 20);
 				Assert.True(game.RunUntil(() => Find<Screen_SkillExpandConfirm>() != null), game.Screen);
 				Find<Screen_SkillExpandConfirm>().SendMessage("DidTapUse");
 				for (int i = 0; i < 10 && !game.RunUntil(() => Find<Screen_SkillExpandResult>() != null, 100); i++)
@@ -256,8 +379,9 @@ namespace Game.Tests
 						effect.SendMessage("DidTap");
 				Assert.True(Find<Screen_SkillExpandResult>() != null, game.Screen);
 				Assert.Equal("4", Label(Find<Screen_SkillExpandResult>(), "PGM_SkillFrame_After"));
-				Assert.Equal(1, game.Server.World.Card(2).SkillReleaseCount);
+				Assert.Equal(1, game.Server.World.Card(20).SkillReleaseCount);
 				Assert.Equal(0, game.Server.World.Item(23)?.Count ?? 0);
+				Assert.Equal(5000 - 1000, game.Server.World.Player.Yp);		// the first slot's release_point
 			}
 		}
 	}

@@ -148,6 +148,7 @@ namespace PELDETRO.Net
         /// <param name="ro">Protect Setting data.</param>
         public void UpdateFrom(RocProtectCard ro)
         {
+            if (CardIndex != ro.CardIndex) return; // 他のカードの保護は反映しない
             IsProtected = ro.IsProtected;
         }
 
@@ -157,6 +158,7 @@ namespace PELDETRO.Net
         /// <param name="ro">Warehouse control data.</param>
         public void UpdateFrom(RocWarehouseControl ro)
         {
+            if (!ro.ControlCardList.Contains(CardIndex)) return; // 出し入れしたカードだけ
             IsPut = ro.State == 1 ? 1 : 0;
         }
 
