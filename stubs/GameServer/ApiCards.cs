@@ -304,7 +304,8 @@ namespace GameServer
 		/// evolution_count_manager_players_* of them, for evolution_point_standard_players_* x that count x
 		/// evolution_point_players_coefficient% YP (CardMixHelper.GetPriceSpecialSuperVisor). The evolved card keeps its level;
 		/// its abilities and max level are the new template's (a level adds 1 to each ability).
-		/// RocSpecialUpgrade: [code, [base], TargetItemIndex, TargetItemCount, Yp, NowNumItem, RemovedCardIndex].</summary>
+		/// RocSpecialUpgrade: [code, [evolved], TargetItemIndex, TargetItemCount, Yp, NowNumItem, RemovedCardIndex (the base, which the
+		/// evolved card replaces in the client's list; it keeps the index)].</summary>
 		static void special_upgrade(Call c)
 		{
 			var card = BaseCard(c);
@@ -321,7 +322,7 @@ namespace GameServer
 			card.Id = World.U(evolved, 0);
 			card.MaxLevel = Math.Max(card.Level, World.I(evolved, 26));
 			for (int i = 0; i < card.Values.Length; i++) card.Values[i] = World.I(evolved, 28 + i) + card.Level - 1;
-			c.Add(ServerClassCode.RocSpecialUpgrade, Roc.One(RocCard(c.W, card)), item.Index, item.Count, c.W.Player.Yp, c.W.Items.Count(i => i.Count > 0), 0);
+			c.Add(ServerClassCode.RocSpecialUpgrade, Roc.One(RocCard(c.W, card)), item.Index, item.Count, c.W.Player.Yp, c.W.Items.Count(i => i.Count > 0), card.Index);
 		}
 		#endregion
 

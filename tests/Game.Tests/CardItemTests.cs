@@ -57,8 +57,9 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>The text a view's label of that name shows (null when none is drawn).</summary>
 		static string Label(Component view, string name) =>
-			view.GetComponentsInChildren<UILabel>(true).FirstOrDefault(l => l.gameObject.name == name)?.text;
+			view.GetComponentsInChildren<UILabel>(true).FirstOrDefault(l => l.gameObject.name == name && l.isVisible)?.text;
 
 		[Fact]
 		public void SellingACardPaysItsPriceAndTakesItFromTheTeam()
