@@ -122,10 +122,29 @@ namespace GameServer
 					card.Locks[set] = e.GetProperty("lock").GetInt32();
 					changed.Add(card);
 				}
-			var colors = set < c.W.TeamColors.Count ? c.W.TeamColors[set] : new List<int[]>();
+			var colors = TeamColorsOf(c.W, set);
 			c.Add(ServerClassCode.RocOrderedCardList,
 				Roc.List(c.W.Cards.Where(x => x.Positions[set] != 0), x => new object[] { x.Index, x.Positions[set], x.Orders[set], x.Locks[set] }),
 				Roc.List(colors, x => Roc.Make(ServerClassCode.RocTeamColor, x[0], x[1])));
+		}
+
+		/// <summary>The team colours of a team set, [TeamColorId, InvocationRate], by Tm_team_color [id, is_impossible, rank, category]:
+		/// a colour is on when at least rank + 1 members of its category (0 batting: the batting order, 1 battery: the catcher and the
+		/// starting pitchers, 2 pitcher: the pitchers) come from one pro team (Tm_players pb_team_id); its rate is their share in %.</summary>
+		public static List<int[]> TeamColorsOf(World w, int set)
+		{
+			bool Member(Card x, int category) =>
+				category == 0 ? x.Orders[set] >= 1 && x.Orders[set] <= 9 :
+				category == 1 ? x.Positions[set] == 1 || x.Positions[set] >= 14 && x.Positions[set] <= 18 :
+				category == 2 && x.Positions[set] >= 14 && x.Positions[set] <= 25;
+			var colors = new List<int[]>();
+			foreach (var row in w.Rows("Tm_team_color").Where(r => World.I(r, 1) == 0))
+			{
+				var members = w.Cards.Where(x => x.Put == 0 && Member(x, World.I(row, 3))).ToList();
+				int most = members.Count == 0 ? 0 : members.GroupBy(x => World.I(w.PlayerTemplate(x.Id), 8)).Max(g => g.Count());
+				if (most >= World.I(row, 2) + 1) colors.Add(new[] { World.I(row, 0), most * 100 / members.Count });
+			}
+			return colors;
 		}
 
 		/// <summary>The team set used for each game kind: RocOrderSet [code, OrderUser].</summary>

@@ -29,9 +29,9 @@ namespace GameServer
 		/// <summary>RocItem: [code, ItemId, ItemIndex, ItemCount, UseCount (the uses left today)].</summary>
 		public static object[] RocItem(Item i) => Roc.Make(ServerClassCode.RocItem, i.Id, i.Index, i.Count, i.UsesLeft);
 
-		/// <summary>RocTeamColorList per team set: [code, [[code, TeamColorId, InvocationRate], ...]].</summary>
-		public static List<object> TeamColors(World w) => Roc.List(w.TeamColors, set =>
-			Roc.Make(ServerClassCode.RocTeamColorList, Roc.List(set, c => Roc.Make(ServerClassCode.RocTeamColor, c[0], c[1]))));
+		/// <summary>RocTeamColorList per team set (their make-up's colours): [code, [[code, TeamColorId, InvocationRate], ...]].</summary>
+		public static List<object> TeamColors(World w) => Roc.List(Enumerable.Range(0, 3), set =>
+			Roc.Make(ServerClassCode.RocTeamColorList, Roc.List(TeamColorsOf(w, set), c => Roc.Make(ServerClassCode.RocTeamColor, c[0], c[1]))));
 
 		/// <summary>RocFriendInfo (24 fields in the order of its Parse).</summary>
 		public static object[] RocFriendInfo(Friend f) => Roc.Make(ServerClassCode.RocFriendInfo,

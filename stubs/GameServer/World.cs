@@ -180,8 +180,6 @@ namespace GameServer
 		public LoginBonus LoginBonus = new LoginBonus();
 		public List<Quest> Quests = new List<Quest>();
 		public List<MissionProgress> Missions = new List<MissionProgress>();
-		/// <summary>Team colours of each team set: [colorId, rate].</summary>
-		public List<List<int[]>> TeamColors = new List<List<int[]>>();
 		public EventState Events = new EventState();
 		public int EndOfService;
 		/// <summary>Results of ended rankings that my page announces once: [VariousResultType, Ranking, Value00 (term start), Value01 (term end), Value02].</summary>
@@ -247,7 +245,8 @@ namespace GameServer
 				card.Cooperation = I(row, 25);
 				card.MaxLevel = Math.Max(1, I(row, 26));
 				for (int i = 0; i < card.Values.Length; i++) card.Values[i] = I(row, 28 + i);
-				for (int i = 0; i < card.ReactionSpeeds.Length; i++) card.ReactionSpeeds[i] = 50;
+				// reaction speed (catcher, first .. short, outfield): 200 at the main position (13), enough to field it
+				for (int i = 0; i < card.ReactionSpeeds.Length; i++) card.ReactionSpeeds[i] = i == I(row, 13) - 1 ? 200 : 50;
 			}
 			Cards.Add(card);
 			return card;
