@@ -111,6 +111,54 @@ namespace Game.Tests
 			}
 		}
 
+		#region J12 team edit
+		/// <summary>Opens the team edit menu and taps one of its entries.</summary>
+		static void TeamEditMenu(GameHost game, string handler)
+		{
+			game.RunUntil(() => false, 60);		// the menu slides
+			if (UserInput.Find("View_TeamEdit_HUD(Clone)/Menu") == null)
+			{
+				game.Tap("View_TeamEdit_HUD(Clone)", "DidTapMenu");
+				game.RunUntil(() => false, 60);
+			}
+			Assert.True(game.RunUntil(() => UserInput.Tap("Menu", handler)), "menu " + handler + "\n" + game.Screen);
+		}
+
+		[Fact]
+		public void AHawksPlayerJoiningTheBattingOrderBringsTheRedTeamColourAndTheAnalysisSpeaks()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				TapDock(game, "DidTapPlayer", "チーム編成");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_PlayerName: 吉田　一輝")), game.Screen);
+				TeamEditMenu(game, "DidTapAnalysis");
+				Assert.True(game.RunUntil(() => Find<Screen_TeamEditAnalyze>() != null && Label(Find<Screen_TeamEditAnalyze>(), "PGM_Message") != null), game.Screen);
+				TeamEditMenu(game, "DidTapTeamColor");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_ColorNum: 0")), game.Screen);	// nine batters of nine teams
+
+				// 林 (Hawks, on the bench) for the designated hitter: with the catcher 佐藤, two Hawks bat
+				TeamEditMenu(game, "DidTapFielder");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_PlayerName: 吉田　一輝")), game.Screen);
+				game.RunUntil(() => false, 30);
+				game.Tap("FielderItems8", "DidPress");
+				Assert.True(game.RunUntil(() => UserInput.Tap("Dialog_TeamEdit_ChangeConfirm(Clone)", "DidTapChange")), game.Screen);
+				Assert.True(game.RunUntil(() => UserInput.Find("TargetPlayerList/ListItem_Player(Clone)[林]") != null), game.Screen);
+				game.Tap("TargetPlayerList/ListItem_Player(Clone)[林]", "OnClick");
+				Assert.True(game.RunUntil(() => UserInput.Tap("Dialog_TeamEdit_ChangeCheck", "DidTapYes")), game.Screen);
+				game.RunUntil(() => false, 30);
+				TeamEditMenu(game, "DidTapDecide");
+				Assert.True(game.RunUntil(() => UserInput.Find("Dialog_Invoke_TeamColor(Clone)") != null), game.Screen);
+				Assert.Equal(9, game.Server.World.Card(17).Orders[0]);
+				game.Tap("Dialog_Invoke_TeamColor(Clone)", "DidTapClose");
+				TeamEditMenu(game, "DidTapTeamColor");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_ColorNum: 1")), game.Screen);
+				Assert.Contains("PGM_Name: レッド", game.Screen);
+				Assert.Contains("PGM_Percent: 22%", game.Screen);		// 2 of the 9 batters
+			}
+		}
+		#endregion
+
 		#region J13 player list
 		static View_ListItem_Player_Base ListItemOf(int cardIndex) => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_Player_Base))
 			.OfType<View_ListItem_Player_Base>().FirstOrDefault(i => i.Player != null && i.Player.Index == cardIndex);
@@ -274,6 +322,86 @@ namespace Game.Tests
 			}
 		}
 		#endregion
+
+		/// <summary>Taps the mix effects (each tap skips an animation or closes it) until cond holds.</summary>
+		static bool SkipEffects(GameHost game, Func<bool> cond)
+		{
+			for (int i = 0; i < 10 && !game.RunUntil(cond, 100); i++)
+				foreach (var effect in UnityEngine.Object.FindObjectsOfType(typeof(MCView)).Cast<Component>().Where(v => v.name.StartsWith("Screen_MixEffectResult")))
+					effect.SendMessage("DidTap");
+			return cond();
+		}
+
+		[Fact]
+		public void ALimitBreakByACardOrBySupervisorsRaisesTheMaxLevelForThePriceItsScreenShows()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				// by a card of the same player (card 12 for card 2)
+				TapDock(game, "DidTapPlayer", "限界突破");
+				Assert.True(game.RunUntil(() => Listed<Screen_CardMixSelectBase_Limit>() != null), game.Screen);
+				if (!Screen_CardMixSelectBase_Limit.IsSwitchPlayer)		// the switch to the cards that a card can break
+					Find<Screen_CardMixSelectBase_Limit>().SubSwitch.SendMessage("OnClick");
+				TapCard(game, Find<Screen_CardMixSelectBase_Limit>(), 2);
+				Assert.True(game.RunUntil(() => Listed<Screen_CardMixSelectSubLimit>() != null), game.Screen);
+				TapCard(game, Find<Screen_CardMixSelectSubLimit>().CardList, 12);
+				Assert.True(game.RunUntil(() => Find<Screen_CardMixConfirmCards>() != null), game.Screen);
+				Assert.Equal("10", Label(Find<Screen_CardMixConfirmCards>(), "PGM_Data1"));
+				Find<Screen_CardMixConfirmCards>().SendMessage("DidTapMix");
+				Assert.True(SkipEffects(game, () => Find<Screen_CardMixResult>() != null), game.Screen);
+				Assert.Equal("31", Label(Find<Screen_CardMixResult>(), "PGM_Level_B"));
+				Assert.Equal(5000 - 10, game.Server.World.Player.Yp);
+				Assert.Null(game.Server.World.Card(12));
+
+				// by ten supervisors of the card's team
+				TapDock(game, "DidTapPlayer", "限界突破");
+				Assert.True(game.RunUntil(() => Find<Screen_CardMixSelectBase_Limit>() != null), game.Screen);
+				game.RunUntil(() => false, 30);
+				Find<Screen_CardMixSelectBase_Limit>().SubSwitch.SendMessage("OnClick");		// to the cards that supervisors can break
+				TapCard(game, Find<Screen_CardMixSelectBase_Limit>(), 2);
+				Assert.True(game.RunUntil(() => Find<Screen_CardMixSelectSubLimit>() != null), game.Screen);
+				game.RunUntil(() => false, 30);
+				if (!Find<Screen_CardMixSelectSubLimit>().ItemList.gameObject.activeInHierarchy)
+					Find<Screen_CardMixSelectSubLimit>().TypeSwitch.SendMessage("OnClick");
+				Assert.True(game.RunUntil(() => Find<ListItem_CardMixManagerUse>() != null), game.Screen);
+				TapButton(Find<ListItem_CardMixManagerUse>(), "UseButton", "DidTap");
+				Assert.True(game.RunUntil(() => Find<Screen_CardMixConfirmItems>() != null), game.Screen);
+				Assert.Equal("100", Label(Find<Screen_CardMixConfirmItems>(), "PGM_RequireYP"));
+				Find<Screen_CardMixConfirmItems>().SendMessage("DidTapMix");
+				Assert.True(SkipEffects(game, () => Find<Screen_CardMixResult>() != null), game.Screen);
+				Assert.Equal("32", Label(Find<Screen_CardMixResult>(), "PGM_Level_B"));
+				Assert.Equal(5000 - 10 - 100, game.Server.World.Player.Yp);
+				Assert.Equal(0, game.Server.World.Item(40).Count);
+			}
+		}
+
+		[Fact]
+		public void SpecialSupervisorsEvolveACardAtItsLastLevelForThePriceItsScreenShows()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				TapDock(game, "DidTapEtc", "アイテム");
+				Assert.True(game.RunUntil(() => UserInput.Tap("View_ItemListMenu(Clone)", "DidTapOpenClose")), game.Screen);
+				game.RunUntil(() => false, 30);
+				game.Tap("View_ItemListMenu(Clone)", "DidTapSupervisor");
+				Assert.True(game.RunUntil(() => UserInput.Find("ListItem_Item[タイガース特別監督]") != null), game.Screen);
+				game.Tap("ListItem_Item[タイガース特別監督]", "DidTapSuper");
+				Assert.True(game.RunUntil(() => Listed<Screen_CardMixSelectBase_Special>() != null), game.Screen);
+				TapCard(game, Find<Screen_CardMixSelectBase_Special>(), 30);
+				Assert.True(game.RunUntil(() => Find<ListItem_CardMixManagerUse>() != null), game.Screen);
+				TapButton(Find<ListItem_CardMixManagerUse>(), "UseButton", "DidTap");
+				Assert.True(game.RunUntil(() => Find<Screen_CardMixConfirmItems>() != null), game.Screen);
+				Assert.Equal("100", Label(Find<Screen_CardMixConfirmItems>(), "PGM_RequireYP"));
+				Find<Screen_CardMixConfirmItems>().SendMessage("DidTapMix");
+				Assert.True(SkipEffects(game, () => Find<Screen_CardMixResultSpecial>() != null), game.Screen);
+				Assert.Equal("レギュラー", Label(Find<Screen_CardMixResultSpecial>(), "PGM_Rarity_After"));
+				Assert.Equal(10010026UL, game.Server.World.Card(30).Id);
+				Assert.Equal(5000 - 100, game.Server.World.Player.Yp);
+				Assert.Contains(YTSApp.SharedInstance.MyUser.CardList.List, c => c.Index == 30 && c.ID == 10010026);
+			}
+		}
 
 		[Fact]
 		public void MixTheServerRefusesForLackOfYpEndsInTheErrorDialogAndKeepsTheMaterial()
