@@ -174,7 +174,12 @@ namespace GameServer
 		/// <summary>A campaign serial: nothing is given for unknown serials (an empty list).</summary>
 		static void recieve_campaign_present(Call c) => c.Add(ServerClassCode.RocCampaignPresent, Roc.Empty);
 
-		static void push_notification_update_device_token(Call c) { }
+		/// <summary>Keeps the device's push token on the player (the pushes go to it); no Roc.</summary>
+		static void push_notification_update_device_token(Call c)
+		{
+			if (c.Str("device_token").Length == 0) c.Fail("no device token");
+			c.W.Player.DeviceToken = c.Str("device_token");
+		}
 
 		static void push_notification_control(Call c)
 		{

@@ -31,6 +31,8 @@ namespace GameServer
 		public int PurchasedYc;
 		public ulong SecretaryDescriptionReadFlg;
 		public string AccountId = "", Password = "";
+		/// <summary>The push notification token of the player's device (push_notification_update_device_token).</summary>
+		public string DeviceToken = "";
 		/// <summary>1 once a mail address and password are registered (scm_change_account); a provisional account before.</summary>
 		public int Registered;
 		public int[] OrderUser = { 1, 2, 3 };

@@ -168,20 +168,25 @@ namespace UnityEngine
 		public static uint usedHeapSize => (uint)Math.Min(GC.GetTotalMemory(false), uint.MaxValue);
 	}
 
-	/// <summary>A Java object on Android; there is no Java here, so a call only goes into <see cref="Calls"/>
-	/// (what a device plug-in was asked to do, e.g. the notifications scheduled) and answers the default value.</summary>
+	/// <summary>A Java object on Android; there is no Java here, so a call goes into <see cref="Calls"/> (what a device
+	/// plug-in was asked to do, e.g. the notifications scheduled) and answers what the device stand-in (AndroidDevice) gives
+	/// for the plug-ins that the game reaches, else the default value.</summary>
 	public class AndroidJavaObject
 	{
 		/// <summary>Every Call/CallStatic made, in order: (Java class, method, arguments). Reset by EngineLoop.Reset.</summary>
 		public static readonly List<(string ClassName, string Method, object[] Args)> Calls = new List<(string, string, object[])>();
 		readonly string m_ClassName;
 		public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
-		T Record<T>(string methodName, object[] args) { lock (Calls) Calls.Add((m_ClassName, methodName, args)); return default(T); }
+		T Record<T>(string methodName, object[] args)
+		{
+			lock (Calls) Calls.Add((m_ClassName, methodName, args));
+			return AndroidDevice.Call(m_ClassName, methodName, args) is T answer ? answer : default(T);
+		}
 		public void Call(string methodName, params object[] args) => Record<object>(methodName, args);
 		public T Call<T>(string methodName, params object[] args) => Record<T>(methodName, args);
 		public void CallStatic(string methodName, params object[] args) => Record<object>(methodName, args);
 		public T CallStatic<T>(string methodName, params object[] args) => Record<T>(methodName, args);
-		public T GetStatic<T>(string fieldName) => default(T);
+		public T GetStatic<T>(string fieldName) => AndroidDevice.GetStatic(m_ClassName, fieldName) is T value ? value : default(T);
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

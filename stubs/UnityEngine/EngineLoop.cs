@@ -73,7 +73,7 @@ namespace UnityEngine
 			return cond();
 		}
 
-		/// <summary>Destroys every object and clears the scene, coroutines, invokes, loaded resources, the clock and the Java call record.</summary>
+		/// <summary>Destroys every object and clears the scene, coroutines, invokes, loaded resources, the clock, the Java call record and the device's clock setting.</summary>
 		public static void Reset()
 		{
 			foreach (var g in Scene.Roots().ToArray()) Scene.DestroyNow(g);
@@ -87,6 +87,7 @@ namespace UnityEngine
 			Time.SetFrame(0);
 			QuitRequested = false;
 			lock (AndroidJavaObject.Calls) AndroidJavaObject.Calls.Clear();
+			DeviceClock.Reset();
 		}
 
 		/// <summary>The renderer stand-in: the active GameObject tree, indented, each object with what its components show.</summary>

@@ -250,28 +250,132 @@ namespace Game.Tests
 		#endregion
 
 		#region J52-J53 notifications
+		/// <summary>The dock's 設定, then the config's push notification settings, once their switches are up.</summary>
+		static void OpenPushSettings(GameHost game)
+		{
+			TapDock(game, "DidTapEtc", "設定");
+			Assert.True(game.RunUntil(() => game.Screen.Contains("TeamNameLabel: パワ")), game.Screen);	// the config is up
+			game.Tap("Screen_Config", "DidTapPushNotification");
+			Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Title: スケジュール変更")), game.Screen);
+		}
+
+		/// <summary>Opens a dock tab's sub-menu and taps its entry that reads label.</summary>
+		static void TapDock(GameHost game, string tab, string label)
+		{
+			Assert.True(game.RunUntil(() => UserInput.Tap("Dock(Clone)", tab)), "the dock takes taps");
+			Assert.True(game.RunUntil(() => UserInput.Find("ListItemPrefab[" + label + "]") != null), game.Screen);
+			game.Tap("ListItemPrefab[" + label + "]", "DidTap");
+		}
+
+		/// <summary>The calls that the device's Java plug-ins got, of one method.</summary>
+		static object[][] JavaCalls(string method)
+		{
+			lock (AndroidJavaObject.Calls) return AndroidJavaObject.Calls.Where(c => c.Method == method).Select(c => c.Args).ToArray();
+		}
+
 		[Fact]
-		public void TurningAPushNotificationOffInTheConfigIsSentAndKept()
+		public void TheDevicesPushTokenIsSentAtLoginAndKeptByTheServer()
 		{
 			using (var game = new GameHost())
 			{
-				game.Server.World.Player.PushNotificationBits = 0;	// all on
 				game.LoginToMyPage();
-				YTSScreenNavigator.SharedInstance.GoToSceneConfig();
-				Assert.True(game.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Screen_Config)) != null && YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Config));
-				((Component)UnityEngine.Object.FindObjectOfType(typeof(Screen_Config))).SendMessage("DidTapPushNotification");
-				Assert.True(game.RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(PELDETRO.Config.Notification.View_ListItem_PushNotice)).Length > 0));
-				var items = UnityEngine.Object.FindObjectsOfType(typeof(PELDETRO.Config.Notification.View_ListItem_PushNotice)).Cast<PELDETRO.Config.Notification.View_ListItem_PushNotice>().ToArray();
-				var gamePoint = items.Single(i => i.Type == PELDETRO.Config.Notification.NotificationSettingType.GamePoint);
-				gamePoint.DidTapSwitchDelegate(gamePoint);
-				((Component)UnityEngine.Object.FindObjectOfType(typeof(PELDETRO.Config.Notification.View_Config_PushNotification))).SendMessage("DidTapDecide");
-				Assert.True(game.RunUntil(() => game.Server.World.Player.PushNotificationBits == 2), "the server keeps the game point's bit");
-				Assert.True(game.RunUntil(() => YTSApp.SharedInstance.MyUser.Info.Static.PushNotificationReceptionBitFlg == 2));
+				Assert.True(game.RunUntil(() => game.Server.World.Player.DeviceToken.Length > 0), "the token kept");
+				string token = game.Server.World.Player.DeviceToken;
+				// the GCM id that the device got, also registered with the push service for this player and this device's Noah ID
+				var pnote = JavaCalls("RegistDevicePnote").Single();
+				Assert.Equal(token, pnote[0]);
+				Assert.Equal(game.Server.World.Player.PlayerId.ToString(), pnote[1]);
+				Assert.Equal(NoahUnity.Noah.Instance.GetNoahID(), pnote[4]);
+
+				// the next start on the same device sends the same token again
+				game.Server.World.Player.DeviceToken = "";
+				game.Restart();
+				Assert.True(game.RunUntil(() => AtTitle));
+				game.Tap("Screen_Title", "DidTapStart");
+				Assert.True(game.RunUntil(() => Find("Dialog_ProvisionalPlay(Clone)") != null), game.Screen);
+				game.Tap("Dialog_ProvisionalPlay(Clone)", "DidTapPlay");
+				Assert.True(game.RunUntil(() => game.Server.World.Player.DeviceToken == token), "the same token");
 			}
 		}
 
 		[Fact]
-		public void GoingToTheBackgroundSchedulesTheRemindersThatAreOnAndComingBackCancelsThem()
+		public void APushSettingSwitchedOffAndOnAgainIsSentAndKeptEachAsSwitched()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				int shipped = game.Server.World.Player.PushNotificationBits;
+				Assert.Equal(0, shipped & 1);	// the seed has the stamina's reminder on
+				OpenPushSettings(game);
+				Assert.False(UserInput.Tap("Button_Decide", "OnClick"), "nothing to decide before a switch moved");
+
+				game.Tap("Switch#1", "OnClick");		// the first item's, スタミナ回復: off
+				game.Tap("Button_Decide", "OnClick");
+				Assert.True(game.RunUntil(() => game.Server.World.Player.PushNotificationBits == (shipped | 1)), "the stamina's bit set: off");
+				Assert.True(game.RunUntil(() => YTSApp.SharedInstance.MyUser.Info.Static.PushNotificationReceptionBitFlg == (shipped | 1)));
+				Assert.False(UserInput.Tap("Button_Decide", "OnClick"), "decided");
+
+				game.Tap("Switch#1", "OnClick");		// on again
+				game.Tap("Button_Decide", "OnClick");
+				Assert.True(game.RunUntil(() => game.Server.World.Player.PushNotificationBits == shipped), "the stamina's bit clear: on");
+			}
+		}
+
+		[Fact]
+		public void LeavingThePushSettingsWithASwitchNotDecidedAsksFirst()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				int shipped = game.Server.World.Player.PushNotificationBits;
+				OpenPushSettings(game);
+				game.Tap("Switch#2", "OnClick");		// 試合ポイント回復
+				// the dock asks whether to drop the change; No stays
+				game.Tap("Dock(Clone)", "DidTapMyPage");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("変更した設定が保存されていません。")), game.Screen);
+				game.Tap("Dialog_SystemYesNo(Clone)", "DidTapNo");
+				Assert.True(game.RunUntil(() => Find("Dialog_SystemYesNo(Clone)") == null));
+				Assert.Equal(YTSScene.Config, YTSScreenNavigator.SharedInstance.NowScene);
+				// Yes leaves without sending it
+				game.Tap("Dock(Clone)", "DidTapMyPage");
+				Assert.True(game.RunUntil(() => Find("Dialog_SystemYesNo(Clone)") != null), game.Screen);
+				game.Tap("Dialog_SystemYesNo(Clone)", "DidTapYes");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage), "my page");
+				Assert.Equal(shipped, game.Server.World.Player.PushNotificationBits);
+			}
+		}
+
+		[Fact]
+		public void GoingToTheBackgroundAfterSpendingStaminaSchedulesItsReminderAndComingBackClearsIt()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				Assert.True(game.RunUntil(() => UserInput.Tap("ListItem_MypageIcon_Mission(Clone)", "DidTap")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Start")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// start the game
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 1")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// play an inning: 5 of the 10 stamina
+				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
+
+				AndroidJavaObject.Calls.Clear();
+				UserInput.Pause(true);
+				var reminder = JavaCalls("ScheduleNotification").Single();
+				Assert.Equal(4096 + (int)PELDETRO.Notification.LocalNotificationType.RecoveryActionPoint, reminder[0]);
+				Assert.Equal("スタミナが全回復しました", reminder[1]);
+				// full again 5 × 3 minutes after the server's time, and a minute more
+				long due = (long)YTSNetManager.SharedInstance.ServerTime + 5 * 180 + 60;
+				Assert.InRange((long)reminder[3], due - 5, due + 5);
+
+				AndroidJavaObject.Calls.Clear();
+				UserInput.Pause(false);
+				Assert.Single(JavaCalls("ClearNotification"));
+				Assert.Empty(JavaCalls("ScheduleNotification"));
+			}
+		}
+
+		[Fact]
+		public void OnlyTheRemindersSwitchedOnAndNotFullAreScheduled()
 		{
 			using (var game = new GameHost())
 			{
@@ -281,14 +385,11 @@ namespace Game.Tests
 				p.GamePoint = 1;
 				game.LoginToMyPage();
 				AndroidJavaObject.Calls.Clear();
-				EngineLoop.SendApplicationPause(true);
-				var scheduled = AndroidJavaObject.Calls.Where(c => c.Method == "ScheduleNotification").Select(c => (int)c.Args[0] - 4096).ToList();
+				UserInput.Pause(true);
+				var scheduled = JavaCalls("ScheduleNotification").Select(a => (int)a[0] - 4096).ToList();
 				Assert.Contains((int)PELDETRO.Notification.LocalNotificationType.RecoveryActionPoint, scheduled);
-				Assert.DoesNotContain((int)PELDETRO.Notification.LocalNotificationType.RecoveryGamePoint, scheduled);
+				Assert.DoesNotContain((int)PELDETRO.Notification.LocalNotificationType.RecoveryGamePoint, scheduled);	// off
 				Assert.DoesNotContain((int)PELDETRO.Notification.LocalNotificationType.RecoveryOwnerVsPoint, scheduled);	// full
-				AndroidJavaObject.Calls.Clear();
-				EngineLoop.SendApplicationPause(false);
-				Assert.Contains(AndroidJavaObject.Calls, c => c.Method == "ClearNotification");
 			}
 		}
 		#endregion

@@ -145,7 +145,7 @@ namespace PELDETRO.Config.Notification
         void DidTapSwitch(View_ListItem_PushNotice item)
         {
             int mask = item.Type.ToMaskVal();
-            int val  =  (item.IsOn ? NOTIFICATION_OFF : NOTIFICATION_ON) * mask;
+            int val  =  (item.IsOn ? NOTIFICATION_ON : NOTIFICATION_OFF) * mask;
             int clearMask = this.settingEdited & mask;
 
             this.settingEdited = (this.settingEdited & ( ~clearMask )) | val;
