@@ -1,14 +1,14 @@
 // examples/Boot: starts the game client on the engine stand-in against the game-server stand-in.
 // Usage: dotnet run --project examples/Boot -- [port]   (the game-server stand-in listens on 127.0.0.1:port, default 5080)
 // Then on standard input: `tap <object> <method>`, `type <object> <text>`, `drag <object> <dx> <dy>`, `pause`, `resume`,
-// `back`, `screen`, `frames <n>`, `quit`. An <object> is a name or path, with `[text]` or `#n` to pick one of several.
+// `back`, `clock <hours>` (the device's clock set forward), `screen`, `frames <n>`, `quit`. An <object> is a name or path, with `[text]` or `#n` to pick one of several.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class Program
 {
-	const string Help = "commands: tap <object> <method> | type <object> <text> | drag <object> <dx> <dy> | pause | resume | back | screen | frames <n> | quit\n"
+	const string Help = "commands: tap <object> <method> | type <object> <text> | drag <object> <dx> <dy> | pause | resume | back | clock <hours> | screen | frames <n> | quit\n"
 		+ "  <object>: a name or path, with [text] for the one that shows that text, or #n for the n-th";
 
 	public static int Main(string[] args)
@@ -61,6 +61,11 @@ public static class Program
 			case "back":
 				UserInput.Back();
 				result = "pressed back";
+				break;
+			case "clock":
+				if (words.Count < 2) goto default;
+				DeviceClock.MoveAhead(int.Parse(words[1]));	// e.g. "clock 7" while in the background: seven hours pass
+				result = "the device's clock now shows " + DateTime.Now.ToString("yyyy-MM-dd HH:mm");
 				break;
 			default:
 				Console.WriteLine(Help);

@@ -10,14 +10,15 @@ namespace UnityEngine
 	{
 		static readonly string s_MachineZone = Environment.GetEnvironmentVariable("TZ");
 
-		/// <summary>Sets the device's local clock forward by whole hours (back for a negative number); the resulting
-		/// time zone must lie between UTC-12 and UTC+14.</summary>
-		public static void MoveAhead(int hours)
+		/// <summary>Sets the device's local clock forward by whole hours (back for a negative number).</summary>
+		public static void MoveAhead(int hours) => SetUtcOffset((int)Math.Round(TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalHours) + hours);
+
+		/// <summary>Sets the device's local clock to UTC plus hours (from -12 to +14).</summary>
+		public static void SetUtcOffset(int hours)
 		{
-			int offset = (int)Math.Round(TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalHours) + hours;
-			if (offset < -12 || offset > 14) throw new ArgumentOutOfRangeException(nameof(hours), "the device's clock goes from UTC-12 to UTC+14");
+			if (hours < -12 || hours > 14) throw new ArgumentOutOfRangeException(nameof(hours), "the device's clock goes from UTC-12 to UTC+14");
 			// the tz database's Etc/GMT zones count west of Greenwich as positive: Etc/GMT-7 is UTC+7
-			SetZone(offset == 0 ? "Etc/UTC" : "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset));
+			SetZone(hours == 0 ? "Etc/UTC" : "Etc/GMT" + (hours > 0 ? "-" : "+") + Math.Abs(hours));
 		}
 
 		/// <summary>The machine's own clock again (EngineLoop.Reset).</summary>

@@ -414,6 +414,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheDocksHelpOpensTheHelpPage()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				TapDock(game, "DidTapEtc", "ヘルプ");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("webview http://app.game.example/web/help")), game.Screen);
+			}
+		}
+
+		[Fact]
 		public void MyPagesBannerShowsItsImageAndATapOpensItsPage()
 		{
 			using (var game = new GameHost())
@@ -444,6 +455,64 @@ namespace Game.Tests
 				Dock.SharedInstance.DidTapMyPage();
 				game.RunUntil(() => false, 200);
 				Assert.Null(Find("Dialog_Maintenance(Clone)"));
+			}
+		}
+
+		[Fact]
+		public void AfterSixHoursInTheBackgroundTheNextScreenChangeSaysSoAndBootsToTheTitle()
+		{
+			using (var game = new GameHost())
+			{
+				DeviceClock.SetUtcOffset(-12);
+				// before the login a long pause is nothing
+				Assert.True(game.RunUntil(() => AtTitle));
+				UserInput.Pause(true);
+				DeviceClock.SetUtcOffset(-5);
+				UserInput.Pause(false);
+				game.LoginToMyPage();
+				// after it, a pause shorter than six hours is nothing
+				UserInput.Pause(true);
+				DeviceClock.SetUtcOffset(0);
+				UserInput.Pause(false);
+				TapDock(game, "DidTapEtc", "設定");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Config), game.Screen);
+				// a longer one: the next screen change tells and the app boots again
+				UserInput.Pause(true);
+				DeviceClock.SetUtcOffset(7);
+				UserInput.Pause(false);
+				game.Tap("Dock(Clone)", "DidTapMyPage");
+				CloseErrorDialog(game, "長時間操作がなかったため、タイトルに戻ります。");
+				Assert.True(game.RunUntil(() => AtTitle), "the title after the reboot");
+			}
+		}
+
+		/// <summary>The device's back key, pressed after a frame with it up (two presses in a row are two).</summary>
+		static void PressBack(GameHost game)
+		{
+			game.RunUntil(() => false, 1);
+			UserInput.Back();
+		}
+
+		[Fact]
+		public void TheBackKeyAsksBeforeTheAppQuitsAndAgainClosesTheQuestion()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				Assert.True(game.RunUntil(() => !MCUIManager.SharedInstance.LockInput), "my page takes input");
+				PressBack(game);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Message: アプリを終了しますか？")), game.Screen);
+				PressBack(game);
+				Assert.True(game.RunUntil(() => Find("Dialog_SystemYesNo(Clone)") == null), "a second press closes it");
+				PressBack(game);
+				Assert.True(game.RunUntil(() => Find("Dialog_SystemYesNo(Clone)") != null));
+				game.Tap("Dialog_SystemYesNo(Clone)", "DidTapNo");
+				Assert.True(game.RunUntil(() => Find("Dialog_SystemYesNo(Clone)") == null));
+				Assert.False(EngineLoop.QuitRequested);
+				PressBack(game);
+				Assert.True(game.RunUntil(() => Find("Dialog_SystemYesNo(Clone)") != null));
+				game.Tap("Dialog_SystemYesNo(Clone)", "DidTapYes");
+				Assert.True(game.RunUntil(() => EngineLoop.QuitRequested), "the app quits");
 			}
 		}
 
