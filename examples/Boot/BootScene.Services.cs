@@ -7,10 +7,8 @@ public static partial class BootScene
 {
 	static partial void RegisterServices()
 	{
-		// the push notification settings and the card protection settings: each list item is a view with an on/off switch
+		// the push notification settings and the card protection settings: each list item's view has an on/off switch
 		// (its InitDisp takes the UISwitch among its children and shows nothing without one)
-		Resources.RegisterPrefabFieldScript(typeof(View_Config_PushNotification), "ListItem", typeof(View_ListItem_PushNotice));
-		Resources.RegisterPrefabFieldScript(typeof(View_Config_ProtectCard), "ListItem", typeof(View_ListItem_ProtectCard));
 		Resources.RegisterPrefabInit(typeof(View_ListItem_PushNotice), HasASwitch);
 		Resources.RegisterPrefabInit(typeof(View_ListItem_ProtectCard), HasASwitch);
 		// the push notification settings' decide button (Buttons["Button_Decide"]) sends DidTapDecide to the view
