@@ -64,7 +64,8 @@ public static class Program
 				break;
 			case "clock":
 				if (words.Count < 2) goto default;
-				DeviceClock.MoveAhead(int.Parse(words[1]));	// e.g. "clock 7" while in the background: seven hours pass
+				try { DeviceClock.MoveAhead(int.Parse(words[1])); }	// e.g. "clock 7" while in the background: seven hours pass
+				catch (ArgumentOutOfRangeException e) { Console.WriteLine(e.Message); }
 				result = "the device's clock now shows " + DateTime.Now.ToString("yyyy-MM-dd HH:mm");
 				break;
 			default:
