@@ -288,13 +288,16 @@ namespace Game.Tests
 				Assert.Equal(NoahUnity.Noah.Instance.GetNoahID(), pnote[4]);
 
 				// the next start on the same device sends the same token again
-				game.Server.World.Player.DeviceToken = "";
+				int sent = 0;
+				game.Server.Log = line => { if (line.Contains("/api/push_notification_update_device_token")) sent++; };
 				game.Restart();
 				Assert.True(game.RunUntil(() => AtTitle));
 				game.Tap("Screen_Title", "DidTapStart");
 				Assert.True(game.RunUntil(() => Find("Dialog_ProvisionalPlay(Clone)") != null), game.Screen);
 				game.Tap("Dialog_ProvisionalPlay(Clone)", "DidTapPlay");
-				Assert.True(game.RunUntil(() => game.Server.World.Player.DeviceToken == token), "the same token");
+				Assert.True(game.RunUntil(() => sent == 1), "sent again");
+				Assert.Equal(token, game.Server.World.Player.DeviceToken);
+				Assert.Equal(token, JavaCalls("RegistDevicePnote").Single()[0]);
 			}
 		}
 
