@@ -50,7 +50,7 @@ public static partial class BootScene
 		Application.RegisterScene("PlayerList", () => UnityEngine.Object.Instantiate(Resources.Load("_PlayerList/View_PlayerList_HUD")));
 		Application.RegisterScene("userPage", () => { UnityEngine.Object.Instantiate(Resources.Load("_UserPage/View_UserPage_HUD")); UnityEngine.Object.Instantiate(Resources.Load("_UserPage/View_UserPageMenu")); });
 		Application.RegisterScene("FriendList", () => { UnityEngine.Object.Instantiate(Resources.Load("_FriendList/View_FriendList_HUD")); UnityEngine.Object.Instantiate(Resources.Load("_FriendList/View_FriendListMenu")); });
-		Application.RegisterScene("secretaryWish", () => { UnityEngine.Object.Instantiate(Resources.Load("_SecretaryWish/View_SecretaryWish_HUD")); UnityEngine.Object.Instantiate(Resources.Load("_SecretaryWish/View_SecretaryWish_Menu")); });
+		Application.RegisterScene("secretaryWish", () => UnityEngine.Object.Instantiate(Resources.Load("_SecretaryWish/View_SecretaryWish_HUD")));	// the HUD holds its menu
 		// a friend list item's button layouts: two buttons, three buttons
 		Resources.RegisterPrefabValue("_FriendList/ListItem_FriendList", "Button2Positions", new[] { new Vector3(-90, 0, 0), new Vector3(90, 0, 0) });
 		Resources.RegisterPrefabValue("_FriendList/ListItem_FriendList", "Button3Positions", new[] { new Vector3(-180, 0, 0), new Vector3(0, 0, 0), new Vector3(180, 0, 0) });

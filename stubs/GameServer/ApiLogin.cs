@@ -72,8 +72,8 @@ namespace GameServer
 			bool bonus = lb.Items.Count > 0 && lb.LastGainDay < DayStart(World.Now);
 			return Roc.Make(ServerClassCode.RocPlayerAsync,
 				p.PlayerId, 0, 0, 0, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, 0,
-				w.Friends.Count(f => f.State == FriendOk), w.Friends.Count(f => f.State == FriendAppliedToMe), 0, bonus ? 1 : 0, 0,
-				w.Rows("Tm_quiz_control").Any() ? 1 : 0, 0, p.SecretaryDescriptionReadFlg, w.Results.Count > 0 ? 1 : 0, 0);
+				w.Friends.Count, w.Friends.Count(f => f.State == FriendAppliedToMe), 0, bonus ? 1 : 0, 0,	// FriendNum: the friend list's entries (friends and applications), as RocPlayerAsync counts them
+				w.Rows("Tm_quiz_control").Any() ? 1 : 0, QuestNotification(w), p.SecretaryDescriptionReadFlg, w.Results.Count > 0 ? 1 : 0, 0);
 		}
 
 		/// <summary>The start of the (JST) day of a time, as the client's daily resets count.</summary>
@@ -161,14 +161,30 @@ namespace GameServer
 		}
 		static void get_item_list(Call c) => AddItemList(c);
 
-		/// <summary>RocFriendInfoList: [code, TargetPlayerId, FriendCount, friends]; offset/count page the list.</summary>
+		/// <summary>RocFriendInfoList: [code, TargetPlayerId, FriendCount, friends] of the player or of another one (target_player_id:
+		/// its friends, the player among them); offset/count page the list.</summary>
 		static void get_friend_list(Call c)
 		{
-			var list = c.W.Friends.ToList();
+			var w = c.W;
+			c.TargetPlayerId = c.Int("target_player_id", w.Player.PlayerId);
+			var other = c.TargetPlayerId != w.Player.PlayerId ? w.Someone(c.TargetPlayerId) ?? throw new ApiRefused("no player " + c.TargetPlayerId, StandInServer.FAILED) : null;
+			var list = other == null ? w.Friends.ToList()
+				: other.FriendIds.Select(id => id == w.Player.PlayerId ? Me(w, other) : w.Someone(id)).Where(f => f != null).ToList();
 			int offset = c.Int("offset"), count = c.Int("count", list.Count);
 			var page = list.Skip(offset).Take(count <= 0 ? list.Count : count);
-			c.TargetPlayerId = c.Int("target_player_id", c.W.Player.PlayerId);
 			c.Add(ServerClassCode.RocFriendInfoList, c.TargetPlayerId, list.Count, Roc.List(page, RocFriendInfo));
+		}
+
+		/// <summary>The player as it shows in another player's friend list.</summary>
+		static Friend Me(World w, Friend of)
+		{
+			var p = w.Player;
+			return new Friend
+			{
+				PlayerId = p.PlayerId, State = FriendOk, OwnerName = p.OwnerName, TeamName = p.TeamName, LeaderCardId = w.Leader?.Id ?? 0, Level = p.Level,
+				FunTeamId = p.FunTeamId, PennantClass = p.PennantClass, PennantRanking = p.PennantRanking, NowTeamCost = p.NowTeamCost, TeamPower = TeamPower(w),
+				OwnerClass = p.OwnerClass, RegisterDate = of.RegisterDate, LastLoginDate = World.Now,
+			};
 		}
 
 		/// <summary>A campaign serial: nothing is given for unknown serials (an empty list).</summary>

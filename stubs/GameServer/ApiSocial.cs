@@ -13,35 +13,60 @@ namespace GameServer
 		const int FriendApplied = 1, FriendAppliedToMe = 2, FriendOk = 3;
 
 		#region J37 user page
-		/// <summary>RocTeam (28 values) of the player or of another one (target_player_id).</summary>
+		/// <summary>RocTeam (28 values) of the player, of another one (target_player_id) or of an NPC team (player_type 1,
+		/// UserType.NPC: the raid's rival, as the raid plays it).</summary>
 		static void get_team(Call c)
 		{
 			var w = c.W;
 			var p = w.Player;
 			int target = c.Int("target_player_id", p.PlayerId);
 			c.TargetPlayerId = target;
+			if (c.Int("player_type") == PlayerTypeNpc)
+			{
+				var npc = NpcSide(w, target);
+				c.Add(ServerClassCode.RocTeam, npc.Name, npc.Name, (ulong)target, NpcCost(w, npc), NpcCost(w, npc), RaidRivalLevel, 1, 1, 0, 0, 0, 0, 0, 0,
+					0, 1, "", World.Now, 0, npc.Power, npc.Leader, RaidRivalLevel, 0, 0, 1, 1, 0);
+				return;
+			}
 			if (target == 0 || target == p.PlayerId)
 			{
 				var leader = w.Leader;
 				c.Add(ServerClassCode.RocTeam, p.TeamName, p.OwnerName, (ulong)p.PlayerId, p.NowTeamCost, p.MaxTeamCost, p.Level, p.PennantLeagueLevel,
-					p.PennantLeagueNum, p.PennantRanking, p.PennantWins, w.Friends.Count(f => f.State == FriendOk), p.FriendMax, p.FunTeamId, p.HomeGroundId,
+					p.PennantLeagueNum, p.PennantRanking, p.PennantWins, w.Friends.Count, p.FriendMax, p.FunTeamId, p.HomeGroundId,
 					w.Events.Album.Count * 100 / Math.Max(1, w.Rows("Tm_players").Count()), p.PennantClass, p.TeamComment, World.Now, 0, TeamPower(w),
 					leader?.Id ?? 0UL, leader?.Level ?? 1, leader?.AbExpCount ?? 0, 0, p.OwnerClass, p.OwnerClass, 0);
 				return;
 			}
 			var f = w.Someone(target) ?? throw new ApiRefused("no player " + target, StandInServer.FAILED);
-			c.Add(ServerClassCode.RocTeam, f.TeamName, f.OwnerName, (ulong)f.PlayerId, f.NowTeamCost, 100, f.Level, f.PennantLeagueLevel, 1, f.PennantRanking, 0,
-				0, 30, f.FunTeamId, 0, 0, f.PennantClass, f.Comment, f.LastLoginDate, w.Friends.Contains(f) ? f.State : 0, f.TeamPower, f.LeaderCardId, 1,
-				f.AbExpCount, 0, f.OwnerClass, f.OwnerClass, 0);
+			c.Add(ServerClassCode.RocTeam, f.TeamName, f.OwnerName, (ulong)f.PlayerId, f.NowTeamCost, f.MaxTeamCost, f.Level, f.PennantLeagueLevel, 1, f.PennantRanking,
+				f.PennantWins, f.FriendIds.Count, f.FriendMax, f.FunTeamId, 0, f.AlbumRate, f.PennantClass, f.Comment, f.LastLoginDate, w.Friends.Contains(f) ? f.State : 0,
+				f.TeamPower, f.LeaderCardId, 1, f.AbExpCount, 0, f.OwnerClass, f.OwnerClass, 0);
 		}
 
+		/// <summary>UserType.NPC; the level of the raid's rival (RocRaidInfo.RivalLevel).</summary>
+		const int PlayerTypeNpc = 1, RaidRivalLevel = 10;
+
+		/// <summary>An NPC team (Tm_npc_team_name) as the raid plays it: the template players, the player's power.</summary>
+		static Side NpcSide(World w, int id) => OtherSide(w, id, true, Math.Max(1, TeamPower(w)));
+
+		/// <summary>The team cost of an NPC team: the Tm_players cost (column 23) of its batters and pitcher.</summary>
+		static int NpcCost(World w, Side npc) => npc.Batters.Append(npc.Pitcher).Sum(id => w.PlayerTemplate(id) is var r && r != null ? World.I(r, 23) : 0);
+
 		/// <summary>RocStartingMembers: [code, [RocCard], OrderUser, OrderPower, OrderCost]: the ordered cards of team set 0
-		/// (another player: its leader card only, as the world keeps no cards of others).</summary>
+		/// (another player: its leader card only, as the world keeps no cards of others; an NPC team: its nine batters and its pitcher).</summary>
 		static void get_starting_members(Call c)
 		{
 			var w = c.W;
 			int target = c.Int("target_player_id", w.Player.PlayerId);
 			c.TargetPlayerId = target;
+			if (c.Int("player_type") == PlayerTypeNpc)
+			{
+				var npc = NpcSide(w, target);
+				var members = npc.Batters.Select((id, i) => NpcCard(i + 1, id, i + 1, i + 1)).Append(NpcCard(npc.Batters.Length + 1, npc.Pitcher, 14, 0)).ToList();
+				int cost = NpcCost(w, npc);
+				c.Add(ServerClassCode.RocStartingMembers, Roc.List(members, x => RocCard(w, x)), new[] { 7, 0, 0 }, new[] { npc.Power, npc.Power, npc.Power }, new[] { cost, cost, cost });
+				return;
+			}
 			var cards = target == 0 || target == w.Player.PlayerId ? w.Cards.Where(x => x.Positions[0] > 0).ToList() : new List<Card>();
 			var leaderOfOther = target != w.Player.PlayerId && target != 0 ? w.Someone(target) : null;
 			var rocs = RocCards(w, cards);
@@ -53,6 +78,12 @@ namespace GameServer
 			}
 			c.Add(ServerClassCode.RocStartingMembers, rocs, w.Player.OrderUser, new[] { TeamPower(w), TeamPower(w), TeamPower(w) }, new[] { w.Player.NowTeamCost, w.Player.NowTeamCost, w.Player.NowTeamCost });
 		}
+
+		/// <summary>A card of an NPC team: the template at a position and batting order of every team set.</summary>
+		static Card NpcCard(int index, ulong id, int position, int order) => new Card
+		{
+			Index = index, Id = id, Created = World.Now, Level = RaidRivalLevel, Positions = new[] { position, position, position }, Orders = new[] { order, order, order },
+		};
 
 		/// <summary>RocAlbum: [code, PlayersTemplateIds]: the players the player has had (and now has).</summary>
 		static void get_album(Call c)
@@ -72,7 +103,17 @@ namespace GameServer
 			c.Add(ServerClassCode.RocPennantCollection, w.Events.Collection.Select(l => (object)(self ? l : new int[l.Length])).ToList());
 		}
 
-		static void get_pennant_players_collection(Call c) => c.Add(ServerClassCode.RocPennantPlayersCollection, Roc.Empty);
+		/// <summary>RocPennantPlayersCollection: [code, [AwardPlayers: SeasonNum, CardId, Value00..04]]: the player's cards that won the award
+		/// (and title) asked in the league asked (EventState.AwardPlayers); another player: none, as its collection counts none.</summary>
+		static void get_pennant_players_collection(Call c)
+		{
+			var w = c.W;
+			c.TargetPlayerId = c.Int("target_player_id", w.Player.PlayerId);
+			int league = c.Int("league"), award = c.Int("award"), title = c.Int("title", -1);
+			var rows = c.TargetPlayerId == w.Player.PlayerId
+				? w.Events.AwardPlayers.Where(a => a[0] == league && a[1] == award && (a[2] == title || title < 0)).ToList() : new List<int[]>();
+			c.Add(ServerClassCode.RocPennantPlayersCollection, Roc.List(rows, a => new object[] { a[3], (ulong)a[4], a[5], a[6], a[7], a[8], a[9] }));
+		}
 
 		/// <summary>RocPennantSeasonHistory: [code, [finished seasons]] and RocPennantScoreHistory: [code, [normal, premiere]: GamesPlayed,
 		/// Wins, Losses, WinningPercentage, then 11 team totals the world does not keep]. Another player: no seasons, no games.</summary>
@@ -96,39 +137,59 @@ namespace GameServer
 			c.Add(ServerClassCode.RocPennantScoreHistory, leagues);
 		}
 
-		/// <summary>Another player's card (RocFriendInfo).</summary>
+		/// <summary>Another player's card (RocFriendInfo); none for an id that no player has (the search tells "not found").</summary>
 		static void get_other_player_info(Call c)
 		{
-			var f = c.W.Someone(c.Int("target_player_id")) ?? throw new ApiRefused("no player", StandInServer.FAILED);
-			c.TargetPlayerId = f.PlayerId;
-			c.Add(RocFriendInfo(f));
+			c.TargetPlayerId = c.Int("target_player_id");
+			var f = c.W.Someone(c.TargetPlayerId);
+			if (f != null) c.Add(RocFriendInfo(f));
 		}
 		#endregion
 
 		#region J38 message board
 		/// <summary>RocMessageBoardList: [code, TargetPlayerId, MessageCount, [RocMessageBoardInfo: code, SendPlayerId, SendPlayerName,
-		/// MessageIndex, Message, RegisterDate, LeaderCardId, AbExpCount]].</summary>
+		/// MessageIndex, Message, RegisterDate, LeaderCardId, AbExpCount]]; filter 1 (MessageFilterType.IgnoreFixedPhrase) leaves out the fixed phrases.</summary>
 		static void get_message_board_list(Call c)
 		{
 			var w = c.W;
 			int target = c.Int("target_player_id", w.Player.PlayerId);
 			c.TargetPlayerId = target;
-			var list = w.Messages.Where(m => m.BoardPlayerId == target).OrderByDescending(m => m.Index).ToList();
+			bool noFixed = c.Int("filter") == 1;
+			var list = w.Messages.Where(m => m.BoardPlayerId == target && !(noFixed && m.MessageType == FixedPhrase)).OrderByDescending(m => m.Index).ToList();
 			int offset = c.Int("offset"), count = c.Int("count", list.Count);
 			c.Add(ServerClassCode.RocMessageBoardList, target, list.Count, Roc.List(list.Skip(offset).Take(count <= 0 ? list.Count : count),
 				m => Roc.Make(ServerClassCode.RocMessageBoardInfo, m.SendPlayerId, m.SendPlayerName, m.Index, m.Message, m.RegisterDate, m.LeaderCardId, 0)));
 		}
 
-		static BoardMessage Write(World w, int target, string message)
+		/// <summary>message_type of a fixed phrase (Dialog_SendMsg_Input: 0 a fixed phrase, 1 a typed text).</summary>
+		const int FixedPhrase = 0;
+
+		static BoardMessage Write(Call c, int target)
 		{
+			var w = c.W;
+			string message = c.Str("message");
 			if (string.IsNullOrEmpty(message)) throw new ApiRefused("empty message", StandInServer.FAILED);
 			var m = new BoardMessage
 			{
 				BoardPlayerId = target, SendPlayerId = w.Player.PlayerId, SendPlayerName = w.Player.OwnerName, Message = message, RegisterDate = World.Now,
 				LeaderCardId = w.Leader?.Id ?? 0, Index = w.Messages.Where(x => x.BoardPlayerId == target).Select(x => x.Index).DefaultIfEmpty(0).Max() + 1,
+				MessageType = c.Int("message_type", 1),
 			};
 			w.Messages.Add(m);
 			return m;
+		}
+
+		/// <summary>The cheer point of writing on another player's board: one a day per board, up to the day's max.</summary>
+		static int Cheer(World w, int target)
+		{
+			var p = w.Player;
+			ulong today = DayStart(World.Now);
+			if (w.Events.CheerDays.Count > 0 && w.Events.CheerDays.Values.Max() < today) p.CheerPointCount1day = 0;	// a new day
+			if (target == p.PlayerId || p.CheerPointCount1day >= p.CheerPointMax || (w.Events.CheerDays.TryGetValue(target, out var day) && day >= today)) return 0;
+			w.Events.CheerDays[target] = today;
+			p.CheerPoint++;
+			p.CheerPointCount1day++;
+			return 1;
 		}
 
 		/// <summary>Writing on another player's board gives a cheer point once a day per board (up to the day's max).
@@ -137,10 +198,8 @@ namespace GameServer
 		{
 			var w = c.W;
 			int target = c.Int("target_player_id", w.Player.PlayerId);
-			Write(w, target, c.Str("message"));
-			int old = w.Player.CheerPoint, gain = target != w.Player.PlayerId && w.Player.CheerPointCount1day < w.Player.CheerPointMax ? 1 : 0;
-			w.Player.CheerPoint += gain;
-			w.Player.CheerPointCount1day += gain;
+			Write(c, target);
+			int old = w.Player.CheerPoint, gain = Cheer(w, target);
 			c.TargetPlayerId = target;
 			c.Add(ServerClassCode.RocWriteMessageBoardComment, old, w.Player.CheerPoint, gain, w.Player.CheerPointMax, w.Player.CheerPointCount1day);
 		}
@@ -153,10 +212,8 @@ namespace GameServer
 			int old = w.Player.CheerPoint, total = 0;
 			foreach (int target in c.Ints("target_player_id_list"))
 			{
-				Write(w, target, c.Str("message"));
-				int gain = target != w.Player.PlayerId && w.Player.CheerPointCount1day < w.Player.CheerPointMax ? 1 : 0;
-				w.Player.CheerPoint += gain;
-				w.Player.CheerPointCount1day += gain;
+				Write(c, target);
+				int gain = Cheer(w, target);
 				total += gain;
 				c.Add(ServerClassCode.RocWriteMsgBoardCommentItem, target, gain);
 			}
@@ -201,7 +258,7 @@ namespace GameServer
 			if (f == null)
 			{
 				var other = w.Others.FirstOrDefault(x => x.PlayerId == id) ?? throw new ApiRefused("no player " + id, StandInServer.FAILED);
-				if (w.Friends.Count(x => x.State == FriendOk) >= w.Player.FriendMax) c.Fail("friend list full");
+				if (w.Friends.Count >= w.Player.FriendMax) c.Fail("friend list full");	// friends and applications count
 				w.Others.Remove(other);
 				other.State = FriendApplied;
 				other.Place = c.Int("place");
@@ -268,27 +325,32 @@ namespace GameServer
 		static object[] InviteInfo(Friend f) => Roc.Make(ServerClassCode.RocInvitePlayerInfo, f.PlayerId, f.OwnerName, f.TeamName, f.LeaderCardId, f.Level,
 			f.FunTeamId, f.LastLoginDate, f.NowTeamCost, f.TeamPower, f.RegisterDate, f.State == FriendOk ? 1 : 0);
 
-		/// <summary>RocInvitePlayerList: [code, IsInvite, IsInvitePlayer, InviteId, InviteCountMax, InviteCountNow, [invitees], [my inviter]].</summary>
+		/// <summary>RocInvitePlayerList: [code, IsInvite, IsInvitePlayer, InviteId (the running campaign's, Tm_invite_management), InviteCountMax,
+		/// InviteCountNow, [invitees], [my inviter]].</summary>
 		static void invite_invitee_list(Call c)
 		{
 			var w = c.W;
 			var invitees = w.Friends.Concat(w.Others).Where(f => w.Events.Invitees.Contains(f.PlayerId)).ToList();
 			var inviter = w.Someone(w.Events.InvitedBy);
-			var ctl = w.Rows("Tm_invite_management").FirstOrDefault();
+			var ctl = w.Rows("Tm_invite_management").FirstOrDefault(r => World.U(r, 2) <= World.Now && World.Now <= World.U(r, 3));
 			// IsInvite: the player has registered who invited it; IsInvitePlayer: it still may (a campaign is on), as Screen_Invite reads them
-			c.Add(ServerClassCode.RocInvitePlayerList, inviter != null ? 1 : 0, ctl != null && inviter == null ? 1 : 0, w.Events.InviteId, ctl == null ? 0 : World.I(ctl, 4),
+			c.Add(ServerClassCode.RocInvitePlayerList, inviter != null ? 1 : 0, ctl != null && inviter == null ? 1 : 0, ctl == null ? 0 : World.I(ctl, 0), ctl == null ? 0 : World.I(ctl, 4),
 				invitees.Count, Roc.List(invitees, InviteInfo), inviter == null ? Roc.Empty : Roc.One(InviteInfo(inviter)));
 		}
 
-		/// <summary>Registers the player who invited me (target_player_id), once; both get the invite prize (1000 YP) in the present box.</summary>
+		/// <summary>Registers the player who invited me (target_player_id), once, while the campaign runs: the invited player's prizes of
+		/// Tm_invite_management (was_point_prize 17/18, was_item_prize_0 22/23), as the prize list shows them, go to the present box.</summary>
 		static void invite_register(Call c)
 		{
 			var w = c.W;
 			int id = c.Int("target_player_id");
+			var ctl = w.Rows("Tm_invite_management").FirstOrDefault(r => World.U(r, 2) <= World.Now && World.Now <= World.U(r, 3));
+			if (ctl == null) c.Fail("no invite campaign");
 			if (w.Events.InvitedBy != 0) c.Fail("already registered");
 			if (w.Someone(id) == null) c.Fail("no player " + id);
 			w.Events.InvitedBy = id;
-			NewPresent(w, 1, 2, 1000, "招待特典");
+			foreach (int col in new[] { 17, 22 })
+				if (World.I(ctl, col) != 0) NewPresent(w, 1, World.U(ctl, col), World.I(ctl, col + 1), "招待特典");
 			invite_invitee_list(c);
 		}
 
@@ -296,27 +358,54 @@ namespace GameServer
 		#endregion
 
 		#region J41 SNS
-		/// <summary>RocSnsInfo: [code, TwitterPostButtonState, FacebookPostButtonState]: 1 while the entry prize is not taken.</summary>
-		static void sns_get_info(Call c) => c.Add(ServerClassCode.RocSnsInfo, c.W.Events.SnsPrize.Contains(1) ? 0 : 1, c.W.Events.SnsPrize.Contains(2) ? 0 : 1);
+		/// <summary>The SNS of a request's sns_type (YTSTwitter 0, YTSFacebook 1) as EventState.SnsPrize keeps it: 1 Twitter, 2 Facebook.</summary>
+		static int Sns(Call c) => c.Int("sns_type") == 1 ? 2 : 1;
 
-		/// <summary>RocSnsPostMessage: [code, TwitterPostMessage, FacebookPostMessage]: the text to post (the post itself is the client's SNS stand-in's).</summary>
-		static void post_sns_message(Call c)
+		/// <summary>RocSnsInfo: [code, TwitterPostButtonState, FacebookPostButtonState]: 1 while the day's post is not sent; and
+		/// RocSnsPostMessage: [code, TwitterPostMessage, FacebookPostMessage]: the text a post sends (SNSBase.DefaultTweetMessage).</summary>
+		static void sns_get_info(Call c)
 		{
-			string text = c.Str("message").Length > 0 ? c.Str("message") : c.W.Player.TeamName + " で野球カードを遊んでいます";
+			c.Add(ServerClassCode.RocSnsInfo, PostedToday(c.W, 1) ? 0 : 1, PostedToday(c.W, 2) ? 0 : 1);
+			string text = c.W.Player.TeamName + " で野球カードを遊んでいます！ #PELDETRO";
 			c.Add(ServerClassCode.RocSnsPostMessage, text, text);
 		}
 
-		/// <summary>The SNS entry prize (Tm_sns_cooperation_prize_list row "twitter_0" / "facebook_0"), once per SNS. RocReceiveSnsEntryPresent: [code, [RocPresentInfo]].</summary>
+		static bool PostedToday(World w, int sns) => w.Events.SnsPosts.TryGetValue(sns, out var day) && day >= DayStart(World.Now);
+
+		/// <summary>The prize row of an SNS (Tm_sns_cooperation_prize_list "twitter_0" sign-in, "twitter_1" post, "facebook_..."):
+		/// its item prize (item_prize_id_0 8, item_prize_count_0 9), which the SNS screen shows, to the present box.</summary>
+		static object[] SnsPrize(World w, int sns, string kind, string title)
+		{
+			var row = w.Rows("Tm_sns_cooperation_prize_list").FirstOrDefault(r => World.S(r, 0) == (sns == 2 ? "facebook_" : "twitter_") + kind)
+				?? throw new ApiRefused("no SNS prize " + kind, StandInServer.FAILED);
+			return RocPresentInfo(NewPresent(w, 1, World.U(row, 8), World.I(row, 9), title));
+		}
+
+		/// <summary>Posts the message (to the signed-in SNS of sns_type), once a day per SNS, with its post prize.
+		/// RocPostSnsMessage: [code, [RocPresentInfo]]; then RocSnsInfo and RocSnsPostMessage as after it.</summary>
+		static void post_sns_message(Call c)
+		{
+			var w = c.W;
+			int sns = Sns(c);
+			if (sns == 1 ? c.Str("tw_oauth_token").Length == 0 : c.Str("fb_access_token").Length == 0) c.Fail("not signed in");
+			if (c.Str("message").Length == 0) c.Fail("empty message");
+			if (PostedToday(w, sns)) c.Fail("posted today");
+			w.Events.SnsPosts[sns] = DayStart(World.Now);
+			c.Add(ServerClassCode.RocPostSnsMessage, Roc.One(SnsPrize(w, sns, "1", "SNS投稿特典")));
+			sns_get_info(c);
+		}
+
+		/// <summary>The SNS sign-in prize, once per SNS (sns_type). RocReceiveSnsEntryPresent: [code, [RocPresentInfo]].</summary>
 		static void receive_sns_entry_present(Call c)
 		{
 			var w = c.W;
-			int sns = Math.Max(1, c.Int("sns_type", 1));
+			int sns = Sns(c);
+			if (sns == 1 ? c.Str("tw_oauth_token").Length == 0 : c.Str("fb_access_token").Length == 0) c.Fail("not signed in");
 			var got = Roc.Empty;
 			if (!w.Events.SnsPrize.Contains(sns))
 			{
 				w.Events.SnsPrize.Add(sns);
-				var row = w.Rows("Tm_sns_cooperation_prize_list").FirstOrDefault(r => World.S(r, 0) == (sns == 2 ? "facebook_0" : "twitter_0"));
-				got.Add(RocPresentInfo(NewPresent(w, 1, row == null ? 2UL : World.U(row, 1), row == null ? 500 : World.I(row, 2), "SNS連携特典")));
+				got.Add(SnsPrize(w, sns, "0", "SNS連携特典"));
 			}
 			c.Add(ServerClassCode.RocReceiveSnsEntryPresent, got);
 		}
@@ -334,27 +423,45 @@ namespace GameServer
 			return Roc.Make(ServerClassCode.RocQuestInfo, q.Id, state, 0, Math.Min(q.ConditionCount, max), max, Roc.Empty);
 		}
 
-		/// <summary>RocGetQuestList: [code, QuestCount, [RocQuestInfo], ServerTime, GeneralNotification].</summary>
+		/// <summary>The quest's row of Tm_quest_list and its type (quest_category_0: 0 normal, 1 spot event, 2 daily event).</summary>
+		static int QuestType(World w, Quest q) => w.Rows("Tm_quest_list").Where(r => World.I(r, 0) == q.Id).Select(r => World.I(r, 3)).FirstOrDefault();
+
+		static bool RewardWaits(Quest q) => q.Received == 0 && q.ConditionCount >= 1;
+
+		/// <summary>RocPlayerAsync/RocGetQuestList GeneralNotification (IconNoticeKind): 0x01 a normal quest's reward waits, 0x02 an event quest's.</summary>
+		static int QuestNotification(World w) =>
+			(w.Quests.Any(q => RewardWaits(q) && QuestType(w, q) == 0) ? 0x01 : 0) | (w.Quests.Any(q => RewardWaits(q) && QuestType(w, q) != 0) ? 0x02 : 0);
+
+		/// <summary>RocGetQuestList: [code, QuestCount, [RocQuestInfo], ServerTime, GeneralNotification] of a list (list_type, QuestCategory:
+		/// 0 the normal quests not received, 1 the received ones, 2 the event quests not received), offset/count paging it (count 0: all).</summary>
 		static void get_quest_list(Call c)
 		{
 			var w = c.W;
 			foreach (var r in w.Rows("Tm_quest_list"))
 				if (!w.Quests.Any(q => q.Id == World.I(r, 0))) w.Quests.Add(new Quest { Id = World.I(r, 0) });
-			c.Add(ServerClassCode.RocGetQuestList, w.Quests.Count, Roc.List(w.Quests, q => QuestInfo(w, q)), World.Now, 0);
+			int type = c.Int("list_type"), offset = c.Int("offset"), count = c.Int("count");
+			var list = w.Quests.Where(q => type == 1 ? q.Received != 0 : q.Received == 0 && (QuestType(w, q) == 0) == (type == 0)).ToList();
+			var page = list.Skip(offset).Take(count <= 0 ? list.Count : count);
+			c.Add(ServerClassCode.RocGetQuestList, list.Count, Roc.List(page, q => QuestInfo(w, q)), World.Now, QuestNotification(w));
 		}
 
-		/// <summary>Counts towards the quests of a condition (condition_id = the quest's quest_category_0, column 3).
+		/// <summary>The plays a quest counts (Quest.ConditionId): the client's SecretaryWishHelper.ConditionID (32.. 46: screens it reports),
+		/// and these, counted where the play ends: a mission played (an inning, or a stage's open game), a raid game won.</summary>
+		public const int QuestConditionMissionPlay = 1, QuestConditionRaidWin = 2;
+
+		/// <summary>Counts a play towards the quests of its condition that are not achieved yet.</summary>
+		public static void CountQuests(World w, int conditionId, int add = 1)
+		{
+			foreach (var q in w.Quests.Where(x => x.ConditionId == conditionId && x.Received == 0))
+				q.ConditionCount += add;
+		}
+
+		/// <summary>Counts towards the quests of a condition the client reports (condition_id, add_count).
 		/// RocQuestUpdateConditionCount: [code, ConditionId].</summary>
 		static void quest_update_condition_count(Call c)
 		{
-			var w = c.W;
-			int cond = c.Int("condition_id"), add = Math.Max(1, c.Int("add_count", 1));
-			foreach (var r in w.Rows("Tm_quest_list").Where(r => World.I(r, 3) == cond))
-			{
-				var q = w.Quests.FirstOrDefault(x => x.Id == World.I(r, 0));
-				if (q == null) w.Quests.Add(q = new Quest { Id = World.I(r, 0) });
-				q.ConditionCount += add;
-			}
+			int cond = c.Int("condition_id");
+			CountQuests(c.W, cond, Math.Max(1, c.Int("add_count", 1)));
 			c.Add(ServerClassCode.RocQuestUpdateConditionCount, cond);
 		}
 

@@ -66,6 +66,9 @@ namespace GameServer
 			NowTeamCost, PennantLeagueLevel = 1, TeamPower, RecvRaidCount, OwnerClass = 1, RecvAbilityExplosion, AbExpCount;
 		public string OwnerName = "", TeamName = "", Comment = "";
 		public ulong LeaderCardId, RegisterDate, LastLoginDate, LastRaidAttackTime;
+		/// <summary>What the player's own page shows: its team cost limit, friend limit, album rate (%), pennant wins and its friends' ids.</summary>
+		public int MaxTeamCost = 100, FriendMax = 30, AlbumRate, PennantWins;
+		public List<int> FriendIds = new List<int>();
 	}
 
 	public sealed class Present
@@ -78,7 +81,8 @@ namespace GameServer
 
 	public sealed class BoardMessage
 	{
-		public int BoardPlayerId, SendPlayerId, Index;
+		/// <summary>MessageType: 0 a fixed phrase, 1 a free text (Dialog_SendMsg_Input's message_type).</summary>
+		public int BoardPlayerId, SendPlayerId, Index, MessageType = 1;
 		public string SendPlayerName = "", Message = "";
 		public ulong RegisterDate, LeaderCardId;
 	}
@@ -103,7 +107,8 @@ namespace GameServer
 
 	public sealed class Quest
 	{
-		public int Id, Step, ConditionCount, Received;
+		/// <summary>ConditionId: the play the quest counts (Api.QuestCondition*), as the server's quest table holds it.</summary>
+		public int Id, Step, ConditionCount, Received, ConditionId;
 	}
 
 	public sealed class MissionProgress
@@ -123,7 +128,7 @@ namespace GameServer
 		public Dictionary<string, int> GachaDraws = new Dictionary<string, int>();
 		public int StepUpStep = 1, BoxVersion = 1, BoxReplenish;
 		public Dictionary<string, int> BoxDrawn = new Dictionary<string, int>();
-		public int HometownCount = 1, InviteId = 100001;
+		public int HometownCount = 1;
 		public List<int> Album = new List<int>();
 		public int AbExpRanking, AbExpArousal, AbExpChallenges, Trainings, LastOvRival;
 		public List<int> PickupCards = new List<int>(), LastOvGame = new List<int>();
@@ -137,6 +142,12 @@ namespace GameServer
 		/// <summary>The games of a pennant season, and the last season event the player has looked at (8 = the season's closing).</summary>
 		public int PennantSeasonGames = 144, PennantEventChecked;
 		public List<int> Invitees = new List<int>(), SnsPrize = new List<int>();
+		/// <summary>The day (its start) of the last post per SNS (1 Twitter, 2 Facebook).</summary>
+		public Dictionary<int, ulong> SnsPosts = new Dictionary<int, ulong>();
+		/// <summary>The boards whose cheer point the player has had, and the day (its start) it had it.</summary>
+		public Dictionary<int, ulong> CheerDays = new Dictionary<int, ulong>();
+		/// <summary>The player's cards that won a pennant award: [league, award, title (-1 none), season, cardId, Value00..04].</summary>
+		public List<int[]> AwardPlayers = new List<int[]>();
 		public int InvitedBy;
 		/// <summary>Finished pennant seasons: [season, class, leagueRank, interLeagueRank, ctRank, csRank, leagueLevel].</summary>
 		public List<int[]> Seasons = new List<int[]>();

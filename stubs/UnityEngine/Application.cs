@@ -174,9 +174,19 @@ namespace UnityEngine
 	{
 		/// <summary>Every Call/CallStatic made, in order: (Java class, method, arguments). Reset by EngineLoop.Reset.</summary>
 		public static readonly List<(string ClassName, string Method, object[] Args)> Calls = new List<(string, string, object[])>();
+		/// <summary>The Java classes that a plug-in stand-in (stubs/Plugins) answers: (method, arguments) -> the answer.</summary>
+		static readonly Dictionary<string, Func<string, object[], object>> s_Answers = new Dictionary<string, Func<string, object[], object>>();
+		/// <summary>A plug-in stand-in answers the calls to a Java class (the others answer the default value).</summary>
+		public static void Answer(string className, Func<string, object[], object> answer) { lock (s_Answers) s_Answers[className] = answer; }
 		readonly string m_ClassName;
 		public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
-		T Record<T>(string methodName, object[] args) { lock (Calls) Calls.Add((m_ClassName, methodName, args)); return default(T); }
+		T Record<T>(string methodName, object[] args)
+		{
+			lock (Calls) Calls.Add((m_ClassName, methodName, args));
+			Func<string, object[], object> answer;
+			lock (s_Answers) s_Answers.TryGetValue(m_ClassName, out answer);
+			return answer != null && answer(methodName, args) is T t ? t : default(T);
+		}
 		public void Call(string methodName, params object[] args) => Record<object>(methodName, args);
 		public T Call<T>(string methodName, params object[] args) => Record<T>(methodName, args);
 		public void CallStatic(string methodName, params object[] args) => Record<object>(methodName, args);

@@ -1,5 +1,5 @@
-// J37-J43: the social part: user page, message board, friends, invites, SNS, secretary wishes and first-time explanations.
-using System;
+// J37-J43: the social part: user page, message board, friends, invites, SNS, secretary wishes and first-time explanations,
+// each from the start with the shipped seed, the user's way (the dock, the screens' buttons, typed text).
 using System.Linq;
 using PELDETRO;
 using UnityEngine;
@@ -13,207 +13,326 @@ namespace Game.Tests
 		readonly ITestOutputHelper m_out;
 		public SocialTests(ITestOutputHelper o) { m_out = o; }
 
-		static T Find<T>() where T : UnityEngine.Object => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+		/// <summary>Waits until the screen shows text.</summary>
+		static void Shows(GameHost game, string text) => Assert.True(game.RunUntil(() => game.Screen.Contains(text)), text + "\n" + game.Screen);
 
-		/// <summary>Dock button (DidTapEtc, DidTapMission) -> its sub-menu -> the entry of a mode (View_DockSubMenu lists the prefab's entries).</summary>
-		static void OpenFromDock(View_ListItem_DockSubMenu.Mode mode)
-		{
-			var field = typeof(View_ListItem_DockSubMenu).GetField("m_mode", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-			Func<View_ListItem_DockSubMenu> entry = () => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_DockSubMenu)).Cast<View_ListItem_DockSubMenu>()
-				.FirstOrDefault(i => (View_ListItem_DockSubMenu.Mode)field.GetValue(i) == mode);
-			Dock.SharedInstance.SendMessage(mode == View_ListItem_DockSubMenu.Mode.SecretaryWish ? "DidTapMission" : "DidTapEtc");
-			Assert.True(EngineLoop.RunUntil(() => entry() != null, 300), "dock entry " + mode);
-			entry().SendMessage("DidTap");
-		}
+		/// <summary>Taps the object as soon as the screen shows it and lets it be tapped.</summary>
+		static void TapShown(GameHost game, string spec, string method) =>
+			Assert.True(game.RunUntil(() => UserInput.Tap(spec, method)), "tap " + spec + " " + method + "\n" + game.Screen);
 
-		/// <summary>Opens the user page's slide menu and taps one of its buttons.</summary>
-		static void TapUserPageMenu(string handler)
-		{
-			var menu = Find<UserPageSController>().ViewMenu;
-			menu.DidTapOpenClose();
-			EngineLoop.RunFrames(30);
-			menu.SendMessage(handler);
-		}
-
-		GameHost LoginAndOpen(View_ListItem_DockSubMenu.Mode mode, Action<GameHost> before = null)
+		GameHost Login()
 		{
 			var game = new GameHost();
 			game.Server.Log = l => m_out.WriteLine("server: " + l);
-			before?.Invoke(game);
 			game.LoginToMyPage();
-			OpenFromDock(mode);
 			return game;
 		}
 
-		[Fact]
-		public void UserPageShowsTheProfileAlbumAndCollectionAndKeepsAnEditedComment()
+		/// <summary>My page → a dock button (DidTapEtc, DidTapMission) → the entry of its sub-menu that shows label.</summary>
+		static void Dock(GameHost game, string button, string label)
 		{
-			using (var game = LoginAndOpen(View_ListItem_DockSubMenu.Mode.UserPage))
-			{
-				Assert.True(game.RunUntil(() => Find<Screen_UserPageProfile>() != null && game.Screen.Contains("Card_Large")), game.Screen);
-				Assert.Contains("PGM_OwnerName: オーナー", game.Screen);
-				Assert.Contains("PGM_Friends: 2/30", game.Screen);
-				Assert.Contains("PGM_Message: よろしく", game.Screen);
+			TapShown(game, "Dock(Clone)", button);
+			TapShown(game, "ListItemPrefab[" + label + "]", "DidTap");
+		}
 
-				Find<Screen_UserPageProfile>().SendMessage("DidTapEditComment");
-				Assert.True(game.RunUntil(() => Find<Dialog_CommentInput>() != null));
-				var dialog = Find<Dialog_CommentInput>();
-				dialog.MessageInput.text = "優勝めざします";
-				dialog.SendMessage("DidTapOk");     // the input check, then the confirmation
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_WindowTitle: この内容で登録しますか？")), game.Screen);
-				dialog.SendMessage("DidTapOk");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Message: 優勝めざします")), game.Screen);
+		/// <summary>Opens a screen's slide menu (the user page's, the friend screens') and taps one of its buttons.</summary>
+		static void Menu(GameHost game, string menu, string handler)
+		{
+			TapShown(game, menu, "DidTapOpenClose");
+			EngineLoop.RunFrames(30);	// the panel slides open
+			game.Tap(menu, handler);
+		}
+
+		static void UserPageMenu(GameHost game, string handler) => Menu(game, "View_UserPageMenu(Clone)", handler);
+		static void FriendMenu(GameHost game, string handler) => Menu(game, "View_FriendListMenu(Clone)", handler);
+
+		/// <summary>The friend screens from the dock; the first opening shows the friend list's explanation (unread in the seed), closed here.</summary>
+		static void OpenFriends(GameHost game)
+		{
+			Dock(game, "DidTapEtc", "ともだち");
+			TapShown(game, "View_SecretaryExplain", "DidTapEnd");
+			Assert.True(game.RunUntil(() => UserInput.Find("View_SecretaryExplain") == null && UserInput.Find("Screen_FriendList") != null), game.Screen);
+		}
+
+		/// <summary>Types into an input field: the old text deleted first, as a user does with the delete key.</summary>
+		static void Retype(GameHost game, string spec, string text) => game.Type(spec, new string('\b', 40) + text);
+
+		#region J37 user page
+		[Fact]
+		public void TheOwnUserPageShowsItsOrdersAlbumRecordAndCollectionAndKeepsATypedComment()
+		{
+			using (var game = Login())
+			{
+				Dock(game, "DidTapEtc", "ユーザーページ");
+				Shows(game, "PGM_OwnerName: オーナー");
+				Assert.Contains("PGM_Message: よろしく", game.Screen);
+				game.Tap("Screen_UserPageProfile", "DidTapEditComment");
+				Assert.True(game.RunUntil(() => UserInput.Find("Dialog_CommentInput(Clone)") != null), game.Screen);
+				Retype(game, "Dialog_CommentInput(Clone)/MessageInput", "優勝めざします");
+				game.Tap("Dialog_CommentInput(Clone)", "DidTapOk");	// the input check, then the confirmation
+				Shows(game, "PGM_WindowTitle: この内容で登録しますか？");
+				game.Tap("Dialog_CommentInput(Clone)", "DidTapOk");
+				Shows(game, "PGM_Message: 優勝めざします");
 				Assert.Equal("優勝めざします", game.Server.World.Player.SelfIntroduction);
 
-				TapUserPageMenu("DidTapAlbum");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Count: ")), game.Screen);
-				TapUserPageMenu("DidTapCollection");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Data10: 1回") && game.Screen.Contains("PGM_Data1: 1")), game.Screen);     // the seed: one league first place
+				UserPageMenu(game, "DidTapFielder");
+				Shows(game, "Screen_TeamInfoFielder");
+				UserPageMenu(game, "DidTapAlbum");
+				Shows(game, "PGM_Count: 13/25");	// the album's 8 players and the team's cards
+				UserPageMenu(game, "DidTapRecord");
+				Shows(game, "PGM_Data01: 第1シーズン");	// the seed's finished season: 2nd, CT winner, CS runner-up
+				Assert.Contains("PGM_Data05: 優勝", game.Screen);
+				UserPageMenu(game, "DidTapCollection");
+				Shows(game, "PGM_Data12: 1回");	// one batting title
+				game.Tap("ListItemPrefab", "DidTapDetail12");
+				Shows(game, "PGM_LabelTitle");
+				Assert.Contains("PGM_PlayerName: 山田　太郎", game.Screen);	// the card that won it, with its average
+				Assert.Contains("PGM_Data01: .345", game.Screen);
 			}
 		}
 
 		[Fact]
-		public void WritingOnAFriendsBoardShowsTheMessageThereAndGivesACheerPoint()
+		public void AFriendsPageShowsItsOwnValuesAndFriendsAndTheRaidRivalsPageItsTeam()
 		{
-			using (var game = LoginAndOpen(View_ListItem_DockSubMenu.Mode.UserPage))
+			using (var game = Login())
 			{
-				Assert.True(game.RunUntil(() => Find<UserPageSController>()?.ViewMenu != null));
-				TapUserPageMenu("DidTapMessageBoard");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Text_Message: こんにちは！")), game.Screen);
-				Find<ListItem_MessageBoard>().SendMessage("DidTapJump");     // to the writer's (友達A's) board
-				Assert.True(game.RunUntil(() => Find<Screen_MessageBoardOther>() != null && game.Screen.Contains("PGM_Text_Message: よろしく")), game.Screen);
+				Dock(game, "DidTapEtc", "ユーザーページ");
+				UserPageMenu(game, "DidTapFriendList");
+				TapShown(game, "ListItem_FriendList[友達A]", "DidTapTeamName");
+				Shows(game, "PGM_LeagueWins: 41勝");
+				Assert.Contains("PGM_OwnerName: 友達A", game.Screen);
+				Assert.Contains("PGM_Cost: 95/120", game.Screen);
+				Assert.Contains("PGM_Friends: 2/30", game.Screen);
+				Assert.Contains("PGM_GetRate: 32", game.Screen);
+				UserPageMenu(game, "DidTapFriendList");	// 友達A's friends: this player and 友達B
+				Shows(game, "PGM_OwnerName: オーナー");
+				Assert.Contains("PGM_OwnerName: 友達B", game.Screen);
+				Assert.DoesNotContain("申請者C", game.Screen);
 
-				Find<Screen_MessageBoardOther>().SendMessage("DidTapComment");
-				Assert.True(game.RunUntil(() => Find<Dialog_SendMsg_Input>() != null));
-				var input = Find<Dialog_SendMsg_Input>();
-				input.MessageInput.text = "また対戦しましょう";
-				input.SendMessage("DidTapSend");     // the input check
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_SendButton: 送信する")), game.Screen);
-				input.SendMessage("DidTapSend");
-				Assert.True(game.RunUntil(() => Find<Dialog_SendMsg_Result>() != null), game.Screen);
-				m_out.WriteLine(game.Screen);
+				Dock(game, "DidTapMission", "レイドバトル");
+				TapShown(game, "ListItem_RaidTop_Rival", "DidTapRivalTeam");
+				Shows(game, "PGM_TeamName: レッドスターズ");	// the raid's NPC rival (Tm_npc_team_name 1)
+				UserPageMenu(game, "DidTapFielder");
+				Shows(game, "TeamNameLabel: エキシビジョンチーム");	// its order as the raid plays it
+				Assert.Contains("CostLabel:  75/ 75", game.Screen);
+			}
+		}
+		#endregion
+
+		#region J38 message board
+		[Fact]
+		public void OnAFriendsBoardAFixedPhraseAndATypedMessageGiveOneCheerPointTheFilterHidesThePhraseAndADeleteRemovesIt()
+		{
+			using (var game = Login())
+			{
+				Dock(game, "DidTapEtc", "ユーザーページ");
+				UserPageMenu(game, "DidTapMessageBoard");
+				TapShown(game, "SelfMessageListItemPrefab[こんにちは]", "DidTapJump");	// to the writer's (友達A's) board
+				TapShown(game, "Screen_MessageBordFriend", "DidTapComment");
+				Shows(game, "MessageInput: いつもありがとう！これからもよろしく！");	// the fixed phrase for a friend
+				game.Tap("Dialog_SendMsg_Input(Clone)", "DidTapSend");	// the input check
+				Shows(game, "PGM_SendButton: 送信する");
+				game.Tap("Dialog_SendMsg_Input(Clone)", "DidTapSend");
+				Shows(game, "PGM_WindowSubTitle: 応援ポイントを1ポイントもらいました");
 				Assert.Contains("PGM_CPAfter: 6", game.Screen);
-				Find<Dialog_SendMsg_Result>().SendMessage("DidTap");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Text_Message: また対戦しましょう")), game.Screen);
-				Assert.Contains(game.Server.World.Messages, m => m.BoardPlayerId == 100002 && m.Message == "また対戦しましょう");
+				CloseResult(game);
+
+				TapShown(game, "Screen_MessageBordFriend", "DidTapComment");
+				Retype(game, "Dialog_SendMsg_Input(Clone)/MessageInput", "また対戦しましょう");
+				game.Tap("Dialog_SendMsg_Input(Clone)", "DidTapSend");
+				Shows(game, "PGM_SendButton: 送信する");
+				game.Tap("Dialog_SendMsg_Input(Clone)", "DidTapSend");
+				Shows(game, "PGM_WindowSubTitle: もらえる応援ポイントがありませんでした");	// this board's point of the day is taken
+				Assert.Contains("PGM_CPAfter: 6", game.Screen);
+				CloseResult(game);
+				Shows(game, "PGM_Text_Message: また対戦しましょう");
+				Assert.Contains("PGM_Text_Message: いつもありがとう！これからもよろしく！", game.Screen);
+
+				game.Tap("FilterSwitch", "OnClick");	// without fixed phrases
+				Assert.True(game.RunUntil(() => !game.Screen.Contains("いつもありがとう")), game.Screen);
+				Assert.Contains("PGM_Text_Message: また対戦しましょう", game.Screen);
+				game.Tap("FilterSwitch", "OnClick");
+				Shows(game, "PGM_Text_Message: いつもありがとう！これからもよろしく！");
+
+				game.Tap("OtherMessageListSelfItemPrefab[いつもありがとう]", "DidTapDelete");
+				Shows(game, "PGM_Text_Message: 書き込んだ人が削除しました");
+				Assert.DoesNotContain(game.Server.World.Messages, m => m.Message.StartsWith("いつもありがとう"));
+				Assert.Contains(game.Server.World.Messages, m => m.BoardPlayerId == 100002 && m.Message == "また対戦しましょう" && m.MessageType == 1);
 			}
 		}
 
-		/// <summary>Opens the friend screens' slide menu and taps one of its buttons.</summary>
-		static void TapFriendMenu(string handler)
+		/// <summary>Closes the board's result dialog and waits until the board shows again.</summary>
+		static void CloseResult(GameHost game)
 		{
-			var menu = Find<FriendListSController>().ViewMenu;
-			menu.DidTapOpenClose();
-			EngineLoop.RunFrames(30);
-			menu.SendMessage(handler);
+			game.Tap("Dialog_SendMsg_Result(Clone)", "DidTap");
+			Assert.True(game.RunUntil(() => UserInput.Find("Dialog_SendMsg_Result(Clone)") == null && UserInput.Find("Dialog_SendMsg_Input(Clone)") == null), game.Screen);
 		}
+		#endregion
 
-		/// <summary>Taps a button of a friend list item, then OK on the confirmation.</summary>
-		void TapAndConfirm(GameHost game, ListItem_FriendList item, string handler)
-		{
-			item.SendMessage(handler);
-			Assert.True(game.RunUntil(() => Find<Dialog_FriendList_ApplyCheck>() != null));
-			Find<Dialog_FriendList_ApplyCheck>().SendMessage("DidTapOk");
-		}
-
+		#region J39 friends
 		[Fact]
-		public void FriendsAcceptARequestAndApplyToAPlayerFoundByItsSearchId()
+		public void FriendsAcceptARequestDeleteAFriendAndApplyToAPlayerFoundByATypedIdWithTheCountFollowing()
 		{
-			using (var game = LoginAndOpen(View_ListItem_DockSubMenu.Mode.Friend))
+			using (var game = Login())
 			{
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_OwnerName: 友達B")), game.Screen);
-				Assert.Contains("PGM_FriendNum: 2/30", game.Screen);
+				OpenFriends(game);
+				Shows(game, "PGM_FriendNum: 3/30");	// two friends and an application
+				FriendMenu(game, "DidTapReceiveRequest");
+				TapShown(game, "ListItem_FriendList[申請者C]", "DidTapOkRequest");
+				TapShown(game, "Dialog_FriendList_ApplyCheck(Clone)", "DidTapOk");
+				Shows(game, "PGM_LabelNotes: 届いている申請はありません");
+				Assert.Equal(3, game.Server.World.Friends.Single(f => f.PlayerId == 100004).State);
 
-				TapFriendMenu("DidTapReceiveRequest");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_OwnerName: 申請者C")), game.Screen);
-				TapAndConfirm(game, Find<ListItem_FriendList>(), "DidTapOkRequest");
-				Assert.True(game.RunUntil(() => game.Server.World.Friends.Single(f => f.PlayerId == 100004).State == 3));
-				TapFriendMenu("DidTapFriendList");
-				Assert.True(game.RunUntil(() => Find<Screen_FriendList>() != null && game.Screen.Contains("PGM_OwnerName: 申請者C")), game.Screen);
+				FriendMenu(game, "DidTapFriendList");
+				TapShown(game, "ListItem_FriendList[友達B]", "DidTapKillFriend");
+				TapShown(game, "Dialog_FriendList_ApplyCheck(Clone)", "DidTapOk");
+				Shows(game, "PGM_FriendNum: 2/30");
+				Assert.DoesNotContain("友達B", game.Screen);
 
-				TapFriendMenu("DidTapSearch");
-				Assert.True(game.RunUntil(() => Find<Screen_FriendListSearchUser>() != null));
-				var search = Find<Screen_FriendListSearchUser>();
-				search.SearchInput.text = PELDETRO.Net.RocPlayerSync.PlayerIDToSearchID(100005).ToString("D10");
-				search.SendMessage("DidTapSearch");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_OwnerName: ライバルD")), game.Screen);
-				TapAndConfirm(game, Find<ListItem_FriendList>(), "DidTapSendRequest");
+				FriendMenu(game, "DidTapSearch");
+				Assert.True(game.RunUntil(() => UserInput.Find("Screen_FriendListSearchUser") != null), game.Screen);
+				game.Type("SearchInput", "0001601584");	// an ID that no player has
+				game.Tap("Screen_FriendListSearchUser", "DidTapSearch");
+				Shows(game, "見つかりませんでした");
+				Retype(game, "SearchInput", RocSearchId(100005));
+				game.Tap("Screen_FriendListSearchUser", "DidTapSearch");
+				Shows(game, "PGM_OwnerName: ライバルD");
+				game.Tap("ListItem_FriendList[ライバルD]", "DidTapSendRequest");
+				TapShown(game, "Dialog_FriendList_ApplyCheck(Clone)", "DidTapOk");
 				Assert.True(game.RunUntil(() => game.Server.World.Friends.Any(f => f.PlayerId == 100005 && f.State == 1)));
-				TapFriendMenu("DidTapSendRequest");
-				Assert.True(game.RunUntil(() => Find<Screen_FriendListRequest>() != null && game.Screen.Contains("PGM_OwnerName: ライバルD")), game.Screen);
+				FriendMenu(game, "DidTapSendRequest");
+				Shows(game, "PGM_OwnerName: ライバルD");
+				Assert.Contains("PGM_FriendNum: 3/30", game.Screen);
 			}
 		}
 
 		[Fact]
-		public void InviteRegistersTheInviterFoundByItsIdAndShowsItThen()
+		public void ARefusedRequestLeavesTheListAndTheCount()
 		{
-			using (var game = new GameHost())
+			using (var game = Login())
 			{
-				game.Server.Log = l => m_out.WriteLine("server: " + l);
-				game.LoginToMyPage();
-				YTSScreenNavigator.SharedInstance.GoToSceneInvite(b => { });     // as the my page banner of the invite campaign does
-				Assert.True(game.RunUntil(() => Find<ListItem_InviteMenu2>() != null), game.Screen);
-				Assert.Contains("PGM_OwnSearchID: 00016-00019", game.Screen);
-				Assert.Contains("PGM_OwnerName: 友達B", game.Screen);     // the player this one invited
-
-				var form = Find<ListItem_InviteMenu2>();
-				form.m_input.text = PELDETRO.Net.RocPlayerSync.PlayerIDToSearchID(100002).ToString("D10");
-				form.DidTapSendButton();
-				Assert.True(game.RunUntil(() => Find<View_DialogClose>() != null), game.Screen);
-				Find<View_DialogClose>().SendMessage("DidTap");
-				Assert.True(game.RunUntil(() => Find<ListItem_InviteMenu2>() == null && game.Screen.Contains("Listitem_InviteMenu4") && game.Screen.Contains("PGM_OwnerName: 友達A")), game.Screen);
-				Assert.Equal(100002, game.Server.World.Events.InvitedBy);
+				OpenFriends(game);
+				FriendMenu(game, "DidTapReceiveRequest");
+				TapShown(game, "ListItem_FriendList[申請者C]", "DidTapNgRequest");
+				Shows(game, "PGM_Text: フレンド申請を拒否しますか？");
+				game.Tap("Dialog_FriendList_ApplyCheck(Clone)", "DidTapOk");
+				Shows(game, "PGM_FriendNum: 2/30");
+				Assert.DoesNotContain("申請者C", game.Screen);
+				Assert.DoesNotContain(game.Server.World.Friends, f => f.PlayerId == 100004);
 			}
 		}
 
-		[Fact]
-		public void SnsShowsTheSignInPrizeAndATapWithoutSigningInGivesNone()
-		{
-			using (var game = LoginAndOpen(View_ListItem_DockSubMenu.Mode.SNS, g => g.Server.World.Player.SnsFlag = 1))
-			{
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TwiMsg: サインインしてプレゼントをもらおう")), game.Screen);
-				Assert.Contains("PGM_Tw_Present: サインインで スタミナドリンク x 1", game.Screen);
-				Find<Screen_SNS_Top>().SendMessage("DidTapTW");     // the sign-in service stand-in answers: not signed in
-				game.RunUntil(() => false, 60);
-				Assert.Contains("PGM_TwiMsg: サインインしてプレゼントをもらおう", game.Screen);
-				Assert.Empty(game.Server.World.Events.SnsPrize);
-				Assert.Null(Find<View_DialogClose>());
-			}
-		}
+		static string RocSearchId(int playerId) => PELDETRO.Net.RocPlayerSync.PlayerIDToSearchID(playerId).ToString("D10");
+		#endregion
 
+		#region J40 invite
 		[Fact]
-		public void SecretaryWishRewardOfAnAchievedQuestGoesToThePresentBoxOnce()
+		public void TheInviteBannerLeadsToRegisteringTheTypedInviterAndItsPrizesInTheList()
 		{
-			// the first quest's condition met (one mission played, as quest_update_condition_count counts it)
-			using (var game = LoginAndOpen(View_ListItem_DockSubMenu.Mode.SecretaryWish, g => g.Server.World.Quests[0].ConditionCount = 1))
+			using (var game = Login())
 			{
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_QuestTitle: ミッションを1回遊ぶ")), game.Screen);
-				var item = UnityEngine.Object.FindObjectsOfType(typeof(View_Listitem_SecretaryWishNormal)).Cast<View_Listitem_SecretaryWishNormal>().First(i => i.gameObject.activeInHierarchy && i.Buttons["PrizeButton"].gameObject.activeSelf);
+				TapShown(game, "ListItem_MypageBannerContainer#2", "DidTapBanner");	// the seed's invite campaign banner
+				TapShown(game, "View_SecretaryExplain", "DidTapEnd");	// the invite's explanation, unread in the seed
+				Shows(game, "PGM_FriendStatus: 招待した人数：1人");
+				game.Type("Buttons/SearchInput", RocSearchId(100001));	// the player's own ID
+				game.Tap("Listitem_InviteMenu2", "DidTapSendButton");
+				Shows(game, "Message: 自分のIDは登録できません");
+				game.Tap("Dialog_SystemError(Clone)", "DidTap");
+				Retype(game, "Buttons/SearchInput", RocSearchId(100002));
 				int presents = game.Server.World.Presents.Count;
-				item.SendMessage("DidTapReceiveReward");
-				Assert.True(game.RunUntil(() => Find<View_Dialog_SecretaryWishPrize>() != null), game.Screen);
-				Assert.Equal(presents + 1, game.Server.World.Presents.Count);
-				Assert.Equal(1, game.Server.World.Quests[0].Received);
+				game.Tap("Listitem_InviteMenu2", "DidTapSendButton");
+				TapShown(game, "Dialog_SystemClose(Clone)", "DidTap");
+				Shows(game, "PGM_FriendStatus: 招待してくれたオーナー");
+				Assert.Equal(100002, game.Server.World.Events.InvitedBy);
+				Assert.Equal(presents + 2, game.Server.World.Presents.Count);	// the invited player's 500 YP and item of Tm_invite_management
+
+				game.Tap("Listitem_InviteMenu3", "DidTapPrizeButton");
+				Shows(game, "PGM_Text: 招待してくれたオーナーを登録しました");
+				Assert.Contains("PGM_ItemName: 500YP", game.Screen);
+				Assert.Contains("PGM_ItemName: 試合ドリンク", game.Screen);
 			}
 		}
+		#endregion
+
+		#region J41 SNS
+		[Fact]
+		public void TwitterAndFacebookSignInsEachGiveTheShownPrizeAndAPostIsSent()
+		{
+			using (var game = Login())
+			{
+				Dock(game, "DidTapEtc", "SNSへの書き込み");
+				Shows(game, "PGM_Tw_Present: サインインで スタミナドリンク x 1");
+				int drinks = game.Server.World.Presents.Count(p => p.TemplateId == 10);
+				game.Tap("Screen_SNS_Top", "DidTapTW");	// the sign-in plug-in signs the user in
+				Shows(game, "Message: サインインしました。");
+				Assert.Contains("PGM_TwiMsg: 投稿してプレゼントをもらおう", game.Screen);
+				game.Tap("Dialog_SystemClose(Clone)", "DidTap");
+
+				game.Tap("Screen_SNS_Top", "DidTapTW");	// signed in: the post
+				Shows(game, "Dialog_SNS_Confirm(Clone): パワフルズ で野球カードを遊んでいます！");
+				game.Tap("Dialog_SNS_Confirm(Clone)", "DidTapSend");
+				Shows(game, "Message: 投稿しました");
+				game.Tap("Dialog_SystemClose(Clone)", "DidTap");
+
+				game.Tap("Screen_SNS_Top", "DidTapFB");
+				Shows(game, "PGM_FbMsg: 投稿してプレゼントをもらおう");
+				Shows(game, "Message: サインインしました。");
+				Assert.Equal(new[] { 1, 2 }, game.Server.World.Events.SnsPrize.OrderBy(x => x).ToArray());
+				Assert.Equal(drinks + 3, game.Server.World.Presents.Count(p => p.TemplateId == 10));	// two sign-ins and a post
+			}
+		}
+		#endregion
+
+		#region J42 secretary wishes
+		[Fact]
+		public void AQuestIsAchievedByPlayingTheMissionItNamesAndItsRewardIsTakenOnce()
+		{
+			using (var game = Login())
+			{
+				TapShown(game, "Dialog_SecretaryWishInfo", "DidTapJump");	// my page's first notice of the secretary's wishes
+				Shows(game, "PGM_Progress: 達成 0/1");
+				TapShown(game, "Dialog_SecretaryWishDetail", "DidTapJump");	// "ミッションへ"
+				Shows(game, "TextTexture: Btn_Start");
+				game.Tap("BottomButtons", "DidTapBottomButton0");	// start the game, then play an inning
+				Shows(game, "PGM_Caption3: 1");
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Shows(game, "TextTexture: Btn_Continue");
+				Assert.Equal(1, game.Server.World.Quests.Single(q => q.Id == 1).ConditionCount);
+
+				Dock(game, "DidTapMission", "秘書の願い");
+				Shows(game, "PrizeButton");
+				Assert.Equal(1, YTSApp.SharedInstance.MyUser.Info.Dynamic.GeneralNotification & 1);	// a normal quest's reward waits
+				int presents = game.Server.World.Presents.Count;
+				game.Tap("ListItem_SecretaryWishNomal", "DidTapReceiveReward");
+				Shows(game, "PGM_ItemName: 1000YP");
+				Assert.Equal(presents + 1, game.Server.World.Presents.Count);
+				Assert.Equal(1, game.Server.World.Quests.Single(q => q.Id == 1).Received);
+			}
+		}
+		#endregion
 
 		#region J43 first-time feature explanations
 		[Fact]
-		public void AFeaturesFirstOpeningShowsItsExplanationPagesAndReadingThemMarksOnlyItAsRead()
+		public void TheFriendListsExplanationShowsAtItsFirstOpeningOnlyAndIsMarkedRead()
 		{
-			ulong presentBox = FirstDescriptType.PresentBox.GetFlag(), itemList = FirstDescriptType.ItemList.GetFlag();
-			using (var game = LoginAndOpen(View_ListItem_DockSubMenu.Mode.PresentBox, g => g.Server.World.Player.SecretaryDescriptionReadFlg = 0xFFFFFFFFUL & ~(presentBox | itemList)))
+			using (var game = Login())
 			{
-				// the explanation's pages, each with the texture of its downloaded bundle, then the close button
-				Func<View_SecretaryExplain> view = () => Find<View_SecretaryExplain>();
-				Assert.True(game.RunUntil(() => view() != null && view().List.Items.Count > 0 && view().Buttons["CloseButton"].gameObject.activeSelf), game.Screen);
-				var pages = view().GetComponentsInChildren<UITexture>();
-				Assert.NotEmpty(pages);
-				Assert.All(pages, t => Assert.IsType<Texture2D>(t.mainTexture));
-				Assert.NotNull(Find<PresentBoxSController>());
-				view().SendMessage("DidTapEnd");
-				Assert.True(game.RunUntil(() => Find<SecretaryExplainSController>() == null), game.Screen);
-				Assert.Equal(0xFFFFFFFFUL & ~itemList, game.Server.World.Player.SecretaryDescriptionReadFlg);
+				ulong flag = FirstDescriptType.FriendList.GetFlag();
+				Assert.Equal(0UL, game.Server.World.Player.SecretaryDescriptionReadFlg & flag);
+				Dock(game, "DidTapEtc", "ともだち");
+				Assert.True(game.RunUntil(() => UserInput.Find("View_SecretaryExplain") != null && UserInput.Find("View_SecretaryExplain/CloseButton") != null), game.Screen);
+				var page = Object.FindObjectOfType(typeof(UITexture)) as UITexture;
+				Assert.IsType<Texture2D>(page.mainTexture);	// the page of its downloaded bundle
+				game.Tap("View_SecretaryExplain", "DidTapEnd");
+				Assert.True(game.RunUntil(() => UserInput.Find("View_SecretaryExplain") == null), game.Screen);
+				Assert.Equal(flag, game.Server.World.Player.SecretaryDescriptionReadFlg & flag);
+
+				Dock(game, "DidTapEtc", "ユーザーページ");
+				Shows(game, "PGM_OwnerName: オーナー");
+				Dock(game, "DidTapEtc", "ともだち");
+				Shows(game, "PGM_Title: フレンド一覧");
+				game.RunUntil(() => false, 60);
+				Assert.Null(UserInput.Find("View_SecretaryExplain"));
 			}
 		}
 		#endregion

@@ -1,5 +1,6 @@
 using UnityEngine;
 using PELDETRO;
+using PELDETRO.Net;
 
 /// <summary>
 /// フレンドリストのHUD(画面名とフレンド数/上限).
@@ -14,6 +15,7 @@ public class View_FriendList_HUD : MCView
 		{
 			m_commonData.DidChangeMode -= UpdateDisp;
 		}
+		RocPlayerAsync.DidChangeEvent -= UpdateFriendNum;
 		base.OnDestroy();
 	}
 
@@ -22,13 +24,19 @@ public class View_FriendList_HUD : MCView
 		m_commonData = commonData;
 		InitInternalLabel();
 		m_commonData.DidChangeMode += UpdateDisp;
+		// フレンド数は自分の数の変化(承認・解除)に合わせて更新する
+		RocPlayerAsync.DidChangeEvent += UpdateFriendNum;
 		UpdateDisp(m_commonData.NowMode);
 	}
 
 	void UpdateDisp(FriendListData.Mode mode)
 	{
-		PlayerInfoData info = YTSApp.SharedInstance.MyUser.Info;
 		Labels["PGM_Title"].text = Localization.instance["FRIENDLIST_TITLE_" + mode];
-		Labels["PGM_FriendNum"].text = string.Format("{0}/{1}", info.Dynamic.FriendNum, info.Static.FriendMax);
+		UpdateFriendNum(YTSApp.SharedInstance.MyUser.Info.Dynamic);
+	}
+
+	void UpdateFriendNum(RocPlayerAsync dynamic)
+	{
+		Labels["PGM_FriendNum"].text = string.Format("{0}/{1}", dynamic.FriendNum, YTSApp.SharedInstance.MyUser.Info.Static.FriendMax);
 	}
 }
