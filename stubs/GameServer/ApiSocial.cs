@@ -85,12 +85,16 @@ namespace GameServer
 			Index = index, Id = id, Created = World.Now, Level = RaidRivalLevel, Positions = new[] { position, position, position }, Orders = new[] { order, order, order },
 		};
 
-		/// <summary>RocAlbum: [code, PlayersTemplateIds]: the players the player has had (and now has).</summary>
+		/// <summary>RocAlbum: [code, PlayersTemplateIds]: the players the player has had (and now has); another player's: as many of
+		/// Tm_players as its album rate says (the world keeps no cards of others).</summary>
 		static void get_album(Call c)
 		{
 			var w = c.W;
 			c.TargetPlayerId = c.Int("target_player_id", w.Player.PlayerId);
-			var ids = w.Events.Album.Select(i => (ulong)i).Concat(w.Cards.Select(x => x.Id)).Distinct().OrderBy(i => i).ToArray();
+			var other = c.TargetPlayerId != w.Player.PlayerId ? w.Someone(c.TargetPlayerId) ?? throw new ApiRefused("no player " + c.TargetPlayerId, StandInServer.FAILED) : null;
+			var templates = w.Rows("Tm_players").Select(r => World.U(r, 0)).ToList();
+			var ids = other != null ? templates.Take(templates.Count * other.AlbumRate / 100).ToArray()
+				: w.Events.Album.Select(i => (ulong)i).Concat(w.Cards.Select(x => x.Id)).Distinct().OrderBy(i => i).ToArray();
 			c.Add(ServerClassCode.RocAlbum, ids);
 		}
 

@@ -104,6 +104,8 @@ namespace Game.Tests
 				Assert.Contains("PGM_Cost: 95/120", game.Screen);
 				Assert.Contains("PGM_Friends: 2/30", game.Screen);
 				Assert.Contains("PGM_GetRate: 32", game.Screen);
+				UserPageMenu(game, "DidTapAlbum");
+				Shows(game, "PGM_Count: 8/25");	// its album rate's share of the players
 				UserPageMenu(game, "DidTapFriendList");	// 友達A's friends: this player and 友達B
 				Shows(game, "PGM_OwnerName: オーナー");
 				Assert.Contains("PGM_OwnerName: 友達B", game.Screen);
@@ -307,6 +309,13 @@ namespace Game.Tests
 				Shows(game, "PGM_ItemName: 1000YP");
 				Assert.Equal(presents + 1, game.Server.World.Presents.Count);
 				Assert.Equal(1, game.Server.World.Quests.Single(q => q.Id == 1).Received);
+				game.Tap("Dialog_SecretaryWishPrize(Clone)", "DidTapClose");
+				Shows(game, "NoQuest");	// none left to do on the normal tab; the achieved tab lists it
+				TapShown(game, "View_SecretaryWish_HUD(Clone)", "DidTapMenu");
+				EngineLoop.RunFrames(30);
+				game.Tap("View_SecretaryWish_HUD(Clone)/Menu", "DidTapAchieved");
+				Shows(game, "PGM_QuestTitle: ミッションを1回遊ぶ");
+				Assert.Contains("Icon_Cleared", game.Screen);
 			}
 		}
 		#endregion
