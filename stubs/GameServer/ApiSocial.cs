@@ -427,7 +427,7 @@ namespace GameServer
 			return Roc.Make(ServerClassCode.RocQuestInfo, q.Id, state, 0, Math.Min(q.ConditionCount, max), max, Roc.Empty);
 		}
 
-		/// <summary>The quest's row of Tm_quest_list and its type (quest_category_0: 0 normal, 1 spot event, 2 daily event).</summary>
+		/// <summary>A quest's type: its Tm_quest_list row's quest_category_0 (QuestType: 0 normal, 1 spot event, 2 daily event).</summary>
 		static int QuestType(World w, Quest q) => w.Rows("Tm_quest_list").Where(r => World.I(r, 0) == q.Id).Select(r => World.I(r, 3)).FirstOrDefault();
 
 		static bool RewardWaits(Quest q) => q.Received == 0 && q.ConditionCount >= 1;
@@ -453,7 +453,7 @@ namespace GameServer
 		/// and these, counted where the play ends: a mission played (an inning, or a stage's open game), a raid game won.</summary>
 		public const int QuestConditionMissionPlay = 1, QuestConditionRaidWin = 2;
 
-		/// <summary>Counts a play towards the quests of its condition that are not achieved yet.</summary>
+		/// <summary>Counts a play towards the quests of its condition whose reward is not taken yet.</summary>
 		public static void CountQuests(World w, int conditionId, int add = 1)
 		{
 			foreach (var q in w.Quests.Where(x => x.ConditionId == conditionId && x.Received == 0))
