@@ -11,7 +11,11 @@ namespace GameServer
 {
 	public static partial class Api
 	{
-		const int ShopPriceYc = 100, ShopPriceMedal = 5, YcPerProduct = 100;
+		const int YcPerProduct = 100;
+
+		/// <summary>The server's price of a shop row: the column after what the client's master reads (Tm_yc_shop_list 4: YC,
+		/// Tm_medal_shop_list 6: medals).</summary>
+		static int ShopPrice(string table, JsonArray row) => World.I(row, table == "Tm_yc_shop_list" ? 4 : 6);
 
 		#region draw helpers
 		/// <summary>Picks count cards: a rarity by the rates (n, r, g, s, ss, us, le), then one of the candidates of it.</summary>
@@ -42,11 +46,17 @@ namespace GameServer
 			{
 				if (w.NowNumCard < w.Player.MaxNumCard) { cards.Add(w.NewCard(id)); continue; }
 				NewPresent(w, 0, id, 1, title);
-				var t = w.PlayerTemplate(id);
-				presents.Add(Roc.Make(ServerClassCode.RocGachaPresent, 1, 1, id, 1, t == null ? new int[15] : Enumerable.Range(28, 15).Select(i => World.I(t, i)).ToArray(),
-					t == null ? 0 : World.I(t, 25), new int[9], Roc.Empty, t == null ? 30 : World.I(t, 26), 0));
+				presents.Add(GachaPresent(w, id));
 			}
 			return Roc.Make(ServerClassCode.RocGachaGainItemList, RocCards(w, cards), Roc.Empty, presents);
+		}
+
+		/// <summary>A drawn card sent to the present box, as the result shows it (RocGachaPresent).</summary>
+		static object[] GachaPresent(World w, ulong id)
+		{
+			var t = w.PlayerTemplate(id);
+			return Roc.Make(ServerClassCode.RocGachaPresent, 1, 1, id, 1, t == null ? new int[15] : Enumerable.Range(28, 15).Select(i => World.I(t, i)).ToArray(),
+				t == null ? 0 : World.I(t, 25), new int[9], Roc.Empty, t == null ? 30 : World.I(t, 26), 0);
 		}
 
 		/// <summary>Pays a gacha: value type 1 YC, 2 SP, 3 EP (GachaPointType); answers [old, now].</summary>
@@ -75,25 +85,26 @@ namespace GameServer
 			// Count1day / CountPeriod are what is left to buy (the client's Count1DayNow / CountLimitNow)
 			c.Add(ServerClassCode.RocShopItemList,
 				Roc.List(c.W.Rows("Tm_yc_shop_list"), r => Roc.Make(ServerClassCode.RocShopItemListInfo, World.I(r, 0), new[] { World.I(r, 0) }, new[] { 1 },
-					new int[0], new int[0], ShopPriceYc, Left(c.W, "shop", r, 1), World.I(r, 1), Left(c.W, "shop", r, 3), World.I(r, 3), now - 86400, now + 30 * 86400, 0, 0, ++prio,
-					ItemName(c.W, World.I(r, 0)), "", "")),
+					new int[0], new int[0], ShopPrice("Tm_yc_shop_list", r), Left(c.W, "shop", r, 1), World.I(r, 1), Left(c.W, "shop", r, 3), World.I(r, 3), now - 86400, now + 30 * 86400, 0, 0, ++prio,
+					ItemName(c.W, World.I(r, 0)), ItemText(c.W, World.I(r, 0)), "")),
 				Roc.List(c.W.Rows("Tm_medal_shop_list"), r => Roc.Make(ServerClassCode.RocMedalShopItemListInfo, World.I(r, 0), new[] { World.I(r, 0) }, new[] { 1 },
-					new int[0], new int[0], ShopPriceMedal, Left(c.W, "medal", r, 1), World.I(r, 1), Left(c.W, "medal", r, 2), World.I(r, 2), now - 86400, now + 30 * 86400, 0, 0, ++prio,
-					ItemName(c.W, World.I(r, 0)), "", 0)));
+					new int[0], new int[0], ShopPrice("Tm_medal_shop_list", r), Left(c.W, "medal", r, 1), World.I(r, 1), Left(c.W, "medal", r, 2), World.I(r, 2), now - 86400, now + 30 * 86400, 0, 0, ++prio,
+					ItemName(c.W, World.I(r, 0)), ItemText(c.W, World.I(r, 0)), 0)));
 		}
 
 		/// <summary>What is left to buy of a shop row under the limit in column col (0 when the row has no such limit).</summary>
 		static int Left(World w, string key, JsonArray row, int col) => World.I(row, col) == 0 ? 0 : Math.Max(0, World.I(row, col) - Draws(w, key + World.I(row, 0)));
 
 		static string ItemName(World w, int id) => w.Rows("Tm_item_use_name").Where(r => World.I(r, 0) == id).Select(r => World.S(r, 1)).FirstOrDefault() ?? "";
+		static string ItemText(World w, int id) => w.Rows("Tm_item_use_name").Where(r => World.I(r, 0) == id).Select(r => World.S(r, 2)).FirstOrDefault() ?? "";
 
 		/// <summary>Buys for YC, at most count_1day a day. RocBuyShop: [code, NowYc, UseYc, ItemId, Count1day, CountPeriod, [RocItem]].</summary>
-		static void buy_item(Call c) => Buy(c, "Tm_yc_shop_list", "shop", ShopPriceYc, ServerClassCode.RocBuyShop);
+		static void buy_item(Call c) => Buy(c, "Tm_yc_shop_list", "shop", ServerClassCode.RocBuyShop);
 
 		/// <summary>Buys for medals. RocBuyMedalShop: [code, NowMedal, UseMedal, ItemId, Count1day, CountPeriod, [RocItem]].</summary>
-		static void buy_medal_item(Call c) => Buy(c, "Tm_medal_shop_list", "medal", ShopPriceMedal, ServerClassCode.RocBuyMedalShop);
+		static void buy_medal_item(Call c) => Buy(c, "Tm_medal_shop_list", "medal", ServerClassCode.RocBuyMedalShop);
 
-		static void Buy(Call c, string table, string key, int price, ServerClassCode code)
+		static void Buy(Call c, string table, string key, ServerClassCode code)
 		{
 			var w = c.W;
 			int id = c.Int("item_template_id"), count = Math.Max(1, c.Int("item_count", 1));
@@ -101,7 +112,7 @@ namespace GameServer
 			int bought = Draws(w, key + id), periodCol = code == ServerClassCode.RocBuyShop ? 3 : 2;
 			if (World.I(row, 1) > 0 && bought + count > World.I(row, 1)) c.Fail("bought up today");
 			if (World.I(row, periodCol) > 0 && bought + count > World.I(row, periodCol)) c.Fail("bought up for the period");
-			int cost = price * count;
+			int cost = ShopPrice(table, row) * count;
 			if (code == ServerClassCode.RocBuyShop) w.Pay(ref w.Player.Yc, cost, "YC"); else w.UseItem(5, cost);
 			w.Events.GachaDraws[key + id] = bought + count;
 			var item = w.AddItem(id, count);
@@ -165,7 +176,23 @@ namespace GameServer
 		/// <summary>RocGachaInfoList: [code, [[code, GachaTemplateId, RemainFirstValueCount, [winners], RemainLimitedGachaCount]]].</summary>
 		static void get_gacha_info_list(Call c) => c.Add(ServerClassCode.RocGachaInfoList,
 			Roc.List(c.W.Rows("Tm_gacha_get_card_control").Where(r => World.I(r, 1) == 0), r => Roc.Make(ServerClassCode.RocGachaInfo,
-				World.I(r, 0), Draws(c.W, "gacha" + World.I(r, 0)) == 0 && World.I(r, 8) > 0 ? 1 : 0, Roc.Empty, 99)));
+				World.I(r, 0), RemainFirstValue(c.W, r), Roc.Empty, RemainLimited(c.W, r))));
+
+		/// <summary>The first-time price (first_value) holds for the first draw paid in points.</summary>
+		static int RemainFirstValue(World w, JsonArray ctl) => World.I(ctl, 8) > 0 && Draws(w, "gachapt" + World.I(ctl, 0)) == 0 ? 1 : 0;
+
+		/// <summary>Draws left of a gacha limited in times: the server's column 31 of Tm_gacha_get_card_control (after what the
+		/// client's master reads) holds the limit, 0 for none.</summary>
+		static int RemainLimited(World w, JsonArray ctl) => World.I(ctl, 31) > 0 ? Math.Max(0, World.I(ctl, 31) - Draws(w, "gacha" + World.I(ctl, 0))) : 0;
+
+		/// <summary>A scout ticket's count (GachaTicketType): 1 platinum, 2 gold, 3.. the special tickets 1..11.</summary>
+		static ref int Tickets(World w, int type)
+		{
+			if (type == 1) return ref w.Player.PlatinumTicketCount;
+			if (type == 2) return ref w.Player.GoldTicketCount;
+			if (type < 3 || type - 3 >= w.Player.GachaTickets.Length) throw new ApiRefused("no ticket for this gacha", StandInServer.FAILED);
+			return ref w.Player.GachaTickets[type - 3];
+		}
 
 		/// <summary>Draws a gacha (Tm_gacha_get_card_control): use_type 1 pays its points (the first draw at first_value), 2 a ticket.
 		/// RocDrawGachaLots: [code, GachaId, GachaType, UseValueType, UseTicketType, UseValue, NowValue, OldValue,
@@ -177,27 +204,32 @@ namespace GameServer
 			var ctl = w.Rows("Tm_gacha_get_card_control").FirstOrDefault(r => World.I(r, 0) == id && World.I(r, 1) == 0)
 				?? throw new ApiRefused("no gacha " + id, StandInServer.FAILED);
 			int draws = Draws(w, "gacha" + id);
+			if (World.I(ctl, 31) > 0 && RemainLimited(w, ctl) == 0) c.Fail("no draws left of this gacha");
 			int valueType = 0, ticketType = 0, used = 0;
 			int[] oldNow = { 0, 0 };
 			if (useType == 2)
 			{
 				ticketType = World.I(ctl, 9);
 				used = Math.Max(1, World.I(ctl, 10));
-				if (ticketType < 1 || ticketType > w.Player.GachaTickets.Length) c.Fail("no ticket for this gacha");
-				w.Pay(ref w.Player.GachaTickets[ticketType - 1], used, "tickets");
+				if (ticketType == 0) c.Fail("no ticket for this gacha");
+				int old = Tickets(w, ticketType);
+				w.Pay(ref Tickets(w, ticketType), used, "tickets");
+				oldNow = new[] { old, Tickets(w, ticketType) };
 			}
 			else
 			{
 				valueType = World.I(ctl, 6);
-				used = draws == 0 && World.I(ctl, 8) > 0 ? World.I(ctl, 8) : World.I(ctl, 7);
+				used = RemainFirstValue(w, ctl) > 0 ? World.I(ctl, 8) : World.I(ctl, 7);
 				oldNow = PayGacha(w, valueType, used);
+				w.Events.GachaDraws["gachapt" + id] = Draws(w, "gachapt" + id) + 1;
 			}
 			w.Events.GachaDraws["gacha" + id] = draws + 1;
 			int table = World.I(ctl, 2);
 			var cards = Draw(w, w.Rows("Tm_gacha_get_card_list").Where(r => World.I(r, 0) == table && World.I(r, 5) == 0)
 				.Select(r => (World.U(r, 1), World.I(r, 2))), ctl, 14, Math.Max(1, World.I(ctl, 5)));
 			var gain = GainCards(w, cards, "スカウト");
-			c.Add(ServerClassCode.RocDrawGachaLots, id, World.I(ctl, 3), valueType, ticketType, used, oldNow[1], oldNow[0], 0, w.NowNumCard, 99);
+			c.Add(ServerClassCode.RocDrawGachaLots, id, World.I(ctl, 3), valueType, ticketType, used, oldNow[1], oldNow[0], RemainFirstValue(w, ctl), w.NowNumCard,
+				RemainLimited(w, ctl));
 			c.Add(gain);
 		}
 		#endregion
@@ -298,13 +330,20 @@ namespace GameServer
 			foreach (var key in w.Events.GachaDraws.Keys.Where(k => k.StartsWith("box", StringComparison.Ordinal)).ToList()) w.Events.GachaDraws.Remove(key);
 		}
 
-		/// <summary>Exchanges the rest of the box: the box goes to its next version. RocBoxGachaExchange: [code, Version].</summary>
+		/// <summary>Exchanges points for the box's item (Tm_box_gacha_management: 25 item_template_id, 26 exchange_get_card_count,
+		/// 27 exchange_use_value_type, 28 exchange_use_value): exchange_count times the price is paid, and the item, as many times,
+		/// goes to the present box; the box's stock stays. RocBoxGachaExchange: [code, Version], then the player's points.</summary>
 		static void box_gacha_exchange(Call c)
 		{
 			var w = c.W;
-			ClearBox(w);
-			w.Events.BoxVersion++;
+			var mgmt = BoxManagement(w) ?? throw new ApiRefused("no box gacha", StandInServer.FAILED);
+			if (c.Int("version", w.Events.BoxVersion) != w.Events.BoxVersion) c.Fail("old box version");
+			int count = c.Int("exchange_count", 1);
+			if (count < 1) c.Fail("nothing to exchange");
+			PayGacha(w, World.I(mgmt, 27), World.I(mgmt, 28) * count);
+			NewPresent(w, 1, World.U(mgmt, 25), Math.Max(1, World.I(mgmt, 26)) * count, "ボックススカウト交換");
 			c.Add(ServerClassCode.RocBoxGachaExchange, w.Events.BoxVersion);
+			c.Add(PlayerSync(w));
 		}
 		#endregion
 
@@ -408,21 +447,57 @@ namespace GameServer
 		#endregion
 
 		#region J26 secret scout
-		/// <summary>A secret scout: uses the scout present (present_index), draws a card by Tm_secret_scout_get_card_control's
-		/// rarity rates (get_rarity_n.. from column 33). RocExecSpecialScout: [code, PresentIndex, Yc, [RocCard], NowNumCard,
-		/// [RocGachaPresent], ResultType, FreshScoutCount], and the friend list (RocFriendInfoList).</summary>
+		/// <summary>A secret scout (Tm_secret_scout_get_card_control): the scout presents of present_index (exec_type 1) or the
+		/// mission's scout_id (exec_type 0), each tried once. type 0, the normal scout: free, a success while the player's fresh
+		/// scouts are under Tm_secret_scout_extra's success_count, then at the row's probability (3); type 1, the veteran: paid
+		/// use_value (8) of use_value_type (7) per scout, a success at the sum of the expert rates (9..14). A success draws a card by
+		/// the rarity rates get_rarity_n.. (33..37), to the team or, past the card limit, the present box.
+		/// RocExecSpecialScout: [code, [PresentIndex], Yc, [RocCard], NowNumCard, [RocGachaPresent], [ResultType: 0 fail, 1 card,
+		/// 2 present box], FreshScoutCount], and the friend list (RocFriendInfoList).</summary>
 		static void exec_special_scout(Call c)
 		{
 			var w = c.W;
-			var ctl = w.Rows("Tm_secret_scout_get_card_control").FirstOrDefault(r => World.I(r, 0) == c.Int("scout_id", 1))
-				?? w.Rows("Tm_secret_scout_get_card_control").FirstOrDefault() ?? throw new ApiRefused("no secret scout", StandInServer.FAILED);
-			int presentIndex = c.Int("present_index");
-			var present = w.Presents.FirstOrDefault(p => p.Index == presentIndex);
-			if (present != null) w.Presents.Remove(present);
-			var ids = Draw(w, w.Rows("Tm_players").Select(r => (World.U(r, 0), Math.Min(4, World.I(r, 10)))), ctl, 33, 1);
-			var cards = ids.Select(w.NewCard).ToList();
-			c.Add(ServerClassCode.RocExecSpecialScout, new[] { presentIndex }, w.Player.Yc, RocCards(w, cards), w.NowNumCard, Roc.Empty,
-				cards.Select(x => 1).ToArray(), w.Player.FreshScoutCount);
+			bool veteran = c.Int("type") == 1;
+			var presents = new List<Present>();
+			var scoutIds = new List<int>();
+			if (c.Int("exec_type") == 1)
+			{
+				foreach (int index in c.Ints("present_index"))
+				{
+					var p = w.Presents.FirstOrDefault(x => x.Index == index && x.Kind == 1) ?? throw new ApiRefused("no scout present " + index, StandInServer.FAILED);
+					presents.Add(p);
+					scoutIds.Add((int)p.TemplateId);
+				}
+			}
+			else scoutIds.Add(c.Int("scout_id"));
+			if (scoutIds.Count == 0) c.Fail("no scout");
+			var ctls = scoutIds.Select(id => w.Rows("Tm_secret_scout_get_card_control").FirstOrDefault(r => World.I(r, 0) == id)
+				?? throw new ApiRefused("no secret scout " + id, StandInServer.FAILED)).ToList();
+			if (veteran) foreach (var ctl in ctls) PayGacha(w, World.I(ctl, 7), World.I(ctl, 8));
+			var extra = w.Rows("Tm_secret_scout_extra").FirstOrDefault();
+			int freshSuccesses = extra == null ? 0 : World.I(extra, 0);
+			var cards = new List<Card>();
+			var boxed = Roc.Empty;
+			var results = new List<int>();
+			foreach (var ctl in ctls)
+			{
+				bool success;
+				if (veteran) success = w.Rand.Next(100) < Enumerable.Range(9, 6).Sum(i => World.I(ctl, i));
+				else
+				{
+					success = w.Player.FreshScoutCount < freshSuccesses || w.Rand.Next(100) < World.I(ctl, 3);
+					w.Player.FreshScoutCount++;
+				}
+				if (!success) { results.Add(0); continue; }
+				ulong id = Draw(w, w.Rows("Tm_players").Select(r => (World.U(r, 0), Math.Min(4, World.I(r, 10)))), ctl, 33, 1).First();
+				if (w.NowNumCard < w.Player.MaxNumCard) { cards.Add(w.NewCard(id)); results.Add(1); continue; }
+				NewPresent(w, 0, id, 1, "シークレットスカウト");
+				boxed.Add(GachaPresent(w, id));
+				results.Add(2);
+			}
+			foreach (var p in presents) w.Presents.Remove(p);
+			c.Add(ServerClassCode.RocExecSpecialScout, presents.Select(p => p.Index).ToArray(), w.Player.Yc, RocCards(w, cards), w.NowNumCard, boxed,
+				results.ToArray(), w.Player.FreshScoutCount);
 			get_friend_list(c);	// the friends the scout can be shared with (SecretScoutSController.SuccessEnd)
 		}
 

@@ -70,7 +70,6 @@ namespace Game.Tests
 				Assert.Contains("PGM_YC: 3,000", game.Screen);
 				Assert.Contains("PGM_Medal: 10", game.Screen);
 				var item = Find<ListItem_ShopItem>();   // the stamina drink: 100 YC, 5 a day, 3 owned
-				item.transform.Find("PGM_BuyNum").GetComponent<UILabel>().text = "1";  // the prefab's count label starts at 1
 				item.SendMessage("DidTapBuy");
 				WaitFor(game, "Dialog_ShopCheck");
 				Tap("Dialog_ShopCheck", "DidTapYes");
@@ -83,7 +82,6 @@ namespace Game.Tests
 				Tap("Dialog_ShopResult", "DidTapClose");
 				var medalItem = Find<ListItem_MedalShopItem>();   // the coach: 5 medals, 3 a day, 5 owned
 				Wait(game, () => game.Screen.Contains("PGM_NameText: コーチ"), "coach");
-				medalItem.transform.Find("PGM_BuyNum").GetComponent<UILabel>().text = "1";
 				medalItem.SendMessage("DidTapBuy");
 				WaitFor(game, "Dialog_ShopCheck");
 				Tap("Dialog_ShopCheck", "DidTapYes");
@@ -182,7 +180,6 @@ namespace Game.Tests
 				game.LoginToMyPage();
 				OpenShop(game);
 				var item = Find<ListItem_ShopItem>();
-				item.transform.Find("PGM_BuyNum").GetComponent<UILabel>().text = "1";
 				item.SendMessage("DidTapBuy");
 				WaitFor(game, "Dialog_LackOfYC(Clone)");
 				Tap("Dialog_LackOfYC(Clone)", "DidTapYes");
@@ -313,13 +310,7 @@ namespace Game.Tests
 		[Fact]
 		public void ASecretScoutFromThePresentBoxDrawsACardAndUsesThePresent()
 		{
-			string seed = GameHost.CopySeed();
-			string file = System.IO.Path.Combine(seed, "world.json");
-			var world = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file));
-			world["presents"].AsArray().Add(System.Text.Json.Nodes.JsonNode.Parse(
-				"{\"kind\": 1, \"index\": 4, \"template_id\": 200001, \"count\": 1, \"title\": \"シークレットスカウト\", \"message\": \"友達からのスカウトです\"}"));
-			System.IO.File.WriteAllText(file, world.ToJsonString());
-			using (var game = new GameHost(seed))
+			using (var game = new GameHost())	// the seed's present box holds a secret scout (index 4)
 			{
 				game.LoginToMyPage();
 				int cards = game.Server.World.Cards.Count;

@@ -1,0 +1,20 @@
+// The shop's and the gachas' part of the first scene (J19, J21, J23, J24, J26): what their missing prefabs and scenes held
+// that the code needs.
+using UnityEngine;
+
+public static partial class BootScene
+{
+	static partial void RegisterShop()
+	{
+		// the step-up gacha's scene holds its HUD (YC and its purchase), which the top and the result look for
+		Application.RegisterScene("StepUpGacha", () => UnityEngine.Object.Instantiate(Resources.Load("_StepUpGacha/View_StepUpGacha_HUD")));
+		// a shop item's count to buy starts at 1 (the count selector changes it)
+		foreach (var item in new[] { typeof(ListItem_ShopItem), typeof(ListItem_MedalShopItem) })
+			Resources.RegisterPrefabInit(item, c => c.transform.Find("PGM_BuyNum").GetComponent<UILabel>().text = "1");
+		// the scout's note below its buttons
+		Resources.RegisterPrefabChildren("_Scout/ListItem_ScoutNotes", typeof(UILabel), "PGM_Notes");
+		// the box gacha's reset and coach dialogs: the stock body and the coach item add their scripts themselves
+		Resources.RegisterAddedByCode(typeof(Dialog_BoxGachaReset));
+		Resources.RegisterAddedByCode(typeof(Dialog_BoxGachaCoach));
+	}
+}
