@@ -241,28 +241,51 @@ namespace GameServer
 		static readonly int[] BoxRarities = { 0, 1, 2, 3, 4, 10, 15 };
 
 		/// <summary>What the box holds, less what was drawn since it was filled: the special cards of
-		/// Tm_box_gacha_get_special_card_list_0 [card_id, view_priority, stock, rarity] (id = the card), and per rarity the rest of
-		/// the management's stock_players_x (id = 0, any card of that rarity).</summary>
-		static List<(ulong id, int stock, int rarity)> BoxItems(World w)
+		/// Tm_box_gacha_get_special_card_list_0 [card_id, view_priority, stock, rarity], and per rarity the rest of the management's
+		/// stock_players_x (15..).</summary>
+		static List<(ulong id, int stock, int rarity)> BoxItems(World w) =>
+			StockLeft(w, "box", w.Rows("Tm_box_gacha_get_special_card_list_0").Select(r => (World.U(r, 0), World.I(r, 2), World.I(r, 3))), BoxManagement(w), 15);
+
+		/// <summary>A box's stock less its draws (counted under prefix + card id, and prefix + "r" + rarity): the special cards
+		/// (id = the card), and per rarity the rest of the management row's stock columns from stockCol (N R G S SS US LE; id = 0,
+		/// any card of that rarity).</summary>
+		static List<(ulong id, int stock, int rarity)> StockLeft(World w, string prefix, IEnumerable<(ulong id, int stock, int rarity)> specials, JsonArray mgmt, int stockCol)
 		{
-			var mgmt = BoxManagement(w);
-			var specials = w.Rows("Tm_box_gacha_get_special_card_list_0").Select(r => (id: World.U(r, 0), stock: World.I(r, 2), rarity: World.I(r, 3))).ToList();
-			var items = specials.Select(x => (x.id, Math.Max(0, x.stock - Draws(w, "box" + x.id)), x.rarity)).ToList();
+			var list = specials.ToList();
+			var items = list.Select(x => (x.id, Math.Max(0, x.stock - Draws(w, prefix + x.id)), x.rarity)).ToList();
 			for (int i = 0; mgmt != null && i < BoxRarities.Length; i++)
 			{
-				int r = BoxRarities[i], stock = World.I(mgmt, 15 + i) - specials.Where(x => x.rarity == r).Sum(x => x.stock);
-				if (stock > 0) items.Add((0UL, Math.Max(0, stock - Draws(w, "boxr" + r)), r));
+				int r = BoxRarities[i], stock = World.I(mgmt, stockCol + i) - list.Where(x => x.rarity == r).Sum(x => x.stock);
+				if (stock > 0) items.Add((0UL, Math.Max(0, stock - Draws(w, prefix + "r" + r)), r));
 			}
 			return items;
+		}
+
+		/// <summary>Draws up to count units from a box's stock (StockLeft's), each counted as drawn; a rarity's unit gives a card of that rarity.</summary>
+		static List<ulong> DrawFromStock(World w, string prefix, IEnumerable<(ulong id, int stock, int rarity)> items, int count)
+		{
+			var left = items.SelectMany(s => Enumerable.Repeat((s.id, s.rarity), s.stock)).ToList();
+			var drawn = new List<ulong>();
+			for (int n = 0; n < count && left.Count > 0; n++)
+			{
+				int k = w.Rand.Next(left.Count);
+				var (cardId, rarity) = left[k];
+				string key = cardId != 0 ? prefix + cardId : prefix + "r" + rarity;
+				w.Events.GachaDraws[key] = Draws(w, key) + 1;
+				left.RemoveAt(k);
+				if (cardId == 0)
+				{
+					var same = w.Rows("Tm_players").Where(r => World.I(r, 10) == rarity).Select(r => World.U(r, 0)).ToList();
+					cardId = same.Count > 0 ? same[w.Rand.Next(same.Count)] : w.Rows("Tm_players").Select(r => World.U(r, 0)).First();
+				}
+				drawn.Add(cardId);
+			}
+			return drawn;
 		}
 
 		/// <summary>RocBoxGachaStockInfoItem: [code, ItemType (1 a card), Rarity, PlayersTemplateId, Stock].</summary>
 		static List<object> BoxStock(IEnumerable<(ulong id, int stock, int rarity)> items) =>
 			Roc.List(items, s => Roc.Make(ServerClassCode.RocBoxGachaStockInfoItem, 1, s.rarity, s.id, s.stock));
-
-		/// <summary>The stock of items whose draws are counted under prefix + id.</summary>
-		static List<object> BoxStock(World w, string prefix, IEnumerable<(ulong id, int stock, int rarity)> items) =>
-			BoxStock(items.Select(s => (s.id, Math.Max(0, s.stock - Draws(w, prefix + s.id)), s.rarity)));
 
 		static object[] BoxInfo(World w)
 		{
@@ -287,24 +310,10 @@ namespace GameServer
 			if (c.Int("version", w.Events.BoxVersion) != w.Events.BoxVersion) c.Fail("old box version");
 			var ctl = w.Rows("Tm_box_gacha_get_card_control").FirstOrDefault(r => World.I(r, 2) == id) ?? throw new ApiRefused("no box gacha " + id, StandInServer.FAILED);
 			int count = World.I(ctl, 1) % 2 == 1 ? 10 : 1, cost = World.I(ctl, 3);
-			var left = BoxItems(w).SelectMany(s => Enumerable.Repeat((s.id, s.rarity), s.stock)).ToList();
-			if (left.Count == 0) c.Fail("the box is empty");
+			var items = BoxItems(w);
+			if (items.Sum(x => x.stock) == 0) c.Fail("the box is empty");
 			var old = PayGacha(w, 3, cost);
-			var drawn = new List<ulong>();
-			for (int n = 0; n < count && left.Count > 0; n++)
-			{
-				int k = w.Rand.Next(left.Count);
-				var (cardId, rarity) = left[k];
-				string key = cardId != 0 ? "box" + cardId : "boxr" + rarity;
-				w.Events.GachaDraws[key] = Draws(w, key) + 1;
-				left.RemoveAt(k);
-				if (cardId == 0)
-				{
-					var same = w.Rows("Tm_players").Where(r => World.I(r, 10) == rarity).Select(r => World.U(r, 0)).ToList();
-					cardId = same.Count > 0 ? same[w.Rand.Next(same.Count)] : w.Rows("Tm_players").Select(r => World.U(r, 0)).First();
-				}
-				drawn.Add(cardId);
-			}
+			var drawn = DrawFromStock(w, "box", items, count);
 			var gain = GainCards(w, drawn, "ボックススカウト");
 			c.Add(ServerClassCode.RocBoxGachaDrawLots, w.Events.BoxVersion, id, World.I(ctl, 1), 3, 0, cost, old[1], old[0], 0, w.NowNumCard, BoxStock(BoxItems(w)));
 			c.Add(ServerClassCode.RocGachaLotItemList, Roc.List(drawn, x => Roc.Make(ServerClassCode.RocGachaLotItem, 1, x, 1, 0, 0,
@@ -348,8 +357,58 @@ namespace GameServer
 		#endregion
 
 		#region J24 step-up gacha
-		static IEnumerable<(ulong id, int stock, int rarity)> StepItems(World w, int id) =>
-			w.Rows("Tm_stepup_gacha_get_special_card_list_0").Where(r => World.I(r, 0) == id).Select(r => (World.U(r, 1), World.I(r, 2), World.I(r, 3)));
+		// Tm_stepup_gacha_management: 0 id, 3 gacha_type (0 plain, 1 box, 2 retry), 4 stepup_count, 12.. stock_players_n..le,
+		// 24 limited_gacha_count, and the server's 28: how many times the box may be replenished.
+		// Tm_stepup_gacha_get_card_control: 0 id, 1 step, 2 table, 4 get_card_count, 5 retry_count, 6 retry_value, 9 use_value,
+		// 10 first_value, 11 first_value_count, 12 sp_case_value (the box holds fewer than a step draws), 14.. rarity rates.
+		static JsonArray StepManagement(World w, int id) => w.Rows("Tm_stepup_gacha_management").FirstOrDefault(r => World.I(r, 0) == id)
+			?? throw new ApiRefused("no step-up gacha " + id, StandInServer.FAILED);
+
+		static int StepOf(World w, int id) => w.Events.StepUpSteps.TryGetValue(id, out int step) ? step : 1;
+
+		static JsonArray StepControl(World w, int id, int step) =>
+			w.Rows("Tm_stepup_gacha_get_card_control").FirstOrDefault(r => World.I(r, 0) == id && World.I(r, 1) == step)
+			?? throw new ApiRefused("no step " + step + " of " + id, StandInServer.FAILED);
+
+		static int StepRemainLimited(World w, JsonArray mgmt) => Math.Max(0, World.I(mgmt, 24) - Draws(w, "step" + World.I(mgmt, 0)));
+
+		/// <summary>The step's first price holds for its first first_value_count draws.</summary>
+		static int StepRemainFirst(World w, JsonArray ctl) => World.I(ctl, 10) <= 0 ? 0
+			: Math.Max(0, Math.Max(1, World.I(ctl, 11)) - Draws(w, "step" + World.I(ctl, 0) + "s" + World.I(ctl, 1)));
+
+		static List<(ulong id, int stock, int rarity)> StepStock(World w, JsonArray mgmt)
+		{
+			int id = World.I(mgmt, 0);
+			return StockLeft(w, "stepbox" + id + "_", w.Rows("Tm_stepup_gacha_get_special_card_list_0").Where(r => World.I(r, 0) == id)
+				.Select(r => (World.U(r, 1), World.I(r, 2), World.I(r, 3))), mgmt, 12);
+		}
+
+		/// <summary>The cards of a retry step drawn and not yet kept: RocStepGachaRedrawInfo [code, DrawPlayersIndex, State (1 redraw,
+		/// 2 hold), PlayersTemplateId, IsRareFlag (S and up), SpecialEffectId].</summary>
+		static List<object> StepRedrawList(World w, int id) => w.Events.StepUpRedraws.TryGetValue(id, out var cards)
+			? Roc.List(cards, x => Roc.Make(ServerClassCode.RocStepGachaRedrawInfo, (int)x[0], (int)x[1], x[2],
+				World.I(w.PlayerTemplate(x[2]) ?? new JsonArray(), 10) >= 3 ? 1 : 0, 0))
+			: Roc.Empty;
+
+		/// <summary>A step's draw paid in YC (the first price while it holds); the step's draws are counted.</summary>
+		static int[] PayStep(World w, JsonArray ctl, int cost)
+		{
+			var old = PayGacha(w, 1, cost);
+			string key = "step" + World.I(ctl, 0) + "s" + World.I(ctl, 1);
+			w.Events.GachaDraws[key] = Draws(w, key) + 1;
+			return old;
+		}
+
+		/// <summary>A step done: the gacha's draws counted, on to the next step (back to 1 after the last).</summary>
+		static void NextStep(World w, JsonArray mgmt)
+		{
+			int id = World.I(mgmt, 0);
+			w.Events.GachaDraws["step" + id] = Draws(w, "step" + id) + 1;
+			w.Events.StepUpSteps[id] = StepOf(w, id) % Math.Max(1, World.I(mgmt, 4)) + 1;
+		}
+
+		static List<ulong> DrawStep(World w, JsonArray ctl, int count) =>
+			Draw(w, w.Rows("Tm_stepup_gacha_get_card_list_0").Where(r => World.I(r, 0) == World.I(ctl, 2)).Select(r => (World.U(r, 1), World.I(r, 2))), ctl, 14, count);
 
 		/// <summary>RocStepGachaGetInfo: [code, [RocStepGachaInfo: [code, GachaTemplateId, Step, RemainFirstValueCount,
 		/// RemainLimitedGachaCount, RemainRedrawCount, [redraw], [winners], [box stock], RemainReplenishCount]]].</summary>
@@ -357,93 +416,157 @@ namespace GameServer
 		{
 			var w = c.W;
 			c.Add(ServerClassCode.RocStepGachaGetInfo, Roc.List(w.Rows("Tm_stepup_gacha_management").Where(r => World.I(r, 1) == 0), r =>
-				Roc.Make(ServerClassCode.RocStepGachaInfo, World.I(r, 0), w.Events.StepUpStep, 0, Math.Max(0, World.I(r, 24) - Draws(w, "step" + World.I(r, 0))),
-					0, Roc.Empty, Roc.Empty, BoxStock(w, "stepbox", StepItems(w, World.I(r, 0))), 1)));
+			{
+				int id = World.I(r, 0);
+				var ctl = StepControl(w, id, StepOf(w, id));
+				return Roc.Make(ServerClassCode.RocStepGachaInfo, id, StepOf(w, id), StepRemainFirst(w, ctl), StepRemainLimited(w, r),
+					Draws(w, "stepretry" + id), StepRedrawList(w, id), Roc.Empty, World.I(r, 3) == 1 ? BoxStock(StepStock(w, r)) : Roc.Empty,
+					Math.Max(0, World.I(r, 28) - Draws(w, "stepreplenish" + id)));
+			}));
 		}
 
-		/// <summary>Draws the step: Tm_stepup_gacha_get_card_control of (gacha, step) sets the count and the YC; the step goes on
-		/// (back to 1 after the last). RocStepGachaRedrawDraw (14 fields), then RocGachaGainItemList.</summary>
+		/// <summary>Draws the step (Tm_stepup_gacha_get_card_control of the gacha's step: the count, the YC). A plain step's cards join
+		/// the team and the step goes on; a retry step's cards wait, with retry_count retries, until confirmed.
+		/// RocStepGachaRedrawDraw (14 fields), then RocGachaGainItemList.</summary>
 		static void step_gacha_redraw_draw(Call c)
 		{
 			var w = c.W;
 			int id = c.Int("gacha_id");
-			var mgmt = w.Rows("Tm_stepup_gacha_management").FirstOrDefault(r => World.I(r, 0) == id) ?? throw new ApiRefused("no step-up gacha " + id, StandInServer.FAILED);
-			int steps = Math.Max(1, World.I(mgmt, 4)), step = w.Events.StepUpStep;
-			var ctl = w.Rows("Tm_stepup_gacha_get_card_control").FirstOrDefault(r => World.I(r, 0) == id && World.I(r, 1) == step)
-				?? throw new ApiRefused("no step " + step, StandInServer.FAILED);
-			int cost = Draws(w, "step" + id) == 0 && World.I(ctl, 10) > 0 ? World.I(ctl, 10) : World.I(ctl, 9);
-			var old = PayGacha(w, 1, cost);
-			int table = World.I(ctl, 2);
-			var ids = Draw(w, w.Rows("Tm_stepup_gacha_get_card_list_0").Where(r => World.I(r, 0) == table).Select(r => (World.U(r, 1), World.I(r, 2))),
-				ctl, 14, Math.Max(1, World.I(ctl, 4)));
-			w.Events.GachaDraws["step" + id] = Draws(w, "step" + id) + 1;
-			w.Events.StepUpStep = step % steps + 1;
+			var mgmt = StepManagement(w, id);
+			if (World.I(mgmt, 3) == 1) c.Fail("a box step-up gacha draws from its box");
+			if (World.I(mgmt, 24) > 0 && StepRemainLimited(w, mgmt) == 0) c.Fail("no draws left");
+			if (w.Events.StepUpRedraws.ContainsKey(id)) c.Fail("the drawn cards are not kept yet");
+			int step = StepOf(w, id);
+			var ctl = StepControl(w, id, step);
+			int cost = StepRemainFirst(w, ctl) > 0 ? World.I(ctl, 10) : World.I(ctl, 9);
+			var old = PayStep(w, ctl, cost);
+			var ids = DrawStep(w, ctl, Math.Max(1, World.I(ctl, 4)));
+			if (World.I(ctl, 5) > 0)
+			{
+				int i = 0;
+				w.Events.StepUpRedraws[id] = ids.Select(x => new[] { (ulong)i++, 1UL, x }).ToList();
+				w.Events.GachaDraws["stepretry" + id] = World.I(ctl, 5);
+				StepDrawAnswer(c, mgmt, cost, old);
+				c.Add(ServerClassCode.RocGachaGainItemList, Roc.Empty, Roc.Empty, Roc.Empty);
+				return;
+			}
 			var gain = GainCards(w, ids, "ステップアップスカウト");
-			int i = 0;
-			var redraw = Roc.List(ids, x => Roc.Make(ServerClassCode.RocStepGachaRedrawInfo, i++, 2, x, 0, 0));
-			c.Add(ServerClassCode.RocStepGachaRedrawDraw, id, World.I(mgmt, 3), 1, 0, cost, old[1], old[0], 0, w.NowNumCard,
-				Math.Max(0, World.I(mgmt, 24) - Draws(w, "step" + id)), w.Events.StepUpStep, 0, redraw);
+			NextStep(w, mgmt);
+			StepDrawAnswer(c, mgmt, cost, old);
 			c.Add(gain);
 		}
 
-		/// <summary>The drawn cards were already kept at the draw: retry and confirm answer the same state.</summary>
-		static void step_gacha_redraw_confirm(Call c) => StepState(c);
-		static void step_gacha_redraw_retry(Call c) => StepState(c);
+		static void StepDrawAnswer(Call c, JsonArray mgmt, int cost, int[] old)
+		{
+			var w = c.W;
+			int id = World.I(mgmt, 0);
+			c.Add(ServerClassCode.RocStepGachaRedrawDraw, id, World.I(mgmt, 3), 1, 0, cost, old[1], old[0], StepRemainFirst(w, StepControl(w, id, StepOf(w, id))),
+				w.NowNumCard, StepRemainLimited(w, mgmt), StepOf(w, id), Draws(w, "stepretry" + id), StepRedrawList(w, id));
+		}
 
-		static void StepState(Call c)
+		/// <summary>Draws again the waiting cards not held (players_redraw_state_csv: 2 holds a card; without it every card is drawn
+		/// again), for the step's retry_value YC, while retries are left.</summary>
+		static void step_gacha_redraw_retry(Call c)
 		{
 			var w = c.W;
 			int id = c.Int("gacha_id");
-			var mgmt = w.Rows("Tm_stepup_gacha_management").FirstOrDefault(r => World.I(r, 0) == id) ?? throw new ApiRefused("no step-up gacha " + id, StandInServer.FAILED);
-			c.Add(ServerClassCode.RocStepGachaRedrawDraw, id, World.I(mgmt, 3), 1, 0, 0, w.Player.Yc, w.Player.Yc, 0, w.NowNumCard,
-				Math.Max(0, World.I(mgmt, 24) - Draws(w, "step" + id)), w.Events.StepUpStep, 0, Roc.Empty);
+			var mgmt = StepManagement(w, id);
+			if (!w.Events.StepUpRedraws.TryGetValue(id, out var cards)) c.Fail("nothing to draw again");
+			if (Draws(w, "stepretry" + id) <= 0) c.Fail("no retries left");
+			var ctl = StepControl(w, id, StepOf(w, id));
+			int[] states = c.Ints("players_redraw_state_csv");
+			int cost = World.I(ctl, 6);
+			var old = PayGacha(w, 1, cost);
+			foreach (var card in cards)
+			{
+				int state = (int)card[0] < states.Length ? states[(int)card[0]] : 1;
+				card[1] = state == 2 ? 2UL : 1UL;
+				if (state != 2) card[2] = DrawStep(w, ctl, 1).First();
+			}
+			w.Events.GachaDraws["stepretry" + id] = Draws(w, "stepretry" + id) - 1;
+			StepDrawAnswer(c, mgmt, cost, old);
 		}
 
-		/// <summary>Draws one card from the step-up box stock, for the current step's YC.
+		/// <summary>Keeps the waiting cards: they join the team (past the limit the present box) and the step goes on.</summary>
+		static void step_gacha_redraw_confirm(Call c)
+		{
+			var w = c.W;
+			int id = c.Int("gacha_id");
+			var mgmt = StepManagement(w, id);
+			if (!w.Events.StepUpRedraws.TryGetValue(id, out var cards)) c.Fail("nothing to keep");
+			w.Events.StepUpRedraws.Remove(id);
+			w.Events.GachaDraws.Remove("stepretry" + id);
+			var gain = GainCards(w, cards.Select(x => x[2]), "ステップアップスカウト");
+			NextStep(w, mgmt);
+			StepDrawAnswer(c, mgmt, 0, new[] { w.Player.Yc, w.Player.Yc });
+			c.Add(gain);
+		}
+
+		/// <summary>Draws the step's count from the step-up box (fewer when the box holds fewer, for sp_case_value YC).
 		/// RocStepGachaBoxDraw: [code, GachaTemplateId, GachaType, UseValueType, UseTicketType, UseValue, NowValue, OldValue,
-		/// RemainFirstValueCount, NowNumCard, RemainLimitedGachaCount, Step, [stock]].</summary>
+		/// RemainFirstValueCount, NowNumCard, RemainLimitedGachaCount, Step, [stock]], then RocGachaGainItemList.</summary>
 		static void step_gacha_box_draw(Call c)
 		{
 			var w = c.W;
 			int id = c.Int("gacha_id");
-			var mgmt = w.Rows("Tm_stepup_gacha_management").FirstOrDefault(r => World.I(r, 0) == id) ?? throw new ApiRefused("no step-up gacha " + id, StandInServer.FAILED);
-			var left = StepItems(w, id).SelectMany(s => Enumerable.Repeat(s.id, Math.Max(0, s.stock - Draws(w, "stepbox" + s.id)))).ToList();
-			if (left.Count == 0) c.Fail("the box is empty");
-			var ctl = w.Rows("Tm_stepup_gacha_get_card_control").FirstOrDefault(r => World.I(r, 0) == id && World.I(r, 1) == w.Events.StepUpStep);
-			int cost = ctl == null ? 0 : World.I(ctl, 9);
-			var old = PayGacha(w, 1, cost);
-			ulong got = left[w.Rand.Next(left.Count)];
-			w.Events.GachaDraws["stepbox" + got] = Draws(w, "stepbox" + got) + 1;
-			var gain = GainCards(w, new[] { got }, "ステップアップスカウト");
-			c.Add(ServerClassCode.RocStepGachaBoxDraw, id, World.I(mgmt, 3), 1, 0, cost, old[1], old[0], 0, w.NowNumCard,
-				Math.Max(0, World.I(mgmt, 24) - Draws(w, "step" + id)), w.Events.StepUpStep, BoxStock(w, "stepbox", StepItems(w, id)));
+			var mgmt = StepManagement(w, id);
+			if (World.I(mgmt, 3) != 1) c.Fail("not a box step-up gacha");
+			if (World.I(mgmt, 24) > 0 && StepRemainLimited(w, mgmt) == 0) c.Fail("no draws left");
+			var items = StepStock(w, mgmt);
+			int left = items.Sum(x => x.stock);
+			if (left == 0) c.Fail("the box is empty");
+			var ctl = StepControl(w, id, StepOf(w, id));
+			int count = Math.Max(1, World.I(ctl, 4));
+			int cost = left < count ? World.I(ctl, 12) : StepRemainFirst(w, ctl) > 0 ? World.I(ctl, 10) : World.I(ctl, 9);
+			var old = PayStep(w, ctl, cost);
+			var ids = DrawFromStock(w, "stepbox" + id + "_", items, count);
+			var gain = GainCards(w, ids, "ステップアップスカウト");
+			NextStep(w, mgmt);
+			c.Add(ServerClassCode.RocStepGachaBoxDraw, id, World.I(mgmt, 3), 1, 0, cost, old[1], old[0], StepRemainFirst(w, StepControl(w, id, StepOf(w, id))),
+				w.NowNumCard, StepRemainLimited(w, mgmt), StepOf(w, id), BoxStock(StepStock(w, mgmt)));
 			c.Add(gain);
 		}
 
-		/// <summary>Fills the step-up box again. RocStepGachaBoxReplenish: [code, GachaTemplateId, RemainReplenishCount].</summary>
+		/// <summary>Fills the step-up box again, as many times as the management row allows (28).
+		/// RocStepGachaBoxReplenish: [code, GachaTemplateId, RemainReplenishCount].</summary>
 		static void step_gacha_box_replenish(Call c)
 		{
+			var w = c.W;
 			int id = c.Int("gacha_id");
-			foreach (var s in StepItems(c.W, id)) c.W.Events.GachaDraws.Remove("stepbox" + s.id);
-			c.Add(ServerClassCode.RocStepGachaBoxReplenish, id, 0);
+			var mgmt = StepManagement(w, id);
+			if (World.I(mgmt, 3) != 1) c.Fail("not a box step-up gacha");
+			int done = Draws(w, "stepreplenish" + id);
+			if (done >= World.I(mgmt, 28)) c.Fail("no more replenishing");
+			foreach (var key in w.Events.GachaDraws.Keys.Where(k => k.StartsWith("stepbox" + id + "_", StringComparison.Ordinal)).ToList()) w.Events.GachaDraws.Remove(key);
+			w.Events.GachaDraws["stepreplenish" + id] = done + 1;
+			c.Add(ServerClassCode.RocStepGachaBoxReplenish, id, World.I(mgmt, 28) - done - 1);
 		}
 
-		/// <summary>An item gacha (Tm_item_gacha_control): one of the point items, 100 of it, to the present box.
-		/// RocItemGachaExecDrawLots: [code, ItemGachaId, [RocItemGachaListItem], [RocItemGachaGainItem]].</summary>
-		static object[] ItemGacha(World w, int itemGachaId)
+		/// <summary>An item gacha (Tm_item_gacha_control: [item_gacha_id, item_gacha_type, category]): one item of its
+		/// Tm_item_gacha_item_list [item_gacha_id, item_list_id, item_id, item_count, probability, view_priority, start_position, special]
+		/// drawn by probability, to the present box. RocItemGachaExecDrawLots: [code, ItemGachaId, [RocItemGachaListItem], [RocItemGachaGainItem]].</summary>
+		static object[] ItemGacha(World w, int itemGachaId, string title = "アイテムガチャ")
 		{
-			var list = new[] { (1, 2, 500), (2, 3, 100), (3, 10, 1), (4, 20, 1) };
-			var pick = list[w.Rand.Next(list.Length)];
-			NewPresent(w, 1, (ulong)pick.Item2, pick.Item3, "アイテムガチャ");
+			var list = w.Rows("Tm_item_gacha_item_list").Where(r => World.I(r, 0) == itemGachaId).ToList();
+			if (list.Count == 0) throw new ApiRefused("item gacha " + itemGachaId + " holds nothing", StandInServer.FAILED);
+			int roll = w.Rand.Next(Math.Max(1, list.Sum(r => Math.Max(0, World.I(r, 4)))));
+			var pick = list.FirstOrDefault(r => (roll -= Math.Max(0, World.I(r, 4))) < 0) ?? list[0];
+			int item = World.I(pick, 2);
+			var present = NewPresent(w, World.IsPoint(item) ? 2 : 1, (ulong)item, World.I(pick, 3), title);
+			if (World.IsPoint(item)) present.Value00 = item;
 			return Roc.Make(ServerClassCode.RocItemGachaExecDrawLots, itemGachaId,
-				Roc.List(list, x => Roc.Make(ServerClassCode.RocItemGachaListItem, x.Item1, x.Item2, x.Item3, 25, x.Item1, 0, 0)),
-				Roc.One(Roc.Make(ServerClassCode.RocItemGachaGainItem, pick.Item1)));
+				Roc.List(list, r => Roc.Make(ServerClassCode.RocItemGachaListItem, World.I(r, 1), World.I(r, 2), World.I(r, 3), World.I(r, 4), World.I(r, 5), World.I(r, 6), World.I(r, 7))),
+				Roc.One(Roc.Make(ServerClassCode.RocItemGachaGainItem, World.I(pick, 1))));
 		}
 
-		static void itemgacha_exec(Call c) => c.Add(ItemGacha(c.W, c.W.Rows("Tm_item_gacha_control").Select(r => World.I(r, 0)).FirstOrDefault()));
-		static void itemgacha_exec_step_up(Call c) => itemgacha_exec(c);
-		static void mission_levelup_itemgacha(Call c) => itemgacha_exec(c);
-		static void mission_levelup_itemgacha_fortutor(Call c) => itemgacha_exec(c);
+		/// <summary>The item gacha of a category (ItemGachaData.GachaCategory: 0 a level-up's, 5 a step-up gacha's).</summary>
+		static int ItemGachaOf(World w, int category) =>
+			w.Rows("Tm_item_gacha_control").Where(r => World.I(r, 2) == category).Select(r => World.I(r, 0)).FirstOrDefault();
+
+		static void itemgacha_exec(Call c) => c.Add(ItemGacha(c.W, ItemGachaOf(c.W, 5)));
+		static void itemgacha_exec_step_up(Call c) => c.Add(ItemGacha(c.W, ItemGachaOf(c.W, 5)));
+		static void mission_levelup_itemgacha(Call c) => c.Add(ItemGacha(c.W, ItemGachaOf(c.W, 0), "レベルアップボーナス"));
+		static void mission_levelup_itemgacha_fortutor(Call c) => mission_levelup_itemgacha(c);
 		#endregion
 
 		#region J26 secret scout

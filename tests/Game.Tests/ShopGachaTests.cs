@@ -278,7 +278,7 @@ namespace Game.Tests
 				Wait(game, () => Object.FindObjectsOfType(typeof(PELDETRO.StepUpGacha.View_ListItem_StepUpGacha_GainCard)).Length == 3, "step 1's three cards");
 				Assert.Equal(cards + 3, game.Server.World.Cards.Count);
 				Assert.Equal(2900, game.Server.World.Player.Yc);
-				Assert.Equal(2, game.Server.World.Events.StepUpStep);
+				Assert.Equal(2, game.Server.World.Events.StepUpSteps[101]);
 			}
 		}
 
