@@ -8,6 +8,10 @@ public static partial class BootScene
 	{
 		// the step-up gacha's scene holds its HUD (YC and its purchase), which the top and the result look for
 		Application.RegisterScene("StepUpGacha", () => UnityEngine.Object.Instantiate(Resources.Load("_StepUpGacha/View_StepUpGacha_HUD")));
+		// the step-up's opening show: an icon and a text per selling point of the step (better rarities, a rare assured, retry, hold,
+		// bonus, item gacha), hidden until the step has it
+		foreach (var field in new[] { "Icons", "Infos" })
+			Resources.RegisterPrefabArray(typeof(View_StepUpGacha_EffectStart), field, 6, (o, i) => ((Component)o).gameObject.SetActive(false));
 		// a shop item's count to buy starts at 1 (the count selector changes it)
 		foreach (var item in new[] { typeof(ListItem_ShopItem), typeof(ListItem_MedalShopItem) })
 			Resources.RegisterPrefabInit(item, c => c.transform.Find("PGM_BuyNum").GetComponent<UILabel>().text = "1");

@@ -237,6 +237,9 @@ namespace GameServer
 		#region J23 box gacha
 		static JsonArray BoxManagement(World w) => w.Rows("Tm_box_gacha_management").FirstOrDefault();
 
+		/// <summary>The box's version: its management row's (the event's box, which the client sends back with each request).</summary>
+		static int BoxVersion(World w) => BoxManagement(w) is JsonArray mgmt ? World.I(mgmt, 0) : 0;
+
 		/// <summary>Rarity columns of Tm_box_gacha_management's stock_players_n.. (15..21): N R G S SS US LE.</summary>
 		static readonly int[] BoxRarities = { 0, 1, 2, 3, 4, 10, 15 };
 
@@ -293,7 +296,7 @@ namespace GameServer
 			int resets = mgmt == null ? 0 : World.I(mgmt, 3);
 			var lots = Roc.List(w.Rows("Tm_box_gacha_get_card_control"),
 				r => Roc.Make(ServerClassCode.RocBoxGachaLotInfo, World.I(r, 2), 0));
-			return Roc.Make(ServerClassCode.RocBoxGachaInfo, w.Events.BoxVersion, lots, BoxStock(BoxItems(w)), Math.Max(0, resets - w.Events.BoxReplenish));
+			return Roc.Make(ServerClassCode.RocBoxGachaInfo, BoxVersion(w), lots, BoxStock(BoxItems(w)), Math.Max(0, resets - w.Events.BoxReplenish));
 		}
 
 		/// <summary>RocGetBoxGachaInfo: [code, [RocBoxGachaInfo: [code, Version, [lots], [stock], RemainReplenishCount]]].</summary>
@@ -307,7 +310,7 @@ namespace GameServer
 		{
 			var w = c.W;
 			int id = c.Int("gacha_id");
-			if (c.Int("version", w.Events.BoxVersion) != w.Events.BoxVersion) c.Fail("old box version");
+			if (c.Int("version", BoxVersion(w)) != BoxVersion(w)) c.Fail("old box version");
 			var ctl = w.Rows("Tm_box_gacha_get_card_control").FirstOrDefault(r => World.I(r, 2) == id) ?? throw new ApiRefused("no box gacha " + id, StandInServer.FAILED);
 			int count = World.I(ctl, 1) % 2 == 1 ? 10 : 1, cost = World.I(ctl, 3);
 			var items = BoxItems(w);
@@ -315,13 +318,13 @@ namespace GameServer
 			var old = PayGacha(w, 3, cost);
 			var drawn = DrawFromStock(w, "box", items, count);
 			var gain = GainCards(w, drawn, "ボックススカウト");
-			c.Add(ServerClassCode.RocBoxGachaDrawLots, w.Events.BoxVersion, id, World.I(ctl, 1), 3, 0, cost, old[1], old[0], 0, w.NowNumCard, BoxStock(BoxItems(w)));
+			c.Add(ServerClassCode.RocBoxGachaDrawLots, BoxVersion(w), id, World.I(ctl, 1), 3, 0, cost, old[1], old[0], 0, w.NowNumCard, BoxStock(BoxItems(w)));
 			c.Add(ServerClassCode.RocGachaLotItemList, Roc.List(drawn, x => Roc.Make(ServerClassCode.RocGachaLotItem, 1, x, 1, 0, 0,
 				World.I(w.PlayerTemplate(x) ?? new JsonArray(), 10) >= 3 ? 1 : 0)));
 			c.Add(gain);
 		}
 
-		/// <summary>Fills the box again (a new version), at most reset_count times. RocBoxGachaReplenish: [code, Version, RemainReplenishCount].</summary>
+		/// <summary>Fills the box again, at most reset_count times. RocBoxGachaReplenish: [code, Version, RemainReplenishCount].</summary>
 		static void box_gacha_replenish(Call c)
 		{
 			var w = c.W;
@@ -330,8 +333,7 @@ namespace GameServer
 			if (w.Events.BoxReplenish >= max) c.Fail("no more replenishing");
 			ClearBox(w);
 			w.Events.BoxReplenish++;
-			w.Events.BoxVersion++;
-			c.Add(ServerClassCode.RocBoxGachaReplenish, w.Events.BoxVersion, max - w.Events.BoxReplenish);
+			c.Add(ServerClassCode.RocBoxGachaReplenish, BoxVersion(w), max - w.Events.BoxReplenish);
 		}
 
 		static void ClearBox(World w)
@@ -346,12 +348,12 @@ namespace GameServer
 		{
 			var w = c.W;
 			var mgmt = BoxManagement(w) ?? throw new ApiRefused("no box gacha", StandInServer.FAILED);
-			if (c.Int("version", w.Events.BoxVersion) != w.Events.BoxVersion) c.Fail("old box version");
+			if (c.Int("version", BoxVersion(w)) != BoxVersion(w)) c.Fail("old box version");
 			int count = c.Int("exchange_count", 1);
 			if (count < 1) c.Fail("nothing to exchange");
 			PayGacha(w, World.I(mgmt, 27), World.I(mgmt, 28) * count);
 			NewPresent(w, 1, World.U(mgmt, 25), Math.Max(1, World.I(mgmt, 26)) * count, "ボックススカウト交換");
-			c.Add(ServerClassCode.RocBoxGachaExchange, w.Events.BoxVersion);
+			c.Add(ServerClassCode.RocBoxGachaExchange, BoxVersion(w));
 			c.Add(PlayerSync(w));
 		}
 		#endregion

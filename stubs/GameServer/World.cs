@@ -121,7 +121,7 @@ namespace GameServer
 		public int OvWin, OvLose, OvDraw, OvRanking = 1, OvPoint;
 		public List<int> QuizAnswered = new List<int>();
 		public Dictionary<string, int> GachaDraws = new Dictionary<string, int>();
-		public int BoxVersion = 1, BoxReplenish;
+		public int BoxReplenish;
 		/// <summary>Step-up gachas: each one's step, and the cards of a retry step drawn and not kept yet: [index, state, card id].</summary>
 		public Dictionary<int, int> StepUpSteps = new Dictionary<int, int>();
 		public Dictionary<int, List<ulong[]>> StepUpRedraws = new Dictionary<int, List<ulong[]>>();

@@ -25,6 +25,13 @@ namespace Game.Tests
 
 		void WaitFor(GameHost game, string name) => Wait(game, () => GameObject.Find(name) != null, name);
 
+		/// <summary>Waits until the screen shows what spec names (a button that takes taps), then taps it as the user does.</summary>
+		void TapWhenShown(GameHost game, string spec, string method)
+		{
+			Wait(game, () => UserInput.Find(spec) is GameObject go && UICamera.ColliderOn(go), spec);
+			game.Tap(spec, method);
+		}
+
 		/// <summary>After the app started again: from the title to my page (the provisional-play notice when it comes).</summary>
 		void LoginAgain(GameHost game)
 		{
@@ -61,7 +68,7 @@ namespace Game.Tests
 
 		#region J19 shop
 		[Fact]
-		public void ShopBuysAnItemForYcAndAMedalItemForMedals()
+		public void ShopBuysTwoItemsForYcAndTwoForMedalsThenAThirdLacksTheMedals()
 		{
 			using (var game = new GameHost())
 			{
@@ -69,26 +76,33 @@ namespace Game.Tests
 				OpenShop(game);
 				Assert.Contains("PGM_YC: 3,000", game.Screen);
 				Assert.Contains("PGM_Medal: 10", game.Screen);
-				var item = Find<ListItem_ShopItem>();   // the stamina drink: 100 YC, 5 a day, 3 owned
-				item.SendMessage("DidTapBuy");
-				WaitFor(game, "Dialog_ShopCheck");
-				Tap("Dialog_ShopCheck", "DidTapYes");
-				WaitFor(game, "Dialog_ShopResult");
-				Wait(game, () => game.Screen.Contains("PGM_YC: 2,900") && game.Screen.Contains("PGM_ItemLeft: 4") && game.Screen.Contains("PGM_HaveNum: 4"), "bought");
+				Assert.Contains("PGM_Description: 体力を全回復する", game.Screen);   // the item's text of the master
+				TapWhenShown(game, "YCShopListPrefab[スタミナドリンク]", "DidTapBuy");   // 100 YC, 5 a day, 3 owned
+				TapWhenShown(game, "Dialog_ShopCheck", "DidTapYes");
+				Wait(game, () => game.Screen.Contains("PGM_Price_After: 2900YC") && game.Screen.Contains("PGM_ItemLeft: 4") && game.Screen.Contains("PGM_HaveNum: 4"), "bought");
+				TapWhenShown(game, "Dialog_ShopResult", "DidTapClose");
+				TapWhenShown(game, "YCShopListPrefab[プラチナチケット]", "DidTapBuy");   // 300 YC, once a day
+				Wait(game, () => game.Screen.Contains("PGM_TotalPrice: 300YC"), "the ticket's price");
+				TapWhenShown(game, "Dialog_ShopCheck", "DidTapYes");
+				Wait(game, () => game.Screen.Contains("PGM_YC: 2,600") && game.Screen.Contains("PGM_BuyButtonLabel: 本日分売り切れ"), "bought, sold out for today");
 				Assert.Equal(4, game.Server.World.Item(10).Count);
+				Assert.Equal(2, game.Server.World.Item(100).Count);
 
-				Tap("Screen_Shop", "DidTapMedalShop");
-				Wait(game, () => Find<ListItem_MedalShopItem>() != null, "medal shop");
-				Tap("Dialog_ShopResult", "DidTapClose");
-				var medalItem = Find<ListItem_MedalShopItem>();   // the coach: 5 medals, 3 a day, 5 owned
-				Wait(game, () => game.Screen.Contains("PGM_NameText: コーチ"), "coach");
-				medalItem.SendMessage("DidTapBuy");
-				WaitFor(game, "Dialog_ShopCheck");
-				Tap("Dialog_ShopCheck", "DidTapYes");
-				WaitFor(game, "Dialog_ShopResult");
-				Wait(game, () => game.Screen.Contains("PGM_Medal: 5") && game.Screen.Contains("PGM_ItemLeft: 2") && game.Screen.Contains("PGM_HaveNum: 6"), "bought for medals");
-				Assert.Equal(5, game.Server.World.Item(5).Count);
-				Assert.Contains("PGM_YC: 2,900", game.Screen);
+				TapWhenShown(game, "Dialog_ShopResult", "DidTapClose");
+				TapWhenShown(game, "Screen_Shop", "DidTapMedalShop");
+				for (int bought = 1; bought <= 2; bought++)   // the coach: 5 medals, 3 a day, 5 owned
+				{
+					TapWhenShown(game, "MedalShopListPrefab[コーチ]", "DidTapBuy");
+					TapWhenShown(game, "Dialog_ShopCheck", "DidTapYes");
+					Wait(game, () => game.Screen.Contains("PGM_Medal: " + (10 - 5 * bought) + "\n") && game.Screen.Contains("PGM_HaveNum: " + (5 + bought)), "bought for medals");
+					TapWhenShown(game, "Dialog_ShopResult", "DidTapClose");
+				}
+				TapWhenShown(game, "MedalShopListPrefab[コーチ]", "DidTapBuy");
+				Wait(game, () => game.Screen.Contains("メダルが足りません。"), "refused: no medals left");
+				Assert.Null(UserInput.Find("Dialog_ShopCheck"));
+				Assert.Equal(7, game.Server.World.Item(20).Count);
+				Assert.Equal(0, game.Server.World.Item(5).Count);
+				Assert.Equal(2600, game.Server.World.Player.Yc);
 			}
 		}
 		#endregion
@@ -223,11 +237,44 @@ namespace Game.Tests
 			}
 		}
 		[Fact]
+		public void TheSpScoutDrawsOneForSpAndRefusesElevenWithoutTheSpAndTheTicketScoutTakesAGoldTicket()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				int cards = game.Server.World.Cards.Count;
+				OpenGachaTop(game);
+				TapWhenShown(game, "List/ListItemGachaTransition_Normal", "DidTapScout");
+				Wait(game, () => game.Screen.Contains("PGM_PriceNum_One: 300→100"), "the YC scout");
+				TapWhenShown(game, "Screen_SpecialScout", "DidTapCursorR");
+				Wait(game, () => game.Screen.Contains("PGM_PointButton11: 11人スカウト"), "the SP scout: one or eleven");
+				TapWhenShown(game, "ListItem_SpecialScoutButtonSP", "DidTapOne");   // 100 SP of 200
+				TapWhenShown(game, "Dialog_ScoutConfiguration(Clone)", "DidTapYes");
+				Wait(game, () => game.Screen.Contains("Screen_SpecialScout_Result") && game.Screen.Contains("PGM_SpNum: 100"), "a card for 100 SP");
+				TapWhenShown(game, "Screen_SpecialScout_Result", "DidTapReturn");
+				TapWhenShown(game, "ListItem_SpecialScoutButtonSP", "DidTapEleven");   // 1000 SP
+				WaitFor(game, "Dialog_LackOfSP(Clone)");
+				Assert.Equal(100, game.Server.World.Player.Sp);
+				Assert.Equal(cards + 1, game.Server.World.Cards.Count);
+
+				TapWhenShown(game, "Dialog_LackOfSP(Clone)", "DidTapNo");
+				TapWhenShown(game, "Screen_SpecialScout", "DidTapCursorR");
+				Wait(game, () => game.Screen.Contains("PGM_LabelTichetNum: ゴールドチケット所持数") && game.Screen.Contains("PGM_TicketNum: 1枚"), "the ticket scout");
+				TapWhenShown(game, "ListItem_SpecialScoutButtonWithTicket", "DidTapTicket");
+				Wait(game, () => game.Screen.Contains("PGM_LabelUsePt: 所持ゴールドチケット"), "paid with the ticket");
+				TapWhenShown(game, "Dialog_ScoutConfiguration(Clone)", "DidTapYes");
+				Wait(game, () => game.Screen.Contains("Screen_SpecialScout_Result"), "a card for the ticket");
+				Assert.Equal(cards + 2, game.Server.World.Cards.Count);
+				Assert.Equal(0, game.Server.World.Player.GoldTicketCount);
+				Assert.Equal(3000, game.Server.World.Player.Yc);
+			}
+		}
+
+		[Fact]
 		public void GachaTopDuringTheRaidLeadsToTheBoxGachaWhichDrawsFromItsStockForEp()
 		{
 			using (var game = new GameHost())
 			{
-				game.Server.World.Player.Ep = 1000;
 				game.LoginToMyPage();
 				OpenGachaTop(game);
 				Assert.Contains("ListItemGachaTransition_Box", game.Screen);   // a raid event and a step-up period are on
@@ -246,6 +293,40 @@ namespace Game.Tests
 				Assert.Equal(cards + 1, game.Server.World.Cards.Count);
 				Assert.Contains("ListItem_BoxGachaStockList2New", game.Screen);   // the stock that changed
 				Assert.Equal(95, ShopGachaStock(game));
+			}
+		}
+
+		[Fact]
+		public void TheBoxIsReplenishedAfterADrawAndItsEpExchangedForCoachesSentToThePresentBox()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				OpenGachaTop(game);
+				TapWhenShown(game, "List/ListItemGachaTransition_Box", "DidTapBoxGacha");
+				TapWhenShown(game, "ListItem_BoxGachaScout#2", "DidTapButton01");   // the rookie scout, 50 EP
+				TapWhenShown(game, "Dialog_BoxGachaConfiguration", "DidTapYes");
+				Wait(game, () => game.Screen.Contains("View_BoxGachaResult") && game.Screen.Contains("PGM_EPNum: 950"), "the drawn card");
+				TapWhenShown(game, "View_BoxGachaResult", "DidTapBack");
+				TapWhenShown(game, "ListItem_BoxGachaStockHead", "DidTapOpen");
+				TapWhenShown(game, "ListItem_BoxGachaStockBody", "DidTapSupply");
+				Wait(game, () => game.Screen.Contains("PGM_ResetCount: 残り5回"), "five replenishments left");
+				TapWhenShown(game, "Dialog_BoxGachaReset", "DidTapYes");
+				Wait(game, () => game.Screen.Contains("ボックスを補充しました。"), "replenished");
+				TapWhenShown(game, "Dialog_SystemClose(Clone)", "DidTap");
+				Wait(game, () => UserInput.Find("ListItem_BoxGachaCoach") != null && ShopGachaStock(game) == 96, "the full box again");
+
+				TapWhenShown(game, "ListItem_BoxGachaCoach", "DidTapSelect");   // how many coaches, at 100 EP each
+				TapWhenShown(game, "ListItemPrefab[5個]", "DidTap");
+				game.RunUntil(() => false, 5);   // the selector centres the tapped entry
+				TapWhenShown(game, "Dialog_StringSelector(Clone)", "DidTapOk");
+				TapWhenShown(game, "ListItem_BoxGachaCoach", "DidTapChange");
+				Wait(game, () => game.Screen.Contains("PGM_TotalPrice: 500EP") && game.Screen.Contains("PGM_After: 450"), "500 EP for five");
+				TapWhenShown(game, "Dialog_BoxGachaCoach", "DidTapYes");
+				Wait(game, () => game.Screen.Contains("交換しました。") && game.Screen.Contains("PGM_EPNum: 450"), "exchanged");
+				Assert.Equal(450, game.Server.World.Player.Ep);
+				Assert.Contains(game.Server.World.Presents, p => p.Kind == 1 && p.TemplateId == 20 && p.Count == 5);
+				Assert.Equal(96, ShopGachaStock(game));   // the box's stock stays
 			}
 		}
 
@@ -279,6 +360,96 @@ namespace Game.Tests
 				Assert.Equal(cards + 3, game.Server.World.Cards.Count);
 				Assert.Equal(2900, game.Server.World.Player.Yc);
 				Assert.Equal(2, game.Server.World.Events.StepUpSteps[101]);
+			}
+		}
+
+		void OpenStepUp(GameHost game)
+		{
+			OpenGachaTop(game);
+			TapWhenShown(game, "List/ListItemGachaTransition_StepUp", "DidTapStepUpGacha");
+			Wait(game, () => game.Screen.Contains("PGM_YC_Price1: 100") && UserInput.Find("ListItem_StepUpGacha_Exec") != null, "the first step-up gacha");
+		}
+
+		/// <summary>Draws the gacha's step: its confirmation, the show skipped, the result.</summary>
+		void DrawStep(GameHost game, int cards)
+		{
+			TapWhenShown(game, "ListItem_StepUpGacha_Exec", "DidTapExec");
+			TapWhenShown(game, "Dialog_StepUpGacha_Configuration", "DidTapYes");
+			SkipTheShow(game, "ListItem_StepUpGacha_GainCard");
+			Wait(game, () => Object.FindObjectsOfType(typeof(PELDETRO.StepUpGacha.View_ListItem_StepUpGacha_GainCard)).Length == cards, cards + " cards");
+		}
+
+		/// <summary>Skips the draw's show as it plays, then waits for the result.</summary>
+		void SkipTheShow(GameHost game, string resultButton)
+		{
+			WaitFor(game, "Screen_ScoutRareUp_Top(Clone)");
+			game.RunUntil(() => false, 10);   // the show begins
+			game.Tap("Screen_ScoutRareUp_Top(Clone)", "DidTapSkip");
+			Wait(game, () => UserInput.Find(resultButton) != null && UserInput.Find("Screen_ScoutRareUp_Top(Clone)") == null, "the result");
+		}
+
+		[Fact]
+		public void TheStepUpBoxDrawsItsStepsCardsFromItsStockAndIsReplenished()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				int cards = game.Server.World.Cards.Count;
+				OpenStepUp(game);
+				TapWhenShown(game, "ViewBanner", "DidTapRight");   // the box step-up gacha
+				Wait(game, () => game.Screen.Contains("GoStockButton") && game.Screen.Contains("PGM_YC_Price1: 200"), "the box gacha's step 1");
+				TapWhenShown(game, "Screen_StepUpGacha_Top", "DidTapOpenStock");
+				Wait(game, () => game.Screen.Contains("PGM_Label: ノーマル") && game.Screen.Contains("PGM_Stock:   10"), "the box's stock");
+				DrawStep(game, 3);
+				Assert.Contains("ListItem_BoxGachaStockListTitle", game.Screen);   // what left the box
+				Assert.Equal(cards + 3, game.Server.World.Cards.Count);
+				Assert.Equal(2800, game.Server.World.Player.Yc);
+
+				TapWhenShown(game, "ListItem_StepUpGacha_ResultReturn#1", "DidTapReturn");
+				Wait(game, () => game.Screen.Contains("PGM_YC_Price1: 300"), "step 2");
+				TapWhenShown(game, "Screen_StepUpGacha_Top", "ReplenishStock");
+				TapWhenShown(game, "Dialog_StepUpGacha_ResetConfirmation", "DidTapYes");
+				Wait(game, () => game.Screen.Contains("ボックスを補充しました。"), "replenished");
+				TapWhenShown(game, "Dialog_SystemClose(Clone)", "DidTap");
+				TapWhenShown(game, "Screen_StepUpGacha_Top", "DidTapOpenStock");
+				Wait(game, () => game.Screen.Contains("PGM_Stock:   10") && game.Screen.Contains("PGM_Stock:    5") && game.Screen.Contains("PGM_Stock:    3"), "the full box");
+			}
+		}
+
+		[Fact]
+		public void TheRetryStepDrawsAgainTheCardsNotHeldAndKeepsThemWhenDecided()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				int cards = game.Server.World.Cards.Count;
+				OpenStepUp(game);
+				TapWhenShown(game, "ViewBanner", "DidTapLeft");   // the retry step-up gacha
+				Wait(game, () => game.Screen.Contains("PGM_YC_Price1: 300"), "the retry gacha's step 1");
+				DrawStep(game, 3);
+				Assert.Equal(cards, game.Server.World.Cards.Count);   // not kept yet
+				Assert.Equal(2700, game.Server.World.Player.Yc);
+
+				TapWhenShown(game, "ListItem_StepUpGacha_ResultNext#1", "DidTapNext");
+				Wait(game, () => game.Screen.Contains("PGM_Rest: 2") && game.Screen.Contains("PGM_YC: 50\n"), "two retries at 50 YC");
+				var first = game.Server.World.Events.StepUpRedraws[103].Select(d => d[2]).ToList();
+				TapWhenShown(game, "Dialog_StepUpGacha_Retry", "DidTapRetry");
+				TapWhenShown(game, "ListItem_StepUpGacha_GainCard#1", "DidTapCheck");   // hold a card
+				TapWhenShown(game, "ListItem_StepUpGacha_ResultRetry#1", "DidTapRetry");
+				Wait(game, () => game.Screen.Contains("PGM_RetryNum: 2"), "two cards drawn again");
+				TapWhenShown(game, "Dialog_StepUpGacha_RetryCheckYC", "DidTapYes");
+				SkipTheShow(game, "ListItem_StepUpGacha_ResultNext");
+				Wait(game, () => game.Screen.Contains("PGM_YC: 2,650"), "the retry paid");
+				var drawn = game.Server.World.Events.StepUpRedraws[103];
+				var held = Assert.Single(drawn, d => d[1] == 2);   // one held, the others drawn again
+				Assert.Equal(first[(int)held[0]], held[2]);
+				Assert.Equal(2, drawn.Count(d => d[1] == 1));
+
+				TapWhenShown(game, "ListItem_StepUpGacha_ResultNext#1", "DidTapNext");
+				TapWhenShown(game, "Dialog_StepUpGacha_Retry", "DidTapDecided");
+				TapWhenShown(game, "Dialog_StepUpGacha_RetryCheck", "DidTapYes");
+				Wait(game, () => game.Screen.Contains("PGM_YC_Price1: 400"), "kept: on to step 2");
+				Assert.Equal(drawn.Select(d => d[2]), game.Server.World.Cards.Skip(cards).Select(c => c.Id));
 			}
 		}
 
