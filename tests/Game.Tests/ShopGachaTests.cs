@@ -453,6 +453,36 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void TheRetryStepsRetriesAreCountedAndEachPaidUntilNoneIsLeft()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				OpenStepUp(game);
+				TapWhenShown(game, "ViewBanner", "DidTapLeft");   // the retry step-up gacha: two retries at 50 YC
+				Wait(game, () => game.Screen.Contains("PGM_YC_Price1: 300"), "the retry gacha's step 1");
+				DrawStep(game, 3);
+				for (int left = 2; left > 0; left--)
+				{
+					TapWhenShown(game, "ListItem_StepUpGacha_ResultNext#1", "DidTapNext");
+					Wait(game, () => game.Screen.Contains("PGM_Rest: " + left + "\n"), left + " retries left");
+					TapWhenShown(game, "Dialog_StepUpGacha_Retry", "DidTapRetry");
+					TapWhenShown(game, "ListItem_StepUpGacha_ResultRetry#1", "DidTapRetry");   // nothing held: all three again
+					Wait(game, () => game.Screen.Contains("PGM_RetryNum: 3"), "three cards drawn again");
+					TapWhenShown(game, "Dialog_StepUpGacha_RetryCheckYC", "DidTapYes");
+					SkipTheShow(game, "ListItem_StepUpGacha_ResultNext");
+				}
+				Assert.Equal(2700 - 2 * 50, game.Server.World.Player.Yc);
+				TapWhenShown(game, "ListItem_StepUpGacha_ResultNext#1", "DidTapNext");
+				Wait(game, () => game.Screen.Contains("PGM_Rest: 0\n"), "no retry left");
+				Assert.NotNull(UserInput.Find("Dialog_StepUpGacha_Retry/RetryButton"));
+				Assert.False(UserInput.Tap("Dialog_StepUpGacha_Retry/RetryButton", "DidTapRetry"));   // its button is off
+				TapWhenShown(game, "Dialog_StepUpGacha_Retry", "DidTapDecided");
+				TapWhenShown(game, "Dialog_StepUpGacha_RetryCheck", "DidTapYes");
+				Wait(game, () => game.Screen.Contains("PGM_YC_Price1: 400"), "kept: on to step 2");
+			}
+		}
 		#endregion
 
 		#region J25 gacha lineup
@@ -520,6 +550,35 @@ namespace Game.Tests
 				// closed, the scout (from the system: no thanks to send) goes back to the present box
 				Tap("Dialog_SecretScout_Sended(Clone)", "DidTap");
 				Wait(game, () => Find<PresentBoxSController>() != null && Find<SecretScoutSController>() == null, "back to the present box");
+			}
+		}
+		[Fact]
+		public void AfterTheSureScoutsTheVeteranScoutIsPaidInYcAndSucceedsAtItsRates()
+		{
+			using (var game = new GameHost())
+			{
+				game.Server.World.Player.FreshScoutCount = 3;   // the first three normal scouts (sure successes) were used
+				game.LoginToMyPage();
+				int cards = game.Server.World.Cards.Count;
+				TapWhenShown(game, "Dock(Clone)", "DidTapEtc");
+				TapWhenShown(game, "ListItemPrefab[プレゼントボックス]", "DidTap");
+				TapWhenShown(game, "ListItem_Present(Clone)[シークレットスカウト]", "DidTapReceipt");
+				Wait(game, () => game.Screen.Contains("PGM_Data01: 3.00%") && game.Screen.Contains("PGM_Data06: 40.00%"), "the veteran's rates per skill rank");
+				Assert.DoesNotContain("View_SecretScoutFirst", game.Screen);   // no sure success left: the veteran may be asked
+				TapWhenShown(game, "Screen_SecretScoutTop", "DidTapVeteranScout");
+				Wait(game, () => game.Screen.Contains("PGM_WindowSubTitle: 100YCを使ってベテランスカウトに依頼しますか？") && game.Screen.Contains("PGM_AfterValue: 2900"), "100 YC asked");
+				TapWhenShown(game, "Dialog_SecretScout_ConfirmVeteran(Clone)", "DidTapYes");
+				Wait(game, () => Find<Screen_SecretScout_Effect>() != null, "effect");
+				for (int i = 0; i < 20 && Find<Screen_SecretScout_Success>() == null; i++)
+				{
+					var effect = Find<Screen_SecretScout_Effect>();
+					if (effect != null) { effect.SendMessage("DidTapStartBody"); effect.SendMessage("DidTapResult"); }
+					game.RunUntil(() => Find<Screen_SecretScout_Success>() != null, 30);
+				}
+				Wait(game, () => Find<Screen_SecretScout_Success>() != null, "the rates' sum is 100%: a card");
+				Assert.Equal(2900, game.Server.World.Player.Yc);
+				Assert.Equal(cards + 1, game.Server.World.Cards.Count);
+				Assert.Equal(3, game.Server.World.Player.FreshScoutCount);   // only normal scouts count
 			}
 		}
 		#endregion
