@@ -116,7 +116,11 @@ namespace GameServer
 			if (code == ServerClassCode.RocBuyShop) w.Pay(ref w.Player.Yc, cost, "YC"); else w.UseItem(5, cost);
 			w.Events.GachaDraws[key + id] = bought + count;
 			var item = w.AddItem(id, count);
+			// a scout ticket (Tm_item_use's use type 100 platinum, 101 gold, 102.. special) is also what the scouts count
+			int use = w.Rows("Tm_item_use").Where(r => World.I(r, 0) == id).Select(r => World.I(r, 1)).FirstOrDefault();
+			if (use >= 100 && use <= 112) Tickets(w, use - 99) += count;
 			c.Add(code, code == ServerClassCode.RocBuyShop ? w.Player.Yc : w.GetPoint(5), cost, id, Left(w, key, row, 1), Left(w, key, row, periodCol), Roc.One(RocItem(item)));
+			c.Add(PlayerSync(w));
 		}
 		#endregion
 

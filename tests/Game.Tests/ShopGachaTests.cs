@@ -87,6 +87,7 @@ namespace Game.Tests
 				Wait(game, () => game.Screen.Contains("PGM_YC: 2,600") && game.Screen.Contains("PGM_BuyButtonLabel: 本日分売り切れ"), "bought, sold out for today");
 				Assert.Equal(4, game.Server.World.Item(10).Count);
 				Assert.Equal(2, game.Server.World.Item(100).Count);
+				Assert.Equal(2, game.Server.World.Player.PlatinumTicketCount);   // what a platinum scout takes
 
 				TapWhenShown(game, "Dialog_ShopResult", "DidTapClose");
 				TapWhenShown(game, "Screen_Shop", "DidTapMedalShop");
