@@ -70,17 +70,27 @@ namespace GameServer
 			var p = w.Player;
 			var lb = w.LoginBonus;
 			bool bonus = lb.Items.Count > 0 && lb.LastGainDay < DayStart(World.Now);
+			var games = w.Events.PennantGames;
+			// IsPennantNocheck: the games not looked at (low 4 bits) and, above them, those played since my page last told of them
+			int nocheck = Math.Min(15, games.Count(g => g.Checked == 0)), played = games.Count(g => g.Num > w.Events.PennantGamesTold);
+			int conditionChanged = w.Cards.Any(c => !w.ConditionsSent.TryGetValue(c.Index, out int sent) || sent != c.Condition) ? 1 : 0;
+			int albumUpdate = w.Cards.Any(c => !w.Events.Album.Contains((int)c.Id)) ? 1 : 0;
+			int pennantStart = p.PennantClass != 0 && games.Count < w.Events.PennantSeasonGames ? 1 : 0;
 			return Roc.Make(ServerClassCode.RocPlayerAsync,
-				p.PlayerId, 0, 0, 0, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, 0,
-				w.Friends.Count(f => f.State == FriendOk), w.Friends.Count(f => f.State == FriendAppliedToMe), 0, bonus ? 1 : 0, 0,
-				w.Rows("Tm_quiz_control").Any() ? 1 : 0, 0, p.SecretaryDescriptionReadFlg, w.Results.Count > 0 ? 1 : 0, 0);
+				p.PlayerId, 0, nocheck | played << 4, conditionChanged, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, 0,
+				w.Friends.Count(f => f.State == FriendOk), w.Friends.Count(f => f.State == FriendAppliedToMe), 0, bonus ? 1 : 0, albumUpdate,
+				w.Rows("Tm_quiz_control").Any() ? 1 : 0, 0, p.SecretaryDescriptionReadFlg, w.Results.Count > 0 ? 1 : 0, pennantStart);
 		}
 
 		/// <summary>The start of the (JST) day of a time, as the client's daily resets count.</summary>
 		public static ulong DayStart(ulong t) => (t + 9 * 3600) / 86400 * 86400 - 9 * 3600;
 
 		/// <summary>RocCardList: [code, cards, team colours].</summary>
-		static void AddCardList(Call c) => c.Add(ServerClassCode.RocCardList, RocCards(c.W, c.W.Cards), TeamColors(c.W));
+		static void AddCardList(Call c)
+		{
+			c.W.ConditionsSent = c.W.Cards.ToDictionary(x => x.Index, x => x.Condition);
+			c.Add(ServerClassCode.RocCardList, RocCards(c.W, c.W.Cards), TeamColors(c.W));
+		}
 
 		static void AddItemList(Call c) => c.Add(ServerClassCode.RocItemList, Roc.List(c.W.Items, RocItem));
 		#endregion
@@ -149,6 +159,7 @@ namespace GameServer
 		{
 			var e = c.W.Events;
 			c.Add(PlayerAsync(c.W));
+			if (e.PennantGames.Count > 0) e.PennantGamesTold = e.PennantGames.Max(g => g.Num);	// my page tells of them once
 			if (IsLoginBonusDue(c.W)) c.Add(LoginBonusList(c.W));
 			c.Add(ServerClassCode.RocRaidSituation, e.RaidHp > 0 ? 1 : 0, e.RaidHp <= 0 && e.RaidResultGained == 0 ? 1 : 0);
 		}
@@ -182,7 +193,12 @@ namespace GameServer
 			c.Add(ServerClassCode.RocPushNotificationControl, c.W.Player.PushNotificationBits);
 		}
 
-		static void update_noah_id(Call c) { }
+		/// <summary>The Noah SDK's ID of the player's device, kept on the player.</summary>
+		static void update_noah_id(Call c)
+		{
+			if (c.Str("noah_id").Length == 0) c.Fail("no noah id");
+			c.W.Player.NoahId = c.Str("noah_id");
+		}
 		#endregion
 
 		#region J04-J05 account
@@ -226,21 +242,38 @@ namespace GameServer
 		/// ActionId, Url, BannerUrl, TickerText, GachaDestinationId], ...]].</summary>
 		static void get_ad_banner_list(Call c)
 		{
-			ulong now = World.Now;
 			c.Add(ServerClassCode.RocGetAdBannerList, Roc.List(c.W.Banners, b => Roc.Make(ServerClassCode.RocAdBannerList,
-				b.Id, 0, b.Priority, b.Category, now - 86400, now + 30 * 86400, b.ActionId, b.Url, b.BannerUrl, b.Ticker, b.GachaDestinationId)));
+				b.Id, b.IsImpossible, b.Priority, b.Category, b.StartTime, b.EndTime, b.ActionId, b.Url, b.BannerUrl, b.Ticker, b.GachaDestinationId)));
 		}
 
 		/// <summary>RocLoginBonusEventInfo: [code, LoginBonusId, Step, NextSpecialStep, StepStartTime, normal item gacha,
-		/// special item gacha, NextNormalItemId, NextNormalItemCount, NextSpecialItemId, NextSpecialItemCount].</summary>
+		/// special item gacha, NextNormalItemId, NextNormalItemCount, NextSpecialItemId, NextSpecialItemCount].
+		/// The event's steps are Tm_new_login_bonus_control's rows of the bonus; a step's draw comes once its time (next_bonus_time
+		/// after the last step's start) has come, when my page asks with is_limited_day (1): the normal item gacha each step, the
+		/// special one at the special step (Tm_item_gacha_control: item_gacha_type 0 normal, 1 special). NextSpecialStep is 0 once
+		/// the special step is drawn (the last step). Asked without is_limited_day (the notice button), it only tells the state.</summary>
 		static void login_bonus_get_info(Call c)
 		{
-			var lb = c.W.LoginBonus;
-			int[] next = lb.Items.Count > 0 ? lb.Items[lb.Step % lb.Items.Count] : new[] { 0, 0 };
-			int[] special = lb.Items.Count > 0 ? lb.Items[Math.Min(lb.NextSpecialStep, lb.Items.Count) - 1] : new[] { 0, 0 };
+			var w = c.W;
+			var lb = w.LoginBonus;
+			ulong now = World.Now;
+			var steps = w.Rows("Tm_new_login_bonus_control").Where(r => World.I(r, 0) == lb.Id).OrderBy(r => World.I(r, 1)).ToList();
 			object[] noGacha = Roc.Make(ServerClassCode.RocItemGachaExecDrawLots, 0, Roc.Empty, Roc.Empty);
-			c.Add(ServerClassCode.RocLoginBonusEventInfo, lb.Id, lb.Step, lb.NextSpecialStep, DayStart(World.Now), noGacha, noGacha,
-				next[0], next[1], special[0], special[1]);
+			object[] normal = noGacha, special = noGacha;
+			ulong wait = lb.EventStep > 0 && lb.EventStep <= steps.Count ? World.U(steps[lb.EventStep - 1], 2) : 0;
+			if (c.Int("is_limited_day") == 1 && lb.EventStep < Math.Min(steps.Count, lb.NextSpecialStep) && (lb.EventStep == 0 || now >= lb.EventStepStart + wait))
+			{
+				lb.EventStep++;
+				lb.EventStepStart = now;
+				int Gacha(int type) => w.Rows("Tm_item_gacha_control").Where(r => World.I(r, 1) == type).Select(r => World.I(r, 0)).FirstOrDefault();
+				normal = ItemGacha(w, Gacha(0));
+				if (lb.EventStep == lb.NextSpecialStep) special = ItemGacha(w, Gacha(1));
+			}
+			bool last = lb.EventStep >= Math.Min(steps.Count, lb.NextSpecialStep);
+			int[] next = lb.Items.Count > 0 ? lb.Items[lb.EventStep % lb.Items.Count] : new[] { 0, 0 };
+			int[] sp = lb.Items.Count > 0 ? lb.Items[Math.Min(lb.NextSpecialStep, lb.Items.Count) - 1] : new[] { 0, 0 };
+			c.Add(ServerClassCode.RocLoginBonusEventInfo, lb.Id, lb.EventStep, last ? 0 : lb.NextSpecialStep, lb.EventStepStart, normal, special,
+				next[0], next[1], sp[0], sp[1]);
 		}
 
 		static void login_bonus_event_get_info(Call c) => login_bonus_get_info(c);
@@ -257,7 +290,8 @@ namespace GameServer
 				for (int i = 0; i < 2; i++)
 				{
 					int[] it = lb.Items[(lb.Step + i) % lb.Items.Count];
-					(i == 0 ? today : next).Add(Roc.Make(ServerClassCode.RocLoginBonusItem, i == 0 ? lb.Step + 1 : 0, it[0], it[1], lb.Title, lb.Text, ""));
+					(i == 0 ? today : next).Add(Roc.Make(ServerClassCode.RocLoginBonusItem, i == 0 ? lb.Step + 1 : 0, it[0], it[1], lb.Title, lb.Text,
+						string.Format(lb.SecretaryText, lb.Step + 1 + i)));
 				}
 			var news = today.Count > 0 && lb.NewsUrl.Length > 0 ? Roc.One(Roc.Make(ServerClassCode.RocLoginBonusNews, lb.NewsUrl, lb.NewsText)) : Roc.Empty;
 			return Roc.Make(ServerClassCode.RocLoginBonusItemList, today, news, next, today.Count);

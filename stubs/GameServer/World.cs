@@ -34,6 +34,8 @@ namespace GameServer
 		/// <summary>1 once a mail address and password are registered (scm_change_account); a provisional account before.</summary>
 		public int Registered;
 		public int[] OrderUser = { 1, 2, 3 };
+		/// <summary>The Noah SDK's ID of the player's device (update_noah_id).</summary>
+		public string NoahId = "";
 		public int OrderId;
 	}
 
@@ -87,6 +89,9 @@ namespace GameServer
 	{
 		public int Id, Priority, Category, ActionId, GachaDestinationId;
 		public string Url = "", BannerUrl = "", Ticker = "";
+		/// <summary>1 for a banner taken down; its showing time (0: no limit).</summary>
+		public int IsImpossible;
+		public ulong StartTime, EndTime;
 	}
 
 	public sealed class LoginBonus
@@ -99,6 +104,11 @@ namespace GameServer
 		/// <summary>Per step: [itemId, count].</summary>
 		public List<int[]> Items = new List<int[]>();
 		public string Title = "", Text = "", NewsUrl = "", NewsText = "";
+		/// <summary>The secretary's line on the day's bonus ({0}: the day of the bonus).</summary>
+		public string SecretaryText = "";
+		/// <summary>The event login bonus (Tm_new_login_bonus_control): the steps drawn and when the last one started.</summary>
+		public int EventStep;
+		public ulong EventStepStart;
 	}
 
 	public sealed class Quest
@@ -136,6 +146,8 @@ namespace GameServer
 		public List<PennantGame> PennantGames = new List<PennantGame>();
 		/// <summary>The games of a pennant season, and the last season event the player has looked at (8 = the season's closing).</summary>
 		public int PennantSeasonGames = 144, PennantEventChecked;
+		/// <summary>The last pennant game that my page has told of (get_player_async's IsPennantNocheck).</summary>
+		public int PennantGamesTold;
 		public List<int> Invitees = new List<int>(), SnsPrize = new List<int>();
 		public int InvitedBy;
 		/// <summary>Finished pennant seasons: [season, class, leagueRank, interLeagueRank, ctRank, csRank, leagueLevel].</summary>
@@ -188,6 +200,8 @@ namespace GameServer
 		/// <summary>The words the input check masks (data/ng_words.txt, one a line).</summary>
 		[System.Text.Json.Serialization.JsonIgnore] public List<string> NgWords = new List<string>();
 		[System.Text.Json.Serialization.JsonIgnore] public int SessionId = 1;
+		/// <summary>Each card's condition as the client last got the card list (get_player_async's IsConditionChange).</summary>
+		[System.Text.Json.Serialization.JsonIgnore] public Dictionary<int, int> ConditionsSent = new Dictionary<int, int>();
 		[System.Text.Json.Serialization.JsonIgnore] public Random Rand = new Random(1);
 
 		public static ulong Now => (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();

@@ -25,23 +25,8 @@ namespace Game.Tests
 			AnswerNotices(game, () => Find("ListItem_MypageIcon_TeamEdit(Clone)") != null);
 		}
 
-		/// <summary>Answers my page's start-up notices (the day's login bonus, its news page) until the condition holds.</summary>
-		static void AnswerNotices(GameHost game, Func<bool> until)
-		{
-			var answered = new HashSet<GameObject>();
-			void Answer(string name, string handler)
-			{
-				var go = Find(name);
-				if (go != null && answered.Add(go)) go.SendMessage(handler);
-			}
-			Assert.True(game.RunUntil(() =>
-			{
-				Answer("Dialog_LoginBonus", "DidTapLoginBonus");
-				Answer("Dialog_LoginBonusNext", "DidTapLoginBonusNext");
-				Answer("Screen_WebView", "DidTapClose");
-				return until();
-			}), game.Screen);
-		}
+		/// <summary>Answers my page's start-up notices until the condition holds.</summary>
+		static void AnswerNotices(GameHost game, Func<bool> until) => HomeTests.AnswerNotices(game, until);
 
 		/// <summary>Runs the action with the log's warnings, errors and exceptions caught; returns what was logged.</summary>
 		static string Logged(Action action)

@@ -1,0 +1,171 @@
+// J09 my page's notice buttons, J11 the dock, J44 the scoreboard and its digest, J57 banners and Noah: from the program's
+// start, through the screens as a player taps them.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PELDETRO;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class HomeTests
+	{
+		static T Find<T>() where T : Component => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+
+		/// <summary>Answers my page's start-up notices as a player does (the event bonus' draw and its progress, the day's bonus,
+		/// the next day's, the news, the announcements, the notice page) until the condition holds.</summary>
+		internal static void AnswerNotices(GameHost game, Func<bool> until)
+		{
+			var answered = new HashSet<GameObject>();
+			void Once(string name, string handler)
+			{
+				var go = UserInput.Find(name);
+				if (go != null && answered.Add(go)) go.SendMessage(handler);
+			}
+			Assert.True(game.RunUntil(() =>
+			{
+				UserInput.Tap("Dialog_ItemGacha(Clone)", "DidTapStop");
+				UserInput.Tap("Dialog_ItemGacha(Clone)", "DidTapBack");
+				UserInput.Tap("Dialog_AnnounceRankingResult(Clone)", "DidTapSkip");
+				Once("Dialog_LoginBonusNextEvent(Clone)", "DidTapOn");
+				Once("Dialog_LoginBonus", "DidTapLoginBonus");
+				Once("Dialog_LoginBonusNext", "DidTapLoginBonusNext");
+				Once("Dialog_LoginNews", "DidTap");
+				Once("Screen_WebView", "DidTapClose");
+				return until();
+			}, 6000), game.Screen);
+		}
+
+		static bool MyPageIsUp() => UserInput.Find("ListItem_MypageIcon_TeamEdit(Clone)") != null;
+
+		static void ToMyPage(GameHost game)
+		{
+			game.LoginToMyPage();
+			AnswerNotices(game, MyPageIsUp);
+		}
+
+		static void BackToMyPage(GameHost game)
+		{
+			game.Tap("Dock(Clone)", "DidTapMyPage");
+			Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage), game.Screen);
+			AnswerNotices(game, MyPageIsUp);
+		}
+
+		#region J09 my page's notice buttons
+		[Fact]
+		public void MyPagesNoticeButtonsOpenThePresentsAndTheFriendRequests()
+		{
+			using (var game = new GameHost())
+			{
+				ToMyPage(game);
+				game.Tap("ListItem_MyPageInfoPresent", "DidTap");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.PresentBox), game.Screen);
+				BackToMyPage(game);
+				game.Tap("ListItem_MyPageInfoFriends", "DidTap");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.FriendList), game.Screen);
+			}
+		}
+		#endregion
+
+		#region J11 dock
+		[Fact]
+		public void EachEntryOfTheDocksOtherMenuOpensItsScreen()
+		{
+			using (var game = new GameHost())
+			{
+				ToMyPage(game);
+				var opened = new List<string>();
+				foreach (var entry in new[] { "ユーザーページ", "ショップ", "アイテム", "ともだち", "プレゼントボックス", "設定" })
+				{
+					game.Tap("Dock(Clone)", "DidTapEtc");
+					Assert.True(game.RunUntil(() => UserInput.Find("ListItemPrefab[" + entry + "]") != null), game.Screen);
+					game.RunUntil(() => false, 30);
+					game.Tap("ListItemPrefab[" + entry + "]", "DidTap");
+					Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene != YTSScene.Mypage || UserInput.Find("Dialog_OptionTop(Clone)") != null), entry + "\n" + game.Screen);
+					opened.Add(YTSScreenNavigator.SharedInstance.NowScene.ToString());
+					BackToMyPage(game);
+				}
+				Assert.Equal(6, opened.Count);
+			}
+		}
+		#endregion
+
+		#region J44 scoreboard and digest
+		[Fact]
+		public void TheRaidsDigestBoxShowsTheDigestThenTheScoreboardWhoseMenuWorksAndWhichClosesCleanly()
+		{
+			using (var game = new GameHost())
+			{
+				ToMyPage(game);
+				game.Tap("Dock(Clone)", "DidTapMission");
+				Assert.True(game.RunUntil(() => UserInput.Find("ListItemPrefab[レイドバトル]") != null), game.Screen);
+				game.RunUntil(() => false, 30);
+				game.Tap("ListItemPrefab[レイドバトル]", "DidTap");
+				Assert.True(game.RunUntil(() => UserInput.Find("ListItem_RaidTop_Rival") != null && game.Screen.Contains("PGM_PointNow: 1000")), game.Screen);
+				game.Tap("ListItem_RaidTop_Rival", "DidTapStart");
+				Assert.True(game.RunUntil(() => Find<View_ListItem_RaidBattleTop>() != null), game.Screen);
+				game.RunUntil(() => false, 30);
+				string top = Find<View_ListItem_RaidBattleTop>().name;
+				game.Tap(top + "/Checkbox", "OnClick");
+				game.Tap(top, "DidTapUse1Button");
+				Assert.True(game.RunUntil(() => Find<Screen_Digest>() != null), game.Screen);
+				Assert.True(game.RunUntil(() => { if (Find<Screen_Digest>()) Find<Screen_Digest>().SendMessage("DidTapSkip"); return Find<Screen_ScoreBoard_Result>() != null; }), game.Screen);
+
+				var hud = Find<View_ScoreBoard_ResultHUD>();
+				Assert.Same(hud.transform, Find<Screen_ScoreBoard_Result>().transform.parent.parent);	// on the HUD's MovePoint
+				var menu = Assert.Single(hud.GetComponentsInChildren<View_ScoreBoardMenu>(true));	// one menu, which the HUD's button opens
+				Assert.Same(menu, hud.ViewMenu);
+				Assert.Same(menu, hud.ViewHUD.Menu);
+				game.RunUntil(() => false, 60);
+				game.Tap("View_ScoreBoard_HUD", "DidTapMenu");
+				game.Tap("View_ScoreBoardMenu", "DidTapMenuScore");
+				Assert.True(game.RunUntil(() => UserInput.Find("View_ScoreBoard_PlayByPlay") != null), game.Screen);
+				game.Tap("View_ScoreBoard_HUD", "DidTapClose");
+				Assert.True(game.RunUntil(() => Find<Screen_RaidTop>() != null), game.Screen);
+				Assert.Null(Find<Screen_ScoreBoard_Result>());
+				Assert.Null(Find<View_ScoreBoardMenu>());
+			}
+		}
+		#endregion
+
+		#region J57 banners and Noah
+		[Fact]
+		public void MyPageShowsTheBannersOnNowAndATapGoesWhereItsActionSays()
+		{
+			using (var game = new GameHost())
+			{
+				ToMyPage(game);
+				Assert.True(game.RunUntil(() => Find<Screen_Banner>() != null), game.Screen);
+				game.RunUntil(() => false, 30);
+				var banners = Find<Screen_Banner>().GetComponentsInChildren<ListItem_Banner>();
+				Assert.Equal(new[] { 1, 2 }, banners.Select(b => b.ViewPriority).OrderBy(p => p));	// the ended raid banner and the one taken down are not shown
+				var shop = banners.First(b => b.ViewPriority == 2);
+				shop.SendMessage("DidTapBanner");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Shop), game.Screen);
+			}
+		}
+
+		[Fact]
+		public void TheDevicesNoahIdIsSentOnceAndKeptOnThePlayer()
+		{
+			using (var game = new GameHost())
+			{
+				ToMyPage(game);
+				string id = NoahUnity.Noah.Instance.GetNoahID();
+				Assert.True(game.RunUntil(() => game.Server.World.Player.NoahId == id), game.Screen);
+				Assert.False(NoahHandler.SharedInstance.IsNeedSendID);
+				game.Server.World.Player.NoahId = "";
+				game.Restart();	// the next start: the ID was sent
+				Assert.True(game.RunUntil(() => UserInput.Find("Screen_Title") != null), game.Screen);
+				game.Tap("Screen_Title", "DidTapStart");
+				Assert.True(game.RunUntil(() => UserInput.Find("Dialog_ProvisionalPlay(Clone)") != null), game.Screen);
+				game.Tap("Dialog_ProvisionalPlay(Clone)", "DidTapPlay");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage), game.Screen);
+				game.RunUntil(() => false, 120);
+				Assert.Equal("", game.Server.World.Player.NoahId);	// the same ID is not sent again
+			}
+		}
+		#endregion
+	}
+}
