@@ -25,6 +25,7 @@ namespace Game.Tests
 			}
 			Assert.True(game.RunUntil(() =>
 			{
+				if (until()) return true;
 				UserInput.Tap("Dialog_ItemGacha(Clone)", "DidTapStop");
 				UserInput.Tap("Dialog_ItemGacha(Clone)", "DidTapBack");
 				UserInput.Tap("Dialog_AnnounceRankingResult(Clone)", "DidTapSkip");
@@ -33,7 +34,7 @@ namespace Game.Tests
 				Once("Dialog_LoginBonusNext", "DidTapLoginBonusNext");
 				Once("Dialog_LoginNews", "DidTap");
 				Once("Screen_WebView", "DidTapClose");
-				return until();
+				return false;
 			}, 6000), game.Screen);
 		}
 
@@ -64,6 +65,41 @@ namespace Game.Tests
 				BackToMyPage(game);
 				game.Tap("ListItem_MyPageInfoFriends", "DidTap");
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.FriendList), game.Screen);
+			}
+		}
+		#endregion
+
+		#region J10 login bonus
+		[Fact]
+		public void TheDaysBonusAndTheEventBonusDrawAreTakenOnceAndTheNextVisitOffersNone()
+		{
+			// a day whose bonuses are not taken yet, and the event bonus' first step
+			string seed = GameHost.CopySeed();
+			string file = System.IO.Path.Combine(seed, "world.json");
+			var json = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file));
+			json["login_bonus"]["taken_today"] = 0;
+			json["login_bonus"]["event_step"] = 0;
+			System.IO.File.WriteAllText(file, json.ToJsonString());
+			using (var game = new GameHost(seed))
+			{
+				var world = game.Server.World;
+				int presents = world.Presents.Count;
+				game.LoginToMyPage();
+				Assert.True(game.RunUntil(() => UserInput.Find("Dialog_ItemGacha(Clone)") != null), game.Screen);	// the event bonus' draw
+				AnswerNotices(game, () => UserInput.Find("Dialog_LoginBonus") != null);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("1日目のログインボーナスよ。")), game.Screen);	// the secretary's line
+				AnswerNotices(game, MyPageIsUp);
+				Assert.Equal(1, world.LoginBonus.Step);
+				Assert.Equal(1, world.LoginBonus.EventStep);
+				Assert.Equal(presents + 2, world.Presents.Count);	// the day's item and the drawn one
+
+				game.Tap("ListItem_MypageIcon_TeamEdit(Clone)", "DidTap");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.TeamEdit), game.Screen);
+				game.Tap("Dock(Clone)", "DidTapMyPage");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage && MyPageIsUp()), game.Screen);
+				Assert.Null(UserInput.Find("Dialog_ItemGacha(Clone)"));
+				Assert.Null(UserInput.Find("Dialog_LoginBonus"));
+				Assert.Equal(presents + 2, world.Presents.Count);
 			}
 		}
 		#endregion
