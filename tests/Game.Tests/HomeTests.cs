@@ -163,6 +163,48 @@ namespace Game.Tests
 				Assert.Null(Find<View_ScoreBoardMenu>());
 			}
 		}
+
+		[Fact]
+		public void OwnerVersusDigestBoxShowsTheGamesDigestBeforeItsScoreboard()
+		{
+			using (var game = new GameHost())
+			{
+				ToMyPage(game);
+				game.Tap("Dock(Clone)", "DidTapMission");
+				Assert.True(game.RunUntil(() => UserInput.Find("ListItemPrefab[オーナーVS]") != null), game.Screen);
+				game.RunUntil(() => false, 30);
+				game.Tap("ListItemPrefab[オーナーVS]", "DidTap");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TeamName: スラッガーズ")), game.Screen);
+				var rival = UserInput.Find("ListItem_OwnerVersusTopUser");
+				rival.SendMessage("OnPress", true);
+				rival.SendMessage("OnPress", false);
+				Assert.True(game.RunUntil(() => Find<View_ListItem_OwnerVersusBattleTop>() != null), game.Screen);
+				game.RunUntil(() => false, 30);
+				var top = Find<View_ListItem_OwnerVersusBattleTop>();
+				Assert.False(top.CheckBoxDigest.isChecked);
+				top.CheckBoxDigest.SendMessage("OnClick");
+				top.SendMessage("DidTapNormalPowerBattle");
+				Assert.True(game.RunUntil(() => Find<Screen_Digest>() != null), game.Screen);
+				Assert.Equal(PELDETRO.OwnerVersus.OwnerVersusBattleData.BattleViewType.Digest, YTSApp.SharedInstance.LocalData.Filter.OwnerVersusViewType);	// kept for the next game
+				Assert.True(game.RunUntil(() => { if (Find<Screen_Digest>()) Find<Screen_Digest>().SendMessage("DidTapSkip"); return Find<Screen_ScoreBoard_Result>() != null; }), game.Screen);
+				game.RunUntil(() => false, 60);
+
+				// the next game: the board closes with its HUD and the next one comes alone
+				var log = new System.IO.StringWriter();
+				var was = Console.Error;
+				Console.SetError(log);
+				try
+				{
+					var first = Find<Screen_ScoreBoard_Result>();
+					first.SendMessage("DidTapRight");
+					Assert.True(game.RunUntil(() => !first && Find<Screen_ScoreBoard_Result>() != null), game.Screen);
+					game.RunUntil(() => false, 60);
+				}
+				finally { Console.SetError(was); }
+				Assert.DoesNotContain("Exception", log.ToString());
+				Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(Screen_ScoreBoard_Result)));
+			}
+		}
 		#endregion
 
 		#region J57 banners and Noah
