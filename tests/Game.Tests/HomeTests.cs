@@ -1,5 +1,6 @@
-// J09 my page's notice buttons, J11 the dock, J44 the scoreboard and its digest, J57 banners and Noah: from the program's
+// J09 my page's notice buttons and PlayerAsync's flags, J10 the login bonus, J11 the dock, J44 the scoreboard and its digest, J57 banners and Noah: from the program's
 // start, through the screens as a player taps them.
+extern alias GS;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,6 +68,29 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.FriendList), game.Screen);
 			}
 		}
+
+		[Fact]
+		public void AGamePlayedSinceTheLastVisitIsToldOnceAndAChangedConditionReloadsTheCards()
+		{
+			using (var game = new GameHost())
+			{
+				ToMyPage(game);
+				var world = game.Server.World;
+				GS::GameServer.Api.PlayPennantGame(world);	// the season's schedule plays a game
+				world.Card(2).Condition = 4;
+				game.Tap("Dock(Clone)", "DidTapMyPage");
+				Assert.True(game.RunUntil(() => UserInput.Find("Screen_UpdatePennant(Clone)") != null), game.Screen);
+				Assert.True(game.RunUntil(() => { UserInput.Tap("Screen_UpdatePennant(Clone)", "DidTapBody"); return MyPageIsUp(); }), game.Screen);
+				Assert.Equal(PlayerCondition.VeryGood, YTSApp.SharedInstance.MyUser.CardList.ListAll.First(c => c.Index == 2).Condition);
+
+				game.Tap("ListItem_MypageIcon_TeamEdit(Clone)", "DidTap");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.TeamEdit), game.Screen);
+				game.Tap("Dock(Clone)", "DidTapMyPage");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage && MyPageIsUp()), game.Screen);
+				Assert.Null(UserInput.Find("Screen_UpdatePennant(Clone)"));	// told once; the game still waits to be looked at
+				Assert.Equal(1, YTSApp.SharedInstance.MyUser.Info.Dynamic.IsPennantNocheck);
+			}
+		}
 		#endregion
 
 		#region J10 login bonus
@@ -100,6 +124,16 @@ namespace Game.Tests
 				Assert.Null(UserInput.Find("Dialog_ItemGacha(Clone)"));
 				Assert.Null(UserInput.Find("Dialog_LoginBonus"));
 				Assert.Equal(presents + 2, world.Presents.Count);
+
+				// the event bonus' next step comes once its time (a day after the step's start) has come
+				world.LoginBonus.EventStepStart -= 86400;
+				game.Tap("ListItem_MypageIcon_TeamEdit(Clone)", "DidTap");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.TeamEdit), game.Screen);
+				game.Tap("Dock(Clone)", "DidTapMyPage");
+				Assert.True(game.RunUntil(() => UserInput.Find("Dialog_ItemGacha(Clone)") != null), game.Screen);
+				AnswerNotices(game, MyPageIsUp);
+				Assert.Equal(2, world.LoginBonus.EventStep);
+				Assert.Equal(presents + 3, world.Presents.Count);
 			}
 		}
 		#endregion
@@ -154,9 +188,21 @@ namespace Game.Tests
 				Assert.Same(menu, hud.ViewMenu);
 				Assert.Same(menu, hud.ViewHUD.Menu);
 				game.RunUntil(() => false, 60);
-				game.Tap("View_ScoreBoard_HUD", "DidTapMenu");
-				game.Tap("View_ScoreBoardMenu", "DidTapMenuScore");
-				Assert.True(game.RunUntil(() => UserInput.Find("View_ScoreBoard_PlayByPlay") != null), game.Screen);
+				var log = new System.IO.StringWriter();
+				var was = Console.Error;
+				Console.SetError(log);
+				try
+				{
+					game.Tap("View_ScoreBoard_HUD", "DidTapMenu");
+					game.Tap("View_ScoreBoardMenu", "DidTapMenuScore");
+					Assert.True(game.RunUntil(() => UserInput.Find("View_ScoreBoard_PlayByPlay") != null), game.Screen);
+					game.RunUntil(() => false, 30);
+				}
+				finally { Console.SetError(was); }
+				Assert.DoesNotContain("Exception", log.ToString());
+				// the play-by-play, inning by inning: the batters who drove runs in
+				Assert.True(game.RunUntil(() => { UserInput.Tap("View_ScoreBoard_PlayByPlay", "DidTapNext"); return game.Screen.Contains("センター前ヒット"); }), game.Screen);
+				Assert.Matches("PGM_PlayerName: \\S+", game.Screen);
 				game.Tap("View_ScoreBoard_HUD", "DidTapClose");
 				Assert.True(game.RunUntil(() => Find<Screen_RaidTop>() != null), game.Screen);
 				Assert.Null(Find<Screen_ScoreBoard_Result>());
