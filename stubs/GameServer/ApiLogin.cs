@@ -74,13 +74,17 @@ namespace GameServer
 			// IsPennantNocheck: the games not looked at (low 4 bits) and, above them, those played since my page last told of them
 			int nocheck = Math.Min(15, games.Count(g => g.Checked == 0)), played = games.Count(g => g.Num > w.Events.PennantGamesTold);
 			int conditionChanged = w.Cards.Any(c => !w.ConditionsSent.TryGetValue(c.Index, out int sent) || sent != c.Condition) ? 1 : 0;
+			int friendUpdate = FriendsSignature(w) != w.FriendsSent ? 1 : 0;
 			int albumUpdate = w.Cards.Any(c => !w.Events.Album.Contains((int)c.Id)) ? 1 : 0;
 			int pennantStart = p.PennantClass != 0 && games.Count < w.Events.PennantSeasonGames ? 1 : 0;
 			return Roc.Make(ServerClassCode.RocPlayerAsync,
 				p.PlayerId, 0, nocheck | played << 4, conditionChanged, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, 0,
-				w.Friends.Count(f => f.State == FriendOk), w.Friends.Count(f => f.State == FriendAppliedToMe), 0, bonus ? 1 : 0, albumUpdate,
+				w.Friends.Count(f => f.State == FriendOk), w.Friends.Count(f => f.State == FriendAppliedToMe), friendUpdate, bonus ? 1 : 0, albumUpdate,
 				w.Rows("Tm_quiz_control").Any() ? 1 : 0, 0, p.SecretaryDescriptionReadFlg, w.Results.Count > 0 ? 1 : 0, pennantStart);
 		}
+
+		/// <summary>The friends and their states, as the client last got them (get_player_async's IsUpdateFriend).</summary>
+		static string FriendsSignature(World w) => string.Join(",", w.Friends.Select(f => f.PlayerId + ":" + f.State));
 
 		/// <summary>The start of the (JST) day of a time, as the client's daily resets count.</summary>
 		public static ulong DayStart(ulong t) => (t + 9 * 3600) / 86400 * 86400 - 9 * 3600;
@@ -176,6 +180,7 @@ namespace GameServer
 		static void get_friend_list(Call c)
 		{
 			var list = c.W.Friends.ToList();
+			if (c.Int("target_player_id", c.W.Player.PlayerId) == c.W.Player.PlayerId) c.W.FriendsSent = FriendsSignature(c.W);
 			int offset = c.Int("offset"), count = c.Int("count", list.Count);
 			var page = list.Skip(offset).Take(count <= 0 ? list.Count : count);
 			c.TargetPlayerId = c.Int("target_player_id", c.W.Player.PlayerId);

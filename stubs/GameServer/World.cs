@@ -202,6 +202,8 @@ namespace GameServer
 		[System.Text.Json.Serialization.JsonIgnore] public int SessionId = 1;
 		/// <summary>Each card's condition as the client last got the card list (get_player_async's IsConditionChange).</summary>
 		[System.Text.Json.Serialization.JsonIgnore] public Dictionary<int, int> ConditionsSent = new Dictionary<int, int>();
+		/// <summary>The friend list as the client last got it (get_player_async's IsUpdateFriend).</summary>
+		[System.Text.Json.Serialization.JsonIgnore] public string FriendsSent;
 		[System.Text.Json.Serialization.JsonIgnore] public Random Rand = new Random(1);
 
 		public static ulong Now => (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();

@@ -78,6 +78,8 @@ namespace Game.Tests
 				var world = game.Server.World;
 				GS::GameServer.Api.PlayPennantGame(world);	// the season's schedule plays a game
 				world.Card(2).Condition = 4;
+				game.Tap("ListItem_MypageIcon_TeamEdit(Clone)", "DidTap");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.TeamEdit), game.Screen);
 				game.Tap("Dock(Clone)", "DidTapMyPage");
 				Assert.True(game.RunUntil(() => UserInput.Find("Screen_UpdatePennant(Clone)") != null), game.Screen);
 				Assert.True(game.RunUntil(() => { UserInput.Tap("Screen_UpdatePennant(Clone)", "DidTapBody"); return MyPageIsUp(); }), game.Screen);
@@ -89,6 +91,21 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage && MyPageIsUp()), game.Screen);
 				Assert.Null(UserInput.Find("Screen_UpdatePennant(Clone)"));	// told once; the game still waits to be looked at
 				Assert.Equal(1, YTSApp.SharedInstance.MyUser.Info.Dynamic.IsPennantNocheck);
+			}
+		}
+
+		[Fact]
+		public void AFriendRequestThatCameMeanwhileIsListedByTheFriendNotice()
+		{
+			using (var game = new GameHost())
+			{
+				ToMyPage(game);
+				game.Tap("ListItem_MyPageInfoFriends", "DidTap");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("申請者C")), game.Screen);
+				game.Server.World.Friends.Add(new GS::GameServer.Friend { PlayerId = 100009, FriendIndex = 4, State = 2, OwnerName = "申請者F", TeamName = "ファイターズ", LeaderCardId = 10010003 });
+				BackToMyPage(game);
+				game.Tap("ListItem_MyPageInfoFriends", "DidTap");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("申請者F")), game.Screen);	// the list is fetched again
 			}
 		}
 		#endregion
