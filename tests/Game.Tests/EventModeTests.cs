@@ -17,6 +17,20 @@ namespace Game.Tests
 			Find<T>().SendMessage(handler);
 		}
 
+		/// <summary>Waits for what the screen shows, then taps it.</summary>
+		static void TapWhen(GameHost game, string spec, string method)
+		{
+			Assert.True(game.RunUntil(() => UserInput.Find(spec) != null), spec);
+			game.Tap(spec, method);
+		}
+
+		/// <summary>Taps a result screen until it goes (it takes the tap once its effect has played).</summary>
+		static void TapAway(GameHost game, string spec)
+		{
+			Assert.True(game.RunUntil(() => UserInput.Find(spec) != null), spec);
+			Assert.True(game.RunUntil(() => { UserInput.Tap(spec, "DidTap"); return UserInput.Find(spec) == null; }), spec + " closed");
+		}
+
 		static void Enter(GameHost game, Action<YTSScreenNavigator> goTo, YTSScene scene)
 		{
 			game.LoginToMyPage();
@@ -156,24 +170,41 @@ namespace Game.Tests
 		#endregion
 
 		#region J31 owner training (workout)
+		/// <summary>One training from the workout screen: the row's card, its check dialog and the result's effect.</summary>
+		static void Train(GameHost game, int row, string effect)
+		{
+			TapWhen(game, "View_WorkoutPlayer#" + row, "DidTapWorkout");
+			TapWhen(game, "Dialog_Workout_Check(Clone)", "DidTapOk");
+			TapAway(game, effect);
+		}
+
 		[Fact]
-		public void TheWorkoutShowsOneCardPerTrainingRowAndATrainingEvolvesItsCard()
+		public void TheOwnerVersusTopLeadsToTheFansThreeTrainingsWhichEvolveTheirCardsAndAFourthIsRefused()
 		{
 			using (var game = new GameHost())
 			{
-				Enter(game, n => n.GoToSceneOwnerVersus(b => { }, PELDETRO.OwnerVersus.OwnerVersusScreen.Mode.Workout), YTSScene.OwnerVersus);
-				Assert.True(game.RunUntil(() => Find<PELDETRO.OwnerVersus.Workout.View_WorkoutPlayer>() != null), "the training cards");
-				Assert.Contains("PGM_Name: 山田　太郎", game.Screen);	// the three rows' cards
-				Assert.Contains("PGM_Name: 佐藤　次郎", game.Screen);
-				Assert.Contains("PGM_Name: 鈴木　三郎", game.Screen);
-				GameObject.Find("View_WorkoutPlayer").SendMessage("DidTapWorkout");
-				Tap<Dialog_Workout_Check>(game, "DidTapOk");
+				game.LoginToMyPage();
+				TapWhen(game, "ListItem_MypageIcon_OwnerVersus(Clone)", "DidTap");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_WorkoutNum: 3")), "the top's count: 900 fans earn three");
+				game.Tap("OwnerVersusTop", "DidTapWorkout");
+				TapWhen(game, "View_WorkoutPlayer#1", "DidTapWorkout");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_PowAfter: 301")), "the power the card will have");
+				game.Tap("Dialog_Workout_Check(Clone)", "DidTapOk");
+				TapAway(game, "Screen_WorkoutResultLimitUp");
 				var w = game.Server.World;
-				Assert.True(game.RunUntil(() => w.Events.Trainings == 1), "trained");
 				Assert.Equal(10010006UL, w.Card(1).Id);	// the star evolved into the row's ultra star
-				Assert.True(game.RunUntil(() => game.Screen.Contains("Name_jp: 伊藤　六郎")), "the result shows the ultra star");
-				Tap<Screen_WorkoutLimitUpEffect>(game, "DidTap");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TryNum: 2") && game.Screen.Contains("RarityIcon: icon_us2")), "the card and the count updated");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TryNum: 2") && game.Screen.Contains("PGM_CardPow: 301")), "the card and the count updated");
+				int presents = w.Presents.Count;
+				Train(game, 2, "Screen_MixEffectResultCardMixSpecial");
+				Train(game, 3, "Screen_MixEffectResultCardMixSpecial");
+				// the stages' total reached 10: the personal achievement's reward
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TryNum: 0") && UserInput.Find("Dialog_OwnerVsWorkout_Achievement(Clone)") != null), "the achievement");
+				Assert.Equal(presents + 1, w.Presents.Count);
+				TapWhen(game, "View_WorkoutPlayer#1", "DidTapWorkout");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Message: " + Localization.instance["OWNERVS_WORKOUT_CHECK_DISABLE"].Split('\n')[0])), "no training left");
+				game.Tap("Dialog_Workout_Check(Clone)", "DidTapOk");
+				EngineLoop.RunFrames(60);
+				Assert.Equal(3, w.Events.Trainings);
 			}
 		}
 		#endregion

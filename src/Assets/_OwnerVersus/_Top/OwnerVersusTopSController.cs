@@ -125,6 +125,19 @@ public class OwnerVersusTopSController : MCScreenController, IViewReloadable
             };
         }
         list.Reposition();
+
+        // ワークアウトの残り回数(残っている時だけ)
+        var hud = GameObject.FindObjectOfType(typeof(View_OwnerVersusTop_HUD)) as View_OwnerVersusTop_HUD;
+        if (hud != null && m_versusInfo.IsRemainingWorkoutCount)
+        {
+            hud.DispWorkoutCount(m_versusInfo.RemainingWorkoutCount);
+        }
+    }
+
+    /// <summary>ワークアウトボタン</summary>
+    private void DidTapWorkout()
+    {
+        m_commonData.ChangeMode(OwnerVersusScreen.Mode.Workout, (bSuccess) => { });
     }
 
     /**

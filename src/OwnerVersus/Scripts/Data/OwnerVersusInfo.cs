@@ -133,6 +133,8 @@ namespace PELDETRO.OwnerVersus
         public bool     IsExistNextWorkout  { get { return NextFanNum > 0; } }
         /// <summary> 再ワークアウト可能フラグ </summary>
         public bool     IsRemainingWorkoutCount { get { return m_ro.RestTrainingNum > 0; } }
+        /// <summary> 残りワークアウト回数 </summary>
+        public int      RemainingWorkoutCount   { get { return m_ro.RestTrainingNum; } }
         /// <summary> ランクアップ演出フラグ </summary>
         public bool     IsRankUp     { get { var f = 1; return (m_ro.RankFlag & f) != 0; } }
         /// <summary> ランクダウン演出フラグ </summary>
