@@ -119,6 +119,8 @@ namespace GameServer
 		/// <summary>Attacks made on the raid rival; relief requests sent for it (one allowed).</summary>
 		public int RaidBattles, RaidReliefCount;
 		public int OvWin, OvLose, OvDraw, OvRanking = 1, OvPoint;
+		/// <summary>The raid's and owner versus' points of the day PointDay (JST yyyyMMdd).</summary>
+		public int PointDay, RaidPointToday, OvPointToday;
 		public List<int> QuizAnswered = new List<int>();
 		public Dictionary<string, int> GachaDraws = new Dictionary<string, int>();
 		public int StepUpStep = 1, BoxVersion = 1, BoxReplenish;

@@ -1,5 +1,6 @@
 // J29-J36: the event modes (raid, owner versus, workout, super burst, burst challenge, ranking rewards, quiz, hometown).
 // Each mode is entered as its my-page icon / dock menu item does (the navigator's GoToScene*), then driven by its own handlers.
+extern alias GS;
 using System;
 using PELDETRO;
 using UnityEngine;
@@ -17,12 +18,9 @@ namespace Game.Tests
 			Find<T>().SendMessage(handler);
 		}
 
-		/// <summary>Waits for what the screen shows, then taps it.</summary>
-		static void TapWhen(GameHost game, string spec, string method)
-		{
-			Assert.True(game.RunUntil(() => UserInput.Find(spec) != null), spec);
-			game.Tap(spec, method);
-		}
+		/// <summary>Waits until what the screen shows can be tapped, and taps it.</summary>
+		static void TapWhen(GameHost game, string spec, string method) =>
+			Assert.True(game.RunUntil(() => UserInput.Tap(spec, method)), "tap " + spec + " " + method);
 
 		/// <summary>Taps a result screen until it goes (it takes the tap once its effect has played).</summary>
 		static void TapAway(GameHost game, string spec)
@@ -126,9 +124,42 @@ namespace Game.Tests
 				Tap<Screen_RaidRanking>(game, "DidTapBonus");
 				Assert.True(game.RunUntil(() => Find<Screen_MyRank>() != null), "my rank");
 				var screen = game.Screen;
-				Assert.Contains("PGM_Data1: 5", screen);			// the next ranker: 5th, 50 points, 51 to pass
-				Assert.Contains("PGM_Data3: 51", screen);
+				Assert.Contains("PGM_Data1: 5", screen);			// the event's EP ranking: the next ranker 5th, 5 EP, 6 to pass
+				Assert.Contains("PGM_Data3: 6EP", screen);
 				Assert.Contains("PGM_Data: 試合ドリンク", screen);	// the rewards of ranks 4 and below
+			}
+		}
+		[Fact]
+		public void TheBurstRankingsBonusShowsMyRankAndItsBonusListWhoseTiersSayTheirRanks()
+		{
+			using (var game = new GameHost())
+			{
+				EnterBurstHub(game);
+				game.Tap("View_BurstMain_Menu", "DidTapRanking");
+				TapWhen(game, "Screen_BurstMainRanking", "DidTapBonus");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Data1: 1位")), "my rank");
+				game.Tap("ListItem_InfoButton_Bonus", "DidTapBonusList");
+				Assert.True(game.RunUntil(() => Find<Screen_BonusList>() != null && game.Screen.Contains("PGM_Data: 1位～3位")), "the tiers");
+				Assert.Contains("PGM_Data: 4位～99999位", game.Screen);
+				Assert.Contains("PGM_Data: 試合ドリンク x 3", game.Screen);	// the first tier's reward
+			}
+		}
+
+		[Fact]
+		public void ARankingAnswersTenAPageAndMyRankingTurnsToThePageThatHoldsMe()
+		{
+			using (var game = new GameHost())
+			{
+				var w = game.Server.World;
+				for (int i = 1; i <= 12; i++)
+					w.Others.Add(new GS::GameServer.Friend { PlayerId = 200000 + i, OwnerName = "相手" + i, TeamName = "チーム" + i, AbExpCount = i, LeaderCardId = 10010001 });
+				EnterBurstHub(game);
+				game.Tap("View_BurstMain_Menu", "DidTapRanking");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_OwnerName: 相手12")), "the first page");
+				Assert.Contains("PGM_Ranking: 10", game.Screen);
+				Assert.DoesNotContain("PGM_Ranking: 11", game.Screen);
+				game.Tap("Screen_BurstMainRanking", "DidTapMyRanking");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Ranking: 13") && !game.Screen.Contains("相手12")), "my page: 11th to 14th");
 			}
 		}
 		#endregion
@@ -210,32 +241,46 @@ namespace Game.Tests
 		#endregion
 
 		#region J32-J33 super burst
+		/// <summary>My page, the dock's player menu and its 能力爆発 (ability explosion) entry: the super-burst hub.</summary>
+		static void EnterBurstHub(GameHost game)
+		{
+			game.LoginToMyPage();
+			TapWhen(game, "Dock(Clone)", "DidTapPlayer");
+			TapWhen(game, "ListItemPrefab[能力爆発]", "DidTap");
+			Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstMain && Find<View_ListItem_Player>() != null), "the hub");
+		}
+
 		[Fact]
-		public void TheSuperBurstTopListsThePickedUpCards()
+		public void TheSuperBurstHubListsThePickedUpCardsAndMyPlaceInTheBurstRanking()
 		{
 			using (var game = new GameHost())
 			{
-				Enter(game, n => n.GoToSceneBurstMain(b => { }), YTSScene.BurstMain);
-				Assert.True(game.RunUntil(() => Find<View_ListItem_Player>() != null), "the pickup cards");
-				Assert.Contains("PGM_Name: 佐藤　次郎", game.Screen);	// the seed's pickup cards 2, 3 and 4
-				Assert.Contains("PGM_Name: 鈴木　三郎", game.Screen);
-				Assert.Contains("PGM_Name: 高橋　四郎", game.Screen);
+				var w = game.Server.World;
+				w.Others[1].AbExpCount = 3;	// one rival has burst: I am second
+				EnterBurstHub(game);
+				var screen = game.Screen;
+				Assert.Contains("PGM_Name: 佐藤　次郎", screen);	// the seed's pickup cards 2, 3 and 4
+				Assert.Contains("PGM_Name: 鈴木　三郎", screen);
+				Assert.Contains("PGM_Name: 高橋　四郎", screen);
+				Assert.Contains("PGM_PlayerRank: 2", screen);
 			}
 		}
 
 		[Fact]
-		public void WithNothingPickedUpTheTopOffersAPickupThatChoosesThreeCardsForItsPrice()
+		public void WithNothingPickedUpTheHubOffersAPickupThatChoosesThreeCardsForItsPrice()
 		{
 			using (var game = new GameHost())
 			{
 				var w = game.Server.World;
 				w.Events.PickupCards.Clear();
 				w.Player.Yp = 12000;
-				Enter(game, n => n.GoToSceneBurstMain(b => { }), YTSScene.BurstMain);
+				game.LoginToMyPage();
+				TapWhen(game, "Dock(Clone)", "DidTapPlayer");
+				TapWhen(game, "ListItemPrefab[能力爆発]", "DidTap");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PickupButton")), "the not-picked-up view");
 				Assert.Null(Find<View_ListItem_Player>());
-				Tap<Screen_BurstMainTop>(game, "DidTapPickup");
-				Tap<Dialog_BurstMainPickup>(game, "DidTapYes");
+				game.Tap("Screen_BurstMainTop", "DidTapPickup");
+				TapWhen(game, "Dialog_BurstMainPickup", "DidTapYes");
 				Assert.True(game.RunUntil(() => Find<View_ListItem_Player>() != null), "the picked cards");
 				Assert.Equal(3, w.Events.PickupCards.Count);
 				Assert.Equal(2000, w.Player.Yp);	// 10000 YP and a ticket
@@ -244,28 +289,37 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ABurstChallengeOfTheFirstPickupCardIsPaidAndShowsItsResult()
+		public void AHubChallengeIsPaidAsItsDialogSaysShowsItsResultAndIsRecordedAsTheHubs()
 		{
 			using (var game = new GameHost())
 			{
-				Enter(game, n => n.GoToSceneBurstMain(b => { }), YTSScene.BurstMain);
-				Tap<Screen_BurstMainTop>(game, "DidTapChallenge");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NeedYP")), "the challenge's cost");
-				Tap<Dialog_BurstMainChallenge>(game, "DidTapYes");
+				EnterBurstHub(game);
+				game.Tap("Screen_BurstMainTop", "DidTapChallenge");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NeedYP: 1,000") && game.Screen.Contains("PGM_NeedTicketNum: 1")), "the first challenge's cost");
+				game.Tap("Dialog_BurstMainChallenge", "DidTapYes");
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstChallenge), "the challenge");
 				var w = game.Server.World;
 				w.Rand = new System.Random(0);	// the server's draw: a success
-				Tap<Screen_BurstChallenge_Top>(game, "DidTapPaid");
-				Tap<View_Dialog_BurstChallenge_LegendaryCoachPractice>(game, "DidTapYes");
-				Tap<View_BurstChallenge_Drama>(game, "DidTapNext");	// the training
-				EngineLoop.Step();
-				Tap<View_BurstChallenge_Drama>(game, "DidTapNext");	// the success
+				TapWhen(game, "Screen_BurstChallenge_Top", "DidTapPaid");
+				TapWhen(game, "Dialog_BurstChallenge_LegendaryCoachPractice(Clone)", "DidTapYes");
+				TapWhen(game, "View_BurstChallenge_Drama_Traning", "DidTapNext");
+				TapWhen(game, "View_BurstChallenge_Drama_Success", "DidTapNext");
 				Tap<View_BurstChallenge_Awakening>(game, "DidTapNext");
 				Assert.True(game.RunUntil(() => Find<Screen_BurstChallenge_Result>() != null), "the result");
 				Assert.Contains("PGM_AbilityNum0: 43 (+2)", game.Screen);	// 佐藤, the first pickup card: every ability +2
 				Assert.Equal(1, w.Card(2).AbExpCount);
-				Assert.Equal(4000, w.Player.Yp);	// the first challenge's 1000 YP and 50 YC
+				Assert.Equal(4000, w.Player.Yp);	// the hub's 1000 YP and participation ticket, the training's 50 YC
+				Assert.Equal(0, w.Player.SpecialCoachingTicketCount);
 				Assert.Equal(2950, w.Player.Yc);
+				// on to the share list: the friends only, not the applicant
+				Tap<Screen_BurstChallenge_Result>(game, "DidTapNext");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("友達A") && game.Screen.Contains("友達B")), "the friends");
+				Assert.DoesNotContain("申請者C", game.Screen);
+				TapWhen(game, "Screen_BurstChallenge_Friend", "DidTapShareTicket");
+				TapWhen(game, "Dialog_BurstChallenge_SharedTicket", "DidTap");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstMain && UserInput.Find("View_BurstMain_Menu") != null), "back at the hub");
+				game.Tap("View_BurstMain_Menu", "DidTapRecord");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Stage: " + Localization.instance["BURST_MAIN_RECORD_FROM_SCENE"])), "the history");
 			}
 		}
 		#endregion

@@ -11,7 +11,7 @@ namespace PELDETRO.Net
 	/// <summary>能力爆発を実行した場所(AbilityExplosionHistory.ExecType)</summary>
 	public static class AbilityExplosionType
 	{
-		public const int AbilityExplosionTypeMission = 1;	// ミッションから(0:バースト画面から)
+		public const int AbilityExplosionTypeMission = 0;	// ミッションから(1:バースト画面から)
 	}
 
 	/// <summary>能力爆発の精算状態(AbilityExplosionHistory.IsAccounting)</summary>

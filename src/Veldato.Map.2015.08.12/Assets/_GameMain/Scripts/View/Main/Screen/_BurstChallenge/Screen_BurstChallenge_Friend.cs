@@ -87,7 +87,8 @@ public class Screen_BurstChallenge_Friend : MCView {
 	/// <returns>並び替えた友達リスト</returns>
 	private FriendUserInfo[] InitSortFriendList()
 	{
-		var fl = YTSApp.SharedInstance.MyUser.FriendList.List;
+		// 友達のみ(申請中の相手は除く)
+		var fl = System.Array.FindAll(YTSApp.SharedInstance.MyUser.FriendList.List, i => i.State == FriendUserState.Friend);
 		System.Array.Sort(fl, (FriendUserInfo i, FriendUserInfo j) =>
 		                  {
 			if (i.SpecialTicketCount == j.SpecialTicketCount){
