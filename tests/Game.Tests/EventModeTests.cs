@@ -165,21 +165,35 @@ namespace Game.Tests
 		#endregion
 
 		#region J35 quiz
+		/// <summary>Taps the answer button that shows the text given.</summary>
+		static void Answer(GameHost game, string text) =>
+			TapWhen(game, game.Screen.Contains("PGM_Label_Answer1: " + text) ? "AnswerButton1" : "AnswerButton2", "OnClick");
+
 		[Fact]
-		public void TheQuizListsItsCategoriesAndARightAnswerIsRewardedOnce()
+		public void AQuizQuestionIsReadAnsweredWrongThenRightAndTheCategorysLastAnswerSendsItsAllClearPrize()
 		{
 			using (var game = new GameHost())
 			{
 				Enter(game, n => n.GoToSceneQuiz(b => { }), YTSScene.Quiz);
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_QuizTitle: ルール") && game.Screen.Contains("PGM_QuizTitle: 歴史")), "the categories");
-				int presents = game.Server.World.Presents.Count;
-				GameObject.Find("ListItem_QuizTitle").SendMessage("DidTapItem");
-				Assert.True(game.RunUntil(() => Find<View_QuizMain>() != null && game.Screen.Contains("PGM_Label_Answer1: ")), "the question");
-				// the right answer's side is drawn at random: tap that side
-				Find<View_QuizMain>().SendMessage(Find<View_QuizMain>().m_answerFlag ? "DidTapLeft" : "DidTapRight");
-				Assert.True(game.RunUntil(() => game.Server.World.Events.QuizAnswered.Contains(11) && game.Server.World.Presents.Count > presents), "the answer sent");
+				var w = game.Server.World;
+				int presents = w.Presents.Count;
+				TapWhen(game, "ListItem_QuizTitle[ルール]", "DidTapItem");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Question: 問題1-1")), "the question, as the secretary says it");
+				Answer(game, "×");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Label_Next: " + Localization.instance["QUIZ_BUTTON_RECHALLENGE"])), "wrong: try again");
+				Assert.Equal(presents, w.Presents.Count);
+				TapWhen(game, "View_QuizQuestion/NextButton", "OnClick");
+				Answer(game, "○");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Label_Next: " + Localization.instance["QUIZ_BUTTON_NEXT"])), "right: the next question");
+				Assert.Equal(presents + 1, w.Presents.Count);	// the question's clear item
+				TapWhen(game, "View_QuizQuestion/NextButton", "OnClick");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Question: 問題1-2")), "the next question");
+				Answer(game, "○");
+				Assert.True(game.RunUntil(() => w.Presents.Count == presents + 3), "its clear item and the category's all-clear prize");
+				Assert.Contains(w.Presents, p => p.TemplateId == 100 && p.Count == 1);	// プラチナチケット
 				EngineLoop.RunFrames(30);
-				Assert.Equal(presents + 1, game.Server.World.Presents.Count);
+				Assert.Equal(presents + 3, w.Presents.Count);
 			}
 		}
 		#endregion
