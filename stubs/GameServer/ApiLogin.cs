@@ -71,7 +71,7 @@ namespace GameServer
 			var lb = w.LoginBonus;
 			bool bonus = lb.Items.Count > 0 && lb.LastGainDay < DayStart(World.Now);
 			return Roc.Make(ServerClassCode.RocPlayerAsync,
-				p.PlayerId, 0, 0, 0, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, 0,
+				p.PlayerId, 0, 0, 0, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, w.Events.Guerdons.Count,
 				w.Friends.Count(f => f.State == FriendOk), w.Friends.Count(f => f.State == FriendAppliedToMe), 0, bonus ? 1 : 0, 0,
 				w.Rows("Tm_quiz_control").Any() ? 1 : 0, 0, p.SecretaryDescriptionReadFlg, w.Results.Count > 0 ? 1 : 0, 0);
 		}
@@ -144,11 +144,13 @@ namespace GameServer
 			if (c.W.Player.DebugFlags != 0) c.Add(ServerClassCode.RocDebugFlags, c.W.Player.DebugFlags);
 		}
 
-		/// <summary>With RocRaidSituation: [code, RaidActive (a rival is out), RaidResult (a beaten rival's reward not taken)], which my page reads.</summary>
+		/// <summary>With RocRaidSituation: [code, RaidActive (a rival is out), RaidResult (a beaten rival's reward not taken)], which my page reads,
+		/// and the hometown rewards waiting (RocHometownGuerdonList), which my page's cut-in gives.</summary>
 		static void get_player_async(Call c)
 		{
 			var e = c.W.Events;
 			c.Add(PlayerAsync(c.W));
+			if (e.Guerdons.Count > 0) c.Add(ServerClassCode.RocHometownGuerdonList, e.Guerdons.Count, Guerdons(c.W));
 			if (IsLoginBonusDue(c.W)) c.Add(LoginBonusList(c.W));
 			c.Add(ServerClassCode.RocRaidSituation, e.RaidHp > 0 ? 1 : 0, e.RaidHp <= 0 && e.RaidResultGained == 0 ? 1 : 0);
 		}

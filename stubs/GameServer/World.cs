@@ -133,8 +133,14 @@ namespace GameServer
 		public Dictionary<int, int> TrainingStages = new Dictionary<int, int>(), TrainingCards = new Dictionary<int, int>();
 		/// <summary>Burst history: [result, time, execType, cardId].</summary>
 		public List<int[]> AbExpHistory = new List<int[]>();
-		/// <summary>Hometown rewards waiting: [itemIndex, areaId, rank].</summary>
+		/// <summary>Hometown rewards waiting: [itemIndex, areaId, rank]; the last index given.</summary>
 		public List<int[]> Guerdons = new List<int[]>();
+		public int GuerdonIndex;
+		/// <summary>The hometown: when it began (unix time), its six areas [exp at the start, exp a day] and the rank each area
+		/// (and the total, 6) last raised a reward for.</summary>
+		public ulong HometownStart;
+		public List<int[]> HometownAreas = new List<int[]>();
+		public List<int> HometownRanks = new List<int>();
 		public List<PennantGame> PennantGames = new List<PennantGame>();
 		/// <summary>The games of a pennant season, and the last season event the player has looked at (8 = the season's closing).</summary>
 		public int PennantSeasonGames = 144, PennantEventChecked;
@@ -205,6 +211,7 @@ namespace GameServer
 			ulong now = Now;
 			if (w.LoginBonus.TakenToday != 0) w.LoginBonus.LastGainDay = now;
 			foreach (var c in w.Cards) if (c.Created == 0) c.Created = now - 86400;
+			if (w.Events.HometownStart == 0) w.Events.HometownStart = now - 7 * 86400;
 			foreach (var p in w.Presents) { if (p.RegisterDate == 0) p.RegisterDate = now - 3600; if (p.DeleteDate == 0) p.DeleteDate = now + 30 * 86400; }
 			foreach (var m in w.Messages) if (m.RegisterDate == 0) m.RegisterDate = now - 7200;
 			foreach (var f in w.Friends.Concat(w.Others)) { if (f.RegisterDate == 0) f.RegisterDate = now - 86400; if (f.LastLoginDate == 0) f.LastLoginDate = now - 600; }

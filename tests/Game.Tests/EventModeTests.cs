@@ -199,17 +199,40 @@ namespace Game.Tests
 		#endregion
 
 		#region J36 hometown
+		/// <summary>Taps a cut-in's dialog until it goes (it takes the tap once its secretary has said all).</summary>
+		static void TapThrough(GameHost game, string spec)
+		{
+			Assert.True(game.RunUntil(() => UserInput.Find(spec) != null), spec);
+			Assert.True(game.RunUntil(() => { UserInput.Tap(spec, "DidTapBack"); return UserInput.Find(spec) == null; }), spec + " closed");
+		}
+
 		[Fact]
-		public void TheHometownShowsItsAreasWithTheHomeAreaRankedUp()
+		public void TheHometownShowsItsSixAreasFromTheWorldAndTheRankReachedBringsItsRewardOnMyPage()
 		{
 			using (var game = new GameHost())
 			{
-				Enter(game, n => n.GoToSceneHometown(b => { }), YTSScene.Hometown);
+				game.LoginToMyPage();
+				TapWhen(game, "Screen_MypageMain(Clone)", "DidTapHometown");
 				Assert.True(game.RunUntil(() => Find<Screen_HomeTown>() != null && game.Screen.Contains("View_HomeTown_Item")), "the areas");
 				var screen = game.Screen;
-				Assert.Contains("PGM_Progress: 0.0%", screen);
-				Assert.Contains("RankIcon: cmn_RankIcon_G", screen);	// the home area (rank 2)
-				Assert.Contains("RankIcon: cmn_RankIcon_H", screen);
+				Assert.Contains("PGM_Progress: 26.3%", screen);	// 790 of the six areas' 3000 exp, a week after the town began
+				Assert.Contains("PGM_Date: 8日目", screen);
+				Assert.Equal(6, System.Text.RegularExpressions.Regex.Matches(screen, "View_HomeTown_Item").Count);
+				Assert.Contains("PGM_Name: 商業施設", screen);
+				game.Tap("Screen_HomeTown", "DidTapBusiness");	// 商業施設: 200 exp, rank 2 (G); next 300 for 1500 YP
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Label_HomeTown: 商業施設") && game.Screen.Contains("PGM_ItemName: 1500YP")), "the area's ranks");
+				game.Tap("Screen_HomeTown", "DidTapBack");
+				TapWhen(game, "Screen_HomeTown", "DidTapBack");
+				// back on my page: 商業施設 reached rank 2, whose reward my page's cut-in gives
+				var w = game.Server.World;
+				int presents = w.Presents.Count;
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TownName: 商業施設")), "the cut-in");
+				TapThrough(game, "Dialog_MypageCutIn_HomeTown2");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_GetItem: 1000YP")), "the reward");
+				TapThrough(game, "Dialog_MypageCutIn_HomeTown3");
+				Assert.True(game.RunUntil(() => w.Events.Guerdons.Count == 0), "taken");
+				Assert.Equal(presents + 1, w.Presents.Count);
+				Assert.Contains(w.Presents, p => p.TemplateId == 2 && p.Count == 1000);
 			}
 		}
 		#endregion
