@@ -337,7 +337,8 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstChallenge), "the challenge");
 				var w = game.Server.World;
 				w.Rand = new System.Random(0);	// the server's draw: a success
-				TapWhen(game, "Screen_BurstChallenge_Top", "DidTapPaid");
+				TapWhen(game, "Screen_BurstChallenge_Top", "DidTapPaidOrUsedTicket");	// the training, by YC or tickets
+				TapWhen(game, "Dialog_BurstChallengeWaySelect(Clone)", "DidTapYC");	// the one ticket goes to the participation
 				TapWhen(game, "Dialog_BurstChallenge_LegendaryCoachPractice(Clone)", "DidTapYes");
 				TapWhen(game, "View_BurstChallenge_Drama_Traning", "DidTapNext");
 				TapWhen(game, "View_BurstChallenge_Drama_Success", "DidTapNext");
