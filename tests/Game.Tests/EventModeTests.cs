@@ -238,12 +238,13 @@ namespace Game.Tests
 		#endregion
 
 		#region J31 owner training (workout)
-		/// <summary>One training from the workout screen: the row's card, its check dialog and the result's effect.</summary>
-		static void Train(GameHost game, int row, string effect)
+		/// <summary>One training from the workout screen: the row's card, its check dialog, the result's effect, and the count left.</summary>
+		static void Train(GameHost game, int row, string effect, int rest)
 		{
 			TapWhen(game, "View_WorkoutPlayer#" + row, "DidTapWorkout");
 			TapWhen(game, "Dialog_Workout_Check(Clone)", "DidTapOk");
 			TapAway(game, effect);
+			Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TryNum: " + rest)), "the count left");
 		}
 
 		[Fact]
@@ -263,16 +264,21 @@ namespace Game.Tests
 				Assert.Equal(10010006UL, w.Card(1).Id);	// the star evolved into the row's ultra star
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TryNum: 2") && game.Screen.Contains("PGM_CardPow: 301")), "the card and the count updated");
 				int presents = w.Presents.Count;
-				Train(game, 2, "Screen_MixEffectResultCardMixSpecial");
-				Train(game, 3, "Screen_MixEffectResultCardMixSpecial");
+				Train(game, 2, "Screen_MixEffectResultCardMixSpecial", 1);
+				Train(game, 3, "Screen_MixEffectResultCardMixSpecial", 0);
 				// the stages' total reached 10: the personal achievement's reward
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TryNum: 0") && UserInput.Find("Dialog_OwnerVsWorkout_Achievement(Clone)") != null), "the achievement");
 				Assert.Equal(presents + 1, w.Presents.Count);
+				Assert.All(new[] { 2, 3 }, i => Assert.Equal(10010006UL, w.Card(i).Id));	// each row's card trained once
 				TapWhen(game, "View_WorkoutPlayer#1", "DidTapWorkout");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Message: " + Localization.instance["OWNERVS_WORKOUT_CHECK_DISABLE"].Split('\n')[0])), "no training left");
-				game.Tap("Dialog_Workout_Check(Clone)", "DidTapOk");
-				EngineLoop.RunFrames(60);
+				Assert.False(UserInput.Tap("Dialog_Workout_Check(Clone)/OkButton", "OnClick"), "its OK button is off");
+				game.Tap("Dialog_Workout_Check(Clone)", "DidTapCancel");
 				Assert.Equal(3, w.Events.Trainings);
+				// back on the top: no count while none remain
+				game.Tap("View_OwnerVersusWorkout_HUD", "DidTapReturnTop");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("View_OwnerVersusTop_HUD") && game.Screen.Contains("PGM_TeamName: スラッガーズ")), "the top");
+				Assert.DoesNotContain("GoReminingWorkoutCount", game.Screen);
 			}
 		}
 		#endregion
