@@ -146,6 +146,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheRaidRankingAnswersItsTypeAndDayAndTodayCountsOnlyTodaysPoints()
+		{
+			using (var game = new GameHost())
+			{
+				var e = game.Server.World.Events;
+				e.RaidPoint = 500;	// points of the raid's earlier days
+				AttackTheRaidRival(game);
+				int today = e.RaidPoint - 500;
+				Tap<View_ScoreBoard_HUD>(game, "DidTapClose");
+				Tap<Screen_RaidTop>(game, "DidTapRanking");
+				// the event's EP of today: a tenth of today's points; the others gained nothing today
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: " + today / 10)), "today's EP");
+				Assert.DoesNotContain("PGM_Point: " + (500 + today) / 10 + "\n", game.Screen);	// not the whole raid's
+				TapWhen(game, "Screen_RaidRanking", "DidTapFilter");
+				TapWhen(game, "Dialog_StringSelector(Clone)/List/ListItemPrefab#1", "DidTap");	// the contribution
+				EngineLoop.RunFrames(5);	// the list centres it
+				TapWhen(game, "Dialog_StringSelector(Clone)", "DidTapOk");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: " + today + "\n")), "today's points");
+				TapWhen(game, "DaySwitch", "OnClick");	// the whole raid
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: " + (500 + today))), "the raid's points");
+				Assert.Contains("PGM_Point: 150", game.Screen);	// ライバルE: a tenth of the team's power
+			}
+		}
+
+		[Fact]
 		public void ARankingAnswersTenAPageAndMyRankingTurnsToThePageThatHoldsMe()
 		{
 			using (var game = new GameHost())
