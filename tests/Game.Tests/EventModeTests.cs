@@ -2,6 +2,7 @@
 // Each mode is entered as its my-page icon / dock menu item does (the navigator's GoToScene*), then driven by its own handlers.
 extern alias GS;
 using System;
+using System.Linq;
 using PELDETRO;
 using UnityEngine;
 using Xunit;
@@ -260,6 +261,28 @@ namespace Game.Tests
 				Assert.Contains(w.Presents, p => p.TemplateId == 2 && p.Count == 1000);
 			}
 		}
+		[Fact]
+		public void TheTotalsRankReachedBringsItsOwnRewardWithTheSecretarysWord()
+		{
+			using (var game = new GameHost())
+			{
+				var e = game.Server.World.Events;
+				// the areas at 500, 300, 200, 100, 100 and 0 exp (their ranks' rewards taken): the total's 1200 reaches its rank 2
+				e.HometownAreas = new System.Collections.Generic.List<int[]> { new[] { 500, 0 }, new[] { 300, 0 }, new[] { 200, 0 }, new[] { 100, 0 }, new[] { 100, 0 }, new[] { 0, 0 } };
+				e.HometownRanks = new System.Collections.Generic.List<int> { 5, 3, 2, 1, 1, 0, 1 };
+				game.LoginToMyPage();
+				TapWhen(game, "Screen_MypageMain(Clone)", "DidTapHometown");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Progress: 40.0%")), "the town");
+				Assert.Equal(new[] { 6, 2 }, e.Guerdons.Single().Skip(1));	// only the total's rank 2
+				TapWhen(game, "Screen_HomeTown", "DidTapBack");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Message: " + Localization.instance["HOME_TOWN_RANK_UP_SECRETARY_6"])), "the secretary's word");
+				TapThrough(game, "Dialog_MypageCutIn_HomeTown1");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_GetItem: プラチナチケット")), "the total's reward");
+				TapThrough(game, "Dialog_MypageCutIn_HomeTown3");
+				Assert.True(game.RunUntil(() => e.Guerdons.Count == 0), "taken");
+				Assert.Contains(game.Server.World.Presents, p => p.TemplateId == 100 && p.Count == 1);
+			}
+		}
 		#endregion
 
 		#region J31 owner training (workout)
@@ -389,6 +412,20 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstMain && UserInput.Find("View_BurstMain_Menu") != null), "back at the hub");
 				game.Tap("View_BurstMain_Menu", "DidTapRecord");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Stage: " + Localization.instance["BURST_MAIN_RECORD_FROM_SCENE"])), "the history");
+			}
+		}
+		[Fact]
+		public void WithoutItsParticipationTicketsTheHubsChallengeCannotBeTaken()
+		{
+			using (var game = new GameHost())
+			{
+				game.Server.World.Player.SpecialCoachingTicketCount = 0;
+				EnterBurstHub(game);
+				game.Tap("Screen_BurstMainTop", "DidTapChallenge");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NeedTicketNum: 1")), "the challenge's cost");
+				Assert.False(UserInput.Tap("Dialog_BurstMainChallenge/ButtonYes", "OnClick"), "its Yes is off");
+				Assert.Equal(YTSScene.BurstMain, YTSScreenNavigator.SharedInstance.NowScene);
+				Assert.Equal(5000, game.Server.World.Player.Yp);
 			}
 		}
 		#endregion
