@@ -78,7 +78,7 @@ namespace GameServer
 			int albumUpdate = w.Cards.Any(c => !w.Events.Album.Contains((int)c.Id)) ? 1 : 0;
 			int pennantStart = p.PennantClass != 0 && games.Count < w.Events.PennantSeasonGames ? 1 : 0;
 			return Roc.Make(ServerClassCode.RocPlayerAsync,
-				p.PlayerId, 0, nocheck | played << 4, conditionChanged, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, 0,
+				p.PlayerId, 0, nocheck | played << 4, conditionChanged, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, w.Events.Guerdons.Count,
 				w.Friends.Count, w.Friends.Count(f => f.State == FriendAppliedToMe), friendUpdate, bonus ? 1 : 0, albumUpdate,	// FriendNum: the friend list's entries (friends and applications), as RocPlayerAsync counts them
 				w.Rows("Tm_quiz_control").Any() ? 1 : 0, QuestNotification(w), p.SecretaryDescriptionReadFlg, w.Results.Count > 0 ? 1 : 0, pennantStart);
 		}
@@ -158,12 +158,14 @@ namespace GameServer
 			if (c.W.Player.DebugFlags != 0) c.Add(ServerClassCode.RocDebugFlags, c.W.Player.DebugFlags);
 		}
 
-		/// <summary>With RocRaidSituation: [code, RaidActive (a rival is out), RaidResult (a beaten rival's reward not taken)], which my page reads.</summary>
+		/// <summary>With RocRaidSituation: [code, RaidActive (a rival is out), RaidResult (a beaten rival's reward not taken)], which my page reads,
+		/// and the hometown rewards waiting (RocHometownGuerdonList), which my page's cut-in gives.</summary>
 		static void get_player_async(Call c)
 		{
 			var e = c.W.Events;
 			c.Add(PlayerAsync(c.W));
 			if (e.PennantGames.Count > 0) e.PennantGamesTold = e.PennantGames.Max(g => g.Num);	// my page tells of them once
+			if (e.Guerdons.Count > 0) c.Add(ServerClassCode.RocHometownGuerdonList, e.Guerdons.Count, Guerdons(c.W));
 			if (IsLoginBonusDue(c.W)) c.Add(LoginBonusList(c.W));
 			c.Add(ServerClassCode.RocRaidSituation, e.RaidHp > 0 ? 1 : 0, e.RaidHp <= 0 && e.RaidResultGained == 0 ? 1 : 0);
 		}
