@@ -50,17 +50,16 @@ namespace GameServer
 			var p = w.Player;
 			int[] t = p.GachaTickets;
 			int T(int i) => i < t.Length ? t[i] : 0;
-			ulong now = World.Now;
 			var leader = w.Leader;
 			return Roc.Make(ServerClassCode.RocPlayerSync,
 				p.PlayerId, p.HomeGroundId, p.FunTeamId, p.OwnerName, p.TeamName, p.AbbreviatedTeamName, p.SelfIntroduction,
 				p.Level, p.Exp, leader != null ? leader.Id : 0UL, p.PennantRanking, p.PennantWinningPercentage, p.PennantGamesPlayed,
 				p.PennantWins, p.PennantLosses, p.PennantLeagueNum, p.PennantClass, p.EventNum, p.PennantLeagueLevel,
-				p.NowTeamCost, p.MaxTeamCost, p.ActionPoint, p.MaxActionPoint, now, now, p.GamePoint, p.MaxGamePoint,
+				p.NowTeamCost, p.MaxTeamCost, p.ActionPoint, p.MaxActionPoint, p.HealingActionTime, p.HealingGameTime, p.GamePoint, p.MaxGamePoint,
 				p.CheerPoint, p.Yp, p.Yc, p.Sp, p.Ep, p.MaxNumCard, w.NowNumCard, p.MaxNumPutCard, w.NowNumPutCard,
 				p.TutorialCount, TeamValue(w, 2), TeamValue(w, 3), p.GoldTicketCount, p.PlatinumTicketCount, p.LastCheerPointUseDay, p.NowCheerPointUseCount,
 				p.FriendMax, p.IsBirthday, p.SnsFlag, p.PlayerInfoUpdateFlag, p.BeginnerGuidanceFlag, T(0), T(1), T(2),
-				p.QuestDialogStep, p.OwnerVsRank, now, p.OwnerVsPoint, p.MaxOwnerVsPoint, T(3), T(4), T(5),
+				p.QuestDialogStep, p.OwnerVsRank, p.HealingOwnerVsTime, p.OwnerVsPoint, p.MaxOwnerVsPoint, T(3), T(4), T(5),
 				p.PushNotificationBits, p.FreshScoutCount, 0, 0UL, 0UL, p.SpecialCoachingTicketCount, T(6), T(7), T(8), T(9), T(10),
 				p.CheerPointMax, p.CheerPointCount1day);
 		}
@@ -292,11 +291,13 @@ namespace GameServer
 				Roc.Make(ServerClassCode.RocVariousResultInfoOt, 6, new ulong[0], new int[0]));
 		}
 
-		/// <summary>RocPennantId: [code, PennantNum, PennantIdBefore, PennantIdNow, PennantClassBefore, PennantClassNow].</summary>
+		/// <summary>RocPennantId: [code, PennantNum, PennantIdBefore, PennantIdNow, PennantClassBefore, PennantClassNow]: no earlier season
+		/// (0) until the world has finished one before the current season.</summary>
 		static void get_pennant_id(Call c)
 		{
 			var p = c.W.Player;
-			c.Add(ServerClassCode.RocPennantId, p.PennantLeagueNum, p.PennantId, p.PennantId, p.PennantClass, p.PennantClass);
+			var before = c.W.Events.Seasons.Where(s => s[0] < p.PennantLeagueNum).OrderBy(s => s[0]).LastOrDefault();
+			c.Add(ServerClassCode.RocPennantId, p.PennantLeagueNum, before == null ? 0 : Math.Max(1, p.PennantId - 1), p.PennantId, before?[1] ?? 0, p.PennantClass);
 		}
 
 		/// <summary>RocPennantCardInfo: [code, [[PennantNum, GamesPlayed, Value0..9] per card asked, in the order asked]].</summary>

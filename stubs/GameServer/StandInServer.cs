@@ -145,6 +145,7 @@ namespace GameServer
 				try
 				{
 					if (ForcedResult != 0) throw new ApiRefused("forced result", ForcedResult);
+					Api.PassTime(World);		// the points recover and the pennant season plays by the world's clock
 					handler(call);
 				}
 				catch (Exception e)

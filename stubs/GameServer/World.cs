@@ -18,6 +18,8 @@ namespace GameServer
 			PennantClass = 1, PennantLeagueLevel = 1, PennantId = 1, EventNum;
 		/// <summary>Game and owner-versus points count in hundredths, as the client reads them (100 = one point).</summary>
 		public int NowTeamCost, MaxTeamCost = 100, ActionPoint = 10, MaxActionPoint = 10, GamePoint = 300, MaxGamePoint = 300;
+		/// <summary>Since when each point recovers (a point not full gains one per its interval from then; set to now while it is full).</summary>
+		public ulong HealingActionTime, HealingGameTime, HealingOwnerVsTime;
 		public int CheerPoint, CheerPointMax = 10, CheerPointCount1day, NowCheerPointUseCount;
 		public ulong LastCheerPointUseDay;
 		public int Yp, Yc, Sp, Ep, MaxNumCard = 100, MaxNumPutCard = 100, TutorialCount = 10, FriendMax = 30;
@@ -136,6 +138,10 @@ namespace GameServer
 		public List<PennantGame> PennantGames = new List<PennantGame>();
 		/// <summary>The games of a pennant season, and the last season event the player has looked at (8 = the season's closing).</summary>
 		public int PennantSeasonGames = 144, PennantEventChecked;
+		/// <summary>The season's clock: a day's games every PennantGameInterval seconds from PennantSeasonStart (the seed gives how long
+		/// before the server's start the season began, PennantStartedAgo).</summary>
+		public int PennantGameInterval = 300, PennantStartedAgo;
+		public ulong PennantSeasonStart;
 		public List<int> Invitees = new List<int>(), SnsPrize = new List<int>();
 		public int InvitedBy;
 		/// <summary>Finished pennant seasons: [season, class, leagueRank, interLeagueRank, ctRank, csRank, leagueLevel].</summary>
@@ -201,6 +207,7 @@ namespace GameServer
 			string ng = Path.Combine(seedDir, "ng_words.txt");
 			if (File.Exists(ng)) w.NgWords = File.ReadAllLines(ng).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")).ToList();
 			ulong now = Now;
+			if (w.Events.PennantSeasonStart == 0) w.Events.PennantSeasonStart = now - (ulong)w.Events.PennantStartedAgo;
 			if (w.LoginBonus.TakenToday != 0) w.LoginBonus.LastGainDay = now;
 			foreach (var c in w.Cards) if (c.Created == 0) c.Created = now - 86400;
 			foreach (var p in w.Presents) { if (p.RegisterDate == 0) p.RegisterDate = now - 3600; if (p.DeleteDate == 0) p.DeleteDate = now + 30 * 86400; }

@@ -71,12 +71,12 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				game.Server.World.Events.RaidHp = 40;
-				int sp = game.Server.World.Player.Sp;
+				int ep = game.Server.World.Player.Ep;		// the seed's raid is in its event period (Tm_raid_control): EP
 				AttackTheRaidRival(game);
 				Tap<View_ScoreBoard_ResultHUD>(game, "DidTapReceipt");
 				Assert.True(game.RunUntil(() => Find<Screen_RaidResult>() != null && game.Screen.Contains("PGM_RestPoint: 0")), "the result");
 				Assert.True(game.RunUntil(() => game.Server.World.Events.RaidResultGained == 1), "the reward taken");
-				Assert.True(game.Server.World.Player.Sp > sp);
+				Assert.True(game.Server.World.Player.Ep > ep);
 			}
 		}
 		#endregion

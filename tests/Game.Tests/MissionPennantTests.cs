@@ -43,14 +43,14 @@ namespace Game.Tests
 			{
 				OpenMission(game);
 				Tap("BottomButtons", "DidTapBottomButton0");		// start the selected game
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 1")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
 				Tap("BottomButtons", "DidTapBottomButton0");		// play the first inning
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
 
-				var m = game.Server.World.Missions.First(x => x.Id == 1);
-				Assert.Equal(1, m.Inning);
-				Assert.Equal(m.HPoints[0].ToString(), Label(game, "PGM_Home1"));
-				Assert.Equal(m.VPoints[0].ToString(), Label(game, "PGM_Visitor1"));
+				var m = game.Server.World.Missions.First(x => x.Id == 5);		// the seed's game under way, at its third inning
+				Assert.Equal(3, m.Inning);
+				Assert.Equal(m.HPoints[2].ToString(), Label(game, "PGM_Home3"));
+				Assert.Equal(m.VPoints[2].ToString(), Label(game, "PGM_Visitor3"));
 				Assert.Equal(5, game.Server.World.Player.ActionPoint);		// 10 less the level's 5
 				Assert.Equal("5 (-5)", Label(game, "PGM_NumAction"));
 			}
@@ -64,10 +64,10 @@ namespace Game.Tests
 				game.Server.World.Player.ActionPoint = 0;
 				OpenMission(game);
 				Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 1")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
 				Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null), game.Screen);
-				Assert.Equal(0, game.Server.World.Missions.First(x => x.Id == 1).Inning);
+				Assert.Equal(2, game.Server.World.Missions.First(x => x.Id == 5).Inning);
 
 				Tap("Screen_MissionPowerEmpty(Clone)", "DidTapItem1");		// the stamina drink
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionItemUse(Clone)") != null), game.Screen);
@@ -90,7 +90,7 @@ namespace Game.Tests
 				p.CheerPointCount1day = 1;
 				OpenMission(game);
 				Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 1")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
 				Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null), game.Screen);
 				Tap("Screen_MissionPowerEmpty(Clone)", "DidTapCheerPoint");
@@ -105,14 +105,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void AnInningThatReachesTheNextLevelShowsTheLevelUp()
+		public void TheSeedsSecondInningReachesTheNextLevelAndShowsTheLevelUp()
 		{
 			using (var game = NewGame())
 			{
-				game.Server.World.Player.Exp = 1490;			// level 6 at 1500 (Tm_team), an inning gives 50
-				OpenMission(game);
+				OpenMission(game);						// the seed's 1400 exp: level 6 at 1500 (Tm_team), an inning gives 50
 				Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 1")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
+				Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
+				Assert.Equal(5, game.Server.World.Player.Level);
+				EngineLoop.RunFrames(120);						// the joining card's view
 				Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionLevelUpEffect") != null), game.Screen);
 				Tap("Screen_MissionLevelUpEffect", "DidTap");
@@ -147,38 +150,36 @@ namespace Game.Tests
 			}
 		}
 
-		[Fact]
-		public void PennantFromMyPageShowsTheLeagueOfSixTeamsReadBackFromTheSavedAnswers()
+		/// <summary>My page → the pennant view: the match list of the games the season has played by the clock and not yet looked at.</summary>
+		static void OpenPennant(GameHost game)
 		{
-			using (var game = NewGame())
-			{
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
-				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
-				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Pennant && game.Screen.Contains("rankingContents")), game.Screen);
-				string screen = game.Screen;
-				var teams = screen.Substring(screen.IndexOf("Screen_Pennant_ScheduleResult")).Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("PGM_TeamName: ")).Take(6).ToList();
-				Assert.Equal(new[] { "パワフルズ", "レッドスターズ", "ブルーウェーブ", "グリーンフォレスト", "イエローサンズ", "ホワイトベアーズ" },
-					teams.Select(t => t.Substring("PGM_TeamName: ".Length)));
-			}
+			game.LoginToMyPage();
+			Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
+			Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
+			Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && (game.Screen.Contains("PGM_NumberOfGames") || game.Screen.Contains("Button_ConfirmEvent"))), game.Screen);
 		}
 
+		/// <summary>The game the match list has shown (the latest of those looked at).</summary>
+		static GS::GameServer.PennantGame Shown(GameHost game) => game.Server.World.Events.PennantGames.Last(g => g.Mine && g.Checked == 1);
+
 		[Fact]
-		public void PennantGamesNotYetSeenAreListedInTheMatchListAgainstTheirRivals()
+		public void PennantFromMyPageListsTheGamesTheSeasonHasPlayedByTheClockWithMyPagesRankFromTheStandings()
 		{
 			using (var game = NewGame())
 			{
-				GS::GameServer.Api.PlayPennantGame(game.Server.World);		// the season's schedule plays two games
-				GS::GameServer.Api.PlayPennantGame(game.Server.World);
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
-				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && game.Screen.Contains("PGM_NumberOfGames")), game.Screen);
+				OpenPennant(game);
+				var w = game.Server.World;
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NumberOfGames")), game.Screen);
 				string screen = game.Screen;
 				var rivals = screen.Substring(screen.IndexOf("Screen_Pennant_MatchList")).Split('\n').Select(l => l.Trim())
 					.Where(l => l.StartsWith("PGM_TeamName: ")).ToList();
-				Assert.Equal(new[] { "PGM_TeamName: レッドスターズ", "PGM_TeamName: ブルーウェーブ" }, rivals);
-				Assert.Null(GameObject.Find("Screen_Pennant_ScheduleResult"));
+				// the seed's season began 700 s ago, a day every 300 s: three days, the NPC teams in turn, after the opening event
+				Assert.Contains("PGM_LabelContents: PENNANT_EVENT_TITLE_1", screen);
+				Assert.Equal(new[] { "PGM_TeamName: レッドスターズ", "PGM_TeamName: ブルーウェーブ", "PGM_TeamName: グリーンフォレスト" }, rivals);
+				Assert.Equal(18, w.Events.PennantGames.Count);		// each day six games: the player's and the other ten teams'
+				var wins = w.Events.PennantGames.Where(g => g.Mine).Count(g => g.FastNpc == 0 ? g.FastScore > g.LastScore : g.LastScore > g.FastScore);
+				Assert.Equal(wins, w.Player.PennantWins);
+				Assert.Equal(w.Player.PennantRanking, YTSApp.SharedInstance.MyUser.Info.Static.PennantRanking);
 			}
 		}
 
@@ -187,16 +188,14 @@ namespace Game.Tests
 		{
 			using (var game = NewGame())
 			{
-				var pg = GS::GameServer.Api.PlayPennantGame(game.Server.World);
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
-				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && game.Screen.Contains("PGM_NumberOfGames")), game.Screen);
-				Tap("Screen_Pennant_MatchList", "DidTapScoreboard");		// the game not yet seen is the one selected
+				OpenPennant(game);
+				ConfirmEvent(game, 1);								// the season's opening comes before its games
+				Tap("Screen_Pennant_MatchList", "DidTapScoreboard");		// a game not yet seen is the one selected
 				Assert.True(game.RunUntil(() => GameObject.Find("View_ScoreBoard_ResultHUD") != null && !string.IsNullOrEmpty(Label(game, "PGM_Bottom9"))), game.Screen);
-				Assert.Equal(1, pg.Checked);
+				var pg = Shown(game);
 				Assert.Equal(pg.FastScore.ToString(), Label(game, "PGM_TopTotal"));
 				Assert.Equal(pg.LastScore.ToString(), Label(game, "PGM_BottomTotal"));
+				Assert.Equal(pg.LastRuns[8].ToString(), Label(game, "PGM_Bottom9"));	// the innings as played
 
 				Tap("View_ScoreBoard_ResultHUD", "DidTapAdviceButton");		// the secretary reads the two orders
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_SecretaryAdvice") != null && Label(game, "PGM_Message") == "アドバイス0"), game.Screen);	// Tm_advice_list, the default advice
@@ -208,18 +207,48 @@ namespace Game.Tests
 		{
 			using (var game = NewGame())
 			{
-				var pg = GS::GameServer.Api.PlayPennantGame(game.Server.World);
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
-				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && game.Screen.Contains("PGM_NumberOfGames")), game.Screen);
+				OpenPennant(game);
+				ConfirmEvent(game, 1);								// the season's opening comes before its games
 				Tap("Screen_Pennant_MatchList", "DidTapDispDigest");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Digest") != null), game.Screen);
+				var pg = Shown(game);
+				var rival = game.Server.World.Rows("Tm_npc_team_name").First(r => GS::GameServer.World.I(r, 0) == pg.LastId);
 				Assert.Contains("PGM_Team_v: パワフルズ", game.Screen);		// the teams by their places in the season's team list
-				Assert.Contains("PGM_Team_h: レッドスターズ", game.Screen);
+				Assert.Contains("PGM_Team_h: " + GS::GameServer.World.S(rival, 1), game.Screen);
 				Assert.True(game.RunUntil(() => GameObject.Find("View_ScoreBoard_ResultHUD") != null && !string.IsNullOrEmpty(Label(game, "PGM_Bottom9"))), game.Screen);
-				Assert.Equal(1, pg.Checked);
 				Assert.Equal(pg.FastScore.ToString(), Label(game, "PGM_TopTotal"));
+			}
+		}
+
+		/// <summary>Confirms the match list's event: each window it opens is tapped through until none is left.</summary>
+		static void ConfirmEvent(GameHost game, int eventNum)
+		{
+			Assert.True(game.RunUntil(() => game.Screen.Contains("Button_ConfirmEvent")), game.Screen);
+			Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent");
+			var w = game.Server.World;
+			Assert.True(game.RunUntil(() =>
+			{
+				var window = (PennantEventWindow)Object.FindObjectOfType(typeof(PennantEventWindow));
+				if (window != null && window.gameObject.activeInHierarchy)
+				{
+					window.Duration = 0.2f;		// the prefab's slide
+					window.SendMessage("DidTap");
+				}
+				return w.Events.PennantEventChecked >= eventNum && Object.FindObjectOfType(typeof(PennantEventWindow)) == null;
+			}, 6000), game.Screen);
+		}
+
+		[Fact]
+		public void TheSeasonsOpeningEventGivesItsDayAwardsWhenTheFirstGameWasWon()
+		{
+			using (var game = NewGame())
+			{
+				OpenPennant(game);
+				var w = game.Server.World;
+				var first = w.Events.PennantGames.First(g => g.Mine && g.Num == 1);
+				int yp = w.Player.Yp;
+				ConfirmEvent(game, 1);
+				Assert.Equal(first.FastScore > first.LastScore ? 1000 : 0, w.Player.Yp - yp);	// the day's pitcher and batter: 500 YP each
 			}
 		}
 
@@ -229,14 +258,12 @@ namespace Game.Tests
 			using (var game = NewGame())
 			{
 				var w = game.Server.World;
-				w.Events.PennantSeasonGames = 2;
-				GS::GameServer.Api.PlayPennantGame(w).Checked = 1;		// the season's two games, already looked at
-				GS::GameServer.Api.PlayPennantGame(w).Checked = 1;
+				w.Events.PennantSeasonGames = 3;			// a season that ends with the seed's three days,
+				GS::GameServer.Api.PassTime(w);				// played by the clock,
+				w.Events.PennantEventChecked = 1;			// its opening and games looked at
+				foreach (var g in w.Events.PennantGames) g.Checked = 1;
 				int yp = w.Player.Yp;
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
-				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && game.Screen.Contains("PENNANT_EVENT_CONFIRM_BTN_TITLE")), game.Screen);
+				OpenPennant(game);
 				Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent");			// the closing event: MVP, titles, the result
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_Pennant_EventDailyMVP(Clone)") != null), game.Screen);
 				Assert.True(w.Player.Yp - yp >= 1000, "the award of the rank: 1000 YP for the 6th ... 6000 for the 1st");
