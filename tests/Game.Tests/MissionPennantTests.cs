@@ -17,19 +17,12 @@ namespace Game.Tests
 			return game;
 		}
 
-		static void Tap(string name, string handler)
-		{
-			var go = GameObject.Find(name);
-			Assert.True(go != null, name);
-			go.SendMessage(handler);
-		}
-
 		/// <summary>My page → the mission icon → the stage select of the stage being played.</summary>
 		static void OpenMission(GameHost game)
 		{
 			game.LoginToMyPage();
 			Assert.True(game.RunUntil(() => GameObject.Find("ListItem_MypageIcon_Mission(Clone)") != null), game.Screen);
-			Tap("ListItem_MypageIcon_Mission(Clone)", "DidTap");
+			game.Tap("ListItem_MypageIcon_Mission(Clone)", "DidTap");
 			Assert.True(game.RunUntil(() => GameObject.Find("ViewMissionSelectPrefab") != null && game.Screen.Contains("TextTexture: Btn_Start")), game.Screen);
 		}
 
@@ -42,9 +35,9 @@ namespace Game.Tests
 			using (var game = NewGame())
 			{
 				OpenMission(game);
-				Tap("BottomButtons", "DidTapBottomButton0");		// start the selected game
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// start the selected game
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
-				Tap("BottomButtons", "DidTapBottomButton0");		// play the first inning
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// play the first inning
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
 
 				var m = game.Server.World.Missions.First(x => x.Id == 5);		// the seed's game under way, at its third inning
@@ -63,15 +56,15 @@ namespace Game.Tests
 			{
 				game.Server.World.Player.ActionPoint = 0;
 				OpenMission(game);
-				Tap("BottomButtons", "DidTapBottomButton0");
+				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
-				Tap("BottomButtons", "DidTapBottomButton0");
+				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null), game.Screen);
 				Assert.Equal(2, game.Server.World.Missions.First(x => x.Id == 5).Inning);
 
-				Tap("Screen_MissionPowerEmpty(Clone)", "DidTapItem1");		// the stamina drink
+				game.Tap("Screen_MissionPowerEmpty(Clone)", "DidTapItem1");		// the stamina drink
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionItemUse(Clone)") != null), game.Screen);
-				Tap("Dialog_MissionItemUse(Clone)", "DidTapUse");
+				game.Tap("Dialog_MissionItemUse(Clone)", "DidTapUse");
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionItemUseResult(Clone)") != null), game.Screen);
 				Assert.Equal(10, game.Server.World.Player.ActionPoint);
 				Assert.Equal(2, game.Server.World.Items.First(i => i.Id == 10).Count);
@@ -89,13 +82,13 @@ namespace Game.Tests
 				p.CheerPoint = 40;
 				p.CheerPointCount1day = 1;
 				OpenMission(game);
-				Tap("BottomButtons", "DidTapBottomButton0");
+				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
-				Tap("BottomButtons", "DidTapBottomButton0");
+				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null), game.Screen);
-				Tap("Screen_MissionPowerEmpty(Clone)", "DidTapCheerPoint");
+				game.Tap("Screen_MissionPowerEmpty(Clone)", "DidTapCheerPoint");
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionPointUse(Clone)") != null), game.Screen);
-				Tap("Dialog_MissionPointUse(Clone)", "DidTapUse");
+				game.Tap("Dialog_MissionPointUse(Clone)", "DidTapUse");
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionPointUseResult(Clone)") != null), game.Screen);
 				Assert.Equal(10, p.ActionPoint);			// the stamina drink's 100 % for 30 cheer points
 				Assert.Equal(10, p.CheerPoint);
@@ -105,25 +98,89 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheSeedsSecondInningReachesTheNextLevelAndShowsTheLevelUp()
+		public void TheSeedsGameLevelsUpAtItsFourthInningWhichFindsASecretScout()
 		{
 			using (var game = NewGame())
 			{
-				OpenMission(game);						// the seed's 1400 exp: level 6 at 1500 (Tm_team), an inning gives 50
-				Tap("BottomButtons", "DidTapBottomButton0");
+				OpenMission(game);						// the seed's game at its third inning, 1400 exp: level 6 at 1500 (Tm_team), an inning gives 50
+				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
-				Tap("BottomButtons", "DidTapBottomButton0");
+				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
 				Assert.Equal(5, game.Server.World.Player.Level);
-				EngineLoop.RunFrames(120);						// the joining card's view
-				Tap("BottomButtons", "DidTapBottomButton0");
+				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionLevelUpEffect") != null), game.Screen);
-				Tap("Screen_MissionLevelUpEffect", "DidTap");
+				game.Tap("Screen_MissionLevelUpEffect", "DidTap");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionLevelUp") != null), game.Screen);
 				Assert.Equal(6, game.Server.World.Player.Level);
 				Assert.Equal("5", Label(game, "PGM_TeamLv_B"));
 				Assert.Equal("6", Label(game, "PGM_TeamLv_A"));
 				Assert.Equal("32", Label(game, "PGM_ActionMax_A"));		// Tm_team level 6
+				// the screen takes a tap after its effect (two seconds): the player taps until it closes; the fourth inning's event follows
+				Assert.True(game.RunUntil(() => (GameObject.Find("Screen_MissionLevelUp") != null && UserInput.Tap("Screen_MissionLevelUp", "DidTap") && false)
+					|| (YTSScreenNavigator.SharedInstance.NowScene == YTSScene.SecretScout && GameObject.Find("Screen_SecretScoutTop") != null)), game.Screen);
+			}
+		}
+
+		[Fact]
+		public void WithAutoSellOnTheCardAnInningWinsIsSoldForItsPrice()
+		{
+			using (var game = NewGame())
+			{
+				var w = game.Server.World;
+				OpenMission(game);
+				game.Tap("Screen_Mission", "DidTapAutoSell");
+				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_CardAutoSellConfirm") != null), game.Screen);
+				game.Tap("Dialog_CardAutoSellConfirm", "DidTapYes");
+				Assert.True(game.RunUntil(() => w.Player.AutoSell == 1 && game.Screen.Contains("AutoSellBtnSprite: Mission_AutoSell_BtnOn")), game.Screen);
+				int cards = w.Cards.Count, yp = w.Player.Yp;
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// the third inning: a card joins
+				Assert.True(game.RunUntil(() => !string.IsNullOrEmpty(Label(game, "PGM_CardSellYp"))), game.Screen);
+				Assert.Equal(cards, w.Cards.Count);
+				Assert.True(w.Player.Yp > yp);
+				Assert.Equal((w.Player.Yp - yp).ToString(), Label(game, "PGM_CardSellYp"));
+				Assert.True(game.RunUntil(() => Label(game, "PGM_YP") == w.Player.Yp.ToString("#,0")), game.Screen);		// the HUD counts the sale in
+			}
+		}
+
+		[Fact]
+		public void TheEighthInningMeetsABurstChallengeWhileTheBurstEventIsOn()
+		{
+			using (var game = NewGame())
+			{
+				var m = game.Server.World.Missions.First(x => x.Id == 5);
+				m.Inning = 7;											// the seed's game further on
+				m.HPoints = Enumerable.Repeat(0, 7).ToList();
+				m.VPoints = Enumerable.Repeat(0, 7).ToList();
+				OpenMission(game);
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstChallenge), game.Screen);
+				Assert.Equal(8, m.Inning);
+			}
+		}
+
+		[Fact]
+		public void SpentPointsRecoverByTheWorldsClockAsTheClientCountsThem()
+		{
+			using (var game = NewGame())
+			{
+				var p = game.Server.World.Player;
+				ulong now = GS::GameServer.World.Now;
+				p.ActionPoint = 0;
+				p.HealingActionTime = now - 180 * 4 - 60;			// four action points (one per 180 s) and a part of the fifth
+				p.GamePoint = 100;
+				p.HealingGameTime = now - 9 * 150;					// a game point and a half (a hundredth per 9 s)
+				OpenMission(game);
+				Assert.Equal(4, p.ActionPoint);
+				Assert.Equal(250, p.GamePoint);
+				Assert.InRange(p.HealingActionTime, now - 60, now - 50);		// the part of a point already waited is kept
+				var sync = YTSApp.SharedInstance.MyUser.Info.Static;
+				Assert.Equal(4, sync.ActionPointWithRecovery);
+				Assert.True(game.RunUntil(() => Label(game, "PGM_Points") == "2/3"), game.Screen);		// the mission's game points
 			}
 		}
 
@@ -136,9 +193,9 @@ namespace Game.Tests
 				w.Missions.Clear();
 				for (int i = 1; i <= 6; i++) w.Missions.Add(new GS::GameServer.MissionProgress { Id = i, Inning = 9, Cleared = 1 });
 				OpenMission(game);
-				Tap("BottomButtons", "DidTapBottomButton0");		// the open game is the one selected
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// the open game is the one selected
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_View")), game.Screen);
-				Tap("BottomButtons", "DidTapBottomButton0");
+				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Digest") != null), game.Screen);
 				Assert.Contains("PGM_Team_v: パワフルズ", game.Screen);
 				Assert.True(game.RunUntil(() => !string.IsNullOrEmpty(Label(game, "PGM_Bottom9"))), game.Screen);	// the innings shown one by one
@@ -155,7 +212,7 @@ namespace Game.Tests
 		{
 			game.LoginToMyPage();
 			Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
-			Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
+			game.Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
 			Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && (game.Screen.Contains("PGM_NumberOfGames") || game.Screen.Contains("Button_ConfirmEvent"))), game.Screen);
 		}
 
@@ -174,7 +231,7 @@ namespace Game.Tests
 				var rivals = screen.Substring(screen.IndexOf("Screen_Pennant_MatchList")).Split('\n').Select(l => l.Trim())
 					.Where(l => l.StartsWith("PGM_TeamName: ")).ToList();
 				// the seed's season began 700 s ago, a day every 300 s: three days, the NPC teams in turn, after the opening event
-				Assert.Contains("PGM_LabelContents: PENNANT_EVENT_TITLE_1", screen);
+				Assert.Contains("PGM_LabelContents: ペナントレース開幕！", screen);
 				Assert.Equal(new[] { "PGM_TeamName: レッドスターズ", "PGM_TeamName: ブルーウェーブ", "PGM_TeamName: グリーンフォレスト" }, rivals);
 				Assert.Equal(18, w.Events.PennantGames.Count);		// each day six games: the player's and the other ten teams'
 				var wins = w.Events.PennantGames.Where(g => g.Mine).Count(g => g.FastNpc == 0 ? g.FastScore > g.LastScore : g.LastScore > g.FastScore);
@@ -190,14 +247,14 @@ namespace Game.Tests
 			{
 				OpenPennant(game);
 				ConfirmEvent(game, 1);								// the season's opening comes before its games
-				Tap("Screen_Pennant_MatchList", "DidTapScoreboard");		// a game not yet seen is the one selected
+				game.Tap("Screen_Pennant_MatchList", "DidTapScoreboard");		// a game not yet seen is the one selected
 				Assert.True(game.RunUntil(() => GameObject.Find("View_ScoreBoard_ResultHUD") != null && !string.IsNullOrEmpty(Label(game, "PGM_Bottom9"))), game.Screen);
 				var pg = Shown(game);
 				Assert.Equal(pg.FastScore.ToString(), Label(game, "PGM_TopTotal"));
 				Assert.Equal(pg.LastScore.ToString(), Label(game, "PGM_BottomTotal"));
 				Assert.Equal(pg.LastRuns[8].ToString(), Label(game, "PGM_Bottom9"));	// the innings as played
 
-				Tap("View_ScoreBoard_ResultHUD", "DidTapAdviceButton");		// the secretary reads the two orders
+				game.Tap("View_ScoreBoard_ResultHUD", "DidTapAdviceButton");		// the secretary reads the two orders
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_SecretaryAdvice") != null && Label(game, "PGM_Message") == "アドバイス0"), game.Screen);	// Tm_advice_list, the default advice
 			}
 		}
@@ -209,7 +266,7 @@ namespace Game.Tests
 			{
 				OpenPennant(game);
 				ConfirmEvent(game, 1);								// the season's opening comes before its games
-				Tap("Screen_Pennant_MatchList", "DidTapDispDigest");
+				game.Tap("Screen_Pennant_MatchList", "DidTapDispDigest");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Digest") != null), game.Screen);
 				var pg = Shown(game);
 				var rival = game.Server.World.Rows("Tm_npc_team_name").First(r => GS::GameServer.World.I(r, 0) == pg.LastId);
@@ -220,19 +277,48 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void TheSeasonsStandingsAndIndividualRecordsComeFromItsGames()
+		{
+			using (var game = NewGame())
+			{
+				var w = game.Server.World;
+				OpenPennant(game);
+				ConfirmEvent(game, 1);
+				game.Tap("Screen_Pennant_MatchList", "DidTapAllCheck");
+				Assert.True(game.RunUntil(() => GameObject.Find("GoDialogConfirmAllCheck(Clone)") != null), game.Screen);
+				game.Tap("GoDialogConfirmAllCheck(Clone)", "DidTapOk");			// all the games looked at: the standings
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_ScheduleResult") != null && game.Screen.Contains("PGM_Title: 首位打者")), game.Screen);
+				var lines = game.Screen.Split('\n').Select(l => l.Trim()).ToList();
+				int mine = lines.IndexOf("PGM_TeamName: パワフルズ");
+				var mySeason = w.Events.PennantGames.Where(g => g.Mine).ToList();
+				Assert.Equal("PGM_RankNum: " + w.Player.PennantRanking, lines[mine - 1]);
+				Assert.Equal("PGM_VictoryNum: " + w.Player.PennantWins, lines[mine + 1]);
+				Assert.Equal("PGM_DrawNum: " + mySeason.Count(g => g.FastScore == g.LastScore), lines[mine + 3]);
+
+				game.Tap("scheduleList/individualResultTitle", "DidTapGoToIndividualPerformanceDetail");
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_RankingDetails") != null && game.Screen.Contains("PGM_IndexTitle: 打点王ランキング")), game.Screen);
+				lines = game.Screen.Split('\n').Select(l => l.Trim()).ToList();
+				// a team's lead-off batter drives in a run in each game the team scores (the stand-in's rule): the leader's count
+				int most = w.Events.PennantGames.SelectMany(g => new[] { (g.FastNpc, g.FastId, g.FastScore), (g.LastNpc, g.LastId, g.LastScore) })
+					.GroupBy(t => (t.Item1, t.Item2)).Max(t => t.Count(x => x.Item3 > 0));
+				int rbi = lines.IndexOf("PGM_IndexTitle: 打点王ランキング");
+				Assert.Equal("PGM_PlayerScore: " + most, lines.Skip(rbi).First(l => l.StartsWith("PGM_PlayerScore: ")));
+			}
+		}
+
 		/// <summary>Confirms the match list's event: each window it opens is tapped through until none is left.</summary>
 		static void ConfirmEvent(GameHost game, int eventNum)
 		{
 			Assert.True(game.RunUntil(() => game.Screen.Contains("Button_ConfirmEvent")), game.Screen);
-			Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent");
+			game.Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent");
 			var w = game.Server.World;
 			Assert.True(game.RunUntil(() =>
 			{
 				var window = (PennantEventWindow)Object.FindObjectOfType(typeof(PennantEventWindow));
 				if (window != null && window.gameObject.activeInHierarchy)
 				{
-					window.Duration = 0.2f;		// the prefab's slide
-					window.SendMessage("DidTap");
+					game.Tap(window.name, "DidTap");
 				}
 				return w.Events.PennantEventChecked >= eventNum && Object.FindObjectOfType(typeof(PennantEventWindow)) == null;
 			}, 6000), game.Screen);
@@ -264,7 +350,7 @@ namespace Game.Tests
 				foreach (var g in w.Events.PennantGames) g.Checked = 1;
 				int yp = w.Player.Yp;
 				OpenPennant(game);
-				Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent");			// the closing event: MVP, titles, the result
+				game.Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent");			// the closing event: MVP, titles, the result
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_Pennant_EventDailyMVP(Clone)") != null), game.Screen);
 				Assert.True(w.Player.Yp - yp >= 1000, "the award of the rank: 1000 YP for the 6th ... 6000 for the 1st");
 				Assert.Equal((w.Player.Yp - yp) + "YP獲得", Label(game, "PGM_PrizeYP1"));
@@ -272,8 +358,7 @@ namespace Game.Tests
 				{
 					GameObject window = null;
 					Assert.True(game.RunUntil(() => (window = names.Split('|').Select(n => GameObject.Find(n + "(Clone)")).FirstOrDefault(g => g != null)) != null), game.Screen);
-					window.GetComponent<PennantEventWindow>().Duration = 0.2f;		// the prefab's slide
-					window.SendMessage("DidTap");
+					game.Tap(window.name, "DidTap");
 				}
 				Assert.True(game.RunUntil(() => w.Events.PennantEventChecked == 8 && Object.FindObjectOfType(typeof(PennantEventWindow)) == null), game.Screen);
 			}

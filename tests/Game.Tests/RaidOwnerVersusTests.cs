@@ -1,0 +1,154 @@
+// J29 raid and J30 owner versus, entered from my page's icons as a player goes: the points a raid attack pays, the rival beaten
+// with the seed's raid drinks and its reward; an owner-versus match of five games, its result and the record's rank.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class RaidOwnerVersusTests
+	{
+		static string Label(GameHost game, string name) =>
+			game.Screen.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith(name + ":"))?.Substring(name.Length + 1).Trim();
+
+		static void OpenIcon(GameHost game, string icon)
+		{
+			game.LoginToMyPage();
+			Assert.True(game.RunUntil(() => GameObject.Find(icon) != null), game.Screen);
+			game.Tap(icon, "DidTap");
+		}
+
+		/// <summary>The raid list → its rival's battle screen.</summary>
+		static void OpenRival(GameHost game)
+		{
+			Assert.True(game.RunUntil(() => GameObject.Find("ListItem_RaidTop_Rival") != null), game.Screen);
+			game.Tap("ListItem_RaidTop_Rival", "DidTapStart");
+			Assert.True(game.RunUntil(() => GameObject.Find("TopItemPrefab") != null && game.Screen.Contains("PGM_GamePointNowBefore")), game.Screen);
+		}
+
+		/// <summary>A full-power attack (three game points), after the raid drink when the points are spent: the scoreboard comes up.</summary>
+		static void Attack(GameHost game, bool drink)
+		{
+			if (drink)
+			{
+				game.Tap("TopItemPrefab", "DidTapRecover");
+				game.Tap("ListItemUseItem2", "DidTap");			// レイドドリンク: the game points filled
+			}
+			int battles = game.Server.World.Events.RaidBattles;
+			game.Tap("TopItemPrefab", "DidTapUse3Button");
+			Assert.True(game.RunUntil(() => game.Server.World.Events.RaidBattles == battles + 1 && GameObject.Find("View_ScoreBoard_HUD") != null), game.Screen);
+		}
+
+		/// <summary>Closes the scoreboard once its count is done (the player taps until the raid list is back).</summary>
+		static void CloseScoreboard(GameHost game) =>
+			Assert.True(game.RunUntil(() => (GameObject.Find("View_ScoreBoard_HUD") != null && UserInput.Tap("View_ScoreBoard_HUD", "DidTapClose") && false)
+				|| (GameObject.Find("View_ScoreBoard_HUD") == null && GameObject.Find("ListItem_RaidTop_Rival") != null)), game.Screen);
+
+		[Fact]
+		public void ARaidAttackPaysTheEventPointsTheHudCounts()
+		{
+			using (var game = new GameHost())
+			{
+				var p = game.Server.World.Player;
+				int ep = p.Ep, sp = p.Sp;
+				OpenIcon(game, "ListItem_MypageIcon_Raid(Clone)");
+				OpenRival(game);
+				Attack(game, false);
+				int damage = game.Server.World.Events.RaidPoint;
+				Assert.Equal(ep + damage / 10, p.Ep);			// the seed's raid is in its event period (Tm_raid_control): EP, a tenth of the damage
+				Assert.Equal(sp, p.Sp);
+				CloseScoreboard(game);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PointIcon: Item_EP_mini") && Label(game, "PGM_Point") == p.Ep.ToString()), game.Screen);
+			}
+		}
+
+		[Fact]
+		public void TheSeedsGamePointsAndRaidDrinksBeatTheRivalAndItsRewardIsTaken()
+		{
+			using (var game = new GameHost())
+			{
+				var e = game.Server.World.Events;
+				OpenIcon(game, "ListItem_MypageIcon_Raid(Clone)");
+				OpenRival(game);
+				Attack(game, false);
+				for (int drinks = 2; e.RaidHp > 0 && drinks > 0; drinks--)
+				{
+					CloseScoreboard(game);
+					OpenRival(game);
+					Attack(game, true);
+				}
+				Assert.Equal(0, e.RaidHp);
+				int ep = game.Server.World.Player.Ep;
+				game.Tap("View_ScoreBoard_ResultHUD", "DidTapReceipt");
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_RaidResult") != null && game.Screen.Contains("PGM_RestPoint: 0")), game.Screen);
+				Assert.True(game.RunUntil(() => e.RaidResultGained == 1), "the reward taken");
+				Assert.Equal(ep + 100, game.Server.World.Player.Ep);
+			}
+		}
+
+		/// <summary>My page → owner versus → the first rival → a normal-power match: its first game's scoreboard.</summary>
+		static void PlayMatch(GameHost game)
+		{
+			Assert.True(game.RunUntil(() => GameObject.Find("ListItem_OwnerVersusTopUser") != null), game.Screen);
+			game.Tap("ListItem_OwnerVersusTopUser", "OnPress");		// the finger lifted from the rival
+			Assert.True(game.RunUntil(() => GameObject.Find("TopPrefab") != null && game.Screen.Contains("NormalPowerButton")), game.Screen);
+			game.Tap("TopPrefab", "DidTapNormalPowerBattle");
+			Assert.True(game.RunUntil(() => GameObject.Find("Screen_ScoreBoard_Result") != null && game.Screen.Contains("PGM_BottomTotal")), game.Screen);
+		}
+
+		[Fact]
+		public void AnOwnerVersusMatchsResultTellsWhatItsFiveGamesWere()
+		{
+			using (var game = new GameHost())
+			{
+				OpenIcon(game, "ListItem_MypageIcon_OwnerVersus(Clone)");
+				PlayMatch(game);
+				var e = game.Server.World.Events;
+				// the match as the server played it: per game the player's runs and the rival's
+				var games = Enumerable.Range(0, 5).Select(i => (me: e.LastOvGame.Skip(i * 36).Take(9).Sum(), rival: e.LastOvGame.Skip(i * 36 + 9).Take(9).Sum())).ToList();
+				Assert.True(game.RunUntil(() => Label(game, "PGM_TopTotal") == games[0].me.ToString() && Label(game, "PGM_BottomTotal") == games[0].rival.ToString()),
+					game.Screen);		// the first game's scoreboard, the player's runs on top
+				game.Tap("View_ScoreBoard_ResultHUD", "DidTapNextGame");
+				Assert.True(game.RunUntil(() => Label(game, "PGM_TopTotal") == games[1].me.ToString() && Label(game, "PGM_BottomTotal") == games[1].rival.ToString()), game.Screen);
+				game.Tap("View_ScoreBoard_ResultHUD", "DidTapReturnResult");
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_OwnerVersusResult") != null && Label(game, "PGM_MyScore5") != null), game.Screen);
+				int won = games.Count(g => g.me > g.rival), lost = games.Count(g => g.me < g.rival);
+				Assert.True(game.RunUntil(() => Label(game, "PGM_Win") == won.ToString() && Label(game, "PGM_Lose") == lost.ToString()), game.Screen);	// counted as the games show
+				Assert.Equal(lost.ToString(), Label(game, "PGM_Lose"));
+				Assert.Equal((5 - won - lost).ToString(), Label(game, "PGM_Drow"));
+				for (int i = 0; i < 5; i++)
+				{
+					Assert.Equal(games[i].me.ToString(), Label(game, "PGM_MyScore" + (i + 1)));
+					Assert.Equal(games[i].rival.ToString(), Label(game, "PGM_OpponentScore" + (i + 1)));
+				}
+				Assert.Equal(won > lost ? "Pennant_WinIcon" : won < lost ? "Pennant_LoseIcon" : "Pennant_DrawIcon", Label(game, "TotalResultIcon"));
+				int fans = System.Math.Max(0, won * 10 + (won > lost ? 50 : won < lost ? -20 : 0));	// the seed's first match: 10 fans a game won, 50 more a match won, 20 less a match lost
+				Assert.Equal(fans, e.OvPoint);
+				Assert.True(game.RunUntil(() => Label(game, "PGM_GetFunNum") == fans.ToString()), game.Screen);
+			}
+		}
+
+		[Fact]
+		public void TheOwnerVersusRecordsRankIsItsPlaceInTheRankingAfterTheMatchesFans()
+		{
+			using (var game = new GameHost())
+			{
+				OpenIcon(game, "ListItem_MypageIcon_OwnerVersus(Clone)");
+				PlayMatch(game);
+				game.Tap("View_ScoreBoard_ResultHUD", "DidTapReturnResult");
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_OwnerVersusResult") != null && Label(game, "PGM_MyScore5") != null), game.Screen);
+				game.Tap("Screen_OwnerVersusResult", "DidTapClose");		// back to the rivals
+				Assert.True(game.RunUntil(() => GameObject.Find("ListItem_OwnerVersusTopUser") != null), game.Screen);
+				game.Tap("View_OwnerVersusTop_Menu", "DidTapRecord");
+				Assert.True(game.RunUntil(() => Label(game, "PGM_PlayerRank") != null), game.Screen);
+				string rank = Label(game, "PGM_PlayerRank");
+				game.Tap("ListItem_OwnerVersusRecordRanking", "DidTapRanking");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TeamName: パワフルズ")), game.Screen);
+				var lines = game.Screen.Split('\n').Select(l => l.Trim()).ToList();
+				int mine = lines.IndexOf("PGM_TeamName: パワフルズ");
+				Assert.Equal("PGM_Ranking: " + rank, lines[mine + 1]);
+				Assert.Equal("PGM_Point: " + game.Server.World.Events.OvPoint, lines[mine + 2]);
+			}
+		}
+	}
+}
