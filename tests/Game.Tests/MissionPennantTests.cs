@@ -299,9 +299,10 @@ namespace Game.Tests
 				game.Tap("scheduleList/individualResultTitle", "DidTapGoToIndividualPerformanceDetail");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_RankingDetails") != null && game.Screen.Contains("PGM_IndexTitle: 打点王ランキング")), game.Screen);
 				lines = game.Screen.Split('\n').Select(l => l.Trim()).ToList();
-				// a team's lead-off batter drives in a run in each game the team scores (the stand-in's rule): the leader's count
+				// a side's runs are dealt round its nine from the lead-off (the stand-in's rule): the lead-off batters lead the runs batted in
+				int LeadOff(int runs) => System.Math.Min(4, runs / 9 + (runs % 9 > 0 ? 1 : 0));
 				int most = w.Events.PennantGames.SelectMany(g => new[] { (g.FastNpc, g.FastId, g.FastScore), (g.LastNpc, g.LastId, g.LastScore) })
-					.GroupBy(t => (t.Item1, t.Item2)).Max(t => t.Count(x => x.Item3 > 0));
+					.GroupBy(t => (t.Item1, t.Item2)).Max(t => t.Sum(x => LeadOff(x.Item3)));
 				int rbi = lines.IndexOf("PGM_IndexTitle: 打点王ランキング");
 				Assert.Equal("PGM_PlayerScore: " + most, lines.Skip(rbi).First(l => l.StartsWith("PGM_PlayerScore: ")));
 			}
@@ -352,8 +353,9 @@ namespace Game.Tests
 				OpenPennant(game);
 				game.Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent");			// the closing event: MVP, titles, the result
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_Pennant_EventDailyMVP(Clone)") != null), game.Screen);
-				Assert.True(w.Player.Yp - yp >= 1000, "the award of the rank: 1000 YP for the 6th ... 6000 for the 1st");
-				Assert.Equal((w.Player.Yp - yp) + "YP獲得", Label(game, "PGM_PrizeYP1"));
+				int rankAward = (7 - w.Player.PennantRanking) * 1000;			// the award of the rank: 1000 YP for the 6th ... 6000 for the 1st
+				Assert.Equal(rankAward + "YP獲得", Label(game, "PGM_PrizeYP1"));
+				Assert.True(w.Player.Yp - yp >= rankAward, "with the MVP's and the titles' awards");
 				foreach (var names in new[] { "Dialog_Pennant_EventDailyMVP", "Screen_Pennant_EventPersonalTitle", "Dialog_PennantEventResult|Dialog_PennantEventResultFailure" })
 				{
 					GameObject window = null;

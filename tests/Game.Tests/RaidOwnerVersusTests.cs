@@ -86,6 +86,33 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void AReliefRequestReachesTheFriendsOnceAndASecondIsRefused()
+		{
+			using (var game = new GameHost())
+			{
+				var w = game.Server.World;
+				OpenIcon(game, "ListItem_MypageIcon_Raid(Clone)");
+				OpenRival(game);
+				Attack(game, false);
+				for (int i = 0; i < 2; i++)
+				{
+					game.Tap("View_ScoreBoard_ResultHUD", "DidTapRestartConfigInherit");
+					Assert.True(game.RunUntil(() => GameObject.Find("Dialog_ReliefRequest(Clone)") != null), game.Screen);
+					game.Tap("Dialog_ReliefRequest(Clone)", "DidTapReliefRequest");
+					if (i == 0)
+					{
+						Assert.True(game.RunUntil(() => GameObject.Find("Dialog_ReliefRequestFinish(Clone)") != null), game.Screen);
+						Assert.All(w.Friends, f => Assert.Equal(1, f.RecvRaidCount));
+						game.Tap("Dialog_ReliefRequestFinish(Clone)", "DidTapClose");
+					}
+				}
+				Assert.True(game.RunUntil(() => Label(game, "PGM_Message") == "救援依頼はこれ以上送れません。"), game.Screen);	// ERR_PUSH_RAID_HELP_REQUEST_OVER
+				Assert.Equal(1, w.Events.RaidReliefCount);
+				Assert.All(w.Friends, f => Assert.Equal(1, f.RecvRaidCount));
+			}
+		}
+
 		/// <summary>My page → owner versus → the first rival → a normal-power match: its first game's scoreboard.</summary>
 		static void PlayMatch(GameHost game)
 		{
@@ -125,6 +152,18 @@ namespace Game.Tests
 				int fans = System.Math.Max(0, won * 10 + (won > lost ? 50 : won < lost ? -20 : 0));	// the seed's first match: 10 fans a game won, 50 more a match won, 20 less a match lost
 				Assert.Equal(fans, e.OvPoint);
 				Assert.True(game.RunUntil(() => Label(game, "PGM_GetFunNum") == fans.ToString()), game.Screen);
+			}
+		}
+
+		[Fact]
+		public void AnOwnerVersusGamesAdviceReadsItsTwoOrders()
+		{
+			using (var game = new GameHost())
+			{
+				OpenIcon(game, "ListItem_MypageIcon_OwnerVersus(Clone)");
+				PlayMatch(game);
+				game.Tap("View_ScoreBoard_ResultHUD", "DidTapAdviceButton");		// the secretary reads the two orders of the game shown
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_SecretaryAdvice") != null && Label(game, "PGM_Message") == "アドバイス0"), game.Screen);
 			}
 		}
 
