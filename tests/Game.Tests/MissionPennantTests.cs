@@ -296,6 +296,7 @@ namespace Game.Tests
 				Assert.Equal("PGM_VictoryNum: " + w.Player.PennantWins, lines[mine + 1]);
 				Assert.Equal("PGM_DrawNum: " + mySeason.Count(g => g.FastScore == g.LastScore), lines[mine + 3]);
 
+				Assert.False(UserInput.Tap("BeforeSeason", "GoBeforeSeason"), "no previous season in the world's first");
 				game.Tap("scheduleList/individualResultTitle", "DidTapGoToIndividualPerformanceDetail");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_RankingDetails") != null && game.Screen.Contains("PGM_IndexTitle: 打点王ランキング")), game.Screen);
 				lines = game.Screen.Split('\n').Select(l => l.Trim()).ToList();
