@@ -79,7 +79,6 @@ namespace Game.Tests
 			{
 				var p = game.Server.World.Player;
 				p.ActionPoint = 0;
-				p.CheerPoint = 40;
 				p.CheerPointCount1day = 1;
 				OpenMission(game);
 				game.Tap("BottomButtons", "DidTapBottomButton0");
@@ -91,7 +90,7 @@ namespace Game.Tests
 				game.Tap("Dialog_MissionPointUse(Clone)", "DidTapUse");
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionPointUseResult(Clone)") != null), game.Screen);
 				Assert.Equal(10, p.ActionPoint);			// the stamina drink's 100 % for 30 cheer points
-				Assert.Equal(10, p.CheerPoint);
+				Assert.Equal(0, p.CheerPoint);					// the seed's 30
 				Assert.Equal("10", Label(game, "PGM_Ap"));
 				Assert.True(YTSApp.SharedInstance.MyUser.Info.Static.IsLimitUseCheerPoint);		// the day's one use is spent
 			}
