@@ -142,6 +142,8 @@ namespace GameServer
 		/// before the server's start the season began, PennantStartedAgo).</summary>
 		public int PennantGameInterval = 300, PennantStartedAgo;
 		public ulong PennantSeasonStart;
+		/// <summary>The season's awards given: event number * 100 + award type.</summary>
+		public List<int> PennantAwardsPaid = new List<int>();
 		public List<int> Invitees = new List<int>(), SnsPrize = new List<int>();
 		public int InvitedBy;
 		/// <summary>Finished pennant seasons: [season, class, leagueRank, interLeagueRank, ctRank, csRank, leagueLevel].</summary>
