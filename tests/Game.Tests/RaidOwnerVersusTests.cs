@@ -156,6 +156,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AMatchWhoseFansReachTheNextRanksPointsShowsTheRankUp()
+		{
+			using (var game = new GameHost())
+			{
+				var e = game.Server.World.Events;
+				e.OvPoint = 99;								// a fan short of rank 2 (Tm_owner_vs_up_down_control: 100 points a rank)
+				OpenIcon(game, "ListItem_MypageIcon_OwnerVersus(Clone)");
+				PlayMatch(game);
+				game.Tap("View_ScoreBoard_ResultHUD", "DidTapReturnResult");
+				Assert.True(game.RunUntil(() => Label(game, "PGM_GetFunNum") != null), game.Screen);
+				bool up = e.OvPoint >= 100;
+				Assert.Equal(up ? 2 : 1, game.Server.World.Player.OwnerClass);		// the class-rank row of the points
+				Assert.True(game.RunUntil(() => up ? Label(game, "FluctuationIcon") == "Owner_RankUp" : Label(game, "FluctuationIcon") == null), game.Screen);
+			}
+		}
+
+		[Fact]
 		public void AnOwnerVersusGamesAdviceReadsItsTwoOrders()
 		{
 			using (var game = new GameHost())
