@@ -18,6 +18,8 @@ namespace GameServer
 			PennantClass = 1, PennantLeagueLevel = 1, PennantId = 1, EventNum;
 		/// <summary>Game and owner-versus points count in hundredths, as the client reads them (100 = one point).</summary>
 		public int NowTeamCost, MaxTeamCost = 100, ActionPoint = 10, MaxActionPoint = 10, GamePoint = 300, MaxGamePoint = 300;
+		/// <summary>Since when each point recovers (a point not full gains one per its interval from then; set to now while it is full).</summary>
+		public ulong HealingActionTime, HealingGameTime, HealingOwnerVsTime;
 		public int CheerPoint, CheerPointMax = 10, CheerPointCount1day, NowCheerPointUseCount;
 		public ulong LastCheerPointUseDay;
 		public int Yp, Yc, Sp, Ep, MaxNumCard = 100, MaxNumPutCard = 100, TutorialCount = 10, FriendMax = 30;
@@ -166,6 +168,12 @@ namespace GameServer
 		public int PennantSeasonGames = 144, PennantEventChecked;
 		/// <summary>The last pennant game that my page has told of (get_player_async's IsPennantNocheck).</summary>
 		public int PennantGamesTold;
+		/// <summary>The season's clock: a day's games every PennantGameInterval seconds from PennantSeasonStart (the seed gives how long
+		/// before the server's start the season began, PennantStartedAgo).</summary>
+		public int PennantGameInterval = 300, PennantStartedAgo;
+		public ulong PennantSeasonStart;
+		/// <summary>The season's awards given: event number * 100 + award type.</summary>
+		public List<int> PennantAwardsPaid = new List<int>();
 		public List<int> Invitees = new List<int>(), SnsPrize = new List<int>();
 		/// <summary>The day (its start) of the last post per SNS (1 Twitter, 2 Facebook).</summary>
 		public Dictionary<int, ulong> SnsPosts = new Dictionary<int, ulong>();
@@ -241,6 +249,7 @@ namespace GameServer
 			string ng = Path.Combine(seedDir, "ng_words.txt");
 			if (File.Exists(ng)) w.NgWords = File.ReadAllLines(ng).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")).ToList();
 			ulong now = Now;
+			if (w.Events.PennantSeasonStart == 0) w.Events.PennantSeasonStart = now - (ulong)w.Events.PennantStartedAgo;
 			if (w.LoginBonus.TakenToday != 0) w.LoginBonus.LastGainDay = now;
 			foreach (var c in w.Cards) if (c.Created == 0) c.Created = now - 86400;
 			if (w.Events.HometownStart == 0) w.Events.HometownStart = now - 7 * 86400;
