@@ -69,7 +69,7 @@ namespace GameServer
 			var p = w.Player;
 			var lb = w.LoginBonus;
 			bool bonus = lb.Items.Count > 0 && lb.LastGainDay < DayStart(World.Now);
-			var games = w.Events.PennantGames;
+			var games = w.Events.PennantGames.Where(g => g.Mine).ToList();
 			// IsPennantNocheck: the games not looked at (low 4 bits) and, above them, those played since my page last told of them
 			int nocheck = Math.Min(15, games.Count(g => g.Checked == 0)), played = games.Count(g => g.Num > w.Events.PennantGamesTold);
 			int conditionChanged = w.Cards.Any(c => !w.ConditionsSent.TryGetValue(c.Index, out int sent) || sent != c.Condition) ? 1 : 0;

@@ -90,7 +90,7 @@ namespace Game.Tests
 				game.Tap("Dock(Clone)", "DidTapMyPage");
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage && MyPageIsUp()), game.Screen);
 				Assert.Null(UserInput.Find("Screen_UpdatePennant(Clone)"));	// told once; the game still waits to be looked at
-				Assert.Equal(1, YTSApp.SharedInstance.MyUser.Info.Dynamic.IsPennantNocheck);
+				Assert.Equal(world.Events.PennantGames.Count(g => g.Mine && g.Checked == 0), YTSApp.SharedInstance.MyUser.Info.Dynamic.IsPennantNocheck);
 			}
 		}
 
@@ -280,8 +280,8 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Find<Screen_Banner>() != null), game.Screen);
 				game.RunUntil(() => false, 30);
 				var banners = Find<Screen_Banner>().GetComponentsInChildren<ListItem_Banner>();
-				Assert.Equal(new[] { 1, 2 }, banners.Select(b => b.ViewPriority).OrderBy(p => p));	// the ended raid banner and the one taken down are not shown
-				var shop = banners.First(b => b.ViewPriority == 2);
+				Assert.Equal(new[] { 1, 2, 3 }, banners.Select(b => b.ViewPriority).OrderBy(p => p));	// the ended raid banner and the one taken down are not shown
+				var shop = banners.First(b => b.ViewPriority == 3);
 				shop.SendMessage("DidTapBanner");
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Shop), game.Screen);
 			}

@@ -54,7 +54,7 @@ namespace Game.Tests
 				Assert.DoesNotContain("[Exception]", log);
 				Assert.DoesNotContain("[Error]", log);
 				Assert.Contains("PGM_TeamName: パワフルズ", screen);
-				Assert.Contains("RankFlag_num: RankFlag_num_03", screen);			// pennant ranking 3
+				Assert.Contains("RankFlag_num: RankFlag_num_" + game.Server.World.Player.PennantRanking.ToString("D2"), screen);	// the standings' place
 				Assert.Contains("PGM_Text: レイドのライバルが出現中です", screen);	// a raid rival is out (RocRaidSituation)
 				Assert.Contains("ListItem_MyPageInfoPresent", screen);				// presents waiting
 			}

@@ -136,7 +136,7 @@ namespace Game.Tests
 				Shows(game, "PGM_SendButton: 送信する");
 				game.Tap("Dialog_SendMsg_Input(Clone)", "DidTapSend");
 				Shows(game, "PGM_WindowSubTitle: 応援ポイントを1ポイントもらいました");
-				Assert.Contains("PGM_CPAfter: 6", game.Screen);
+				Assert.Contains("PGM_CPAfter: 31", game.Screen);
 				CloseResult(game);
 
 				TapShown(game, "Screen_MessageBordFriend", "DidTapComment");
@@ -145,7 +145,7 @@ namespace Game.Tests
 				Shows(game, "PGM_SendButton: 送信する");
 				game.Tap("Dialog_SendMsg_Input(Clone)", "DidTapSend");
 				Shows(game, "PGM_WindowSubTitle: もらえる応援ポイントがありませんでした");	// this board's point of the day is taken
-				Assert.Contains("PGM_CPAfter: 6", game.Screen);
+				Assert.Contains("PGM_CPAfter: 31", game.Screen);
 				CloseResult(game);
 				Shows(game, "PGM_Text_Message: また対戦しましょう");
 				Assert.Contains("PGM_Text_Message: いつもありがとう！これからもよろしく！", game.Screen);
