@@ -357,7 +357,7 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => UserInput.Tap("ListItem_MypageIcon_Mission(Clone)", "DidTap")), game.Screen);
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Start")), game.Screen);
 				game.Tap("BottomButtons", "DidTapBottomButton0");		// start the game
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 1")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);	// the seed's game under way (the 5th), not the stage select's paragraph
 				game.Tap("BottomButtons", "DidTapBottomButton0");		// play an inning: 5 of the 10 stamina
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
 

@@ -296,7 +296,7 @@ namespace Game.Tests
 				TapShown(game, "Dialog_SecretaryWishDetail", "DidTapJump");	// "ミッションへ"
 				Shows(game, "TextTexture: Btn_Start");
 				game.Tap("BottomButtons", "DidTapBottomButton0");	// start the game, then play an inning
-				Shows(game, "PGM_Caption3: 1");
+				Shows(game, "PGM_Caption3: 5");	// the seed's game under way (the 5th), not the stage select's paragraph
 				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Shows(game, "TextTexture: Btn_Continue");
 				Assert.Equal(1, game.Server.World.Quests.Single(q => q.Id == 1).ConditionCount);
