@@ -148,7 +148,7 @@ namespace UnityEngine
 					case WaitForSeconds _: ready = phase == Phase.Main && Time.s_Time + 1e-6 >= co.m_ResumeAt; break;
 					case Coroutine _: ready = false; break;
 					case WWW www: ready = phase == Phase.Main && www.isDone; break;
-					case AsyncOperation op: ready = phase == Phase.Main && op.isDone; break;
+					case AsyncOperation op: ready = phase == Phase.Main && op.isDone && co.m_Frame < frame; break;	// as Unity: not before the next frame
 					default: ready = phase == Phase.Main && co.m_Frame < frame; break;
 				}
 				if (ready) { co.m_Wait = null; Advance(co); }

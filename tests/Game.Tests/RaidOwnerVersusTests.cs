@@ -58,7 +58,7 @@ namespace Game.Tests
 				Assert.Equal(ep + damage / 10, p.Ep);			// the seed's raid is in its event period (Tm_raid_control): EP, a tenth of the damage
 				Assert.Equal(sp, p.Sp);
 				CloseScoreboard(game);
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PointIcon: Item_EP_mini") && Label(game, "PGM_Point") == p.Ep.ToString()), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PointIcon: Item_EP_mini") && Label(game, "PGM_Point") == p.Ep.ToString("#,0")), game.Screen);	// as the HUD writes it (the seed holds EP)
 			}
 		}
 
@@ -128,9 +128,10 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
+				var e = game.Server.World.Events;
+				int before = e.OvPoint;							// the seed's fans before the match
 				OpenIcon(game, "ListItem_MypageIcon_OwnerVersus(Clone)");
 				PlayMatch(game);
-				var e = game.Server.World.Events;
 				// the match as the server played it: per game the player's runs and the rival's
 				var games = Enumerable.Range(0, 5).Select(i => (me: e.LastOvGame.Skip(i * 36).Take(9).Sum(), rival: e.LastOvGame.Skip(i * 36 + 9).Take(9).Sum())).ToList();
 				Assert.True(game.RunUntil(() => Label(game, "PGM_TopTotal") == games[0].me.ToString() && Label(game, "PGM_BottomTotal") == games[0].rival.ToString()),
@@ -149,8 +150,8 @@ namespace Game.Tests
 					Assert.Equal(games[i].rival.ToString(), Label(game, "PGM_OpponentScore" + (i + 1)));
 				}
 				Assert.Equal(won > lost ? "Pennant_WinIcon" : won < lost ? "Pennant_LoseIcon" : "Pennant_DrawIcon", Label(game, "TotalResultIcon"));
-				int fans = System.Math.Max(0, won * 10 + (won > lost ? 50 : won < lost ? -20 : 0));	// the seed's first match: 10 fans a game won, 50 more a match won, 20 less a match lost
-				Assert.Equal(fans, e.OvPoint);
+				int fans = System.Math.Max(0, before + won * 10 + (won > lost ? 50 : won < lost ? -20 : 0)) - before;	// 10 fans a game won, 50 more a match won, 20 less a match lost
+				Assert.Equal(before + fans, e.OvPoint);
 				Assert.True(game.RunUntil(() => Label(game, "PGM_GetFunNum") == fans.ToString()), game.Screen);
 			}
 		}
@@ -199,7 +200,9 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Label(game, "PGM_PlayerRank") != null), game.Screen);
 				string rank = Label(game, "PGM_PlayerRank");
 				game.Tap("ListItem_OwnerVersusRecordRanking", "DidTapRanking");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TeamName: パワフルズ")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TeamName: パワフルズ")), game.Screen);		// today's ranking first
+				game.Tap("DaySwitch", "OnClick");		// the whole event's, where the record's rank is counted (the seed's fans and the match's)
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: " + game.Server.World.Events.OvPoint + "\n")), game.Screen);
 				var lines = game.Screen.Split('\n').Select(l => l.Trim()).ToList();
 				int mine = lines.IndexOf("PGM_TeamName: パワフルズ");
 				Assert.Equal("PGM_Ranking: " + rank, lines[mine + 1]);
