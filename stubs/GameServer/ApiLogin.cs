@@ -50,17 +50,16 @@ namespace GameServer
 			var p = w.Player;
 			int[] t = p.GachaTickets;
 			int T(int i) => i < t.Length ? t[i] : 0;
-			ulong now = World.Now;
 			var leader = w.Leader;
 			return Roc.Make(ServerClassCode.RocPlayerSync,
 				p.PlayerId, p.HomeGroundId, p.FunTeamId, p.OwnerName, p.TeamName, p.AbbreviatedTeamName, p.SelfIntroduction,
 				p.Level, p.Exp, leader != null ? leader.Id : 0UL, p.PennantRanking, p.PennantWinningPercentage, p.PennantGamesPlayed,
 				p.PennantWins, p.PennantLosses, p.PennantLeagueNum, p.PennantClass, p.EventNum, p.PennantLeagueLevel,
-				p.NowTeamCost, p.MaxTeamCost, p.ActionPoint, p.MaxActionPoint, now, now, p.GamePoint, p.MaxGamePoint,
+				p.NowTeamCost, p.MaxTeamCost, p.ActionPoint, p.MaxActionPoint, p.HealingActionTime, p.HealingGameTime, p.GamePoint, p.MaxGamePoint,
 				p.CheerPoint, p.Yp, p.Yc, p.Sp, p.Ep, p.MaxNumCard, w.NowNumCard, p.MaxNumPutCard, w.NowNumPutCard,
 				p.TutorialCount, TeamValue(w, 2), TeamValue(w, 3), p.GoldTicketCount, p.PlatinumTicketCount, p.LastCheerPointUseDay, p.NowCheerPointUseCount,
 				p.FriendMax, p.IsBirthday, p.SnsFlag, p.PlayerInfoUpdateFlag, p.BeginnerGuidanceFlag, T(0), T(1), T(2),
-				p.QuestDialogStep, p.OwnerVsRank, now, p.OwnerVsPoint, p.MaxOwnerVsPoint, T(3), T(4), T(5),
+				p.QuestDialogStep, p.OwnerVsRank, p.HealingOwnerVsTime, p.OwnerVsPoint, p.MaxOwnerVsPoint, T(3), T(4), T(5),
 				p.PushNotificationBits, p.FreshScoutCount, 0, 0UL, 0UL, p.SpecialCoachingTicketCount, T(6), T(7), T(8), T(9), T(10),
 				p.CheerPointMax, p.CheerPointCount1day);
 		}
@@ -70,17 +69,31 @@ namespace GameServer
 			var p = w.Player;
 			var lb = w.LoginBonus;
 			bool bonus = lb.Items.Count > 0 && lb.LastGainDay < DayStart(World.Now);
+			var games = w.Events.PennantGames.Where(g => g.Mine).ToList();
+			// IsPennantNocheck: the games not looked at (low 4 bits) and, above them, those played since my page last told of them
+			int nocheck = Math.Min(15, games.Count(g => g.Checked == 0)), played = games.Count(g => g.Num > w.Events.PennantGamesTold);
+			int conditionChanged = w.Cards.Any(c => !w.ConditionsSent.TryGetValue(c.Index, out int sent) || sent != c.Condition) ? 1 : 0;
+			int friendUpdate = FriendsSignature(w) != w.FriendsSent ? 1 : 0;
+			int albumUpdate = w.Cards.Any(c => !w.Events.Album.Contains((int)c.Id)) ? 1 : 0;
+			int pennantStart = p.PennantClass != 0 && games.Count < w.Events.PennantSeasonGames ? 1 : 0;
 			return Roc.Make(ServerClassCode.RocPlayerAsync,
-				p.PlayerId, 0, 0, 0, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, 0,
-				w.Friends.Count(f => f.State == FriendOk), w.Friends.Count(f => f.State == FriendAppliedToMe), 0, bonus ? 1 : 0, 0,
-				w.Rows("Tm_quiz_control").Any() ? 1 : 0, 0, p.SecretaryDescriptionReadFlg, w.Results.Count > 0 ? 1 : 0, 0);
+				p.PlayerId, 0, nocheck | played << 4, conditionChanged, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, w.Events.Guerdons.Count,
+				w.Friends.Count, w.Friends.Count(f => f.State == FriendAppliedToMe), friendUpdate, bonus ? 1 : 0, albumUpdate,	// FriendNum: the friend list's entries (friends and applications), as RocPlayerAsync counts them
+				w.Rows("Tm_quiz_control").Any() ? 1 : 0, QuestNotification(w), p.SecretaryDescriptionReadFlg, w.Results.Count > 0 ? 1 : 0, pennantStart);
 		}
+
+		/// <summary>The friends and their states, as the client last got them (get_player_async's IsUpdateFriend).</summary>
+		static string FriendsSignature(World w) => string.Join(",", w.Friends.Select(f => f.PlayerId + ":" + f.State));
 
 		/// <summary>The start of the (JST) day of a time, as the client's daily resets count.</summary>
 		public static ulong DayStart(ulong t) => (t + 9 * 3600) / 86400 * 86400 - 9 * 3600;
 
 		/// <summary>RocCardList: [code, cards, team colours].</summary>
-		static void AddCardList(Call c) => c.Add(ServerClassCode.RocCardList, RocCards(c.W, c.W.Cards), TeamColors(c.W));
+		static void AddCardList(Call c)
+		{
+			c.W.ConditionsSent = c.W.Cards.ToDictionary(x => x.Index, x => x.Condition);
+			c.Add(ServerClassCode.RocCardList, RocCards(c.W, c.W.Cards), TeamColors(c.W));
+		}
 
 		static void AddItemList(Call c) => c.Add(ServerClassCode.RocItemList, Roc.List(c.W.Items, RocItem));
 		#endregion
@@ -144,11 +157,14 @@ namespace GameServer
 			if (c.W.Player.DebugFlags != 0) c.Add(ServerClassCode.RocDebugFlags, c.W.Player.DebugFlags);
 		}
 
-		/// <summary>With RocRaidSituation: [code, RaidActive (a rival is out), RaidResult (a beaten rival's reward not taken)], which my page reads.</summary>
+		/// <summary>With RocRaidSituation: [code, RaidActive (a rival is out), RaidResult (a beaten rival's reward not taken)], which my page reads,
+		/// and the hometown rewards waiting (RocHometownGuerdonList), which my page's cut-in gives.</summary>
 		static void get_player_async(Call c)
 		{
 			var e = c.W.Events;
 			c.Add(PlayerAsync(c.W));
+			if (e.PennantGames.Count > 0) e.PennantGamesTold = e.PennantGames.Max(g => g.Num);	// my page tells of them once
+			if (e.Guerdons.Count > 0) c.Add(ServerClassCode.RocHometownGuerdonList, e.Guerdons.Count, Guerdons(c.W));
 			if (IsLoginBonusDue(c.W)) c.Add(LoginBonusList(c.W));
 			c.Add(ServerClassCode.RocRaidSituation, e.RaidHp > 0 ? 1 : 0, e.RaidHp <= 0 && e.RaidResultGained == 0 ? 1 : 0);
 		}
@@ -161,20 +177,42 @@ namespace GameServer
 		}
 		static void get_item_list(Call c) => AddItemList(c);
 
-		/// <summary>RocFriendInfoList: [code, TargetPlayerId, FriendCount, friends]; offset/count page the list.</summary>
+		/// <summary>RocFriendInfoList: [code, TargetPlayerId, FriendCount, friends] of the player or of another one (target_player_id:
+		/// its friends, the player among them); offset/count page the list.</summary>
 		static void get_friend_list(Call c)
 		{
-			var list = c.W.Friends.ToList();
+			var w = c.W;
+			c.TargetPlayerId = c.Int("target_player_id", w.Player.PlayerId);
+			var other = c.TargetPlayerId != w.Player.PlayerId ? w.Someone(c.TargetPlayerId) ?? throw new ApiRefused("no player " + c.TargetPlayerId, StandInServer.FAILED) : null;
+			var list = other == null ? w.Friends.ToList()
+				: other.FriendIds.Select(id => id == w.Player.PlayerId ? Me(w, other) : w.Someone(id)).Where(f => f != null).ToList();
+			if (other == null) w.FriendsSent = FriendsSignature(w);
 			int offset = c.Int("offset"), count = c.Int("count", list.Count);
 			var page = list.Skip(offset).Take(count <= 0 ? list.Count : count);
-			c.TargetPlayerId = c.Int("target_player_id", c.W.Player.PlayerId);
 			c.Add(ServerClassCode.RocFriendInfoList, c.TargetPlayerId, list.Count, Roc.List(page, RocFriendInfo));
+		}
+
+		/// <summary>The player as it shows in another player's friend list.</summary>
+		static Friend Me(World w, Friend of)
+		{
+			var p = w.Player;
+			return new Friend
+			{
+				PlayerId = p.PlayerId, State = FriendOk, OwnerName = p.OwnerName, TeamName = p.TeamName, LeaderCardId = w.Leader?.Id ?? 0, Level = p.Level,
+				FunTeamId = p.FunTeamId, PennantClass = p.PennantClass, PennantRanking = p.PennantRanking, NowTeamCost = p.NowTeamCost, TeamPower = TeamPower(w),
+				OwnerClass = p.OwnerClass, RegisterDate = of.RegisterDate, LastLoginDate = World.Now,
+			};
 		}
 
 		/// <summary>A campaign serial: nothing is given for unknown serials (an empty list).</summary>
 		static void recieve_campaign_present(Call c) => c.Add(ServerClassCode.RocCampaignPresent, Roc.Empty);
 
-		static void push_notification_update_device_token(Call c) { }
+		/// <summary>Keeps the device's push token on the player (the pushes go to it); no Roc.</summary>
+		static void push_notification_update_device_token(Call c)
+		{
+			if (c.Str("device_token").Length == 0) c.Fail("no device token");
+			c.W.Player.DeviceToken = c.Str("device_token");
+		}
 
 		static void push_notification_control(Call c)
 		{
@@ -182,7 +220,12 @@ namespace GameServer
 			c.Add(ServerClassCode.RocPushNotificationControl, c.W.Player.PushNotificationBits);
 		}
 
-		static void update_noah_id(Call c) { }
+		/// <summary>The Noah SDK's ID of the player's device, kept on the player.</summary>
+		static void update_noah_id(Call c)
+		{
+			if (c.Str("noah_id").Length == 0) c.Fail("no noah id");
+			c.W.Player.NoahId = c.Str("noah_id");
+		}
 		#endregion
 
 		#region J04-J05 account
@@ -226,21 +269,38 @@ namespace GameServer
 		/// ActionId, Url, BannerUrl, TickerText, GachaDestinationId], ...]].</summary>
 		static void get_ad_banner_list(Call c)
 		{
-			ulong now = World.Now;
 			c.Add(ServerClassCode.RocGetAdBannerList, Roc.List(c.W.Banners, b => Roc.Make(ServerClassCode.RocAdBannerList,
-				b.Id, 0, b.Priority, b.Category, now - 86400, now + 30 * 86400, b.ActionId, b.Url, b.BannerUrl, b.Ticker, b.GachaDestinationId)));
+				b.Id, b.IsImpossible, b.Priority, b.Category, b.StartTime, b.EndTime, b.ActionId, b.Url, b.BannerUrl, b.Ticker, b.GachaDestinationId)));
 		}
 
 		/// <summary>RocLoginBonusEventInfo: [code, LoginBonusId, Step, NextSpecialStep, StepStartTime, normal item gacha,
-		/// special item gacha, NextNormalItemId, NextNormalItemCount, NextSpecialItemId, NextSpecialItemCount].</summary>
+		/// special item gacha, NextNormalItemId, NextNormalItemCount, NextSpecialItemId, NextSpecialItemCount].
+		/// The event's steps are Tm_new_login_bonus_control's rows of the bonus; a step's draw comes once its time (next_bonus_time
+		/// after the last step's start) has come, when my page asks with is_limited_day (1): the normal item gacha each step, the
+		/// special one at the special step (Tm_item_gacha_control: item_gacha_type 0 normal, 1 special). NextSpecialStep is 0 once
+		/// the special step is drawn (the last step). Asked without is_limited_day (the notice button), it only tells the state.</summary>
 		static void login_bonus_get_info(Call c)
 		{
-			var lb = c.W.LoginBonus;
-			int[] next = lb.Items.Count > 0 ? lb.Items[lb.Step % lb.Items.Count] : new[] { 0, 0 };
-			int[] special = lb.Items.Count > 0 ? lb.Items[Math.Min(lb.NextSpecialStep, lb.Items.Count) - 1] : new[] { 0, 0 };
+			var w = c.W;
+			var lb = w.LoginBonus;
+			ulong now = World.Now;
+			var steps = w.Rows("Tm_new_login_bonus_control").Where(r => World.I(r, 0) == lb.Id).OrderBy(r => World.I(r, 1)).ToList();
 			object[] noGacha = Roc.Make(ServerClassCode.RocItemGachaExecDrawLots, 0, Roc.Empty, Roc.Empty);
-			c.Add(ServerClassCode.RocLoginBonusEventInfo, lb.Id, lb.Step, lb.NextSpecialStep, DayStart(World.Now), noGacha, noGacha,
-				next[0], next[1], special[0], special[1]);
+			object[] normal = noGacha, special = noGacha;
+			ulong wait = lb.EventStep > 0 && lb.EventStep <= steps.Count ? World.U(steps[lb.EventStep - 1], 2) : 0;
+			if (c.Int("is_limited_day") == 1 && lb.EventStep < Math.Min(steps.Count, lb.NextSpecialStep) && (lb.EventStep == 0 || now >= lb.EventStepStart + wait))
+			{
+				lb.EventStep++;
+				lb.EventStepStart = now;
+				int Gacha(int type) => w.Rows("Tm_item_gacha_control").Where(r => World.I(r, 1) == type).Select(r => World.I(r, 0)).FirstOrDefault();
+				normal = ItemGacha(w, Gacha(0));
+				if (lb.EventStep == lb.NextSpecialStep) special = ItemGacha(w, Gacha(1));
+			}
+			bool last = lb.EventStep >= Math.Min(steps.Count, lb.NextSpecialStep);
+			int[] next = lb.Items.Count > 0 ? lb.Items[lb.EventStep % lb.Items.Count] : new[] { 0, 0 };
+			int[] sp = lb.Items.Count > 0 ? lb.Items[Math.Min(lb.NextSpecialStep, lb.Items.Count) - 1] : new[] { 0, 0 };
+			c.Add(ServerClassCode.RocLoginBonusEventInfo, lb.Id, lb.EventStep, last ? 0 : lb.NextSpecialStep, lb.EventStepStart, normal, special,
+				next[0], next[1], sp[0], sp[1]);
 		}
 
 		static void login_bonus_event_get_info(Call c) => login_bonus_get_info(c);
@@ -257,7 +317,8 @@ namespace GameServer
 				for (int i = 0; i < 2; i++)
 				{
 					int[] it = lb.Items[(lb.Step + i) % lb.Items.Count];
-					(i == 0 ? today : next).Add(Roc.Make(ServerClassCode.RocLoginBonusItem, i == 0 ? lb.Step + 1 : 0, it[0], it[1], lb.Title, lb.Text, ""));
+					(i == 0 ? today : next).Add(Roc.Make(ServerClassCode.RocLoginBonusItem, i == 0 ? lb.Step + 1 : 0, it[0], it[1], lb.Title, lb.Text,
+						string.Format(lb.SecretaryText, lb.Step + 1 + i)));
 				}
 			var news = today.Count > 0 && lb.NewsUrl.Length > 0 ? Roc.One(Roc.Make(ServerClassCode.RocLoginBonusNews, lb.NewsUrl, lb.NewsText)) : Roc.Empty;
 			return Roc.Make(ServerClassCode.RocLoginBonusItemList, today, news, next, today.Count);
@@ -292,11 +353,13 @@ namespace GameServer
 				Roc.Make(ServerClassCode.RocVariousResultInfoOt, 6, new ulong[0], new int[0]));
 		}
 
-		/// <summary>RocPennantId: [code, PennantNum, PennantIdBefore, PennantIdNow, PennantClassBefore, PennantClassNow].</summary>
+		/// <summary>RocPennantId: [code, PennantNum, PennantIdBefore, PennantIdNow, PennantClassBefore, PennantClassNow]: no earlier season
+		/// (0) until the world has finished one before the current season.</summary>
 		static void get_pennant_id(Call c)
 		{
 			var p = c.W.Player;
-			c.Add(ServerClassCode.RocPennantId, p.PennantLeagueNum, p.PennantId, p.PennantId, p.PennantClass, p.PennantClass);
+			var before = c.W.Events.Seasons.Where(s => s[0] < p.PennantLeagueNum).OrderBy(s => s[0]).LastOrDefault();
+			c.Add(ServerClassCode.RocPennantId, p.PennantLeagueNum, before == null ? 0 : Math.Max(1, p.PennantId - 1), p.PennantId, before?[1] ?? 0, p.PennantClass);
 		}
 
 		/// <summary>RocPennantCardInfo: [code, [[PennantNum, GamesPlayed, Value0..9] per card asked, in the order asked]].</summary>

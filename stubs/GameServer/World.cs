@@ -18,6 +18,8 @@ namespace GameServer
 			PennantClass = 1, PennantLeagueLevel = 1, PennantId = 1, EventNum;
 		/// <summary>Game and owner-versus points count in hundredths, as the client reads them (100 = one point).</summary>
 		public int NowTeamCost, MaxTeamCost = 100, ActionPoint = 10, MaxActionPoint = 10, GamePoint = 300, MaxGamePoint = 300;
+		/// <summary>Since when each point recovers (a point not full gains one per its interval from then; set to now while it is full).</summary>
+		public ulong HealingActionTime, HealingGameTime, HealingOwnerVsTime;
 		public int CheerPoint, CheerPointMax = 10, CheerPointCount1day, NowCheerPointUseCount;
 		public ulong LastCheerPointUseDay;
 		public int Yp, Yc, Sp, Ep, MaxNumCard = 100, MaxNumPutCard = 100, TutorialCount = 10, FriendMax = 30;
@@ -31,9 +33,13 @@ namespace GameServer
 		public int PurchasedYc;
 		public ulong SecretaryDescriptionReadFlg;
 		public string AccountId = "", Password = "";
+		/// <summary>The push notification token of the player's device (push_notification_update_device_token).</summary>
+		public string DeviceToken = "";
 		/// <summary>1 once a mail address and password are registered (scm_change_account); a provisional account before.</summary>
 		public int Registered;
 		public int[] OrderUser = { 1, 2, 3 };
+		/// <summary>The Noah SDK's ID of the player's device (update_noah_id).</summary>
+		public string NoahId = "";
 		public int OrderId;
 	}
 
@@ -74,6 +80,9 @@ namespace GameServer
 			NowTeamCost, PennantLeagueLevel = 1, TeamPower, RecvRaidCount, OwnerClass = 1, RecvAbilityExplosion, AbExpCount;
 		public string OwnerName = "", TeamName = "", Comment = "";
 		public ulong LeaderCardId, RegisterDate, LastLoginDate, LastRaidAttackTime;
+		/// <summary>What the player's own page shows: its team cost limit, friend limit, album rate (%), pennant wins and its friends' ids.</summary>
+		public int MaxTeamCost = 100, FriendMax = 30, AlbumRate, PennantWins;
+		public List<int> FriendIds = new List<int>();
 	}
 
 	public sealed class Present
@@ -86,7 +95,8 @@ namespace GameServer
 
 	public sealed class BoardMessage
 	{
-		public int BoardPlayerId, SendPlayerId, Index;
+		/// <summary>MessageType: 0 a fixed phrase, 1 a free text (Dialog_SendMsg_Input's message_type).</summary>
+		public int BoardPlayerId, SendPlayerId, Index, MessageType = 1;
 		public string SendPlayerName = "", Message = "";
 		public ulong RegisterDate, LeaderCardId;
 	}
@@ -95,6 +105,9 @@ namespace GameServer
 	{
 		public int Id, Priority, Category, ActionId, GachaDestinationId;
 		public string Url = "", BannerUrl = "", Ticker = "";
+		/// <summary>1 for a banner taken down; its showing time (0: no limit).</summary>
+		public int IsImpossible;
+		public ulong StartTime, EndTime;
 	}
 
 	public sealed class LoginBonus
@@ -107,11 +120,17 @@ namespace GameServer
 		/// <summary>Per step: [itemId, count].</summary>
 		public List<int[]> Items = new List<int[]>();
 		public string Title = "", Text = "", NewsUrl = "", NewsText = "";
+		/// <summary>The secretary's line on the day's bonus ({0}: the day of the bonus).</summary>
+		public string SecretaryText = "";
+		/// <summary>The event login bonus (Tm_new_login_bonus_control): the steps drawn and when the last one started.</summary>
+		public int EventStep;
+		public ulong EventStepStart;
 	}
 
 	public sealed class Quest
 	{
-		public int Id, Step, ConditionCount, Received;
+		/// <summary>ConditionId: the play the quest counts (Api.QuestCondition*), as the server's quest table holds it.</summary>
+		public int Id, Step, ConditionCount, Received, ConditionId;
 	}
 
 	public sealed class MissionProgress
@@ -127,11 +146,16 @@ namespace GameServer
 		/// <summary>Attacks made on the raid rival; relief requests sent for it (one allowed).</summary>
 		public int RaidBattles, RaidReliefCount;
 		public int OvWin, OvLose, OvDraw, OvRanking = 1, OvPoint;
+		/// <summary>The raid's and owner versus' points of the day PointDay (JST yyyyMMdd).</summary>
+		public int PointDay, RaidPointToday, OvPointToday;
 		public List<int> QuizAnswered = new List<int>();
 		public Dictionary<string, int> GachaDraws = new Dictionary<string, int>();
-		public int StepUpStep = 1, BoxVersion = 1, BoxReplenish;
+		public int BoxReplenish;
+		/// <summary>Step-up gachas: each one's step, and the cards of a retry step drawn and not kept yet: [index, state, card id].</summary>
+		public Dictionary<int, int> StepUpSteps = new Dictionary<int, int>();
+		public Dictionary<int, List<ulong[]>> StepUpRedraws = new Dictionary<int, List<ulong[]>>();
 		public Dictionary<string, int> BoxDrawn = new Dictionary<string, int>();
-		public int HometownCount = 1, InviteId = 100001;
+		public int HometownCount = 1;
 		public List<int> Album = new List<int>();
 		public int AbExpRanking, AbExpArousal, AbExpChallenges, Trainings, LastOvRival;
 		public List<int> PickupCards = new List<int>(), LastOvGame = new List<int>();
@@ -139,12 +163,32 @@ namespace GameServer
 		public Dictionary<int, int> TrainingStages = new Dictionary<int, int>(), TrainingCards = new Dictionary<int, int>();
 		/// <summary>Burst history: [result, time, execType, cardId].</summary>
 		public List<int[]> AbExpHistory = new List<int[]>();
-		/// <summary>Hometown rewards waiting: [itemIndex, areaId, rank].</summary>
+		/// <summary>Hometown rewards waiting: [itemIndex, areaId, rank]; the last index given.</summary>
 		public List<int[]> Guerdons = new List<int[]>();
+		public int GuerdonIndex;
+		/// <summary>The hometown: when it began (unix time), its six areas [exp at the start, exp a day] and the rank each area
+		/// (and the total, 6) last raised a reward for.</summary>
+		public ulong HometownStart;
+		public List<int[]> HometownAreas = new List<int[]>();
+		public List<int> HometownRanks = new List<int>();
 		public List<PennantGame> PennantGames = new List<PennantGame>();
 		/// <summary>The games of a pennant season, and the last season event the player has looked at (8 = the season's closing).</summary>
 		public int PennantSeasonGames = 144, PennantEventChecked;
+		/// <summary>The last pennant game that my page has told of (get_player_async's IsPennantNocheck).</summary>
+		public int PennantGamesTold;
+		/// <summary>The season's clock: a day's games every PennantGameInterval seconds from PennantSeasonStart (the seed gives how long
+		/// before the server's start the season began, PennantStartedAgo).</summary>
+		public int PennantGameInterval = 300, PennantStartedAgo;
+		public ulong PennantSeasonStart;
+		/// <summary>The season's awards given: event number * 100 + award type.</summary>
+		public List<int> PennantAwardsPaid = new List<int>();
 		public List<int> Invitees = new List<int>(), SnsPrize = new List<int>();
+		/// <summary>The day (its start) of the last post per SNS (1 Twitter, 2 Facebook).</summary>
+		public Dictionary<int, ulong> SnsPosts = new Dictionary<int, ulong>();
+		/// <summary>The boards whose cheer point the player has had, and the day (its start) it had it.</summary>
+		public Dictionary<int, ulong> CheerDays = new Dictionary<int, ulong>();
+		/// <summary>The player's cards that won a pennant award: [league, award, title (-1 none), season, cardId, Value00..04].</summary>
+		public List<int[]> AwardPlayers = new List<int[]>();
 		public int InvitedBy;
 		/// <summary>Finished pennant seasons: [season, class, leagueRank, interLeagueRank, ctRank, csRank, leagueLevel].</summary>
 		public List<int[]> Seasons = new List<int[]>();
@@ -194,6 +238,10 @@ namespace GameServer
 		/// <summary>The words the input check masks (data/ng_words.txt, one a line).</summary>
 		[System.Text.Json.Serialization.JsonIgnore] public List<string> NgWords = new List<string>();
 		[System.Text.Json.Serialization.JsonIgnore] public int SessionId = 1;
+		/// <summary>Each card's condition as the client last got the card list (get_player_async's IsConditionChange).</summary>
+		[System.Text.Json.Serialization.JsonIgnore] public Dictionary<int, int> ConditionsSent = new Dictionary<int, int>();
+		/// <summary>The friend list as the client last got it (get_player_async's IsUpdateFriend).</summary>
+		[System.Text.Json.Serialization.JsonIgnore] public string FriendsSent;
 		[System.Text.Json.Serialization.JsonIgnore] public Random Rand = new Random(1);
 
 		public static ulong Now => (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
@@ -207,9 +255,11 @@ namespace GameServer
 			string ng = Path.Combine(seedDir, "ng_words.txt");
 			if (File.Exists(ng)) w.NgWords = File.ReadAllLines(ng).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")).ToList();
 			ulong now = Now;
+			if (w.Events.PennantSeasonStart == 0) w.Events.PennantSeasonStart = now - (ulong)w.Events.PennantStartedAgo;
 			if (w.LoginBonus.TakenToday != 0) w.LoginBonus.LastGainDay = now;
 			foreach (var c in w.Cards) if (c.Created == 0) c.Created = now - 86400;
 			foreach (var i in w.Items) i.Count1Day = w.Count1Day(i.Id);
+			if (w.Events.HometownStart == 0) w.Events.HometownStart = now - 7 * 86400;
 			foreach (var p in w.Presents) { if (p.RegisterDate == 0) p.RegisterDate = now - 3600; if (p.DeleteDate == 0) p.DeleteDate = now + 30 * 86400; }
 			foreach (var m in w.Messages) if (m.RegisterDate == 0) m.RegisterDate = now - 7200;
 			foreach (var f in w.Friends.Concat(w.Others)) { if (f.RegisterDate == 0) f.RegisterDate = now - 86400; if (f.LastLoginDate == 0) f.LastLoginDate = now - 600; }

@@ -213,9 +213,10 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => UserInput.Find("ListItem_MypageIcon_Mission(Clone)") != null), game.Screen);
 				game.Tap("ListItem_MypageIcon_Mission(Clone)", "DidTap");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Start")), game.Screen);
-				game.Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 1")), game.Screen);
-				game.Tap("BottomButtons", "DidTapBottomButton0");
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// the game of the stage
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: ")), game.Screen);
+				game.RunUntil(() => false, 30);
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// an inning
 				Assert.True(game.RunUntil(() => game.Server.World.Player.ActionPoint == 5 && game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
 
 				TapDock(game, "DidTapEtc", "アイテム");
@@ -309,7 +310,7 @@ namespace Game.Tests
 				Assert.Contains(YTSApp.SharedInstance.MyUser.CardList.List, c => c.Index == added && c.ID == 10010005);
 
 				TapTab(game, "DidTapScout", PresentBoxData.Mode.SecretScout);
-				Assert.Equal("スカウト招待", Titles());
+				Assert.Equal("シークレットスカウト", Titles());
 
 				TapTab(game, "DidTapItem", PresentBoxData.Mode.Item);
 				Assert.Equal("お詫び,イベント報酬", Titles());

@@ -1,6 +1,8 @@
 // J29-J36: the event modes (raid, owner versus, workout, super burst, burst challenge, ranking rewards, quiz, hometown).
 // Each mode is entered as its my-page icon / dock menu item does (the navigator's GoToScene*), then driven by its own handlers.
+extern alias GS;
 using System;
+using System.Linq;
 using PELDETRO;
 using UnityEngine;
 using Xunit;
@@ -15,6 +17,17 @@ namespace Game.Tests
 		{
 			Assert.True(game.RunUntil(() => Find<T>() != null), typeof(T).Name);
 			Find<T>().SendMessage(handler);
+		}
+
+		/// <summary>Waits until what the screen shows can be tapped, and taps it.</summary>
+		static void TapWhen(GameHost game, string spec, string method) =>
+			Assert.True(game.RunUntil(() => UserInput.Tap(spec, method)), "tap " + spec + " " + method);
+
+		/// <summary>Taps a result screen until it goes (it takes the tap once its effect has played).</summary>
+		static void TapAway(GameHost game, string spec)
+		{
+			Assert.True(game.RunUntil(() => UserInput.Find(spec) != null), spec);
+			Assert.True(game.RunUntil(() => { UserInput.Tap(spec, "DidTap"); return UserInput.Find(spec) == null; }), spec + " closed");
 		}
 
 		static void Enter(GameHost game, Action<YTSScreenNavigator> goTo, YTSScene scene)
@@ -71,12 +84,12 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				game.Server.World.Events.RaidHp = 40;
-				int sp = game.Server.World.Player.Sp;
+				int ep = game.Server.World.Player.Ep;		// the seed's raid is in its event period (Tm_raid_control): EP
 				AttackTheRaidRival(game);
 				Tap<View_ScoreBoard_ResultHUD>(game, "DidTapReceipt");
 				Assert.True(game.RunUntil(() => Find<Screen_RaidResult>() != null && game.Screen.Contains("PGM_RestPoint: 0")), "the result");
 				Assert.True(game.RunUntil(() => game.Server.World.Events.RaidResultGained == 1), "the reward taken");
-				Assert.True(game.Server.World.Player.Sp > sp);
+				Assert.True(game.Server.World.Player.Ep > ep);
 			}
 		}
 		#endregion
@@ -112,99 +125,253 @@ namespace Game.Tests
 				Tap<Screen_RaidRanking>(game, "DidTapBonus");
 				Assert.True(game.RunUntil(() => Find<Screen_MyRank>() != null), "my rank");
 				var screen = game.Screen;
-				Assert.Contains("PGM_Data1: 5", screen);			// the next ranker: 5th, 50 points, 51 to pass
-				Assert.Contains("PGM_Data3: 51", screen);
+				Assert.Contains("PGM_Data1: 5", screen);			// the event's EP ranking: the next ranker 5th, 5 EP, 6 to pass
+				Assert.Contains("PGM_Data3: 6EP", screen);
 				Assert.Contains("PGM_Data: 試合ドリンク", screen);	// the rewards of ranks 4 and below
+			}
+		}
+		[Fact]
+		public void TheBurstRankingsBonusShowsMyRankAndItsBonusListWhoseTiersSayTheirRanks()
+		{
+			using (var game = new GameHost())
+			{
+				EnterBurstHub(game);
+				game.Tap("View_BurstMain_Menu", "DidTapRanking");
+				TapWhen(game, "Screen_BurstMainRanking", "DidTapBonus");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Data1: 1位")), "my rank");
+				game.Tap("ListItem_InfoButton_Bonus", "DidTapBonusList");
+				Assert.True(game.RunUntil(() => Find<Screen_BonusList>() != null && game.Screen.Contains("PGM_Data: 1位～3位")), "the tiers");
+				Assert.Contains("PGM_Data: 4位～99999位", game.Screen);
+				Assert.Contains("PGM_Data: 試合ドリンク x 3", game.Screen);	// the first tier's reward
+			}
+		}
+
+		[Fact]
+		public void TheRaidRankingAnswersItsTypeAndDayAndTodayCountsOnlyTodaysPoints()
+		{
+			using (var game = new GameHost())
+			{
+				var e = game.Server.World.Events;
+				e.RaidPoint = 500;	// points of the raid's earlier days
+				AttackTheRaidRival(game);
+				int today = e.RaidPoint - 500;
+				Tap<View_ScoreBoard_HUD>(game, "DidTapClose");
+				Tap<Screen_RaidTop>(game, "DidTapRanking");
+				// the event's EP of today: a tenth of today's points; the others gained nothing today
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: " + today / 10)), "today's EP");
+				Assert.DoesNotContain("PGM_Point: " + (500 + today) / 10 + "\n", game.Screen);	// not the whole raid's
+				TapWhen(game, "Screen_RaidRanking", "DidTapFilter");
+				TapWhen(game, "Dialog_StringSelector(Clone)/List/ListItemPrefab#1", "DidTap");	// the contribution
+				EngineLoop.RunFrames(5);	// the list centres it
+				TapWhen(game, "Dialog_StringSelector(Clone)", "DidTapOk");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: " + today + "\n")), "today's points");
+				TapWhen(game, "DaySwitch", "OnClick");	// the whole raid
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: " + (500 + today))), "the raid's points");
+				Assert.Contains("PGM_Point: 150", game.Screen);	// ライバルE: a tenth of the team's power
+			}
+		}
+
+		[Fact]
+		public void ARankingAnswersTenAPageAndMyRankingTurnsToThePageThatHoldsMe()
+		{
+			using (var game = new GameHost())
+			{
+				var w = game.Server.World;
+				for (int i = 1; i <= 12; i++)
+					w.Others.Add(new GS::GameServer.Friend { PlayerId = 200000 + i, OwnerName = "相手" + i, TeamName = "チーム" + i, AbExpCount = i, LeaderCardId = 10010001 });
+				EnterBurstHub(game);
+				game.Tap("View_BurstMain_Menu", "DidTapRanking");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_OwnerName: 相手12")), "the first page");
+				Assert.Contains("PGM_Ranking: 10", game.Screen);
+				Assert.DoesNotContain("PGM_Ranking: 11", game.Screen);
+				game.Tap("Screen_BurstMainRanking", "DidTapMyRanking");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Ranking: 13") && !game.Screen.Contains("相手12")), "my page: 11th to 14th");
 			}
 		}
 		#endregion
 
 		#region J35 quiz
+		/// <summary>Taps the answer button that shows the text given.</summary>
+		static void Answer(GameHost game, string text) =>
+			TapWhen(game, game.Screen.Contains("PGM_Label_Answer1: " + text) ? "AnswerButton1" : "AnswerButton2", "OnClick");
+
 		[Fact]
-		public void TheQuizListsItsCategoriesAndARightAnswerIsRewardedOnce()
+		public void AQuizQuestionIsReadAnsweredWrongThenRightAndTheCategorysLastAnswerSendsItsAllClearPrize()
 		{
 			using (var game = new GameHost())
 			{
 				Enter(game, n => n.GoToSceneQuiz(b => { }), YTSScene.Quiz);
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_QuizTitle: ルール") && game.Screen.Contains("PGM_QuizTitle: 歴史")), "the categories");
-				int presents = game.Server.World.Presents.Count;
-				GameObject.Find("ListItem_QuizTitle").SendMessage("DidTapItem");
-				Assert.True(game.RunUntil(() => Find<View_QuizMain>() != null && game.Screen.Contains("PGM_Label_Answer1: ")), "the question");
-				// the right answer's side is drawn at random: tap that side
-				Find<View_QuizMain>().SendMessage(Find<View_QuizMain>().m_answerFlag ? "DidTapLeft" : "DidTapRight");
-				Assert.True(game.RunUntil(() => game.Server.World.Events.QuizAnswered.Contains(11) && game.Server.World.Presents.Count > presents), "the answer sent");
+				var w = game.Server.World;
+				int presents = w.Presents.Count;
+				TapWhen(game, "ListItem_QuizTitle[ルール]", "DidTapItem");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Question: 問題1-1")), "the question, as the secretary says it");
+				Answer(game, "×");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Label_Next: " + Localization.instance["QUIZ_BUTTON_RECHALLENGE"])), "wrong: try again");
+				Assert.Equal(presents, w.Presents.Count);
+				TapWhen(game, "View_QuizQuestion/NextButton", "OnClick");
+				Answer(game, "○");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Label_Next: " + Localization.instance["QUIZ_BUTTON_NEXT"])), "right: the next question");
+				Assert.Equal(presents + 1, w.Presents.Count);	// the question's clear item
+				TapWhen(game, "View_QuizQuestion/NextButton", "OnClick");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Question: 問題1-2")), "the next question");
+				Answer(game, "○");
+				Assert.True(game.RunUntil(() => w.Presents.Count == presents + 3), "its clear item and the category's all-clear prize");
+				Assert.Contains(w.Presents, p => p.TemplateId == 100 && p.Count == 1);	// プラチナチケット
 				EngineLoop.RunFrames(30);
-				Assert.Equal(presents + 1, game.Server.World.Presents.Count);
+				Assert.Equal(presents + 3, w.Presents.Count);
 			}
 		}
 		#endregion
 
 		#region J36 hometown
+		/// <summary>Taps a cut-in's dialog until it goes (it takes the tap once its secretary has said all).</summary>
+		static void TapThrough(GameHost game, string spec)
+		{
+			Assert.True(game.RunUntil(() => UserInput.Find(spec) != null), spec);
+			Assert.True(game.RunUntil(() => { UserInput.Tap(spec, "DidTapBack"); return UserInput.Find(spec) == null; }), spec + " closed");
+		}
+
 		[Fact]
-		public void TheHometownShowsItsAreasWithTheHomeAreaRankedUp()
+		public void TheHometownShowsItsSixAreasFromTheWorldAndTheRankReachedBringsItsRewardOnMyPage()
 		{
 			using (var game = new GameHost())
 			{
-				Enter(game, n => n.GoToSceneHometown(b => { }), YTSScene.Hometown);
+				game.LoginToMyPage();
+				TapWhen(game, "Screen_MypageMain(Clone)", "DidTapHometown");
 				Assert.True(game.RunUntil(() => Find<Screen_HomeTown>() != null && game.Screen.Contains("View_HomeTown_Item")), "the areas");
 				var screen = game.Screen;
-				Assert.Contains("PGM_Progress: 0.0%", screen);
-				Assert.Contains("RankIcon: cmn_RankIcon_G", screen);	// the home area (rank 2)
-				Assert.Contains("RankIcon: cmn_RankIcon_H", screen);
+				Assert.Contains("PGM_Progress: 26.3%", screen);	// 790 of the six areas' 3000 exp, a week after the town began
+				Assert.Contains("PGM_Date: 8日目", screen);
+				Assert.Equal(6, System.Text.RegularExpressions.Regex.Matches(screen, "View_HomeTown_Item").Count);
+				Assert.Contains("PGM_Name: 商業施設", screen);
+				game.Tap("Screen_HomeTown", "DidTapBusiness");	// 商業施設: 200 exp, rank 2 (G); next 300 for 1500 YP
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Label_HomeTown: 商業施設") && game.Screen.Contains("PGM_ItemName: 1500YP")), "the area's ranks");
+				game.Tap("Screen_HomeTown", "DidTapBack");
+				TapWhen(game, "Screen_HomeTown", "DidTapBack");
+				// back on my page: 商業施設 reached rank 2, whose reward my page's cut-in gives
+				var w = game.Server.World;
+				int presents = w.Presents.Count;
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TownName: 商業施設")), "the cut-in");
+				TapThrough(game, "Dialog_MypageCutIn_HomeTown2");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_GetItem: 1000YP")), "the reward");
+				TapThrough(game, "Dialog_MypageCutIn_HomeTown3");
+				Assert.True(game.RunUntil(() => w.Events.Guerdons.Count == 0), "taken");
+				Assert.Equal(presents + 1, w.Presents.Count);
+				Assert.Contains(w.Presents, p => p.TemplateId == 2 && p.Count == 1000);
+			}
+		}
+		[Fact]
+		public void TheTotalsRankReachedBringsItsOwnRewardWithTheSecretarysWord()
+		{
+			using (var game = new GameHost())
+			{
+				var e = game.Server.World.Events;
+				// the areas at 500, 300, 200, 100, 100 and 0 exp (their ranks' rewards taken): the total's 1200 reaches its rank 2
+				e.HometownAreas = new System.Collections.Generic.List<int[]> { new[] { 500, 0 }, new[] { 300, 0 }, new[] { 200, 0 }, new[] { 100, 0 }, new[] { 100, 0 }, new[] { 0, 0 } };
+				e.HometownRanks = new System.Collections.Generic.List<int> { 5, 3, 2, 1, 1, 0, 1 };
+				game.LoginToMyPage();
+				TapWhen(game, "Screen_MypageMain(Clone)", "DidTapHometown");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Progress: 40.0%")), "the town");
+				Assert.Equal(new[] { 6, 2 }, e.Guerdons.Single().Skip(1));	// only the total's rank 2
+				TapWhen(game, "Screen_HomeTown", "DidTapBack");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Message: " + Localization.instance["HOME_TOWN_RANK_UP_SECRETARY_6"])), "the secretary's word");
+				TapThrough(game, "Dialog_MypageCutIn_HomeTown1");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_GetItem: プラチナチケット")), "the total's reward");
+				TapThrough(game, "Dialog_MypageCutIn_HomeTown3");
+				Assert.True(game.RunUntil(() => e.Guerdons.Count == 0), "taken");
+				Assert.Contains(game.Server.World.Presents, p => p.TemplateId == 100 && p.Count == 1);
 			}
 		}
 		#endregion
 
 		#region J31 owner training (workout)
+		/// <summary>One training from the workout screen: the row's card, its check dialog, the result's effect, and the count left.</summary>
+		static void Train(GameHost game, int row, string effect, int rest)
+		{
+			TapWhen(game, "View_WorkoutPlayer#" + row, "DidTapWorkout");
+			TapWhen(game, "Dialog_Workout_Check(Clone)", "DidTapOk");
+			TapAway(game, effect);
+			Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TryNum: " + rest)), "the count left");
+		}
+
 		[Fact]
-		public void TheWorkoutShowsOneCardPerTrainingRowAndATrainingEvolvesItsCard()
+		public void TheOwnerVersusTopLeadsToTheFansThreeTrainingsWhichEvolveTheirCardsAndAFourthIsRefused()
 		{
 			using (var game = new GameHost())
 			{
-				Enter(game, n => n.GoToSceneOwnerVersus(b => { }, PELDETRO.OwnerVersus.OwnerVersusScreen.Mode.Workout), YTSScene.OwnerVersus);
-				Assert.True(game.RunUntil(() => Find<PELDETRO.OwnerVersus.Workout.View_WorkoutPlayer>() != null), "the training cards");
-				Assert.Contains("PGM_Name: 山田　太郎", game.Screen);	// the three rows' cards
-				Assert.Contains("PGM_Name: 佐藤　次郎", game.Screen);
-				Assert.Contains("PGM_Name: 鈴木　三郎", game.Screen);
-				GameObject.Find("View_WorkoutPlayer").SendMessage("DidTapWorkout");
-				Tap<Dialog_Workout_Check>(game, "DidTapOk");
+				game.LoginToMyPage();
+				TapWhen(game, "ListItem_MypageIcon_OwnerVersus(Clone)", "DidTap");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_WorkoutNum: 3")), "the top's count: 900 fans earn three");
+				game.Tap("OwnerVersusTop", "DidTapWorkout");
+				TapWhen(game, "View_WorkoutPlayer#1", "DidTapWorkout");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_PowAfter: 301")), "the power the card will have");
+				game.Tap("Dialog_Workout_Check(Clone)", "DidTapOk");
+				TapAway(game, "Screen_WorkoutResultLimitUp");
 				var w = game.Server.World;
-				Assert.True(game.RunUntil(() => w.Events.Trainings == 1), "trained");
 				Assert.Equal(10010006UL, w.Card(1).Id);	// the star evolved into the row's ultra star
-				Assert.True(game.RunUntil(() => game.Screen.Contains("Name_jp: 伊藤　六郎")), "the result shows the ultra star");
-				Tap<Screen_WorkoutLimitUpEffect>(game, "DidTap");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TryNum: 2") && game.Screen.Contains("RarityIcon: icon_us2")), "the card and the count updated");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TryNum: 2") && game.Screen.Contains("PGM_CardPow: 301")), "the card and the count updated");
+				int presents = w.Presents.Count;
+				Train(game, 2, "Screen_MixEffectResultCardMixSpecial", 1);
+				Train(game, 3, "Screen_MixEffectResultCardMixSpecial", 0);
+				// the stages' total reached 10: the personal achievement's reward
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TryNum: 0") && UserInput.Find("Dialog_OwnerVsWorkout_Achievement(Clone)") != null), "the achievement");
+				Assert.Equal(presents + 1, w.Presents.Count);
+				Assert.All(new[] { 2, 3 }, i => Assert.Equal(10010006UL, w.Card(i).Id));	// each row's card trained once
+				TapWhen(game, "View_WorkoutPlayer#1", "DidTapWorkout");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Message: " + Localization.instance["OWNERVS_WORKOUT_CHECK_DISABLE"].Split('\n')[0])), "no training left");
+				Assert.False(UserInput.Tap("Dialog_Workout_Check(Clone)/OkButton", "OnClick"), "its OK button is off");
+				game.Tap("Dialog_Workout_Check(Clone)", "DidTapCancel");
+				Assert.Equal(3, w.Events.Trainings);
+				// back on the top: no count while none remain
+				game.Tap("View_OwnerVersusWorkout_HUD", "DidTapReturnTop");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("View_OwnerVersusTop_HUD") && game.Screen.Contains("PGM_TeamName: スラッガーズ")), "the top");
+				Assert.DoesNotContain("GoReminingWorkoutCount", game.Screen);
 			}
 		}
 		#endregion
 
 		#region J32-J33 super burst
+		/// <summary>My page, the dock's player menu and its 能力爆発 (ability explosion) entry: the super-burst hub.</summary>
+		static void EnterBurstHub(GameHost game)
+		{
+			game.LoginToMyPage();
+			TapWhen(game, "Dock(Clone)", "DidTapPlayer");
+			TapWhen(game, "ListItemPrefab[能力爆発]", "DidTap");
+			Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstMain && Find<View_ListItem_Player>() != null), "the hub");
+		}
+
 		[Fact]
-		public void TheSuperBurstTopListsThePickedUpCards()
+		public void TheSuperBurstHubListsThePickedUpCardsAndMyPlaceInTheBurstRanking()
 		{
 			using (var game = new GameHost())
 			{
-				Enter(game, n => n.GoToSceneBurstMain(b => { }), YTSScene.BurstMain);
-				Assert.True(game.RunUntil(() => Find<View_ListItem_Player>() != null), "the pickup cards");
-				Assert.Contains("PGM_Name: 佐藤　次郎", game.Screen);	// the seed's pickup cards 2, 3 and 4
-				Assert.Contains("PGM_Name: 鈴木　三郎", game.Screen);
-				Assert.Contains("PGM_Name: 高橋　四郎", game.Screen);
+				var w = game.Server.World;
+				w.Others[1].AbExpCount = 3;	// one rival has burst: I am second
+				EnterBurstHub(game);
+				var screen = game.Screen;
+				Assert.Contains("PGM_Name: 佐藤　次郎", screen);	// the seed's pickup cards 2, 3 and 4
+				Assert.Contains("PGM_Name: 鈴木　三郎", screen);
+				Assert.Contains("PGM_Name: 高橋　四郎", screen);
+				Assert.Contains("PGM_PlayerRank: 2", screen);
 			}
 		}
 
 		[Fact]
-		public void WithNothingPickedUpTheTopOffersAPickupThatChoosesThreeCardsForItsPrice()
+		public void WithNothingPickedUpTheHubOffersAPickupThatChoosesThreeCardsForItsPrice()
 		{
 			using (var game = new GameHost())
 			{
 				var w = game.Server.World;
 				w.Events.PickupCards.Clear();
 				w.Player.Yp = 12000;
-				Enter(game, n => n.GoToSceneBurstMain(b => { }), YTSScene.BurstMain);
+				game.LoginToMyPage();
+				TapWhen(game, "Dock(Clone)", "DidTapPlayer");
+				TapWhen(game, "ListItemPrefab[能力爆発]", "DidTap");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PickupButton")), "the not-picked-up view");
 				Assert.Null(Find<View_ListItem_Player>());
-				Tap<Screen_BurstMainTop>(game, "DidTapPickup");
-				Tap<Dialog_BurstMainPickup>(game, "DidTapYes");
+				game.Tap("Screen_BurstMainTop", "DidTapPickup");
+				TapWhen(game, "Dialog_BurstMainPickup", "DidTapYes");
 				Assert.True(game.RunUntil(() => Find<View_ListItem_Player>() != null), "the picked cards");
 				Assert.Equal(3, w.Events.PickupCards.Count);
 				Assert.Equal(2000, w.Player.Yp);	// 10000 YP and a ticket
@@ -213,28 +380,52 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ABurstChallengeOfTheFirstPickupCardIsPaidAndShowsItsResult()
+		public void AHubChallengeIsPaidAsItsDialogSaysShowsItsResultAndIsRecordedAsTheHubs()
 		{
 			using (var game = new GameHost())
 			{
-				Enter(game, n => n.GoToSceneBurstMain(b => { }), YTSScene.BurstMain);
-				Tap<Screen_BurstMainTop>(game, "DidTapChallenge");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NeedYP")), "the challenge's cost");
-				Tap<Dialog_BurstMainChallenge>(game, "DidTapYes");
+				EnterBurstHub(game);
+				game.Tap("Screen_BurstMainTop", "DidTapChallenge");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NeedYP: 1,000") && game.Screen.Contains("PGM_NeedTicketNum: 1")), "the first challenge's cost");
+				game.Tap("Dialog_BurstMainChallenge", "DidTapYes");
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstChallenge), "the challenge");
 				var w = game.Server.World;
 				w.Rand = new System.Random(0);	// the server's draw: a success
-				Tap<Screen_BurstChallenge_Top>(game, "DidTapPaid");
-				Tap<View_Dialog_BurstChallenge_LegendaryCoachPractice>(game, "DidTapYes");
-				Tap<View_BurstChallenge_Drama>(game, "DidTapNext");	// the training
-				EngineLoop.Step();
-				Tap<View_BurstChallenge_Drama>(game, "DidTapNext");	// the success
+				TapWhen(game, "Screen_BurstChallenge_Top", "DidTapPaidOrUsedTicket");	// the training, by YC or tickets
+				TapWhen(game, "Dialog_BurstChallengeWaySelect(Clone)", "DidTapYC");	// the one ticket goes to the participation
+				TapWhen(game, "Dialog_BurstChallenge_LegendaryCoachPractice(Clone)", "DidTapYes");
+				TapWhen(game, "View_BurstChallenge_Drama_Traning", "DidTapNext");
+				TapWhen(game, "View_BurstChallenge_Drama_Success", "DidTapNext");
 				Tap<View_BurstChallenge_Awakening>(game, "DidTapNext");
 				Assert.True(game.RunUntil(() => Find<Screen_BurstChallenge_Result>() != null), "the result");
 				Assert.Contains("PGM_AbilityNum0: 43 (+2)", game.Screen);	// 佐藤, the first pickup card: every ability +2
 				Assert.Equal(1, w.Card(2).AbExpCount);
-				Assert.Equal(4000, w.Player.Yp);	// the first challenge's 1000 YP and 50 YC
+				Assert.Equal(4000, w.Player.Yp);	// the hub's 1000 YP and participation ticket, the training's 50 YC
+				Assert.Equal(0, w.Player.SpecialCoachingTicketCount);
 				Assert.Equal(2950, w.Player.Yc);
+				// on to the share list: the friends only, not the applicant
+				Tap<Screen_BurstChallenge_Result>(game, "DidTapNext");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("友達A") && game.Screen.Contains("友達B")), "the friends");
+				Assert.DoesNotContain("申請者C", game.Screen);
+				TapWhen(game, "Screen_BurstChallenge_Friend", "DidTapShareTicket");
+				TapWhen(game, "Dialog_BurstChallenge_SharedTicket", "DidTap");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstMain && UserInput.Find("View_BurstMain_Menu") != null), "back at the hub");
+				game.Tap("View_BurstMain_Menu", "DidTapRecord");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Stage: " + Localization.instance["BURST_MAIN_RECORD_FROM_SCENE"])), "the history");
+			}
+		}
+		[Fact]
+		public void WithoutItsParticipationTicketsTheHubsChallengeCannotBeTaken()
+		{
+			using (var game = new GameHost())
+			{
+				game.Server.World.Player.SpecialCoachingTicketCount = 0;
+				EnterBurstHub(game);
+				game.Tap("Screen_BurstMainTop", "DidTapChallenge");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NeedTicketNum: 1")), "the challenge's cost");
+				Assert.False(UserInput.Tap("Dialog_BurstMainChallenge/ButtonYes", "OnClick"), "its Yes is off");
+				Assert.Equal(YTSScene.BurstMain, YTSScreenNavigator.SharedInstance.NowScene);
+				Assert.Equal(5000, game.Server.World.Player.Yp);
 			}
 		}
 		#endregion

@@ -17,19 +17,12 @@ namespace Game.Tests
 			return game;
 		}
 
-		static void Tap(string name, string handler)
-		{
-			var go = GameObject.Find(name);
-			Assert.True(go != null, name);
-			go.SendMessage(handler);
-		}
-
 		/// <summary>My page → the mission icon → the stage select of the stage being played.</summary>
 		static void OpenMission(GameHost game)
 		{
 			game.LoginToMyPage();
 			Assert.True(game.RunUntil(() => GameObject.Find("ListItem_MypageIcon_Mission(Clone)") != null), game.Screen);
-			Tap("ListItem_MypageIcon_Mission(Clone)", "DidTap");
+			game.Tap("ListItem_MypageIcon_Mission(Clone)", "DidTap");
 			Assert.True(game.RunUntil(() => GameObject.Find("ViewMissionSelectPrefab") != null && game.Screen.Contains("TextTexture: Btn_Start")), game.Screen);
 		}
 
@@ -42,15 +35,15 @@ namespace Game.Tests
 			using (var game = NewGame())
 			{
 				OpenMission(game);
-				Tap("BottomButtons", "DidTapBottomButton0");		// start the selected game
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 1")), game.Screen);
-				Tap("BottomButtons", "DidTapBottomButton0");		// play the first inning
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// start the selected game
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// play the first inning
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
 
-				var m = game.Server.World.Missions.First(x => x.Id == 1);
-				Assert.Equal(1, m.Inning);
-				Assert.Equal(m.HPoints[0].ToString(), Label(game, "PGM_Home1"));
-				Assert.Equal(m.VPoints[0].ToString(), Label(game, "PGM_Visitor1"));
+				var m = game.Server.World.Missions.First(x => x.Id == 5);		// the seed's game under way, at its third inning
+				Assert.Equal(3, m.Inning);
+				Assert.Equal(m.HPoints[2].ToString(), Label(game, "PGM_Home3"));
+				Assert.Equal(m.VPoints[2].ToString(), Label(game, "PGM_Visitor3"));
 				Assert.Equal(5, game.Server.World.Player.ActionPoint);		// 10 less the level's 5
 				Assert.Equal("5 (-5)", Label(game, "PGM_NumAction"));
 			}
@@ -63,15 +56,15 @@ namespace Game.Tests
 			{
 				game.Server.World.Player.ActionPoint = 0;
 				OpenMission(game);
-				Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 1")), game.Screen);
-				Tap("BottomButtons", "DidTapBottomButton0");
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null), game.Screen);
-				Assert.Equal(0, game.Server.World.Missions.First(x => x.Id == 1).Inning);
+				Assert.Equal(2, game.Server.World.Missions.First(x => x.Id == 5).Inning);
 
-				Tap("Screen_MissionPowerEmpty(Clone)", "DidTapItem1");		// the stamina drink
+				game.Tap("Screen_MissionPowerEmpty(Clone)", "DidTapItem1");		// the stamina drink
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionItemUse(Clone)") != null), game.Screen);
-				Tap("Dialog_MissionItemUse(Clone)", "DidTapUse");
+				game.Tap("Dialog_MissionItemUse(Clone)", "DidTapUse");
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionItemUseResult(Clone)") != null), game.Screen);
 				Assert.Equal(10, game.Server.World.Player.ActionPoint);
 				Assert.Equal(2, game.Server.World.Items.First(i => i.Id == 10).Count);
@@ -86,41 +79,107 @@ namespace Game.Tests
 			{
 				var p = game.Server.World.Player;
 				p.ActionPoint = 0;
-				p.CheerPoint = 40;
 				p.CheerPointCount1day = 1;
 				OpenMission(game);
-				Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 1")), game.Screen);
-				Tap("BottomButtons", "DidTapBottomButton0");
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null), game.Screen);
-				Tap("Screen_MissionPowerEmpty(Clone)", "DidTapCheerPoint");
+				game.Tap("Screen_MissionPowerEmpty(Clone)", "DidTapCheerPoint");
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionPointUse(Clone)") != null), game.Screen);
-				Tap("Dialog_MissionPointUse(Clone)", "DidTapUse");
+				game.Tap("Dialog_MissionPointUse(Clone)", "DidTapUse");
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionPointUseResult(Clone)") != null), game.Screen);
 				Assert.Equal(10, p.ActionPoint);			// the stamina drink's 100 % for 30 cheer points
-				Assert.Equal(10, p.CheerPoint);
+				Assert.Equal(0, p.CheerPoint);					// the seed's 30
 				Assert.Equal("10", Label(game, "PGM_Ap"));
 				Assert.True(YTSApp.SharedInstance.MyUser.Info.Static.IsLimitUseCheerPoint);		// the day's one use is spent
 			}
 		}
 
 		[Fact]
-		public void AnInningThatReachesTheNextLevelShowsTheLevelUp()
+		public void TheSeedsGameLevelsUpAtItsFourthInningWhichFindsASecretScout()
 		{
 			using (var game = NewGame())
 			{
-				game.Server.World.Player.Exp = 1490;			// level 6 at 1500 (Tm_team), an inning gives 50
-				OpenMission(game);
-				Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 1")), game.Screen);
-				Tap("BottomButtons", "DidTapBottomButton0");
+				OpenMission(game);						// the seed's game at its third inning, 1400 exp: level 6 at 1500 (Tm_team), an inning gives 50
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
+				Assert.Equal(5, game.Server.World.Player.Level);
+				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionLevelUpEffect") != null), game.Screen);
-				Tap("Screen_MissionLevelUpEffect", "DidTap");
+				game.Tap("Screen_MissionLevelUpEffect", "DidTap");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionLevelUp") != null), game.Screen);
 				Assert.Equal(6, game.Server.World.Player.Level);
 				Assert.Equal("5", Label(game, "PGM_TeamLv_B"));
 				Assert.Equal("6", Label(game, "PGM_TeamLv_A"));
 				Assert.Equal("32", Label(game, "PGM_ActionMax_A"));		// Tm_team level 6
+				// the screen takes a tap after its effect (two seconds): the player taps until it closes; the fourth inning's event follows
+				Assert.True(game.RunUntil(() => (GameObject.Find("Screen_MissionLevelUp") != null && UserInput.Tap("Screen_MissionLevelUp", "DidTap") && false)
+					|| (YTSScreenNavigator.SharedInstance.NowScene == YTSScene.SecretScout && GameObject.Find("Screen_SecretScoutTop") != null)), game.Screen);
+			}
+		}
+
+		[Fact]
+		public void WithAutoSellOnTheCardAnInningWinsIsSoldForItsPrice()
+		{
+			using (var game = NewGame())
+			{
+				var w = game.Server.World;
+				OpenMission(game);
+				game.Tap("Screen_Mission", "DidTapAutoSell");
+				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_CardAutoSellConfirm") != null), game.Screen);
+				game.Tap("Dialog_CardAutoSellConfirm", "DidTapYes");
+				Assert.True(game.RunUntil(() => w.Player.AutoSell == 1 && game.Screen.Contains("AutoSellBtnSprite: Mission_AutoSell_BtnOn")), game.Screen);
+				int cards = w.Cards.Count, yp = w.Player.Yp;
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// the third inning: a card joins
+				Assert.True(game.RunUntil(() => !string.IsNullOrEmpty(Label(game, "PGM_CardSellYp"))), game.Screen);
+				Assert.Equal(cards, w.Cards.Count);
+				Assert.True(w.Player.Yp > yp);
+				Assert.Equal((w.Player.Yp - yp).ToString(), Label(game, "PGM_CardSellYp"));
+				Assert.True(game.RunUntil(() => Label(game, "PGM_YP") == w.Player.Yp.ToString("#,0")), game.Screen);		// the HUD counts the sale in
+			}
+		}
+
+		[Fact]
+		public void TheEighthInningMeetsABurstChallengeWhileTheBurstEventIsOn()
+		{
+			using (var game = NewGame())
+			{
+				var m = game.Server.World.Missions.First(x => x.Id == 5);
+				m.Inning = 7;											// the seed's game further on
+				m.HPoints = Enumerable.Repeat(0, 7).ToList();
+				m.VPoints = Enumerable.Repeat(0, 7).ToList();
+				OpenMission(game);
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstChallenge), game.Screen);
+				Assert.Equal(8, m.Inning);
+			}
+		}
+
+		[Fact]
+		public void SpentPointsRecoverByTheWorldsClockAsTheClientCountsThem()
+		{
+			using (var game = NewGame())
+			{
+				var p = game.Server.World.Player;
+				ulong now = GS::GameServer.World.Now;
+				p.ActionPoint = 0;
+				p.HealingActionTime = now - 180 * 4 - 60;			// four action points (one per 180 s) and a part of the fifth
+				p.GamePoint = 100;
+				p.HealingGameTime = now - 9 * 150;					// a game point and a half (a hundredth per 9 s)
+				OpenMission(game);
+				Assert.Equal(4, p.ActionPoint);
+				Assert.Equal(250, p.GamePoint);
+				Assert.InRange(p.HealingActionTime, now - 60, now - 50);		// the part of a point already waited is kept
+				var sync = YTSApp.SharedInstance.MyUser.Info.Static;
+				Assert.Equal(4, sync.ActionPointWithRecovery);
+				Assert.True(game.RunUntil(() => Label(game, "PGM_Points") == "2/3"), game.Screen);		// the mission's game points
 			}
 		}
 
@@ -133,9 +192,9 @@ namespace Game.Tests
 				w.Missions.Clear();
 				for (int i = 1; i <= 6; i++) w.Missions.Add(new GS::GameServer.MissionProgress { Id = i, Inning = 9, Cleared = 1 });
 				OpenMission(game);
-				Tap("BottomButtons", "DidTapBottomButton0");		// the open game is the one selected
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// the open game is the one selected
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_View")), game.Screen);
-				Tap("BottomButtons", "DidTapBottomButton0");
+				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Digest") != null), game.Screen);
 				Assert.Contains("PGM_Team_v: パワフルズ", game.Screen);
 				Assert.True(game.RunUntil(() => !string.IsNullOrEmpty(Label(game, "PGM_Bottom9"))), game.Screen);	// the innings shown one by one
@@ -147,38 +206,36 @@ namespace Game.Tests
 			}
 		}
 
-		[Fact]
-		public void PennantFromMyPageShowsTheLeagueOfSixTeamsReadBackFromTheSavedAnswers()
+		/// <summary>My page → the pennant view: the match list of the games the season has played by the clock and not yet looked at.</summary>
+		static void OpenPennant(GameHost game)
 		{
-			using (var game = NewGame())
-			{
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
-				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
-				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Pennant && game.Screen.Contains("rankingContents")), game.Screen);
-				string screen = game.Screen;
-				var teams = screen.Substring(screen.IndexOf("Screen_Pennant_ScheduleResult")).Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("PGM_TeamName: ")).Take(6).ToList();
-				Assert.Equal(new[] { "パワフルズ", "レッドスターズ", "ブルーウェーブ", "グリーンフォレスト", "イエローサンズ", "ホワイトベアーズ" },
-					teams.Select(t => t.Substring("PGM_TeamName: ".Length)));
-			}
+			game.LoginToMyPage();
+			Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
+			game.Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
+			Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && (game.Screen.Contains("PGM_NumberOfGames") || game.Screen.Contains("Button_ConfirmEvent"))), game.Screen);
 		}
 
+		/// <summary>The game the match list has shown (the latest of those looked at).</summary>
+		static GS::GameServer.PennantGame Shown(GameHost game) => game.Server.World.Events.PennantGames.Last(g => g.Mine && g.Checked == 1);
+
 		[Fact]
-		public void PennantGamesNotYetSeenAreListedInTheMatchListAgainstTheirRivals()
+		public void PennantFromMyPageListsTheGamesTheSeasonHasPlayedByTheClockWithMyPagesRankFromTheStandings()
 		{
 			using (var game = NewGame())
 			{
-				GS::GameServer.Api.PlayPennantGame(game.Server.World);		// the season's schedule plays two games
-				GS::GameServer.Api.PlayPennantGame(game.Server.World);
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
-				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && game.Screen.Contains("PGM_NumberOfGames")), game.Screen);
+				OpenPennant(game);
+				var w = game.Server.World;
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NumberOfGames")), game.Screen);
 				string screen = game.Screen;
 				var rivals = screen.Substring(screen.IndexOf("Screen_Pennant_MatchList")).Split('\n').Select(l => l.Trim())
 					.Where(l => l.StartsWith("PGM_TeamName: ")).ToList();
-				Assert.Equal(new[] { "PGM_TeamName: レッドスターズ", "PGM_TeamName: ブルーウェーブ" }, rivals);
-				Assert.Null(GameObject.Find("Screen_Pennant_ScheduleResult"));
+				// the seed's season began 700 s ago, a day every 300 s: three days, the NPC teams in turn, after the opening event
+				Assert.Contains("PGM_LabelContents: ペナントレース開幕！", screen);
+				Assert.Equal(new[] { "PGM_TeamName: レッドスターズ", "PGM_TeamName: ブルーウェーブ", "PGM_TeamName: グリーンフォレスト" }, rivals);
+				Assert.Equal(18, w.Events.PennantGames.Count);		// each day six games: the player's and the other ten teams'
+				var wins = w.Events.PennantGames.Where(g => g.Mine).Count(g => g.FastNpc == 0 ? g.FastScore > g.LastScore : g.LastScore > g.FastScore);
+				Assert.Equal(wins, w.Player.PennantWins);
+				Assert.Equal(w.Player.PennantRanking, YTSApp.SharedInstance.MyUser.Info.Static.PennantRanking);
 			}
 		}
 
@@ -187,18 +244,16 @@ namespace Game.Tests
 		{
 			using (var game = NewGame())
 			{
-				var pg = GS::GameServer.Api.PlayPennantGame(game.Server.World);
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
-				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && game.Screen.Contains("PGM_NumberOfGames")), game.Screen);
-				Tap("Screen_Pennant_MatchList", "DidTapScoreboard");		// the game not yet seen is the one selected
+				OpenPennant(game);
+				ConfirmEvent(game, 1);								// the season's opening comes before its games
+				game.Tap("Screen_Pennant_MatchList", "DidTapScoreboard");		// a game not yet seen is the one selected
 				Assert.True(game.RunUntil(() => GameObject.Find("View_ScoreBoard_ResultHUD") != null && !string.IsNullOrEmpty(Label(game, "PGM_Bottom9"))), game.Screen);
-				Assert.Equal(1, pg.Checked);
+				var pg = Shown(game);
 				Assert.Equal(pg.FastScore.ToString(), Label(game, "PGM_TopTotal"));
 				Assert.Equal(pg.LastScore.ToString(), Label(game, "PGM_BottomTotal"));
+				Assert.Equal(pg.LastRuns[8].ToString(), Label(game, "PGM_Bottom9"));	// the innings as played
 
-				Tap("View_ScoreBoard_ResultHUD", "DidTapAdviceButton");		// the secretary reads the two orders
+				game.Tap("View_ScoreBoard_ResultHUD", "DidTapAdviceButton");		// the secretary reads the two orders
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_SecretaryAdvice") != null && Label(game, "PGM_Message") == "アドバイス0"), game.Screen);	// Tm_advice_list, the default advice
 			}
 		}
@@ -208,18 +263,79 @@ namespace Game.Tests
 		{
 			using (var game = NewGame())
 			{
-				var pg = GS::GameServer.Api.PlayPennantGame(game.Server.World);
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
-				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && game.Screen.Contains("PGM_NumberOfGames")), game.Screen);
-				Tap("Screen_Pennant_MatchList", "DidTapDispDigest");
+				OpenPennant(game);
+				ConfirmEvent(game, 1);								// the season's opening comes before its games
+				game.Tap("Screen_Pennant_MatchList", "DidTapDispDigest");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Digest") != null), game.Screen);
+				var pg = Shown(game);
+				var rival = game.Server.World.Rows("Tm_npc_team_name").First(r => GS::GameServer.World.I(r, 0) == pg.LastId);
 				Assert.Contains("PGM_Team_v: パワフルズ", game.Screen);		// the teams by their places in the season's team list
-				Assert.Contains("PGM_Team_h: レッドスターズ", game.Screen);
+				Assert.Contains("PGM_Team_h: " + GS::GameServer.World.S(rival, 1), game.Screen);
 				Assert.True(game.RunUntil(() => GameObject.Find("View_ScoreBoard_ResultHUD") != null && !string.IsNullOrEmpty(Label(game, "PGM_Bottom9"))), game.Screen);
-				Assert.Equal(1, pg.Checked);
 				Assert.Equal(pg.FastScore.ToString(), Label(game, "PGM_TopTotal"));
+			}
+		}
+
+		[Fact]
+		public void TheSeasonsStandingsAndIndividualRecordsComeFromItsGames()
+		{
+			using (var game = NewGame())
+			{
+				var w = game.Server.World;
+				OpenPennant(game);
+				ConfirmEvent(game, 1);
+				game.Tap("Screen_Pennant_MatchList", "DidTapAllCheck");
+				Assert.True(game.RunUntil(() => GameObject.Find("GoDialogConfirmAllCheck(Clone)") != null), game.Screen);
+				game.Tap("GoDialogConfirmAllCheck(Clone)", "DidTapOk");			// all the games looked at: the standings
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_ScheduleResult") != null && game.Screen.Contains("PGM_Title: 首位打者")), game.Screen);
+				var lines = game.Screen.Split('\n').Select(l => l.Trim()).ToList();
+				int mine = lines.IndexOf("PGM_TeamName: パワフルズ");
+				var mySeason = w.Events.PennantGames.Where(g => g.Mine).ToList();
+				Assert.Equal("PGM_RankNum: " + w.Player.PennantRanking, lines[mine - 1]);
+				Assert.Equal("PGM_VictoryNum: " + w.Player.PennantWins, lines[mine + 1]);
+				Assert.Equal("PGM_DrawNum: " + mySeason.Count(g => g.FastScore == g.LastScore), lines[mine + 3]);
+
+				Assert.False(UserInput.Tap("BeforeSeason", "GoBeforeSeason"), "no previous season in the world's first");
+				game.Tap("scheduleList/individualResultTitle", "DidTapGoToIndividualPerformanceDetail");
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_RankingDetails") != null && game.Screen.Contains("PGM_IndexTitle: 打点王ランキング")), game.Screen);
+				lines = game.Screen.Split('\n').Select(l => l.Trim()).ToList();
+				// a side's runs are dealt round its nine from the lead-off (the stand-in's rule): the lead-off batters lead the runs batted in
+				int LeadOff(int runs) => System.Math.Min(4, runs / 9 + (runs % 9 > 0 ? 1 : 0));
+				int most = w.Events.PennantGames.SelectMany(g => new[] { (g.FastNpc, g.FastId, g.FastScore), (g.LastNpc, g.LastId, g.LastScore) })
+					.GroupBy(t => (t.Item1, t.Item2)).Max(t => t.Sum(x => LeadOff(x.Item3)));
+				int rbi = lines.IndexOf("PGM_IndexTitle: 打点王ランキング");
+				Assert.Equal("PGM_PlayerScore: " + most, lines.Skip(rbi).First(l => l.StartsWith("PGM_PlayerScore: ")));
+			}
+		}
+
+		/// <summary>Confirms the match list's event: each window it opens is tapped through until none is left.</summary>
+		static void ConfirmEvent(GameHost game, int eventNum)
+		{
+			Assert.True(game.RunUntil(() => game.Screen.Contains("Button_ConfirmEvent")), game.Screen);
+			game.Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent");
+			var w = game.Server.World;
+			Assert.True(game.RunUntil(() =>
+			{
+				var window = (PennantEventWindow)Object.FindObjectOfType(typeof(PennantEventWindow));
+				if (window != null && window.gameObject.activeInHierarchy)
+				{
+					game.Tap(window.name, "DidTap");
+				}
+				return w.Events.PennantEventChecked >= eventNum && Object.FindObjectOfType(typeof(PennantEventWindow)) == null;
+			}, 6000), game.Screen);
+		}
+
+		[Fact]
+		public void TheSeasonsOpeningEventGivesItsDayAwardsWhenTheFirstGameWasWon()
+		{
+			using (var game = NewGame())
+			{
+				OpenPennant(game);
+				var w = game.Server.World;
+				var first = w.Events.PennantGames.First(g => g.Mine && g.Num == 1);
+				int yp = w.Player.Yp;
+				ConfirmEvent(game, 1);
+				Assert.Equal(first.FastScore > first.LastScore ? 1000 : 0, w.Player.Yp - yp);	// the day's pitcher and batter: 500 YP each
 			}
 		}
 
@@ -229,24 +345,22 @@ namespace Game.Tests
 			using (var game = NewGame())
 			{
 				var w = game.Server.World;
-				w.Events.PennantSeasonGames = 2;
-				GS::GameServer.Api.PlayPennantGame(w).Checked = 1;		// the season's two games, already looked at
-				GS::GameServer.Api.PlayPennantGame(w).Checked = 1;
+				w.Events.PennantSeasonGames = 3;			// a season that ends with the seed's three days,
+				GS::GameServer.Api.PassTime(w);				// played by the clock,
+				w.Events.PennantEventChecked = 1;			// its opening and games looked at
+				foreach (var g in w.Events.PennantGames) g.Checked = 1;
 				int yp = w.Player.Yp;
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => GameObject.Find("View_Mypage_Pennant_Rookie") != null), game.Screen);
-				Tap("View_Mypage_Pennant_Rookie", "DidTapBody");
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Pennant_MatchList") != null && game.Screen.Contains("PENNANT_EVENT_CONFIRM_BTN_TITLE")), game.Screen);
-				Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent");			// the closing event: MVP, titles, the result
+				OpenPennant(game);
+				game.Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent");			// the closing event: MVP, titles, the result
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_Pennant_EventDailyMVP(Clone)") != null), game.Screen);
-				Assert.True(w.Player.Yp - yp >= 1000, "the award of the rank: 1000 YP for the 6th ... 6000 for the 1st");
-				Assert.Equal((w.Player.Yp - yp) + "YP獲得", Label(game, "PGM_PrizeYP1"));
+				int rankAward = (7 - w.Player.PennantRanking) * 1000;			// the award of the rank: 1000 YP for the 6th ... 6000 for the 1st
+				Assert.Equal(rankAward + "YP獲得", Label(game, "PGM_PrizeYP1"));
+				Assert.True(w.Player.Yp - yp >= rankAward, "with the MVP's and the titles' awards");
 				foreach (var names in new[] { "Dialog_Pennant_EventDailyMVP", "Screen_Pennant_EventPersonalTitle", "Dialog_PennantEventResult|Dialog_PennantEventResultFailure" })
 				{
 					GameObject window = null;
 					Assert.True(game.RunUntil(() => (window = names.Split('|').Select(n => GameObject.Find(n + "(Clone)")).FirstOrDefault(g => g != null)) != null), game.Screen);
-					window.GetComponent<PennantEventWindow>().Duration = 0.2f;		// the prefab's slide
-					window.SendMessage("DidTap");
+					game.Tap(window.name, "DidTap");
 				}
 				Assert.True(game.RunUntil(() => w.Events.PennantEventChecked == 8 && Object.FindObjectOfType(typeof(PennantEventWindow)) == null), game.Screen);
 			}
