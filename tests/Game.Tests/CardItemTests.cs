@@ -491,6 +491,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SkillCoachesRaiseASkillOfTheirRankALevelEachForThePriceTheirScreenShows()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				TapDock(game, "DidTapPlayer", "スキル強化");
+				Assert.True(game.RunUntil(() => Find<Screen_SkillMixSelectBase>() != null), game.Screen);
+				game.RunUntil(() => false, 30);
+				if (Screen_SkillMixSelectBase.IsSwitchPlayer)		// the switch to the cards that coaches can raise
+					Find<Screen_SkillMixSelectBase>().SubSwitch.SendMessage("OnClick");
+				Assert.True(game.RunUntil(() => Listed<Screen_SkillMixSelectBase>() != null), game.Screen);
+				TapCard(game, Find<Screen_SkillMixSelectBase>(), 1);
+				TapEntry<Screen_SkillMixSelectSlotUp>(game, "ど根性");
+				Assert.True(game.RunUntil(() => Find<ListItem_CardMixCoachUse>() != null), game.Screen);
+				Find<ListItem_CardMixCoachUse>().SendMessage("DidTap");
+				Assert.True(game.RunUntil(() => Find<Dialog_SkillMixItemCount>() != null), game.Screen);
+				Assert.Equal("3", Label(Find<Dialog_SkillMixItemCount>(), "PGM_UseNum"));		// all three coaches
+				Find<Dialog_SkillMixItemCount>().SendMessage("DidTapOk");
+				Assert.True(game.RunUntil(() => Find<Screen_SkillMixConfirmItem>() != null), game.Screen);
+				Assert.Equal("3", Label(Find<Screen_SkillMixConfirmItem>(), "PGM_NeedYP"));
+				Find<Screen_SkillMixConfirmItem>().SendMessage("DidTapOk");
+				Assert.True(SkipEffects(game, () => Find<Screen_SkillMixResultUp>() != null), game.Screen);
+				Assert.Equal("Lv.4", Label(Find<Screen_SkillMixResultUp>(), "PGM_SkillLevel_B"));
+				Assert.Equal(4, game.Server.World.Card(1).Skills.Single(k => k.Id == 1).Level);
+				Assert.Equal(0, game.Server.World.Item(42).Count);
+				Assert.Equal(5000 - 3, game.Server.World.Player.Yp);
+			}
+		}
+
+		[Fact]
 		public void SkillExpandListsOnlyBurstCardsAndOpensTheirFourthSlotForTheFrameItem()
 		{
 			using (var game = new GameHost())
