@@ -273,13 +273,13 @@ namespace GameServer
 		/// CardMixHelper lists them (n, r, g, s, ss, us, us, us3, us2, us, le, le2).</summary>
 		static readonly int[] s_maxUpPrice = { 38, 39, 40, 41, 42, 43, 43, 46, 45, 43, 44, 47 }, s_maxUpItemCount = { 53, 54, 55, 56, 57, 58, 58, 61, 60, 58, 59, 62 };
 
-		/// <summary>One limit break: the max level +1, up to the card's Tm_players lv_max_evolution.</summary>
-		static void LimitUp(Call c, Card card)
+		/// <summary>The max level after one limit break: +1, up to the card's Tm_players lv_max_evolution (refused there).</summary>
+		static int LimitUp(Call c, Card card)
 		{
 			var row = c.W.PlayerTemplate(card.Id);
 			int evoMax = row == null ? card.MaxLevel : World.I(row, 27);
 			if (card.MaxLevel >= evoMax) c.Fail("limit broken to the end");
-			card.MaxLevel++;
+			return card.MaxLevel + 1;
 		}
 
 		/// <summary>A card of the same person and rarity breaks the limit, for max_point_standard_players_* x
@@ -294,9 +294,10 @@ namespace GameServer
 			if (target.Index == card.Index || a == null || b == null || World.I(a, 2) != World.I(b, 2) || World.I(a, 10) != World.I(b, 10)) c.Fail("not the same player");
 			int yp = (int)(Compose(c.W, s_maxUpPrice[CardRarity(c.W, card.Id)]) * (Compose(c.W, 51) / 100.0f));
 			if (c.W.Player.Yp < yp) c.Fail("not enough YP");
-			LimitUp(c, card);
+			int maxLevel = LimitUp(c, card);
 			c.W.RemoveCards(new[] { target.Index });
 			PayYp(c, yp);
+			card.MaxLevel = maxLevel;
 			c.Add(ServerClassCode.RocLimitUpgradeByCard, Roc.One(RocCard(c.W, card)), target.Index, c.W.Player.Yp, c.W.NowNumCard);
 		}
 
@@ -313,9 +314,10 @@ namespace GameServer
 			if (ItemValue(c.W, item.Id, 4) != 0 || ItemValue(c.W, item.Id, 5) != team) c.Fail("not a supervisor of the card's team");
 			int yp = (int)(Compose(c.W, rarity == 10 ? 49 : rarity == 11 ? 50 : 48) * count * (Compose(c.W, 52) / 100.0f));
 			if (c.W.Player.Yp < yp) c.Fail("not enough YP");
-			LimitUp(c, card);
+			int maxLevel = LimitUp(c, card);
 			c.W.UseItem(item.Id, count);
 			PayYp(c, yp);
+			card.MaxLevel = maxLevel;
 			c.Add(ServerClassCode.RocLimitUpgradeBySv, Roc.One(RocCard(c.W, card)), item.Index, item.Count, c.W.Player.Yp, c.W.Items.Count(i => i.Count > 0));
 		}
 
