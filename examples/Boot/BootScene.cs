@@ -46,7 +46,7 @@ public static partial class BootScene
 	public static GameObject Build()
 	{
 		Application.RegisterScene("reboot", () => new GameObject("RebootController").AddComponent<RebootController>());
-		Application.RegisterScene("TeamEdit", () => UnityEngine.Object.Instantiate(Resources.Load("_TeamEdit/View_TeamEdit_HUD")));
+		Application.RegisterScene("TeamEdit", () => { UnityEngine.Object.Instantiate(Resources.Load("_TeamEdit/View_TeamEdit_HUD")); UnityEngine.Object.Instantiate(Resources.Load("_Common/View_BottomFooter")); });
 		Application.RegisterScene("PlayerList", () => UnityEngine.Object.Instantiate(Resources.Load("_PlayerList/View_PlayerList_HUD")));
 		Application.RegisterScene("userPage", () => { UnityEngine.Object.Instantiate(Resources.Load("_UserPage/View_UserPage_HUD")); UnityEngine.Object.Instantiate(Resources.Load("_UserPage/View_UserPageMenu")); });
 		Application.RegisterScene("FriendList", () => { UnityEngine.Object.Instantiate(Resources.Load("_FriendList/View_FriendList_HUD")); UnityEngine.Object.Instantiate(Resources.Load("_FriendList/View_FriendListMenu")); });

@@ -64,15 +64,25 @@ namespace GameServer
 			c.Add(ServerClassCode.RocUpdateAbbreviatedTeamName, name);
 		}
 
-		/// <summary>RocUpdatePlayerInfo: [code, HomeGroundId, FunTeamId, OwnerName, TeamName, AbbreviatedTeamName, PlayerInfoUpdateFlag].</summary>
+		/// <summary>Changes one of the player's home ground, fun team, owner name or team name (the field sent not empty), once
+		/// each: the field's bit goes into PlayerInfoUpdateFlag as the config reads it (EditPlayerInfoType: Home 1, FunTeam 2,
+		/// OwnerName 4, TeamName 8). RocUpdatePlayerInfo: [code, HomeGroundId, FunTeamId, OwnerName, TeamName, AbbreviatedTeamName,
+		/// PlayerInfoUpdateFlag].</summary>
 		static void update_player_info(Call c)
 		{
 			var p = c.W.Player;
-			if (c.Has("home_ground_id")) p.HomeGroundId = c.Int("home_ground_id");
-			if (c.Has("fun_team_id")) p.FunTeamId = c.Int("fun_team_id");
-			if (c.Str("owner_name").Length > 0) p.OwnerName = c.Str("owner_name");
-			if (c.Str("team_name").Length > 0) p.TeamName = c.Str("team_name");
-			p.PlayerInfoUpdateFlag = 1;
+			int bit = c.Str("home_ground_id").Length > 0 ? 1 : c.Str("fun_team_id").Length > 0 ? 2
+				: c.Str("owner_name").Length > 0 ? 4 : c.Str("team_name").Length > 0 ? 8 : 0;
+			if (bit == 0) c.Fail("nothing to change");
+			if ((p.PlayerInfoUpdateFlag & bit) != 0) c.Fail("changed once already");
+			switch (bit)
+			{
+				case 1: p.HomeGroundId = c.Int("home_ground_id"); break;
+				case 2: p.FunTeamId = c.Int("fun_team_id"); break;
+				case 4: p.OwnerName = c.Str("owner_name"); break;
+				case 8: p.TeamName = c.Str("team_name"); break;
+			}
+			p.PlayerInfoUpdateFlag |= bit;
 			c.Add(ServerClassCode.RocUpdatePlayerInfo, p.HomeGroundId, p.FunTeamId, p.OwnerName, p.TeamName, p.AbbreviatedTeamName, p.PlayerInfoUpdateFlag);
 		}
 

@@ -93,12 +93,17 @@ namespace GameServer
 		#endregion
 
 		#region J03 login
-		/// <summary>RocScmDummyLogin: [code, Password, IsCreatePlayer, TutorialCount, IsInterim, ServerTime].</summary>
+		/// <summary>The login of a provisional account by its device's ID and password (acc_id, acc_pw): a device that the world
+		/// does not know gets a new account, with no player yet (IsCreatePlayer 0: the client goes to the start edit).
+		/// RocScmDummyLogin: [code, Password, IsCreatePlayer, TutorialCount, IsInterim, ServerTime].</summary>
 		static void scm_dummy_login(Call c)
 		{
-			var p = c.W.Player;
+			var p = c.W.Account(c.Str("acc_id"));
+			if (c.Str("acc_id").Length == 0 || p != null && (p.Registered != 0 || c.Str("acc_pw") != p.Password)) c.Fail("wrong account or password", ErrorLogin);
+			p = p ?? c.W.NewAccount(c.Str("acc_id"));
+			if (IsBanned(c, p)) return;
+			c.W.LogIn(p);
 			c.W.SessionId++;
-			if (p.Password.Length == 0) p.Password = "pw" + p.PlayerId;
 			c.Add(ServerClassCode.RocScmDummyLogin, p.Password, p.TeamName.Length > 0 ? 1 : 0, p.TutorialCount, 1, World.Now);
 		}
 
@@ -106,10 +111,20 @@ namespace GameServer
 		/// RocScmRegularLogin: [code, IsCreatePlayer, TutorialCount, IsInterim, ServerTime, IsJustAge, TotalYc, PurchaseLimit].</summary>
 		static void scm_regular_login(Call c)
 		{
-			var p = c.W.Player;
-			if (p.Registered == 0 || c.Str("acc_id") != p.AccountId || c.Str("acc_pw") != p.Password) c.Fail("wrong account or password", ErrorLogin);
+			var p = c.W.Account(c.Str("acc_id"));
+			if (p == null || p.Registered == 0 || c.Str("acc_pw") != p.Password) c.Fail("wrong account or password", ErrorLogin);
+			if (IsBanned(c, p)) return;
+			c.W.LogIn(p);
 			c.W.SessionId++;
 			c.Add(ServerClassCode.RocScmRegularLogin, p.TeamName.Length > 0 ? 1 : 0, p.TutorialCount, 0, World.Now, 1, p.Yc, 0);
+		}
+
+		/// <summary>A banned account's login answers only the ban (RocAccountStatusText: [code, StopTime, StatusText]), until its stop time.</summary>
+		static bool IsBanned(Call c, Player p)
+		{
+			if (p.Banned == 0 || p.BanStopTime != 0 && p.BanStopTime <= World.Now) return false;
+			c.Add(ServerClassCode.RocAccountStatusText, p.BanStopTime, p.BanText);
+			return true;
 		}
 
 		static void dummy_login(Call c) => scm_dummy_login(c);
@@ -117,10 +132,6 @@ namespace GameServer
 		/// <summary>ServerResultCodeHelper's ERROR_LOGIN_01.</summary>
 		const int ErrorLogin = 0x8009;
 
-		static void CheckPassword(Call c, string key)
-		{
-			if (c.W.Player.Registered != 0 && c.Str(key) != c.W.Player.Password) c.Fail("wrong password", ErrorLogin);
-		}
 
 		/// <summary>New player (once): name, team and home ground. Answers the player and the starting team (the seed's cards and
 		/// team sets), which the client does not ask for after creating.</summary>
@@ -133,6 +144,7 @@ namespace GameServer
 			p.OwnerName = c.Str("owner_name");
 			p.HomeGroundId = c.Int("home_ground_id");
 			p.FunTeamId = c.Int("fun_team_id");
+			if (c.W.Cards.Count == 0) c.W.GiveStarterTeam();
 			c.Add(PlayerSync(c.W));
 			c.Add(PlayerAsync(c.W));
 			get_card_list(c);
@@ -171,8 +183,21 @@ namespace GameServer
 			c.Add(ServerClassCode.RocFriendInfoList, c.TargetPlayerId, list.Count, Roc.List(page, RocFriendInfo));
 		}
 
-		/// <summary>A campaign serial: nothing is given for unknown serials (an empty list).</summary>
-		static void recieve_campaign_present(Call c) => c.Add(ServerClassCode.RocCampaignPresent, Roc.Empty);
+		/// <summary>A campaign serial (cid, serial): a serial that the world holds gives its present (to the present box) once to
+		/// each player; nothing for another serial or a second time (an empty list). RocCampaignPresent: [code, [RocPresentInfo]].</summary>
+		static void recieve_campaign_present(Call c)
+		{
+			var w = c.W;
+			var campaign = w.Campaigns.FirstOrDefault(k => k.Cid == c.Str("cid") && k.Serial == c.Str("serial") && !k.TakenBy.Contains(w.Player.PlayerId));
+			if (campaign == null)
+			{
+				c.Add(ServerClassCode.RocCampaignPresent, Roc.Empty);
+				return;
+			}
+			campaign.TakenBy.Add(w.Player.PlayerId);
+			var present = NewPresent(w, campaign.Kind, campaign.TemplateId, campaign.Count, campaign.Title);
+			c.Add(ServerClassCode.RocCampaignPresent, Roc.One(RocPresentInfo(present)));
+		}
 
 		static void push_notification_update_device_token(Call c) { }
 
@@ -186,35 +211,62 @@ namespace GameServer
 		#endregion
 
 		#region J04-J05 account
-		/// <summary>Registers a mail address and password for the (provisional) account. RocScmRegistrationInfo: [code, AccId, AccPw].</summary>
+		/// <summary>Registers a mail address, password and birthday (yyyyMMdd) for the (provisional) account; the mail address must
+		/// not be another account's. RocScmRegistrationInfo: [code, AccId, AccPw].</summary>
 		static void scm_change_account(Call c)
 		{
-			var p = c.W.Player;
+			var p = AccountOf(c, "now_acc_id", "now_acc_pw");
 			if (c.Str("new_acc_id").Length == 0 || c.Str("new_acc_pw").Length == 0) c.Fail("mail address and password are required");
-			CheckPassword(c, "now_acc_pw");
+			CheckFree(c, p, c.Str("new_acc_id"));
 			p.AccountId = c.Str("new_acc_id");
 			p.Password = c.Str("new_acc_pw");
 			p.Registered = 1;
+			SetBirthday(p, c.Str("birthday"));
 			c.Add(ServerClassCode.RocScmRegistrationInfo, p.AccountId, p.Password);
 		}
 
-		/// <summary>Changes the mail address. RocScmChangeMail: [code, AccId].</summary>
+		/// <summary>Keeps a birthday (yyyyMMdd): a player under 20 by it gets the monthly purchase limit.</summary>
+		static void SetBirthday(Player p, string birthday)
+		{
+			if (!DateTime.TryParseExact(birthday, "yyyyMMdd", null, System.Globalization.DateTimeStyles.None, out var born)) return;
+			var today = DateTimeOffset.FromUnixTimeSeconds((long)World.Now).AddHours(9).Date;
+			int age = today.Year - born.Year - (today < born.AddYears(today.Year - born.Year) ? 1 : 0);
+			p.Birthday = birthday;
+			p.IsBirthday = 1;
+			p.Under20 = age < 20 ? 1 : 0;
+		}
+
+		/// <summary>The account of the ID and password sent (refused with ERROR_LOGIN_01 when none has them).</summary>
+		static Player AccountOf(Call c, string idKey, string passwordKey)
+		{
+			var p = c.W.Account(c.Str(idKey));
+			if (p == null || c.Str(passwordKey) != p.Password) c.Fail("wrong account or password", ErrorLogin);
+			return p;
+		}
+
+		/// <summary>A mail address can be one account's only.</summary>
+		static void CheckFree(Call c, Player p, string mail)
+		{
+			var other = c.W.Account(mail);
+			if (other != null && other != p) c.Fail("the mail address is another account's", ErrorLogin);
+		}
+
+		/// <summary>Changes the mail address of a registered account. RocScmChangeMail: [code, AccId].</summary>
 		static void scm_change_accid(Call c)
 		{
-			var p = c.W.Player;
-			if (p.Registered == 0 || c.Str("now_acc_id") != p.AccountId) c.Fail("not this account", ErrorLogin);
-			CheckPassword(c, "acc_pw");
+			var p = AccountOf(c, "now_acc_id", "acc_pw");
+			if (p.Registered == 0) c.Fail("not registered", ErrorLogin);
 			if (c.Str("new_acc_id").Length == 0) c.Fail("empty mail address");
+			CheckFree(c, p, c.Str("new_acc_id"));
 			p.AccountId = c.Str("new_acc_id");
 			c.Add(ServerClassCode.RocScmChangeMail, p.AccountId);
 		}
 
-		/// <summary>Changes the password. RocScmChangePassword: [code, AccPw].</summary>
+		/// <summary>Changes the password of a registered account. RocScmChangePassword: [code, AccPw].</summary>
 		static void scm_change_password(Call c)
 		{
-			var p = c.W.Player;
-			if (p.Registered == 0 || c.Str("acc_id") != p.AccountId) c.Fail("not this account", ErrorLogin);
-			CheckPassword(c, "now_acc_pw");
+			var p = AccountOf(c, "acc_id", "now_acc_pw");
+			if (p.Registered == 0) c.Fail("not registered", ErrorLogin);
 			if (c.Str("new_acc_pw").Length == 0) c.Fail("empty password");
 			p.Password = c.Str("new_acc_pw");
 			c.Add(ServerClassCode.RocScmChangePassword, p.Password);

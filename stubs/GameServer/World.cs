@@ -33,6 +33,12 @@ namespace GameServer
 		public string AccountId = "", Password = "";
 		/// <summary>1 once a mail address and password are registered (scm_change_account); a provisional account before.</summary>
 		public int Registered;
+		/// <summary>The birthday given at registration (yyyyMMdd).</summary>
+		public string Birthday = "";
+		/// <summary>A banned account: its login gets the ban's text (RocAccountStatusText), until BanStopTime (0: for good).</summary>
+		public int Banned;
+		public ulong BanStopTime;
+		public string BanText = "";
 		public int[] OrderUser = { 1, 2, 3 };
 		public int OrderId;
 	}
@@ -144,6 +150,17 @@ namespace GameServer
 		public int[][] Collection = { new int[21], new int[21] };
 	}
 
+	/// <summary>A campaign's serial (the URL scheme's cid and serial): its present goes once to each player.</summary>
+	public sealed class Campaign
+	{
+		public string Cid = "", Serial = "";
+		/// <summary>The present: Kind, TemplateId and Count as Present's.</summary>
+		public int Kind, Count = 1;
+		public ulong TemplateId;
+		public string Title = "";
+		public List<int> TakenBy = new List<int>();
+	}
+
 	public sealed class Maintenance
 	{
 		public int Id = 1, StartTime, EndTime, RedisplayTime = 60;
@@ -160,7 +177,11 @@ namespace GameServer
 			AllowTrailingCommas = true,
 		};
 
+		/// <summary>The player of the account logged in last (the seed's player at the start).</summary>
 		public Player Player = new Player();
+		/// <summary>The world's other accounts (the seed's player is Player); a device that the world does not know adds one.</summary>
+		public List<Player> Accounts = new List<Player>();
+		public List<Campaign> Campaigns = new List<Campaign>();
 		public List<Card> Cards = new List<Card>();
 		public List<Item> Items = new List<Item>();
 		public List<Friend> Friends = new List<Friend>();
@@ -189,6 +210,9 @@ namespace GameServer
 		[System.Text.Json.Serialization.JsonIgnore] public List<string> NgWords = new List<string>();
 		[System.Text.Json.Serialization.JsonIgnore] public int SessionId = 1;
 		[System.Text.Json.Serialization.JsonIgnore] public Random Rand = new Random(1);
+		/// <summary>The cards and items of the accounts not logged in; the seed's team, which a new player's team starts as.</summary>
+		[System.Text.Json.Serialization.JsonIgnore] readonly Dictionary<Player, (List<Card>, List<Item>)> m_belongings = new Dictionary<Player, (List<Card>, List<Item>)>();
+		[System.Text.Json.Serialization.JsonIgnore] string m_starterCards;
 
 		public static ulong Now => (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
@@ -206,8 +230,42 @@ namespace GameServer
 			foreach (var p in w.Presents) { if (p.RegisterDate == 0) p.RegisterDate = now - 3600; if (p.DeleteDate == 0) p.DeleteDate = now + 30 * 86400; }
 			foreach (var m in w.Messages) if (m.RegisterDate == 0) m.RegisterDate = now - 7200;
 			foreach (var f in w.Friends.Concat(w.Others)) { if (f.RegisterDate == 0) f.RegisterDate = now - 86400; if (f.LastLoginDate == 0) f.LastLoginDate = now - 600; }
+			w.Accounts.Insert(0, w.Player);
+			w.m_starterCards = JsonSerializer.Serialize(w.Cards, s_json);
 			return w;
 		}
+
+		#region accounts
+		/// <summary>The account of an ID (a device's ID while provisional, then its mail address).</summary>
+		public Player Account(string accountId) => accountId.Length == 0 ? null : Accounts.FirstOrDefault(a => a.AccountId == accountId);
+
+		/// <summary>A provisional account for a device's ID: a player not created yet (no team) who has not started the tutorial.</summary>
+		public Player NewAccount(string accountId)
+		{
+			var p = new Player { PlayerId = Accounts.Max(a => a.PlayerId) + 1, AccountId = accountId, TutorialCount = 0 };
+			p.Password = "pw" + p.PlayerId;
+			Accounts.Add(p);
+			return p;
+		}
+
+		/// <summary>Makes an account the one logged in: its cards and items come with it.</summary>
+		public void LogIn(Player p)
+		{
+			if (p == Player) return;
+			m_belongings[Player] = (Cards, Items);
+			(Cards, Items) = m_belongings.TryGetValue(p, out var b) ? b : (new List<Card>(), new List<Item>());
+			m_belongings.Remove(p);
+			Player = p;
+		}
+
+		/// <summary>A new player's team: the seed's team as the world began.</summary>
+		public void GiveStarterTeam()
+		{
+			ulong now = Now;
+			Cards = JsonSerializer.Deserialize<List<Card>>(m_starterCards, s_json);
+			foreach (var c in Cards) c.Created = now;
+		}
+		#endregion
 
 		#region master data
 		public IEnumerable<JsonArray> Rows(string table) =>

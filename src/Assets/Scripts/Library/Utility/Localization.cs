@@ -12,6 +12,7 @@ namespace PELDETRO
 	/// 文言のローカライズ.
 	/// 文言ファイルはブート時にサーバーから取得し、端末(ClientDefine.LocalizeDirectoryPath)に保存する.
 	/// 文言の無いキーはキーそのものを返す.
+	/// 文言ファイルを取得する前(初回起動のブート中)に出す文言はアプリに同梱し(Resources/localize)、文言ファイルがそれに代わる.
 	/// </summary>
 	/// <remarks>
 	/// ファイルの場所:
@@ -31,6 +32,9 @@ namespace PELDETRO
 
 		/// <summary>通信TAG</summary>
 		const string NET_TAG = "localize";
+
+		/// <summary>アプリ同梱の文言(Resources)</summary>
+		const string BUILTIN_RESOURCE = "localize";
 
 		#endregion
 
@@ -91,6 +95,16 @@ namespace PELDETRO
 		#endregion
 
 		#region メソッド
+
+		Localization()
+		{
+			// 文言ファイルを読むまではアプリ同梱の文言
+			var builtIn = Resources.Load(BUILTIN_RESOURCE, typeof(TextAsset)) as TextAsset;
+			if (builtIn != null)
+			{
+				Apply(Parse(builtIn.bytes));
+			}
+		}
 
 		/// <summary>
 		/// 保存先を決めて、端末に保存済みの文言を読み込む.
