@@ -28,6 +28,19 @@ public static partial class BootScene
 				player.gameObject.AddComponent<View_StartEdit_Player>();
 			}
 		});
+		// the config's registration data: per field (EditPlayerInfoType) a mask shown once it is changed, and its state's label
+		Resources.RegisterPrefabArray(typeof(View_Config_DataChange), "MaskArray", System.Enum.GetValues(typeof(EditPlayerInfoType)).Length,
+			(o, i) => ((GameObject)o).SetActive(false));
+		Resources.RegisterPrefabInit(typeof(View_Config_DataChange), c =>
+		{
+			for (int i = 1; i <= System.Enum.GetValues(typeof(EditPlayerInfoType)).Length; i++)
+				c.transform.Find(string.Format("PGM_text{0:D2}", i)).gameObject.AddComponent<UILabel>();
+		});
+		// the tutorial's views: the button of the first guide's "next"
+		Resources.RegisterPrefabChildren("_Tutorial/1/View_Tutorial1122", typeof(UIButtonMessage), "Button");
+		// my page's icons: each a button of its own inside the list item (the tutorial leaves only the one it points at tappable)
+		foreach (PELDETRO.MyPage.MyPageIconType type in System.Enum.GetValues(typeof(PELDETRO.MyPage.MyPageIconType)))
+			Resources.RegisterPrefabChildren("_Mypage/_BottomIcon/ListItem_MypageIcon_" + type, typeof(UIButtonMessageOnDragPanel), "Button");
 		// my page's icon list scrolls in its draggable panel (the list's parent in the prefab, the screen's root here)
 		Resources.RegisterPrefabScript("_Mypage/Screen_MypageMain", typeof(Screen_MyPage), typeof(UIDraggablePanel));
 	}

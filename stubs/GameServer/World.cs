@@ -181,6 +181,8 @@ namespace GameServer
 		public Player Player = new Player();
 		/// <summary>The world's other accounts (the seed's player is Player); a device that the world does not know adds one.</summary>
 		public List<Player> Accounts = new List<Player>();
+		/// <summary>What a new account's player starts with (its points and limits; no team, the tutorial not started).</summary>
+		public Player NewPlayer = new Player();
 		public List<Campaign> Campaigns = new List<Campaign>();
 		public List<Card> Cards = new List<Card>();
 		public List<Item> Items = new List<Item>();
@@ -242,7 +244,11 @@ namespace GameServer
 		/// <summary>A provisional account for a device's ID: a player not created yet (no team) who has not started the tutorial.</summary>
 		public Player NewAccount(string accountId)
 		{
-			var p = new Player { PlayerId = Accounts.Max(a => a.PlayerId) + 1, AccountId = accountId, TutorialCount = 0 };
+			var p = JsonSerializer.Deserialize<Player>(JsonSerializer.Serialize(NewPlayer, s_json), s_json);
+			p.PlayerId = Accounts.Max(a => a.PlayerId) + 1;
+			p.AccountId = accountId;
+			p.TeamName = "";
+			p.TutorialCount = 0;
 			p.Password = "pw" + p.PlayerId;
 			Accounts.Add(p);
 			return p;

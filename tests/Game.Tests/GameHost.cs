@@ -27,18 +27,26 @@ namespace Game.Tests
 			BootScene.Build();
 		}
 
-		/// <summary>Boots to the title, taps Start, agrees to the terms (first play), plays on with the provisional account
-		/// and waits for my page.</summary>
+		/// <summary>The seeded account's ID (its mail address) and password (data/world.json).</summary>
+		public const string SeedMail = "owner@example.com", SeedPassword = "owner123";
+
+		/// <summary>Boots to the title and logs in to my page with the seeded account, as on a new device: "I have an ID", its
+		/// mail address and password typed over the form's hints and each submitted, then OK.</summary>
 		public void LoginToMyPage()
 		{
-			Assert.True(RunUntil(() => GameObject.Find("Screen_Title") != null), "title screen");
-			GameObject.Find("Screen_Title").SendMessage("DidTapStart");
-			Assert.True(RunUntil(() => GameObject.Find("Dialog_LoginAgreement(Clone)") != null), "terms of use");
-			GameObject.Find("Dialog_LoginAgreement(Clone)").SendMessage("DidTapNext");
-			// A provisional (dummy) account is told so at each automatic login: Play goes on.
-			Assert.True(RunUntil(() => GameObject.Find("Dialog_ProvisionalPlay(Clone)") != null), "provisional play notice");
-			GameObject.Find("Dialog_ProvisionalPlay(Clone)").SendMessage("DidTapPlay");
-			Assert.True(RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == PELDETRO.YTSScene.Mypage), "my page");
+			Assert.True(RunUntil(() => UserInput.Find("Screen_Title") != null), "title screen");
+			Tap("Screen_Title", "DidTapHaveID");
+			Assert.True(RunUntil(() => UserInput.Find("Screen_Login(Clone)/PGM_Password") != null), "login form");
+			RunUntil(() => false, 2);	// the form's Start shows its hints
+			foreach (var (input, text, submit) in new[] { ("PGM_MailAdress", SeedMail, "OnSubmitInputMail"), ("PGM_Password", SeedPassword, "OnSubmitInputPassward") })
+			{
+				Type("Screen_Login(Clone)/" + input, new string('\b', UserInput.Find("Screen_Login(Clone)/" + input).GetComponent<UISysFontLabel>().Text.Length) + text);
+				Tap("Screen_Login(Clone)", submit);
+				RunUntil(() => false, 2);
+			}
+			Tap("Screen_Login(Clone)", "DidTapDecide");
+			Assert.True(RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == PELDETRO.YTSScene.Mypage
+				&& UserInput.Find("Screen_MypageMain(Clone)") != null && UserInput.Find("Dock(Clone)") != null), "my page\n" + Screen);
 		}
 
 		/// <summary>Starts the app again on the same device (its saved data kept) and the same server.</summary>

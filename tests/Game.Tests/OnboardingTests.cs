@@ -11,15 +11,6 @@ namespace Game.Tests
 {
 	public class OnboardingTests
 	{
-		static void Tap(string name, string method) => GameObject.Find(name).SendMessage(method);
-
-		/// <summary>Types into a form's input label and sends the form the input's submit message.</summary>
-		static void Type(Component form, string input, string text, string submit)
-		{
-			form.GetComponentsInChildren<UISysFontLabel>().First(l => l.name == input).Text = text;
-			form.SendMessage(submit);
-		}
-
 		static LoginData Login => YTSApp.SharedInstance.LocalData.Login;
 
 		/// <summary>A copy of the server's seed with world.json changed.</summary>
@@ -32,71 +23,128 @@ namespace Game.Tests
 			return dir;
 		}
 
-		[Fact]
-		public void ReturningPlayerSkipsTheTermsAndLogsInToMyPage()
-		{
-			using (var game = new GameHost())
-			{
-				game.LoginToMyPage();
-				Assert.Equal(LoginData.State.Dummy, Login.NowState);
-				// 仮アカウントのまま: 規約は出ず、本登録の案内から「プレイ」でマイページへ
-				StartFromTheTitle(game, provisional: true);
-				Assert.Equal(LoginData.State.Dummy, Login.NowState);
-			}
-		}
+		static bool Shows(string spec) => UserInput.Find(spec) != null;
 
-		/// <summary>From a first login: the title's registration (mail address, password, birthday, terms), then the next
-		/// start's main login to my page.</summary>
-		static void RegisterAndLogIn(GameHost game, string mail, string password)
+		/// <summary>Types into a form's input over the hint it shows (deleting it first), then submits it as the keyboard's Done does.</summary>
+		static void TypeOver(GameHost game, string form, string input, string text, string submit)
 		{
-			game.LoginToMyPage();
-			game.Restart();
-			Assert.True(game.RunUntil(() => GameObject.Find("Screen_Title") != null), "title screen");
-			Tap("Screen_Title", "DidTapMainRegist");
-			View_ListItem_MainLoginRegist form = null;
-			Assert.True(game.RunUntil(() => (form = Find<View_ListItem_MainLoginRegist>()) != null), "registration form");
-			game.RunUntil(() => false, 2);	// the form's Start sets its inputs up
-			Type(form, "PGM_MailAdress", mail, "OnSubmitInputMail");
-			Type(form, "PGM_Password1", password, "OnSubmitInputPassward1");
-			Type(form, "PGM_Password2", password, "OnSubmitInputPassward2");
-			Type(form, "PGM_Year", "1990", "OnSubimtInputAgeYear");
-			Type(form, "PGM_Month", "4", "OnSubimtInputAgeMonth");
-			Type(form, "PGM_Day", "1", "OnSubimtInputAgeDay");
-			form.CheckAgreement.SendMessage("OnClick");
-			form.SendMessage("DidTapDecide");
-			Assert.True(game.RunUntil(() => GameObject.Find("Dialog_SystemYesNo(Clone)") != null), "confirm");
-			Tap("Dialog_SystemYesNo(Clone)", "DidTapYes");
-			Assert.True(game.RunUntil(() => GameObject.Find("Dialog_SystemClose(Clone)") != null), "registered");
-			Assert.Equal(LoginData.State.NowRegistering, Login.NowState);
-			Tap("Dialog_SystemClose(Clone)", "DidTap");
-			StartFromTheTitle(game);
+			string spec = form + "/" + input;
+			game.Type(spec, new string('\b', UserInput.Find(spec).GetComponent<UISysFontLabel>().Text.Length) + text);
+			if (submit != null) game.Tap(form, submit);
+			game.RunUntil(() => false, 2);
 		}
 
 		/// <summary>Starts the app again and taps Start on the title (no terms; the provisional account's notice when said) to my page.</summary>
-		static void StartFromTheTitle(GameHost game, bool provisional = false)
+		static void StartFromTheTitle(GameHost game, bool provisional = false, YTSScene to = YTSScene.Mypage)
 		{
 			game.Restart();
-			Assert.True(game.RunUntil(() => GameObject.Find("Screen_Title") != null), "title screen");
-			Tap("Screen_Title", "DidTapStart");
+			Assert.True(game.RunUntil(() => Shows("Screen_Title")), "title screen");
+			game.Tap("Screen_Title", "DidTapStart");
 			if (provisional)
 			{
-				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_ProvisionalPlay(Clone)") != null), "provisional play notice");
-				Assert.Null(GameObject.Find("Dialog_LoginAgreement(Clone)"));
-				Tap("Dialog_ProvisionalPlay(Clone)", "DidTapPlay");
+				Assert.True(game.RunUntil(() => Shows("Dialog_ProvisionalPlay(Clone)")), "provisional play notice");
+				Assert.False(Shows("Dialog_LoginAgreement(Clone)"));
+				game.Tap("Dialog_ProvisionalPlay(Clone)", "DidTapPlay");
 			}
+			Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == to), to.ToString());
+		}
+
+		/// <summary>A fresh device: Start, the terms, the provisional account's notice, to the start edit of a new player.</summary>
+		static void StartAsANewPlayer(GameHost game)
+		{
+			Assert.True(game.RunUntil(() => Shows("Screen_Title")), "title screen");
+			game.Tap("Screen_Title", "DidTapStart");
+			Assert.True(game.RunUntil(() => Shows("Dialog_LoginAgreement(Clone)")), "terms of use");
+			game.Tap("Dialog_LoginAgreement(Clone)", "DidTapNext");
+			Assert.True(game.RunUntil(() => Shows("Dialog_ProvisionalPlay(Clone)")), "provisional play notice");
+			game.Tap("Dialog_ProvisionalPlay(Clone)", "DidTapPlay");
+			Assert.True(game.RunUntil(() => Shows("Screen_StartEdit_Create")), "start edit");
+		}
+
+		/// <summary>The start edit as it suggests it (a name typed when given) to the new team's cards, then on to my page's tutorial.</summary>
+		static void CreateTheTeam(GameHost game, string teamName = null)
+		{
+			game.RunUntil(() => false, 30);
+			game.Tap("Screen_StartEdit_Create", "DidTapNextButton");
+			Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_HomeTown_Text: ")), "team info");
+			if (teamName != null)
+			{
+				game.Tap("Screen_StartEdit_TeamInfo", "DidTapTeamName");
+				TypeOver(game, "Screen_StartEdit_TeamInfo", "TeamNameInput", teamName, "DidSubmitTeamName");
+			}
+			game.Tap("Screen_StartEdit_TeamInfo", "DidTapNextButton");
+			Assert.True(game.RunUntil(() => Shows("StartEditSController/DialogConfirmPrefab")), "confirm");
+			game.Tap("StartEditSController/DialogConfirmPrefab", "DidTapDecide");
+			Assert.True(game.RunUntil(() => Shows("OneLinePlayers4/View_StartEdit_Player5")), "the team's cards");
+			game.RunUntil(() => false, 200);
+			game.Tap("Screen_StartEdit_CardGet", "DidTapNextButton");
 			Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage), "my page");
 		}
 
 		[Fact]
-		public void RegisteringAMailAddressMakesTheNextStartAMainLogin()
+		public void ARegisteredAccountLogsInByItselfOnTheNextStart()
 		{
 			using (var game = new GameHost())
 			{
-				RegisterAndLogIn(game, "owner@example.com", "abc123");
+				game.LoginToMyPage();
 				Assert.Equal(LoginData.State.Registered, Login.NowState);
-				Assert.Equal("owner@example.com", Login.AccountID);
-				Assert.Equal(1, game.Server.World.Player.Registered);
-				Assert.Equal("owner@example.com", game.Server.World.Player.AccountId);
+				// 本登録済み: 次の起動は規約も仮プレイの案内もなく、保存したIDでマイページへ
+				StartFromTheTitle(game);
+				Assert.Equal(GameHost.SeedMail, Login.AccountID);
+			}
+		}
+
+		[Fact]
+		public void ARegisteredAccountMovesToAnotherDeviceWithItsTeam()
+		{
+			using (var game = new GameHost())
+			{
+				StartAsANewPlayer(game);
+				CreateTheTeam(game, "ペルデトロズ");
+				// タイトルの「本登録」: メールアドレス・パスワード・生年月日・規約
+				game.Restart();
+				Assert.True(game.RunUntil(() => Shows("Screen_Title")), "title screen");
+				game.Tap("Screen_Title", "DidTapMainRegist");
+				const string form = "ListItem_MainLoginRegist";
+				Assert.True(game.RunUntil(() => Shows(form + "/PGM_Day")), "registration form");
+				game.RunUntil(() => false, 2);
+				TypeOver(game, form, "PGM_MailAdress", "new@example.com", "OnSubmitInputMail");
+				TypeOver(game, form, "PGM_Password1", "abc123", "OnSubmitInputPassward1");
+				TypeOver(game, form, "PGM_Password2", "abc123", "OnSubmitInputPassward2");
+				TypeOver(game, form, "PGM_Year", "1990", "OnSubimtInputAgeYear");
+				TypeOver(game, form, "PGM_Month", "4", "OnSubimtInputAgeMonth");
+				TypeOver(game, form, "PGM_Day", "1", "OnSubimtInputAgeDay");
+				game.Tap(form + "/CheckAgreement", "OnClick");
+				game.Tap(form, "DidTapDecide");
+				Assert.True(game.RunUntil(() => Shows("Dialog_SystemYesNo(Clone)")), "confirm");
+				game.Tap("Dialog_SystemYesNo(Clone)", "DidTapYes");
+				Assert.True(game.RunUntil(() => Shows("Dialog_SystemClose(Clone)")), "registered");
+				var account = game.Server.World.Account("new@example.com");
+				Assert.Equal("19900401", account.Birthday);
+				Assert.Equal("ペルデトロズ", account.TeamName);
+
+				// 別の端末: 「IDをお持ちの方」から同じチームへ
+				string other = Path.Combine(Path.GetTempPath(), "peldetro-test-" + Guid.NewGuid().ToString("N"));
+				string device = Environment.GetEnvironmentVariable("UNITY_DATA_DIR");
+				try
+				{
+					Environment.SetEnvironmentVariable("UNITY_DATA_DIR", other);
+					game.Restart();
+					Assert.True(game.RunUntil(() => Shows("Screen_Title")), "title screen");
+					game.Tap("Screen_Title", "DidTapHaveID");
+					Assert.True(game.RunUntil(() => Shows("Screen_Login(Clone)/PGM_Password")), "login form");
+					game.RunUntil(() => false, 2);
+					TypeOver(game, "Screen_Login(Clone)", "PGM_MailAdress", "new@example.com", "OnSubmitInputMail");
+					TypeOver(game, "Screen_Login(Clone)", "PGM_Password", "abc123", "OnSubmitInputPassward");
+					game.Tap("Screen_Login(Clone)", "DidTapDecide");
+					Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TeamName: ペルデトロズ")), game.Screen);
+					Assert.Equal(LoginData.State.Registered, Login.NowState);
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("UNITY_DATA_DIR", device);
+					try { Directory.Delete(other, true); } catch (IOException) { }
+				}
 			}
 		}
 
@@ -105,29 +153,32 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				RegisterAndLogIn(game, "owner@example.com", "abc123");
+				game.LoginToMyPage();
 				game.Restart();
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Title") != null), "title screen");
-				Tap("Screen_Title", "DidTapOption");
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Option") != null), "options");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_ID: owner@example.com")), game.Screen);
-				Tap("Screen_Option", "DidTapLicense");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("MessagePack 2.5.307")), game.Screen);
-				Tap("Dialog_Agreement(Clone)", "DidTapClose");
-				Tap("Screen_Option", "DidTapChangePassward");
-				Dialog_PasswordChange dialog = null;
-				Assert.True(game.RunUntil(() => (dialog = Find<Dialog_PasswordChange>()) != null), "password dialog");
-				game.RunUntil(() => false, 2);	// the dialog's Start sets its inputs up
-				Type(dialog, "PGM_MailAdress", "owner@example.com", "OnSubmitInputMail");
-				Type(dialog, "PGM_Password_New1", "xyz789", "OnSubmitInputPassward_New1");
-				Type(dialog, "PGM_Password_New2", "xyz789", "OnSubmitInputPassward_New2");
-				dialog.SendMessage("DidTapDecide");
-				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_SystemYesNo(Clone)") != null), "confirm");
-				Tap("Dialog_SystemYesNo(Clone)", "DidTapYes");
-				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_SystemClose(Clone)") != null), "changed");
-				Assert.Equal("xyz789", game.Server.World.Player.Password);
+				Assert.True(game.RunUntil(() => Shows("Screen_Title")), "title screen");
+				game.Tap("Screen_Title", "DidTapOption");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_ID: " + GameHost.SeedMail)), game.Screen);
+				game.Tap("Screen_Option", "DidTapLicense");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("MessagePack 2.5.307") && game.Screen.Contains("ライセンス")), game.Screen);
+				game.Tap("Dialog_Agreement(Clone)", "DidTapClose");
+				game.Tap("Screen_Option", "DidTapChangePassward");
+				const string dialog = "Dialog_PasswordChange(Clone)";
+				Assert.True(game.RunUntil(() => Shows(dialog + "/PGM_Password_New2")), "password dialog");
+				game.RunUntil(() => false, 2);
+				TypeOver(game, dialog, "PGM_MailAdress", GameHost.SeedMail, "OnSubmitInputMail");
+				// 6文字未満は入力の時点で断られる
+				TypeOver(game, dialog, "PGM_Password_New1", "xyz", "OnSubmitInputPassward_New1");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("パスワードは6文字以上で入力してください。")), game.Screen);
+				game.Tap("Dialog_SystemClose(Clone)", "DidTap");
+				TypeOver(game, dialog, "PGM_Password_New1", "xyz789", "OnSubmitInputPassward_New1");
+				TypeOver(game, dialog, "PGM_Password_New2", "xyz789", "OnSubmitInputPassward_New2");
+				game.Tap(dialog, "DidTapDecide");
+				Assert.True(game.RunUntil(() => Shows("Dialog_SystemYesNo(Clone)")), "confirm");
+				game.Tap("Dialog_SystemYesNo(Clone)", "DidTapYes");
+				Assert.True(game.RunUntil(() => Shows("Dialog_SystemClose(Clone)")), "changed");
+				Assert.Equal("xyz789", game.Server.World.Account(GameHost.SeedMail).Password);
 				Assert.Equal(LoginData.State.ChangingPassword, Login.NowState);
-				Tap("Dialog_SystemClose(Clone)", "DidTap");
+				game.Tap("Dialog_SystemClose(Clone)", "DidTap");
 				StartFromTheTitle(game);
 				Assert.Equal(LoginData.State.Registered, Login.NowState);
 			}
@@ -143,19 +194,19 @@ namespace Game.Tests
 			{
 				int presents = game.Server.World.Presents.Count;
 				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_LoginBonus") != null), "login bonus");
+				Assert.True(game.RunUntil(() => Shows("Dialog_LoginBonus")), "login bonus");
 				Assert.Contains("PGM_ItemName: 500YP", game.Screen);
-				Tap("Dialog_LoginBonus", "DidTapLoginBonus");
+				game.Tap("Dialog_LoginBonus", "DidTapLoginBonus");
 				// 翌日分の予告 → お知らせ
-				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_LoginBonusNext") != null), "next day's bonus");
-				Tap("Dialog_LoginBonusNext", "DidTapLoginBonusNext");
+				Assert.True(game.RunUntil(() => Shows("Dialog_LoginBonusNext")), "next day's bonus");
+				game.Tap("Dialog_LoginBonusNext", "DidTapLoginBonusNext");
 				Assert.Equal(presents + 1, game.Server.World.Presents.Count);
 				Assert.Equal(1, game.Server.World.LoginBonus.Step);
 
 				// 同じ日の2回目のログイン: ボーナスは出ない
-				StartFromTheTitle(game, provisional: true);
+				StartFromTheTitle(game);
 				Assert.True(game.RunUntil(() => MyPageNoticesDone), "my page notices");
-				Assert.Null(GameObject.Find("Dialog_LoginBonus"));
+				Assert.False(Shows("Dialog_LoginBonus"));
 				Assert.Equal(presents + 1, game.Server.World.Presents.Count);
 			}
 		}
@@ -163,11 +214,9 @@ namespace Game.Tests
 		/// <summary>Opens a dock tab's sub-menu and taps its entry that reads label.</summary>
 		static void TapDockEntry(GameHost game, string tab, string label)
 		{
-			Dock.SharedInstance.SendMessage(tab);
-			Func<View_ListItem_DockSubMenu> entry = () => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_DockSubMenu)).Cast<View_ListItem_DockSubMenu>()
-				.FirstOrDefault(e => e.GetComponentsInChildren<UILabel>().Any(l => l.text == label));
-			Assert.True(game.RunUntil(() => entry() != null), "dock entry " + label + "\n" + game.Screen);
-			entry().SendMessage("DidTap");
+			game.Tap("Dock(Clone)", tab);
+			Assert.True(game.RunUntil(() => Shows("ListItemPrefab[" + label + "]")), "dock entry " + label + "\n" + game.Screen);
+			game.Tap("ListItemPrefab[" + label + "]", "DidTap");
 		}
 
 		[Fact]
@@ -176,91 +225,113 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				game.LoginToMyPage();
-				Dock.SharedInstance.SendMessage("DidTapPlayer");
+				game.Tap("Dock(Clone)", "DidTapPlayer");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Label: 保有カード")), game.Screen);
 				// 保有カード数の表示
 				Assert.Contains("PGM_Num: " + game.Server.World.NowNumCard, game.Screen);
-				Dock.SharedInstance.SendMessage("DidTapEtc");
+				game.Tap("Dock(Clone)", "DidTapEtc");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Label: 設定") && !game.Screen.Contains("PGM_Label: 保有カード")), "one menu at a time");
 				TapDockEntry(game, "DidTapPlayer", "保有カード");
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.PlayerList), "player list");
-				Dock.SharedInstance.DidTapMyPage();
+				game.Tap("Dock(Clone)", "DidTapMyPage");
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage), "back to my page");
 			}
 		}
 
 		[Fact]
-		public void ConfigChangesTheTeamsAbbreviation()
+		public void ConfigChangesTheTeamsAbbreviationAndTheOwnerNameOnceWithItsOwnBit()
 		{
 			using (var game = new GameHost())
 			{
 				game.LoginToMyPage();
 				TapDockEntry(game, "DidTapEtc", "設定");
-				Screen_Config config = null;
-				Assert.True(game.RunUntil(() => (config = Find<Screen_Config>()) != null
-					&& config.TeamNameLabel.Text == "パワ"), "config " + game.Screen);
-				config.TeamNameLabel.Text = "ホム";
-				config.SendMessage("DidSubmitInput");
-				config.SendMessage("DidTapChangeName");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("TeamNameLabel: パワ")), "config " + game.Screen);
+				game.Type("TeamNameLabel", "\b\bホム");
+				game.Tap("Screen_Config", "DidSubmitInput");
+				game.Tap("Screen_Config", "DidTapChangeName");
 				Assert.True(game.RunUntil(() => YTSApp.SharedInstance.MyUser.Info.Static.AbbreviatedTeamName == "ホム"), "changed");
 				Assert.Equal("ホム", game.Server.World.Player.AbbreviatedTeamName);
+
+				// 登録情報の変更: オーナー名(1回だけ、ビット4)
+				game.Tap("Screen_Config", "DidTapChangeData");
+				const string view = "ViewChangeDataPrefab[オーナー]";
+				Assert.True(game.RunUntil(() => Shows("ViewChangeDataPrefab/OwnerNameInput")), game.Screen);
+				string input = "ViewChangeDataPrefab/OwnerNameInput";
+				game.Tap(view, "DidTapOwnerName");
+				game.Type(input, new string('\b', UserInput.Find(input).GetComponent<UISysFontInput>().text.Length) + "新オーナー");
+				game.Tap(view, "DidSubmitOwnerName");
+				game.Tap(view, "DidTapEditOwnerName");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_ChangeData_Text: 新オーナー")), game.Screen);
+				game.Tap("DialogConfirmPrefab(Clone)", "DidTapOk");
+				Assert.True(game.RunUntil(() => YTSApp.SharedInstance.MyUser.Info.Static.OwnerName == "新オーナー"), game.Screen);
+				Assert.Equal(4, game.Server.World.Player.PlayerInfoUpdateFlag);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("変更済み")), game.Screen);
 			}
 		}
 
-		static T Find<T>() where T : Component => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
-
-		/// <summary>A seed whose player is not created yet (no team name) and has not started the tutorial.</summary>
-		static string NewPlayerSeed() => Seed(w => { w["player"]["team_name"] = ""; w["player"]["tutorial_count"] = 0; });
-
 		[Fact]
-		public void NewPlayerCreatesTheTeamThenStartsTheTutorialOnMyPage()
+		public void ANewDeviceCreatesItsTeamAfterAnEmptyNameIsRefused()
 		{
-			using (var game = new GameHost(NewPlayerSeed()))
+			using (var game = new GameHost())
 			{
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Title") != null), "title screen");
-				Tap("Screen_Title", "DidTapStart");
-				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_LoginAgreement(Clone)") != null), "terms of use");
-				Tap("Dialog_LoginAgreement(Clone)", "DidTapNext");
-				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_ProvisionalPlay(Clone)") != null), "provisional play notice");
-				Tap("Dialog_ProvisionalPlay(Clone)", "DidTapPlay");
-				Assert.True(game.RunUntil(() => Find<Screen_StartEdit_Create>() != null), "start edit");
-				Find<Screen_StartEdit_Create>().SendMessage("DidTapNextButton");
-				// チーム情報: おすすめの名前・ホームタウン・ファン球団が入った状態で「次へ」→ 確認
-				Assert.True(game.RunUntil(() => Find<Screen_StartEdit_TeamInfo>() != null && game.Screen.Contains("PGM_HomeTown_Text: ")), "team info");
-				Find<Screen_StartEdit_TeamInfo>().SendMessage("DidTapNextButton");
-				Assert.True(game.RunUntil(() => Find<Dialog_StartEdit_Confirm>() != null), "confirm");
-				var team = Find<Dialog_StartEdit_Confirm>().GetComponentsInChildren<UISysFontLabel>().First(l => l.name == "PGM_TeamName").Text;
-				Find<Dialog_StartEdit_Confirm>().SendMessage("DidTapDecide");
-				Assert.True(game.RunUntil(() => Find<Screen_StartEdit_CardGet>() != null), "the team's cards");
-				Assert.Equal(team, game.Server.World.Player.TeamName);
-				Assert.Equal(team, YTSApp.SharedInstance.MyUser.Info.Static.TeamName);
-				Find<Screen_StartEdit_CardGet>().SendMessage("DidTapNextButton");
-				Assert.True(game.RunUntil(() => Find<MypageTutorialSController>() != null), "my page's tutorial");
+				int accounts = game.Server.World.Accounts.Count;
+				StartAsANewPlayer(game);
+				Assert.Equal(accounts + 1, game.Server.World.Accounts.Count);
+				game.RunUntil(() => false, 30);
+				game.Tap("Screen_StartEdit_Create", "DidTapNextButton");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_HomeTown_Text: ")), "team info");
+				game.Tap("Screen_StartEdit_TeamInfo", "DidTapTeamName");
+				TypeOver(game, "Screen_StartEdit_TeamInfo", "TeamNameInput", "", "DidSubmitTeamName");
+				game.Tap("Screen_StartEdit_TeamInfo", "DidTapNextButton");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("チーム名を入力してください。")), game.Screen);
+				game.Tap("Dialog_SystemClose(Clone)", "DidTap");
+				game.Tap("Screen_StartEdit_TeamInfo", "DidTapTeamName");
+				TypeOver(game, "Screen_StartEdit_TeamInfo", "TeamNameInput", "ペルデトロズ", "DidSubmitTeamName");
+				game.Tap("Screen_StartEdit_TeamInfo", "DidTapNextButton");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TeamName: ペルデトロズ")), "confirm");
+				game.Tap("StartEditSController/DialogConfirmPrefab", "DidTapDecide");
+				// 新チームの25人(5列5人)
+				Assert.True(game.RunUntil(() => Shows("OneLinePlayers4/View_StartEdit_Player5")), "the team's cards");
+				Assert.Contains("PGM_PlayerName: 山田　太郎", game.Screen);
+				Assert.Equal("ペルデトロズ", game.Server.World.Player.TeamName);
+				game.RunUntil(() => false, 200);
+				game.Tap("Screen_StartEdit_CardGet", "DidTapNextButton");
+				Assert.True(game.RunUntil(() => Shows("View_TutorialSecretaryMessage") && game.Screen.Contains("オーナー、はじめまして！")), "my page's tutorial");
 				Assert.Equal(0, YTSApp.SharedInstance.Tutorial.Count);
 			}
 		}
 
-		[Fact]
-		public void TutorialStepTakenOnMyPageIsKeptByTheServerAndLeadsToTeamEdit()
+		/// <summary>Taps the secretary's message until what is awaited shows.</summary>
+		static void ReadTheSecretaryUntil(GameHost game, Func<bool> shown, string what)
 		{
-			using (var game = new GameHost(Seed(w => w["player"]["tutorial_count"] = 0)))
+			for (int i = 0; i < 12 && !shown(); i++)
 			{
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => Find<MypageTutorialSController>() != null), "my page's tutorial");
-				Assert.True(game.RunUntil(() => Find<View_TutorialSecretaryMessage>() != null), "the secretary's guide");
-				// 秘書の案内どおり編集アイコンをタップ → 進行がサーバーに記録され、チーム編成のチュートリアルへ
-				Find<MypageTutorialSController>().SendMessage("DidTapTeamEdit");
-				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.TeamEdit && Find<TeamEditTutorialSController>() != null), "team edit's tutorial");
+				if (Shows("View_TutorialSecretaryMessage")) game.Tap("View_TutorialSecretaryMessage", "DidTap");
+				game.RunUntil(shown, 30);
+			}
+			Assert.True(shown(), what + "\n" + game.Screen);
+		}
+
+		[Fact]
+		public void TheTutorialOnMyPageLeadsToTeamEditAndResumesThereOnTheNextStart()
+		{
+			using (var game = new GameHost())
+			{
+				StartAsANewPlayer(game);
+				CreateTheTeam(game);
+				// 秘書の案内 → 「次へ」 → アイコンをスライドして編集を真ん中へ → タップ
+				ReadTheSecretaryUntil(game, () => Shows("View_Tutorial1122/Button"), "the first guide");
+				game.Tap("View_Tutorial1122/Button", "OnClick");
+				ReadTheSecretaryUntil(game, () => Shows("View_Tutorial1123"), "slide the icons");
+				game.Drag("ListItem_MypageIcon_TeamEdit(Clone)", -540, 0);
+				Assert.True(game.RunUntil(() => Shows("View_Tutorial113")), "the edit icon is centred");
+				game.Tap("ListItem_MypageIcon_TeamEdit(Clone)/Button", "OnClick");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.TeamEdit && Shows("View_TutorialSecretaryMessage")), "team edit's tutorial");
 				Assert.Equal(1, game.Server.World.Player.TutorialCount);
-				Assert.Equal(1, YTSApp.SharedInstance.Tutorial.Count);
 
 				// 次の起動: 続きのチーム編成から再開
-				game.Restart();
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Title") != null), "title screen");
-				Tap("Screen_Title", "DidTapStart");
-				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_ProvisionalPlay(Clone)") != null), "provisional play notice");
-				Tap("Dialog_ProvisionalPlay(Clone)", "DidTapPlay");
-				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.TeamEdit), "team edit again");
+				StartFromTheTitle(game, provisional: true, to: YTSScene.TeamEdit);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("ここがチーム編成の画面です。")), game.Screen);
 			}
 		}
 	}
