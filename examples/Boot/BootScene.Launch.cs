@@ -38,10 +38,18 @@ public static partial class BootScene
 		});
 		// the tutorial's views: the button of the first guide's "next"
 		Resources.RegisterPrefabChildren("_Tutorial/1/View_Tutorial1122", typeof(UIButtonMessage), "Button");
+		// the card mix's effect in the tutorial: its animation plays by itself (the code waits for its end)
+		Resources.RegisterPrefabScript("_Tutorial/5/View_Tutorial531", typeof(PlaysAutomatically));
 		// my page's icons: each a button of its own inside the list item (the tutorial leaves only the one it points at tappable)
 		foreach (PELDETRO.MyPage.MyPageIconType type in System.Enum.GetValues(typeof(PELDETRO.MyPage.MyPageIconType)))
 			Resources.RegisterPrefabChildren("_Mypage/_BottomIcon/ListItem_MypageIcon_" + type, typeof(UIButtonMessageOnDragPanel), "Button");
 		// my page's icon list scrolls in its draggable panel (the list's parent in the prefab, the screen's root here)
 		Resources.RegisterPrefabScript("_Mypage/Screen_MypageMain", typeof(Screen_MyPage), typeof(UIDraggablePanel));
+	}
+
+	/// <summary>A prefab whose Animation plays automatically (Animation.playAutomatically): its clip plays as it appears.</summary>
+	sealed class PlaysAutomatically : MonoBehaviour
+	{
+		void Awake() => GetComponent<Animation>().Play();
 	}
 }

@@ -215,6 +215,7 @@ namespace GameServer
 		/// <summary>The cards and items of the accounts not logged in; the seed's team, which a new player's team starts as.</summary>
 		[System.Text.Json.Serialization.JsonIgnore] readonly Dictionary<Player, (List<Card>, List<Item>)> m_belongings = new Dictionary<Player, (List<Card>, List<Item>)>();
 		[System.Text.Json.Serialization.JsonIgnore] string m_starterCards;
+		[System.Text.Json.Serialization.JsonIgnore] int m_starterLeader;
 
 		public static ulong Now => (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
@@ -234,6 +235,7 @@ namespace GameServer
 			foreach (var f in w.Friends.Concat(w.Others)) { if (f.RegisterDate == 0) f.RegisterDate = now - 86400; if (f.LastLoginDate == 0) f.LastLoginDate = now - 600; }
 			w.Accounts.Insert(0, w.Player);
 			w.m_starterCards = JsonSerializer.Serialize(w.Cards, s_json);
+			w.m_starterLeader = w.Player.LeaderCardIndex;
 			return w;
 		}
 
@@ -264,11 +266,12 @@ namespace GameServer
 			Player = p;
 		}
 
-		/// <summary>A new player's team: the seed's team as the world began.</summary>
+		/// <summary>A new player's team: the seed's team as the world began, with its leader.</summary>
 		public void GiveStarterTeam()
 		{
 			ulong now = Now;
 			Cards = JsonSerializer.Deserialize<List<Card>>(m_starterCards, s_json);
+			Player.LeaderCardIndex = m_starterLeader;
 			foreach (var c in Cards) c.Created = now;
 		}
 		#endregion
