@@ -299,9 +299,7 @@ namespace Game.Tests
 				game.Server.World.Player.NoahId = "";
 				game.Restart();	// the next start: the ID was sent
 				Assert.True(game.RunUntil(() => UserInput.Find("Screen_Title") != null), game.Screen);
-				game.Tap("Screen_Title", "DidTapStart");
-				Assert.True(game.RunUntil(() => UserInput.Find("Dialog_ProvisionalPlay(Clone)") != null), game.Screen);
-				game.Tap("Dialog_ProvisionalPlay(Clone)", "DidTapPlay");
+				game.Tap("Screen_Title", "DidTapStart");	// the registered account logs in by itself
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage), game.Screen);
 				game.RunUntil(() => false, 120);
 				Assert.Equal("", game.Server.World.Player.NoahId);	// the same ID is not sent again

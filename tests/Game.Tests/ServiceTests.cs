@@ -292,9 +292,7 @@ namespace Game.Tests
 				game.Server.Log = line => { if (line.Contains("/api/push_notification_update_device_token")) sent++; };
 				game.Restart();
 				Assert.True(game.RunUntil(() => AtTitle));
-				game.Tap("Screen_Title", "DidTapStart");
-				Assert.True(game.RunUntil(() => Find("Dialog_ProvisionalPlay(Clone)") != null), game.Screen);
-				game.Tap("Dialog_ProvisionalPlay(Clone)", "DidTapPlay");
+				game.Tap("Screen_Title", "DidTapStart");	// the registered account logs in by itself
 				Assert.True(game.RunUntil(() => sent == 1), "sent again");
 				Assert.Equal(token, game.Server.World.Player.DeviceToken);
 				Assert.Equal(token, JavaCalls("RegistDevicePnote").Single()[0]);

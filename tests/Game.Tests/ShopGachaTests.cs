@@ -169,9 +169,10 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				IABPlugin.ResetForTest();
+				game.Server.World.Player.Under20 = 1;	// an owner whose registered birthday is under 20 years ago
 				game.LoginToMyPage();
 				OpenShop(game);
-				OpenStore(game, "DidTapChild");
+				Tap("View_Shop_HUD(Clone)", "DidTapBuyYC");	// a registered account has told its birthday: no age check
 				WaitFor(game, "Dialog_LongMessage(Clone)");   // the minor's warning before the store
 				Assert.Contains("未成年の方のご購入は月5000円までです（今月のご購入 0円）", game.Screen);
 				Tap("Dialog_LongMessage(Clone)", "DidTap");
@@ -198,7 +199,7 @@ namespace Game.Tests
 				item.SendMessage("DidTapBuy");
 				WaitFor(game, "Dialog_LackOfYC(Clone)");
 				Tap("Dialog_LackOfYC(Clone)", "DidTapYes");
-				WaitFor(game, "Dialog_AgeCheck(Clone)");
+				WaitForProducts(game);	// the store's YC products (the registered account has told its birthday: no age check)
 				Assert.Null(GameObject.Find("Dialog_ShopCheck"));
 			}
 		}
