@@ -313,12 +313,14 @@ namespace Game.Tests
 				Assert.Equal("シークレットスカウト", Titles());
 
 				TapTab(game, "DidTapItem", PresentBoxData.Mode.Item);
-				Assert.Equal("お詫び,イベント報酬", Titles());
+				Assert.Contains("お詫び", Titles());	// the drinks and the YP (beside the items of the day's login bonus)
+				Assert.Contains("イベント報酬", Titles());
+				Assert.DoesNotContain("シークレットスカウト", Titles());
 				Presents().First(v => Label(v, "PGM_TitleText") == "イベント報酬").SendMessage("DidTapReceipt");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_YPNum: 6,000")), game.Screen);
 				game.RunUntil(() => false, 30);
 				Assert.Null(Find<Dialog_PresentBoxAutoSell>());		// received as it is, not sold
-				Assert.Equal("お詫び", Titles());
+				Assert.DoesNotContain("イベント報酬", Titles());	// the received one left the list
 				Assert.Equal(6000, game.Server.World.Player.Yp);
 			}
 		}

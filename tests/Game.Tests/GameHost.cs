@@ -30,9 +30,9 @@ namespace Game.Tests
 		/// <summary>The seeded account's ID (its mail address) and password (data/world.json).</summary>
 		public const string SeedMail = "owner@example.com", SeedPassword = "owner123";
 
-		/// <summary>Boots to the title and logs in to my page with the seeded account, as on a new device: "I have an ID", its
+		/// <summary>Boots to the title and logs in (to my page, before its start-up notices are answered) with the seeded account, as on a new device: "I have an ID", its
 		/// mail address and password typed over the form's hints and each submitted, then OK.</summary>
-		public void LoginToMyPage()
+		public void LogIn()
 		{
 			Assert.True(RunUntil(() => UserInput.Find("Screen_Title") != null), "title screen");
 			Tap("Screen_Title", "DidTapHaveID");
@@ -47,6 +47,38 @@ namespace Game.Tests
 			Tap("Screen_Login(Clone)", "DidTapDecide");
 			Assert.True(RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == PELDETRO.YTSScene.Mypage
 				&& UserInput.Find("Screen_MypageMain(Clone)") != null && UserInput.Find("Dock(Clone)") != null), "my page\n" + Screen);
+		}
+
+		/// <summary>Logs in with the seeded account and answers my page's start-up notices until its icons are up.</summary>
+		public void LoginToMyPage()
+		{
+			LogIn();
+			AnswerNotices(() => UserInput.Find("ListItem_MypageIcon_TeamEdit(Clone)") != null);
+		}
+
+		/// <summary>Answers my page's start-up notices as a player does (the event bonus' draw and its progress, the day's bonus,
+		/// the next day's, the news, the announcements, the notice page) until the condition holds.</summary>
+		public void AnswerNotices(Func<bool> until)
+		{
+			var answered = new System.Collections.Generic.HashSet<GameObject>();
+			void Once(string name, string handler)
+			{
+				var go = UserInput.Find(name);
+				if (go != null && answered.Add(go)) go.SendMessage(handler);
+			}
+			Assert.True(RunUntil(() =>
+			{
+				if (until()) return true;
+				UserInput.Tap("Dialog_ItemGacha(Clone)", "DidTapStop");
+				UserInput.Tap("Dialog_ItemGacha(Clone)", "DidTapBack");
+				UserInput.Tap("Dialog_AnnounceRankingResult(Clone)", "DidTapSkip");
+				Once("Dialog_LoginBonusNextEvent(Clone)", "DidTapOn");
+				Once("Dialog_LoginBonus", "DidTapLoginBonus");
+				Once("Dialog_LoginBonusNext", "DidTapLoginBonusNext");
+				Once("Dialog_LoginNews", "DidTap");
+				Once("Screen_WebView", "DidTapClose");
+				return false;
+			}, 6000), Screen);
 		}
 
 		/// <summary>Starts the app again on the same device (its saved data kept) and the same server.</summary>

@@ -14,30 +14,7 @@ namespace Game.Tests
 	{
 		static T Find<T>() where T : Component => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 
-		/// <summary>Answers my page's start-up notices as a player does (the event bonus' draw and its progress, the day's bonus,
-		/// the next day's, the news, the announcements, the notice page) until the condition holds.</summary>
-		internal static void AnswerNotices(GameHost game, Func<bool> until)
-		{
-			var answered = new HashSet<GameObject>();
-			void Once(string name, string handler)
-			{
-				var go = UserInput.Find(name);
-				if (go != null && answered.Add(go)) go.SendMessage(handler);
-			}
-			Assert.True(game.RunUntil(() =>
-			{
-				if (until()) return true;
-				UserInput.Tap("Dialog_ItemGacha(Clone)", "DidTapStop");
-				UserInput.Tap("Dialog_ItemGacha(Clone)", "DidTapBack");
-				UserInput.Tap("Dialog_AnnounceRankingResult(Clone)", "DidTapSkip");
-				Once("Dialog_LoginBonusNextEvent(Clone)", "DidTapOn");
-				Once("Dialog_LoginBonus", "DidTapLoginBonus");
-				Once("Dialog_LoginBonusNext", "DidTapLoginBonusNext");
-				Once("Dialog_LoginNews", "DidTap");
-				Once("Screen_WebView", "DidTapClose");
-				return false;
-			}, 6000), game.Screen);
-		}
+		internal static void AnswerNotices(GameHost game, Func<bool> until) => game.AnswerNotices(until);
 
 		static bool MyPageIsUp() => UserInput.Find("ListItem_MypageIcon_TeamEdit(Clone)") != null;
 
@@ -114,18 +91,12 @@ namespace Game.Tests
 		[Fact]
 		public void TheDaysBonusAndTheEventBonusDrawAreTakenOnceAndTheNextVisitOffersNone()
 		{
-			// a day whose bonuses are not taken yet, and the event bonus' first step
-			string seed = GameHost.CopySeed();
-			string file = System.IO.Path.Combine(seed, "world.json");
-			var json = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file));
-			json["login_bonus"]["taken_today"] = 0;
-			json["login_bonus"]["event_step"] = 0;
-			System.IO.File.WriteAllText(file, json.ToJsonString());
-			using (var game = new GameHost(seed))
+			// the seed's day: its bonuses not taken yet, and the event bonus' first step
+			using (var game = new GameHost())
 			{
 				var world = game.Server.World;
 				int presents = world.Presents.Count;
-				game.LoginToMyPage();
+				game.LogIn();
 				Assert.True(game.RunUntil(() => UserInput.Find("Dialog_ItemGacha(Clone)") != null), game.Screen);	// the event bonus' draw
 				AnswerNotices(game, () => UserInput.Find("Dialog_LoginBonus") != null);
 				Assert.True(game.RunUntil(() => game.Screen.Contains("1日目のログインボーナスよ。")), game.Screen);	// the secretary's line

@@ -63,14 +63,9 @@ namespace Game.Tests
 		[Fact]
 		public void AnEndedRankingIsAnnouncedOnMyPageOnce()
 		{
-			string seed = GameHost.CopySeed();
-			string file = Path.Combine(seed, "world.json");
-			var world = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file));
-			world["results"] = System.Text.Json.Nodes.JsonNode.Parse("[[4, 3, 1577836800, 1578441600, 0]]");	// raid, 3rd
-			File.WriteAllText(file, world.ToJsonString());
-			using (var game = new GameHost(seed))
+			using (var game = new GameHost())	// the seed's ended raid ranking: 3rd
 			{
-				game.LoginToMyPage();
+				game.LogIn();
 				AnswerNotices(game, () => Find<Dialog_AnnounceRankingResult>() != null);
 				var dialog = Find<Dialog_AnnounceRankingResult>();
 				Assert.Equal("3", dialog.Labels["PGM_Rank"].text);

@@ -13,16 +13,6 @@ namespace Game.Tests
 	{
 		static LoginData Login => YTSApp.SharedInstance.LocalData.Login;
 
-		/// <summary>A copy of the server's seed with world.json changed.</summary>
-		static string Seed(Action<JsonObject> change)
-		{
-			string dir = GameHost.CopySeed(), file = Path.Combine(dir, "world.json");
-			var world = JsonNode.Parse(File.ReadAllText(file)).AsObject();
-			change(world);
-			File.WriteAllText(file, world.ToJsonString());
-			return dir;
-		}
-
 		static bool Shows(string spec) => UserInput.Find(spec) != null;
 
 		/// <summary>Types into a form's input over the hint it shows (deleting it first), then submits it as the keyboard's Done does.</summary>
@@ -190,11 +180,11 @@ namespace Game.Tests
 		[Fact]
 		public void TheDaysLoginBonusIsTakenOnMyPageOnceADay()
 		{
-			using (var game = new GameHost(Seed(w => w["login_bonus"]["taken_today"] = 0)))
+			using (var game = new GameHost())	// the seed's day: its bonus not taken yet
 			{
+				game.LogIn();
+				game.AnswerNotices(() => Shows("Dialog_LoginBonus"));	// after the event bonus' draw
 				int presents = game.Server.World.Presents.Count;
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => Shows("Dialog_LoginBonus")), "login bonus");
 				Assert.Contains("PGM_ItemName: 500YP", game.Screen);
 				game.Tap("Dialog_LoginBonus", "DidTapLoginBonus");
 				// 翌日分の予告 → お知らせ

@@ -361,8 +361,8 @@ namespace Game.Tests
 
 				AndroidJavaObject.Calls.Clear();
 				UserInput.Pause(true);
-				var reminder = JavaCalls("ScheduleNotification").Single();
-				Assert.Equal(4096 + (int)PELDETRO.Notification.LocalNotificationType.RecoveryActionPoint, reminder[0]);
+				// the stamina's reminder (beside the others switched on, such as the next day's login bonus)
+				var reminder = JavaCalls("ScheduleNotification").Single(r => (int)r[0] == 4096 + (int)PELDETRO.Notification.LocalNotificationType.RecoveryActionPoint);
 				Assert.Equal("スタミナが全回復しました", reminder[1]);
 				// full again 5 × 3 minutes after the server's time, and a minute more
 				long due = (long)YTSNetManager.SharedInstance.ServerTime + 5 * 180 + 60;
@@ -448,8 +448,8 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				game.Server.World.Maintenance = new Maintenance { Id = 7, Title = "緊急メンテナンス", Message = "15時から停止します" };
-				game.LoginToMyPage();
-				Assert.True(game.RunUntil(() => Find("Dialog_Maintenance(Clone)") != null));
+				game.LogIn();
+				game.AnswerNotices(() => Find("Dialog_Maintenance(Clone)") != null);
 				Assert.Contains("15時から停止します", game.Screen);
 				Find("Dialog_Maintenance(Clone)").SendMessage("DidTapOk");
 				Assert.True(game.RunUntil(() => Find("Dialog_Maintenance(Clone)") == null));
