@@ -13,6 +13,9 @@ public static partial class BootScene
 			if (title.WebViewObject != null) Object.DestroyImmediate(title.WebViewObject.gameObject);
 			title.WebViewObject = null;
 		});
+		// the ban's dialog: its message, into which the ban's term goes
+		Resources.RegisterPrefabInit(typeof(Dialog_Ban), c => c.transform.Find("PGM_Message").gameObject.AddComponent<UILabel>().text =
+			"このアカウントは{0}ご利用いただけません。");
 		// "I have an ID": the login form's input labels (mail address, password)
 		Resources.RegisterPrefabChildren("_Common/Screen_Login", typeof(UISysFontLabel), "PGM_MailAdress", "PGM_Password");
 		// the start edit's card get: the new team's 25 players (TeamSet.POSITION_LENGTH) in five lines of five, each a card
