@@ -294,9 +294,11 @@ namespace Game.Tests
 		/// <summary>Taps the secretary's message until what is awaited shows.</summary>
 		static void ReadTheSecretaryUntil(GameHost game, Func<bool> shown, string what)
 		{
-			for (int i = 0; i < 12 && !shown(); i++)
+			for (int i = 0; i < 20 && !shown(); i++)
 			{
 				if (Shows("View_TutorialSecretaryMessage")) game.Tap("View_TutorialSecretaryMessage", "DidTap");
+				else if (Shows("View_Tutorial2522")) game.Tap("View_Tutorial2522", "DidTap");
+				else if (Shows("View_Tutorial714/Button")) game.Tap("View_Tutorial714/Button", "OnClick");
 				game.RunUntil(shown, 30);
 			}
 			Assert.True(shown(), what + "\n" + game.Screen);
@@ -322,6 +324,46 @@ namespace Game.Tests
 				// 次の起動: 続きのチーム編成から再開
 				StartFromTheTitle(game, provisional: true, to: YTSScene.TeamEdit);
 				Assert.True(game.RunUntil(() => game.Screen.Contains("ここがチーム編成の画面です。")), game.Screen);
+
+				// 続き: 投手の入れ替え → マイページ → ミッション(試合・オープン戦) → 合成 → オープン戦の勝利とアイテムガチャ → マイページで終わり
+				void Go(string until, string spec, string method)
+				{
+					ReadTheSecretaryUntil(game, () => Shows(until), until);
+					Assert.True(game.RunUntil(() => UserInput.Tap(spec, method)), spec + "\n" + game.Screen);
+				}
+				Go("View_Tutorial213", "MenuButton", "OnClick");
+				Go("View_Tutorial213", "Pitcher", "OnClick");
+				Go("View_Tutorial223", "PitcherItems0", "DidPress");
+				Go("View_Tutorial224", "Dialog_TeamEdit_ChangeConfirm(Clone)", "DidTapChange");
+				Go("View_Tutorial233", "TargetPlayerList/ListItem_Player(Clone)#1", "OnClick");
+				Go("View_Tutorial243", "MenuButton", "OnClick");
+				Go("View_Tutorial244", "OkButton", "OnClick");
+				Go("View_Tutorial253", "View_BottomFooter(Clone)", "OnClick");
+				Go("View_Tutorial313", "ListItem_MypageIcon_Mission(Clone)/Button", "OnClick");
+				Go("View_Tutorial413", "BottomButtons", "DidTapBottomButton0");
+				Go("View_Tutorial423", "BottomButtons", "DidTapBottomButton0");
+				Go("View_Tutorial433", "BottomButtons", "DidTapBottomButton0");
+				for (int inning = 3; inning <= 9; inning++)		// 「つづける」: 回ごとに
+					Go("View_Tutorial434", "BottomButtons", "DidTapBottomButton0");
+				ReadTheSecretaryUntil(game, () => game.Screen.Contains("TextTexture: Btn_Next"), "won: next");
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Go("View_Tutorial453", "BottomButtons", "DidTapBottomButton0");
+				Go("View_Tutorial471", "Screen_ScoreBoard_Result", "DidTapRight");
+				Go("View_Tutorial483", "CardMixButton", "OnClick");
+				Go("View_Tutorial513", "List/ListItem_Player(Clone)#1", "OnClick");
+				Go("View_Tutorial523", "MixButton", "OnClick");		// 素材の2人は選ばれている
+				Assert.True(game.RunUntil(() => Shows("Screen_MixEffectResultCardMixNormal")), game.Screen);
+				for (int i = 0; i < 5 && Shows("Screen_MixEffectResultCardMixNormal"); i++)		// 1回目で演出を飛ばし、次で閉じる
+					if (UserInput.Tap("Screen_MixEffectResultCardMixNormal", "DidTap")) game.RunUntil(() => !Shows("Screen_MixEffectResultCardMixNormal"), 60);
+				Go("View_Tutorial613", "BottomButtons", "DidTapBottomButton0");
+				Go("View_Tutorial632", "Screen_ScoreBoard_Result", "DidTapRight");
+				Go("Dialog_ItemGacha(Clone)", "Dialog_ItemGacha(Clone)", "DidTapStop");
+				Assert.True(game.RunUntil(() => { UserInput.Tap("Dialog_ItemGacha(Clone)", "DidTapBack"); return Shows("View_Tutorial642"); }), game.Screen);
+				Go("View_Tutorial642", "BottomButtons", "DidTapBottomButton0");
+				Go("View_Tutorial713/Button", "View_Tutorial713/Button", "OnClick");
+				ReadTheSecretaryUntil(game, () => game.Server.World.Player.TutorialCount == 10, "the tutorial's end");
+				game.AnswerNotices(() => Shows("ListItem_MypageIcon_TeamEdit(Clone)") && YTSApp.SharedInstance.Tutorial.Count == 10 && !Shows("View_Tutorial714"));
+				Assert.Equal(YTSScene.Mypage, YTSScreenNavigator.SharedInstance.NowScene);
 			}
 		}
 	}
