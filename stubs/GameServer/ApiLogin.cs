@@ -79,7 +79,7 @@ namespace GameServer
 			return Roc.Make(ServerClassCode.RocPlayerAsync,
 				p.PlayerId, 0, nocheck | played << 4, conditionChanged, w.Messages.Count(m => m.BoardPlayerId == p.PlayerId), w.Presents.Count, w.Events.Guerdons.Count,
 				w.Friends.Count, w.Friends.Count(f => f.State == FriendAppliedToMe), friendUpdate, bonus ? 1 : 0, albumUpdate,	// FriendNum: the friend list's entries (friends and applications), as RocPlayerAsync counts them
-				w.Rows("Tm_quiz_control").Any() ? 1 : 0, QuestNotification(w), p.SecretaryDescriptionReadFlg, w.Results.Count > 0 ? 1 : 0, pennantStart);
+				w.Rows("Tm_quiz_control").Any() ? 1 : 0, QuestNotification(w), p.SecretaryDescriptionReadFlg, p.Results.Count > 0 ? 1 : 0, pennantStart);
 		}
 
 		/// <summary>The friends and their states, as the client last got them (get_player_async's IsUpdateFriend).</summary>
@@ -398,8 +398,8 @@ namespace GameServer
 		/// [code, VariousResultType, Ranking, Value00, Value01, Value02]; RocVariousResultInfoOt (workout): [code, type, CardIds, CardLevels].</summary>
 		static void get_various_result(Call c)
 		{
-			var results = c.W.Results.ToList();
-			c.W.Results.Clear();
+			var results = c.W.Player.Results.ToList();
+			c.W.Player.Results.Clear();
 			c.Add(ServerClassCode.RocVariousResultList, results.Count > 0 ? 1 : 0,
 				Roc.List(results, r => Roc.Make(ServerClassCode.RocVariousResultInfo, r[0], r[1], r[2], r[3], r[4])),
 				Roc.Make(ServerClassCode.RocVariousResultInfoOt, 6, new ulong[0], new int[0]));

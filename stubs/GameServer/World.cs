@@ -14,6 +14,8 @@ namespace GameServer
 	{
 		public int PlayerId, HomeGroundId, FunTeamId, Level = 1, Exp, NextExp = 100, LeaderCardIndex;
 		public string OwnerName = "", TeamName = "", AbbreviatedTeamName = "", SelfIntroduction = "", TeamComment = "";
+		/// <summary>The player's results of ended rankings that my page announces once: [VariousResultType, Ranking, Value00 (term start), Value01 (term end), Value02].</summary>
+		public List<int[]> Results = new List<int[]>();
 		public int PennantRanking, PennantWinningPercentage, PennantGamesPlayed, PennantWins, PennantLosses, PennantLeagueNum = 1,
 			PennantClass = 1, PennantLeagueLevel = 1, PennantId = 1, EventNum;
 		/// <summary>Game and owner-versus points count in hundredths, as the client reads them (100 = one point).</summary>
@@ -249,8 +251,6 @@ namespace GameServer
 		public List<MissionProgress> Missions = new List<MissionProgress>();
 		public EventState Events = new EventState();
 		public int EndOfService;
-		/// <summary>Results of ended rankings that my page announces once: [VariousResultType, Ranking, Value00 (term start), Value01 (term end), Value02].</summary>
-		public List<int[]> Results = new List<int[]>();
 		/// <summary>An emergency maintenance notice that every answer carries while it is set (RocEmergencyMaintenance).</summary>
 		public Maintenance Maintenance;
 		/// <summary>The app logs the client sent (debug_send_app_log), as the server collects them.</summary>

@@ -69,7 +69,7 @@ namespace Game.Tests
 				AnswerNotices(game, () => Find<Dialog_AnnounceRankingResult>() != null);
 				var dialog = Find<Dialog_AnnounceRankingResult>();
 				Assert.Equal("3", dialog.Labels["PGM_Rank"].text);
-				Assert.Empty(game.Server.World.Results);
+				Assert.Empty(game.Server.World.Player.Results);
 				Assert.True(game.RunUntil(() => { if (dialog) dialog.SendMessage("DidTapSkip"); return !dialog; }), game.Screen);
 				AnswerNotices(game, () => Find("ListItem_MypageIcon_TeamEdit(Clone)") != null);
 
