@@ -160,22 +160,6 @@ namespace Game.Tests
 		#endregion
 
 		#region J13 player list
-		static View_ListItem_Player_Base ListItemOf(int cardIndex) => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_Player_Base))
-			.OfType<View_ListItem_Player_Base>().FirstOrDefault(i => i.Player != null && i.Player.Index == cardIndex);
-
-		/// <summary>Opens the options of the listed card with that index (the list shows 10 cards a page).</summary>
-		static View_ListItem_PlayerOption OpenOptions(GameHost game, int cardIndex)
-		{
-			Assert.True(game.RunUntil(() => Find<View_ListItem_PageSkip>() != null && ListItemOf(1 + Find<View_ListItem_PageSkip>().PageIndex * 10) != null), game.Screen);
-			if (ListItemOf(cardIndex) == null) Find<View_ListItem_PageSkip>().SendMessage("DidTapNext");
-			Assert.True(game.RunUntil(() => ListItemOf(cardIndex) != null), game.Screen);
-			game.RunUntil(() => false, 30);
-			ListItemOf(cardIndex).SendMessage("DidTapOption");
-			Assert.True(game.RunUntil(() => Find<View_ListItem_PlayerOption>() != null && Find<View_ListItem_PlayerOption>().IsOpen), game.Screen);
-			game.RunUntil(() => false, 30);
-			return Find<View_ListItem_PlayerOption>();
-		}
-
 		[Fact]
 		public void ProtectingOrStoringACardChangesThatCardAlone()
 		{
@@ -184,14 +168,14 @@ namespace Game.Tests
 				game.LoginToMyPage();
 				TapDock(game, "DidTapPlayer", "保有カード");
 				var cards = YTSApp.SharedInstance.MyUser.CardList;
-				TapButton(OpenOptions(game, 2), "ProtectButton", "DidTapProtect");
+				TapButton(MyPageTeamTests.OpenOptions(game, 2), "ProtectButton", "DidTapProtect");
 				Assert.True(game.RunUntil(() => game.Server.World.Card(2).Protected == 1), game.Screen);
 				Assert.True(game.RunUntil(() => cards.List.First(c => c.Index == 2).IsProtected));
 				Assert.Equal(new[] { 1, 2 }, cards.List.Where(c => c.IsProtected).Select(c => c.Index).OrderBy(i => i));	// card 1 was protected before
 
-				TapButton(OpenOptions(game, 12), "StoreButton", "DidTapWarehouse");
+				TapButton(MyPageTeamTests.OpenOptions(game, 12), "StoreButton", "DidTapWarehouse");
 				Assert.True(game.RunUntil(() => game.Server.World.Card(12).Put == 1), game.Screen);
-				Assert.True(game.RunUntil(() => ListItemOf(12) == null && ListItemOf(13) != null), game.Screen);
+				Assert.True(game.RunUntil(() => MyPageTeamTests.ListItemOf(12) == null && MyPageTeamTests.ListItemOf(13) != null), game.Screen);
 				Assert.Equal(new[] { 12 }, cards.ListOfWarehouse.Select(c => c.Index));
 				Assert.Equal(game.Server.World.Cards.Count - 1, cards.List.Length);
 			}

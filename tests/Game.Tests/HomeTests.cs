@@ -14,21 +14,13 @@ namespace Game.Tests
 	{
 		static T Find<T>() where T : Component => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 
-		internal static void AnswerNotices(GameHost game, Func<bool> until) => game.AnswerNotices(until);
-
 		static bool MyPageIsUp() => UserInput.Find("ListItem_MypageIcon_TeamEdit(Clone)") != null;
-
-		static void ToMyPage(GameHost game)
-		{
-			game.LoginToMyPage();
-			AnswerNotices(game, MyPageIsUp);
-		}
 
 		static void BackToMyPage(GameHost game)
 		{
 			game.Tap("Dock(Clone)", "DidTapMyPage");
 			Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage), game.Screen);
-			AnswerNotices(game, MyPageIsUp);
+			game.AnswerNotices(MyPageIsUp);
 		}
 
 		#region J09 my page's notice buttons
@@ -37,7 +29,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				game.Tap("ListItem_MyPageInfoPresent", "DidTap");
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.PresentBox), game.Screen);
 				BackToMyPage(game);
@@ -51,7 +43,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				var world = game.Server.World;
 				GS::GameServer.Api.PlayPennantGame(world);	// the season's schedule plays a game
 				world.Card(2).Condition = 4;
@@ -76,7 +68,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				game.Tap("ListItem_MyPageInfoFriends", "DidTap");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("申請者C")), game.Screen);
 				game.Server.World.Friends.Add(new GS::GameServer.Friend { PlayerId = 100009, FriendIndex = 4, State = 2, OwnerName = "申請者F", TeamName = "ファイターズ", LeaderCardId = 10010003 });
@@ -98,9 +90,9 @@ namespace Game.Tests
 				int presents = world.Presents.Count;
 				game.LogIn();
 				Assert.True(game.RunUntil(() => UserInput.Find("Dialog_ItemGacha(Clone)") != null), game.Screen);	// the event bonus' draw
-				AnswerNotices(game, () => UserInput.Find("Dialog_LoginBonus") != null);
+				game.AnswerNotices(() => UserInput.Find("Dialog_LoginBonus") != null);
 				Assert.True(game.RunUntil(() => game.Screen.Contains("1日目のログインボーナスよ。")), game.Screen);	// the secretary's line
-				AnswerNotices(game, MyPageIsUp);
+				game.AnswerNotices(MyPageIsUp);
 				Assert.Equal(1, world.LoginBonus.Step);
 				Assert.Equal(1, world.LoginBonus.EventStep);
 				Assert.Equal(presents + 2, world.Presents.Count);	// the day's item and the drawn one
@@ -119,7 +111,7 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.TeamEdit), game.Screen);
 				game.Tap("Dock(Clone)", "DidTapMyPage");
 				Assert.True(game.RunUntil(() => UserInput.Find("Dialog_ItemGacha(Clone)") != null), game.Screen);
-				AnswerNotices(game, MyPageIsUp);
+				game.AnswerNotices(MyPageIsUp);
 				Assert.Equal(2, world.LoginBonus.EventStep);
 				Assert.Equal(presents + 3, world.Presents.Count);
 			}
@@ -132,7 +124,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				var opened = new List<string>();
 				foreach (var entry in new[] { "ユーザーページ", "ショップ", "アイテム", "ともだち", "プレゼントボックス", "設定" })
 				{
@@ -155,7 +147,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				game.Tap("Dock(Clone)", "DidTapMission");
 				Assert.True(game.RunUntil(() => UserInput.Find("ListItemPrefab[レイドバトル]") != null), game.Screen);
 				game.RunUntil(() => false, 30);
@@ -203,7 +195,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				game.Tap("Dock(Clone)", "DidTapMission");
 				Assert.True(game.RunUntil(() => UserInput.Find("ListItemPrefab[オーナーVS]") != null), game.Screen);
 				game.RunUntil(() => false, 30);
@@ -247,7 +239,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				Assert.True(game.RunUntil(() => Find<Screen_Banner>() != null), game.Screen);
 				game.RunUntil(() => false, 30);
 				var banners = Find<Screen_Banner>().GetComponentsInChildren<ListItem_Banner>();
@@ -263,7 +255,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				string id = NoahUnity.Noah.Instance.GetNoahID();
 				Assert.True(game.RunUntil(() => game.Server.World.Player.NoahId == id), game.Screen);
 				Assert.False(NoahHandler.SharedInstance.IsNeedSendID);

@@ -18,16 +18,6 @@ namespace Game.Tests
 
 		static void Tap(string name, string handler) => Find(name).SendMessage(handler);
 
-		/// <summary>Logs in and answers my page's start-up notices (the day's login bonus, its news page) until the page's icons are up.</summary>
-		static void ToMyPage(GameHost game)
-		{
-			game.LoginToMyPage();
-			AnswerNotices(game, () => Find("ListItem_MypageIcon_TeamEdit(Clone)") != null);
-		}
-
-		/// <summary>Answers my page's start-up notices until the condition holds.</summary>
-		static void AnswerNotices(GameHost game, Func<bool> until) => HomeTests.AnswerNotices(game, until);
-
 		/// <summary>Runs the action with the log's warnings, errors and exceptions caught; returns what was logged.</summary>
 		static string Logged(Action action)
 		{
@@ -47,7 +37,7 @@ namespace Game.Tests
 			{
 				string log = Logged(() =>
 				{
-					ToMyPage(game);
+					game.LoginToMyPage();
 					Assert.True(game.RunUntil(() => game.Screen.Contains("Myoji: YAMADA")), game.Screen);	// the leader card
 				});
 				string screen = game.Screen;
@@ -66,17 +56,17 @@ namespace Game.Tests
 			using (var game = new GameHost())	// the seed's ended raid ranking: 3rd
 			{
 				game.LogIn();
-				AnswerNotices(game, () => Find<Dialog_AnnounceRankingResult>() != null);
+				game.AnswerNotices(() => Find<Dialog_AnnounceRankingResult>() != null);
 				var dialog = Find<Dialog_AnnounceRankingResult>();
 				Assert.Equal("3", dialog.Labels["PGM_Rank"].text);
 				Assert.Empty(game.Server.World.Player.Results);
 				Assert.True(game.RunUntil(() => { if (dialog) dialog.SendMessage("DidTapSkip"); return !dialog; }), game.Screen);
-				AnswerNotices(game, () => Find("ListItem_MypageIcon_TeamEdit(Clone)") != null);
+				game.AnswerNotices(() => Find("ListItem_MypageIcon_TeamEdit(Clone)") != null);
 
 				Tap("ListItem_MypageIcon_TeamEdit(Clone)", "DidTap");
 				Assert.True(game.RunUntil(() => Find<Screen_TeamEditFielder>() != null), game.Screen);
 				Dock.SharedInstance.SendMessage("DidTapMyPage");
-				AnswerNotices(game, () => Find("ListItem_MypageIcon_TeamEdit(Clone)") != null);
+				game.AnswerNotices(() => Find("ListItem_MypageIcon_TeamEdit(Clone)") != null);
 				Assert.Null(Find<Dialog_AnnounceRankingResult>());
 			}
 		}
@@ -109,7 +99,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				var world = game.Server.World;
 				string log = Logged(() => SwapFirstTwoBatters(game));
 				Assert.DoesNotContain("[Exception]", log);
@@ -127,7 +117,7 @@ namespace Game.Tests
 			File.WriteAllText(file, File.ReadAllText(file).Replace("\"max_team_cost\": 100,", "\"max_team_cost\": 50,"));
 			using (var game = new GameHost(seed))
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				SwapFirstTwoBatters(game);
 				Assert.True(game.RunUntil(() => game.Screen.Contains("コストオーバー")), game.Screen);
 				Assert.Equal(1, game.Server.World.Card(5).Orders[0]);
@@ -139,7 +129,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				var world = game.Server.World;
 				Tap("ListItem_MypageIcon_TeamEdit(Clone)", "DidTap");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_PlayerName: 佐藤　次郎")), game.Screen);
@@ -172,11 +162,11 @@ namespace Game.Tests
 			go.SendMessage("DidTap");
 		}
 
-		static View_ListItem_Player_Base ListItemOf(int cardIndex) => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_Player_Base))
+		internal static View_ListItem_Player_Base ListItemOf(int cardIndex) => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_Player_Base))
 			.OfType<View_ListItem_Player_Base>().FirstOrDefault(i => i.Player != null && i.Player.Index == cardIndex);
 
 		/// <summary>Opens the options of the listed card with that index (the list shows 10 cards a page).</summary>
-		static View_ListItem_PlayerOption OpenOptions(GameHost game, int cardIndex)
+		internal static View_ListItem_PlayerOption OpenOptions(GameHost game, int cardIndex)
 		{
 			if (Find<Screen_PlayerList>() == null) TapDockSubMenu(View_ListItem_DockSubMenu.Mode.PlayerList);
 			Assert.True(game.RunUntil(() => Find<View_ListItem_PageSkip>() != null && ListItemOf(1 + Find<View_ListItem_PageSkip>().PageIndex * 10) != null), game.Screen);
@@ -194,7 +184,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				OpenOptions(game, 2).SendMessage("DidTapSetLeader");
 				Assert.True(game.RunUntil(() => game.Server.World.Player.LeaderCardIndex == 2), game.Screen);
 				Assert.True(game.RunUntil(() => YTSApp.SharedInstance.MyUser.CardList.LeaderCard.Index == 2));
@@ -207,7 +197,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				var option = OpenOptions(game, 3);
 				Assert.Equal("オーダー中の選手は預けられません", option.Labels["PGM_Note"].text);
 				Assert.False(option.Buttons["StoreButton"].GetEnable());
@@ -226,7 +216,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				Assert.True(game.RunUntil(() => game.Screen.Contains("Myoji: YAMADA")), game.Screen);
 				Tap("Screen_MypageMain(Clone)", "DidTapCard");
 				Assert.True(game.RunUntil(() => Find<View_CardDetail>() != null && Find<View_CardDetail>().IsEnableButton), game.Screen);
@@ -245,7 +235,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				ToMyPage(game);
+				game.LoginToMyPage();
 				TapDockSubMenu(View_ListItem_DockSubMenu.Mode.PlayerList);
 				Assert.True(game.RunUntil(() => ListItemOf(2) != null), game.Screen);
 				game.RunUntil(() => false, 30);
