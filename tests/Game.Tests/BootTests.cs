@@ -28,13 +28,8 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				Assert.True(game.RunUntil(() => Shows("Screen_Title")), "title screen");
-				game.Tap("Screen_Title", "DidTapStart");
-				Assert.True(game.RunUntil(() => Shows("Dialog_LoginAgreement(Clone)")), "terms of use");
-				game.Tap("Dialog_LoginAgreement(Clone)", "DidTapNext");
-				Assert.True(game.RunUntil(() => Shows("Dialog_ProvisionalPlay(Clone)")), "provisional play notice");
-				game.Tap("Dialog_ProvisionalPlay(Clone)", "DidTapPlay");
-				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.StartEdit), "start edit");
+				OnboardingTests.StartAsANewPlayer(game);
+				Assert.Equal(YTSScene.StartEdit, YTSScreenNavigator.SharedInstance.NowScene);
 				Assert.Equal(LoginData.State.Dummy, YTSApp.SharedInstance.LocalData.Login.NowState);
 				var account = game.Server.World.Account(YTSApp.SharedInstance.LocalData.Login.AccountID);
 				Assert.Equal("", account.TeamName);

@@ -40,7 +40,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>A fresh device: Start, the terms, the provisional account's notice, to the start edit of a new player.</summary>
-		static void StartAsANewPlayer(GameHost game)
+		internal static void StartAsANewPlayer(GameHost game)
 		{
 			Assert.True(game.RunUntil(() => Shows("Screen_Title")), "title screen");
 			game.Tap("Screen_Title", "DidTapStart");
