@@ -101,8 +101,7 @@ namespace UnityEngine
 		{
 			if (!g.activeInHierarchy) return;
 			sb.Append(' ', depth * 2).Append(g.name);
-			var texts = g.m_Components.Where(c => !c.m_Destroyed && !(c is Behaviour b && !b.enabled)).OfType<IScreenText>()
-				.Select(c => c.ScreenText).Where(s => !string.IsNullOrEmpty(s)).ToList();
+			var texts = TextsOf(g).ToList();
 			if (texts.Count > 0) sb.Append(": ").Append(string.Join(" | ", texts.Select(s => s.Replace("\n", "\\n"))));
 			sb.Append('\n');
 			foreach (var ch in g.transform.m_Children.ToArray()) Dump(ch.m_GameObject, depth + 1, sb);
@@ -130,9 +129,12 @@ namespace UnityEngine
 		{
 			var list = new List<GameObject>();
 			Collect(g, list);
-			return list.SelectMany(o => o.m_Components.Where(c => !c.m_Destroyed && !(c is Behaviour b && !b.enabled)).OfType<IScreenText>())
-				.Select(c => c.ScreenText).Where(s => !string.IsNullOrEmpty(s));
+			return list.SelectMany(TextsOf);
 		}
+
+		/// <summary>What the object's own enabled components show (labels' texts, sprites' names).</summary>
+		static IEnumerable<string> TextsOf(GameObject g) => g.m_Components.Where(c => !c.m_Destroyed && !(c is Behaviour b && !b.enabled)).OfType<IScreenText>()
+			.Select(c => c.ScreenText).Where(s => !string.IsNullOrEmpty(s));
 
 		/// <summary>Holds a key of the device (the back key is KeyCode.Escape) down for the next frame, as a press and release.</summary>
 		public static void PressKey(KeyCode key) => Input.s_Pressed.Add(key);
