@@ -370,7 +370,7 @@ namespace Game.Tests
 			{
 				game.LoginToMyPage();
 				TapDock(game, "DidTapEtc", "アイテム");
-				Assert.True(game.RunUntil(() => UserInput.Tap("View_ItemListMenu(Clone)", "DidTapOpenClose")), game.Screen);
+				Assert.True(game.RunUntil(() => UserInput.Tap("View_ItemListMenu(Clone)[メニュー]", "DidTapOpenClose")), game.Screen);
 				game.RunUntil(() => false, 30);
 				game.Tap("View_ItemListMenu(Clone)", "DidTapSupervisor");
 				Assert.True(game.RunUntil(() => UserInput.Find("ListItem_Item[タイガース特別監督]") != null), game.Screen);

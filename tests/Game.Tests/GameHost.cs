@@ -14,11 +14,14 @@ namespace Game.Tests
 	{
 		public readonly StandInServer Server;
 		readonly string m_dataDir;
+		readonly TextWriter m_error = Console.Error;
+		readonly StringWriter m_logged = new StringWriter();
 
 		/// <param name="seedDir">the server's seed folder; null for the one shipped with it.</param>
 		public GameHost(string seedDir = null)
 		{
 			EngineLoop.Reset();
+			Console.SetError(new Tee(m_error, m_logged));
 			m_dataDir = Path.Combine(Path.GetTempPath(), "peldetro-test-" + Guid.NewGuid().ToString("N"));
 			Environment.SetEnvironmentVariable("UNITY_DATA_DIR", m_dataDir);
 			int port = StandInServer.FreePort();
@@ -113,11 +116,26 @@ namespace Game.Tests
 
 		public void Dispose()
 		{
+			string logged = m_logged.ToString();	// what the run logged, before the process' end
+			int at = logged.IndexOf("[Exception]", StringComparison.Ordinal);
 			// the process would end here: the open screen lets go of the static events it listens to
 			if (YTSScreenNavigator.SharedInstance != null) YTSScreenNavigator.SharedInstance.Dispose();
 			EngineLoop.Reset();
 			Server.Dispose();
 			try { Directory.Delete(m_dataDir, true); } catch (IOException) { }
+			Console.SetError(m_error);
+			Assert.True(at < 0, at < 0 ? "" : logged.Substring(at, Math.Min(1500, logged.Length - at)));	// a run that logs an exception has failed, even where the frame loop goes on
+		}
+
+		/// <summary>The log as the console shows it, kept for the check at the game's end.</summary>
+		sealed class Tee : TextWriter
+		{
+			readonly TextWriter m_a, m_b;
+			public Tee(TextWriter a, TextWriter b) { m_a = a; m_b = b; }
+			public override System.Text.Encoding Encoding => m_a.Encoding;
+			public override void Write(char value) { m_a.Write(value); m_b.Write(value); }
+			public override void Write(string value) { m_a.Write(value); m_b.Write(value); }
+			public override void WriteLine(string value) { m_a.WriteLine(value); m_b.WriteLine(value); }
 		}
 	}
 }

@@ -38,7 +38,7 @@ namespace Game.Tests
 		/// <summary>Opens a screen's slide menu (the user page's, the friend screens') and taps one of its buttons.</summary>
 		static void Menu(GameHost game, string menu, string handler)
 		{
-			TapShown(game, menu, "DidTapOpenClose");
+			TapShown(game, menu + "[メニュー]", "DidTapOpenClose");	// once its open button shows its label
 			EngineLoop.RunFrames(30);	// the panel slides open
 			game.Tap(menu, handler);
 		}
