@@ -274,6 +274,8 @@ namespace Game.Tests
 				Shows(game, "Dialog_SNS_Confirm(Clone): パワフルズ で野球カードを遊んでいます！");
 				game.Tap("Dialog_SNS_Confirm(Clone)", "DidTapSend");
 				Shows(game, "Message: 投稿しました");
+				Assert.Contains("PGM_TwiMsg: 本日は投稿済みです", game.Screen);	// the post's answer renews the screen at once
+				Assert.False(UserInput.Tap("Screen_SNS_Top/BottomTwitter", "OnClick"), "its button is off: no second post");
 				game.Tap("Dialog_SystemClose(Clone)", "DidTap");
 
 				game.Tap("Screen_SNS_Top", "DidTapFB");

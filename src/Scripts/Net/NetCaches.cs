@@ -59,6 +59,13 @@ namespace PELDETRO.Net
 				m_objects[i.Key] = i.Value;
 			}
 			UpdateModels(command, results);
+			// 受信したROの変更通知(RocPlayerSync はコマンド毎に UpdateFromCommand が送る)
+			foreach (var i in results) {
+				var ro = i.Value as ISendChangeEvent;
+				if (ro != null && !(i.Value is RocPlayerSync)) {
+					ro.SendChangeEvent();
+				}
+			}
 		}
 
 		public void Clear(ServerClassCode code)

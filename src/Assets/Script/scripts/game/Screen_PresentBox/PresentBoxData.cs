@@ -97,7 +97,6 @@ public class PresentBoxData
 			var list = res.IsError ? null : YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocPresentList] as RocPresentList;
 			if (list != null) {
 				m_list = list;
-				list.SendChangeEvent();
 			}
 			didEnd(list != null);
 		});
