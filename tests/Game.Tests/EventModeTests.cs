@@ -200,7 +200,8 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				Enter(game, n => n.GoToSceneQuiz(b => { }), YTSScene.Quiz);
+				game.LoginToMyPage();
+				TapWhen(game, "ListItem_MyPageInfoQuiz", "DidTap");	// my page's quiz button
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_QuizTitle: ルール") && game.Screen.Contains("PGM_QuizTitle: 歴史")), "the categories");
 				var w = game.Server.World;
 				int presents = w.Presents.Count;
