@@ -266,8 +266,8 @@ namespace GameServer
 		/// <summary>The friend list as the client last got it (get_player_async's IsUpdateFriend).</summary>
 		[System.Text.Json.Serialization.JsonIgnore] public string FriendsSent;
 		[System.Text.Json.Serialization.JsonIgnore] public Random Rand = new Random(1);
-		/// <summary>The cards and items of the accounts not logged in; the seed's team, which a new player's team starts as.</summary>
-		[System.Text.Json.Serialization.JsonIgnore] readonly Dictionary<Player, (List<Card>, List<Item>)> m_belongings = new Dictionary<Player, (List<Card>, List<Item>)>();
+		/// <summary>The cards, items and mission progress of the accounts not logged in; the seed's team, which a new player's team starts as.</summary>
+		[System.Text.Json.Serialization.JsonIgnore] readonly Dictionary<Player, (List<Card>, List<Item>, List<MissionProgress>)> m_belongings = new Dictionary<Player, (List<Card>, List<Item>, List<MissionProgress>)>();
 		[System.Text.Json.Serialization.JsonIgnore] string m_starterCards;
 		[System.Text.Json.Serialization.JsonIgnore] int m_starterLeader;
 
@@ -313,12 +313,12 @@ namespace GameServer
 			return p;
 		}
 
-		/// <summary>Makes an account the one logged in: its cards and items come with it.</summary>
+		/// <summary>Makes an account the one logged in: its cards, items and mission progress come with it (a new account's missions start at the first game).</summary>
 		public void LogIn(Player p)
 		{
 			if (p == Player) return;
-			m_belongings[Player] = (Cards, Items);
-			(Cards, Items) = m_belongings.TryGetValue(p, out var b) ? b : (new List<Card>(), new List<Item>());
+			m_belongings[Player] = (Cards, Items, Missions);
+			(Cards, Items, Missions) = m_belongings.TryGetValue(p, out var b) ? b : (new List<Card>(), new List<Item>(), new List<MissionProgress>());
 			m_belongings.Remove(p);
 			Player = p;
 		}
