@@ -220,6 +220,17 @@ namespace Game.Tests
 				Assert.Equal(1, YTSApp.SharedInstance.MyUser.ItemList.List.First(i => i.ID == 10).TodayUseCount);
 				Assert.Equal("現在使用できません", Label(ItemEntry("スタミナドリンク"), "PGM_message"));
 				Assert.False(UICamera.ColliderOn(UseButton(ItemEntry("スタミナドリンク"))));
+				// the medal leads to the medal shop; the coach is not an item to use but the coach tab's, to the card mix
+				Assert.True(ItemEntry("コーチ") == null, game.Screen);
+				Assert.Equal("メダルショップへ", Label(ItemEntry("メダル"), "PGM_ButtonText"));
+				TapButton(ItemEntry("メダル"), "UseButton", "DidTapMedalShop");
+				Assert.True(game.RunUntil(() => UserInput.Find("MedalShopListPrefab[コーチ]") != null), game.Screen);
+				TapDock(game, "DidTapEtc", "アイテム");
+				Assert.True(game.RunUntil(() => UserInput.Tap("View_ItemListMenu(Clone)[メニュー]", "DidTapOpenClose")), game.Screen);
+				game.RunUntil(() => false, 30);
+				game.Tap("View_ItemListMenu(Clone)", "DidTapCoach");
+				Assert.True(game.RunUntil(() => UserInput.Find("ListItem_Item[強化合成]") != null && UserInput.Tap("ListItem_Item[コーチ]", "DidTapCoach")), game.Screen);
+				Assert.True(game.RunUntil(() => Listed<Screen_CardMixSelectBase_Normal>() != null), game.Screen);
 			}
 		}
 
