@@ -519,8 +519,9 @@ namespace GameServer
 				Roc.List(list.Skip(offset).Take(count <= 0 ? list.Count : count), RocPresentInfo));
 		}
 
-		/// <summary>Receives presents: cards join the team, items the item list, points the wallet.
-		/// RocGainPresentInfo: [code, [RocIndexInfo], [RocCard], [RocItem], [RocValueInfo], [RocPointInfo]].</summary>
+		/// <summary>Receives presents: cards join the team, items the item list (what passes the item's count_max is sold for its
+		/// sale_value in YP, as the client lets it be received), points the wallet.
+		/// RocGainPresentInfo: [code, [RocIndexInfo], [RocCard], [RocItem], [RocValueInfo], [RocPointInfo (YP first)]].</summary>
 		static void gain_present_info(Call c)
 		{
 			var w = c.W;
@@ -528,10 +529,13 @@ namespace GameServer
 			var cards = new List<Card>();
 			var items = new List<Item>();
 			var values = Roc.Empty;
+			var pointTypes = new[] { 2, 1, 3, 4 };	// Dialog_PresentBoxAutoSell reads the first as YP
+			var before = pointTypes.Select(w.GetPoint).ToArray();
 			foreach (int index in c.Ints("item_index_csv"))
 			{
 				var p = w.Presents.FirstOrDefault(x => x.Index == index);
 				if (p == null) continue;
+				int sold = 0;
 				if (p.Kind == 0)
 				{
 					if (w.NowNumCard + p.Count > w.Player.MaxNumCard) continue;
@@ -542,12 +546,18 @@ namespace GameServer
 					int type = (int)p.TemplateId, old = w.GetPoint(type);
 					values.Add(Roc.Make(ServerClassCode.RocValueInfo, type, old, w.AddPoint(type, p.Count)));
 				}
-				else items.Add(w.AddItem((int)p.TemplateId, p.Count));
+				else
+				{
+					int id = (int)p.TemplateId, max = ItemValue(w, id, 3), sale = ItemValue(w, id, 6);
+					sold = sale > 0 && max > 0 ? Math.Max(0, (w.Item(id)?.Count ?? 0) + p.Count - max) : 0;
+					w.Player.Yp += sold * sale;
+					items.Add(w.AddItem(id, p.Count - sold));
+				}
 				w.Presents.Remove(p);
-				// Type 0: received (2 would be a card sold because the box is full)
-				deleted.Add(Roc.Make(ServerClassCode.RocIndexInfo, 0, p.TemplateId, p.Index));
+				// Type 0: received; 2: sold (in part) because the item is at its maximum
+				deleted.Add(Roc.Make(ServerClassCode.RocIndexInfo, sold > 0 ? 2 : 0, p.TemplateId, p.Index));
 			}
-			var totals = Roc.List(new[] { 1, 2, 3, 4 }, t => Roc.Make(ServerClassCode.RocPointInfo, t, w.GetPoint(t), w.GetPoint(t)));
+			var totals = Roc.List(Enumerable.Range(0, 4), i => Roc.Make(ServerClassCode.RocPointInfo, pointTypes[i], w.GetPoint(pointTypes[i]), before[i]));
 			c.Add(ServerClassCode.RocGainPresentInfo, deleted, RocCards(w, cards), Roc.List(items.Distinct(), RocItem), values, totals);
 		}
 
