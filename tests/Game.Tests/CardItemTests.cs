@@ -193,7 +193,7 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				game.LoginToMyPage();
-				// a mission inning spends 5 of the 10 action points
+				// a mission inning spends 5 of the 30 action points
 				Assert.True(game.RunUntil(() => UserInput.Find("ListItem_MypageIcon_Mission(Clone)") != null), game.Screen);
 				game.Tap("ListItem_MypageIcon_Mission(Clone)", "DidTap");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Start")), game.Screen);
@@ -201,18 +201,18 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: ")), game.Screen);
 				game.RunUntil(() => false, 30);
 				game.Tap("BottomButtons", "DidTapBottomButton0");		// an inning
-				Assert.True(game.RunUntil(() => game.Server.World.Player.ActionPoint == 5 && game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Server.World.Player.ActionPoint == 25 && game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
 
 				TapDock(game, "DidTapEtc", "アイテム");
 				Assert.True(game.RunUntil(() => ItemEntry("スタミナドリンク") != null && Label(ItemEntry("スタミナドリンク"), "PGM_message") != ""), game.Screen);
 				Assert.Equal("本日の使用回数(0/5)", Label(ItemEntry("スタミナドリンク"), "PGM_message"));
 				TapButton(ItemEntry("スタミナドリンク"), "UseButton", "DidTapUse");
 				Assert.True(game.RunUntil(() => Find<Screen_ItemUse>() != null));
-				Assert.Equal("10", Label(Find<Screen_ItemUse>(), "PGM_EffectAfter"));
+				Assert.Equal("30", Label(Find<Screen_ItemUse>(), "PGM_EffectAfter"));
 				Find<Screen_ItemUse>().SendMessage("DidTapUse");
 				Assert.True(game.RunUntil(() => Find<Dialog_ItemUseResult>() != null), game.Screen);
 				Assert.Equal(2, game.Server.World.Item(10).Count);
-				Assert.Equal(10, game.Server.World.Player.ActionPoint);
+				Assert.Equal(30, game.Server.World.Player.ActionPoint);
 				Find<Dialog_ItemUseResult>().SendMessage("DidTapClose");
 				// back in the list: one use of five made today; with the action points full the drink can't be used now
 				Assert.True(game.RunUntil(() => Find<Dialog_ItemUseResult>() == null && ItemEntry("スタミナドリンク") != null

@@ -44,8 +44,8 @@ namespace Game.Tests
 				Assert.Equal(3, m.Inning);
 				Assert.Equal(m.HPoints[2].ToString(), Label(game, "PGM_Home3"));
 				Assert.Equal(m.VPoints[2].ToString(), Label(game, "PGM_Visitor3"));
-				Assert.Equal(5, game.Server.World.Player.ActionPoint);		// 10 less the level's 5
-				Assert.Equal("5 (-5)", Label(game, "PGM_NumAction"));
+				Assert.Equal(25, game.Server.World.Player.ActionPoint);		// 30 less the level's 5
+				Assert.Equal("25 (-5)", Label(game, "PGM_NumAction"));
 			}
 		}
 
@@ -66,9 +66,9 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionItemUse(Clone)") != null), game.Screen);
 				game.Tap("Dialog_MissionItemUse(Clone)", "DidTapUse");
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionItemUseResult(Clone)") != null), game.Screen);
-				Assert.Equal(10, game.Server.World.Player.ActionPoint);
+				Assert.Equal(30, game.Server.World.Player.ActionPoint);
 				Assert.Equal(2, game.Server.World.Items.First(i => i.Id == 10).Count);
-				Assert.Equal("10 (-5)", Label(game, "PGM_NumAction"));
+				Assert.Equal("30 (-5)", Label(game, "PGM_NumAction"));
 			}
 		}
 
@@ -89,9 +89,9 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionPointUse(Clone)") != null), game.Screen);
 				game.Tap("Dialog_MissionPointUse(Clone)", "DidTapUse");
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionPointUseResult(Clone)") != null), game.Screen);
-				Assert.Equal(10, p.ActionPoint);			// the stamina drink's 100 % for 30 cheer points
+				Assert.Equal(30, p.ActionPoint);			// the stamina drink's 100 % for 30 cheer points
 				Assert.Equal(0, p.CheerPoint);					// the seed's 30
-				Assert.Equal("10", Label(game, "PGM_Ap"));
+				Assert.Equal("30", Label(game, "PGM_Ap"));
 				Assert.True(YTSApp.SharedInstance.MyUser.Info.Static.IsLimitUseCheerPoint);		// the day's one use is spent
 			}
 		}
@@ -114,6 +114,7 @@ namespace Game.Tests
 				Assert.Equal(6, game.Server.World.Player.Level);
 				Assert.Equal("5", Label(game, "PGM_TeamLv_B"));
 				Assert.Equal("6", Label(game, "PGM_TeamLv_A"));
+				Assert.Equal("30", Label(game, "PGM_ActionMax_B"));		// Tm_team level 5, as the seed holds it
 				Assert.Equal("32", Label(game, "PGM_ActionMax_A"));		// Tm_team level 6
 				// the screen takes a tap after its effect (two seconds): the player taps until it closes; the fourth inning's event follows
 				Assert.True(game.RunUntil(() => (GameObject.Find("Screen_MissionLevelUp") != null && UserInput.Tap("Screen_MissionLevelUp", "DidTap") && false)

@@ -356,7 +356,7 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Start")), game.Screen);
 				game.Tap("BottomButtons", "DidTapBottomButton0");		// start the game
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);	// the seed's game under way (the 5th), not the stage select's paragraph
-				game.Tap("BottomButtons", "DidTapBottomButton0");		// play an inning: 5 of the 10 stamina
+				game.Tap("BottomButtons", "DidTapBottomButton0");		// play an inning: 5 of the 30 stamina
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
 
 				AndroidJavaObject.Calls.Clear();
