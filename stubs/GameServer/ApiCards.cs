@@ -85,8 +85,13 @@ namespace GameServer
 			c.Add(ServerClassCode.RocUpdatePlayerInfo, p.HomeGroundId, p.FunTeamId, p.OwnerName, p.TeamName, p.AbbreviatedTeamName, p.PlayerInfoUpdateFlag);
 		}
 
-		/// <summary>RocYcDetail: [code, YcPaid, YcFree]: nothing is bought here (billing is not paid), so all YC is free.</summary>
-		static void scm_get_yc_detail(Call c) => c.Add(ServerClassCode.RocYcDetail, 0, c.W.Player.Yc);
+		/// <summary>RocYcDetail: [code, YcPaid, YcFree]: the paid YC is what the purchases taken (ios/android_payment_end) added, as
+		/// much of it as the player still holds (YC spent counts against the free part first); the rest is free.</summary>
+		static void scm_get_yc_detail(Call c)
+		{
+			int paid = Math.Min(c.W.Player.PurchasedYc, c.W.Player.Yc);
+			c.Add(ServerClassCode.RocYcDetail, paid, c.W.Player.Yc - paid);
+		}
 
 		static void update_team_comment(Call c)
 		{

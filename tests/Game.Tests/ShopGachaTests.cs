@@ -134,6 +134,12 @@ namespace Game.Tests
 				WaitFor(game, "Dialog_PurchaseSuccess");
 				Assert.Equal(3100, game.Server.World.Player.Yc);
 				Wait(game, () => game.Screen.Contains("PGM_YC: 3,100"), "YC on the HUD");
+				// the config's YC check: the 100 bought are paid YC, the rest free
+				Tap("Dialog_PurchaseSuccess", "DidTapClose");
+				TapWhenShown(game, "Dock(Clone)", "DidTapEtc");
+				TapWhenShown(game, "ListItemPrefab[設定]", "DidTap");
+				TapWhenShown(game, "Screen_Config", "DidTapCheckYC");
+				Wait(game, () => game.Screen.Contains("PGM_MoneyYC: 100\n") && game.Screen.Contains("PGM_FreeYC: 3,000\n"), "the YC check");
 			}
 		}
 		[Fact]
