@@ -193,7 +193,7 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				game.LoginToMyPage();
-				// a mission inning spends 5 of the 10 action points
+				// a mission inning spends 5 of the 30 action points
 				Assert.True(game.RunUntil(() => UserInput.Find("ListItem_MypageIcon_Mission(Clone)") != null), game.Screen);
 				game.Tap("ListItem_MypageIcon_Mission(Clone)", "DidTap");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Start")), game.Screen);
@@ -201,18 +201,18 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: ")), game.Screen);
 				game.RunUntil(() => false, 30);
 				game.Tap("BottomButtons", "DidTapBottomButton0");		// an inning
-				Assert.True(game.RunUntil(() => game.Server.World.Player.ActionPoint == 5 && game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Server.World.Player.ActionPoint == 25 && game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
 
 				TapDock(game, "DidTapEtc", "アイテム");
 				Assert.True(game.RunUntil(() => ItemEntry("スタミナドリンク") != null && Label(ItemEntry("スタミナドリンク"), "PGM_message") != ""), game.Screen);
 				Assert.Equal("本日の使用回数(0/5)", Label(ItemEntry("スタミナドリンク"), "PGM_message"));
 				TapButton(ItemEntry("スタミナドリンク"), "UseButton", "DidTapUse");
 				Assert.True(game.RunUntil(() => Find<Screen_ItemUse>() != null));
-				Assert.Equal("10", Label(Find<Screen_ItemUse>(), "PGM_EffectAfter"));
+				Assert.Equal("30", Label(Find<Screen_ItemUse>(), "PGM_EffectAfter"));
 				Find<Screen_ItemUse>().SendMessage("DidTapUse");
 				Assert.True(game.RunUntil(() => Find<Dialog_ItemUseResult>() != null), game.Screen);
 				Assert.Equal(2, game.Server.World.Item(10).Count);
-				Assert.Equal(10, game.Server.World.Player.ActionPoint);
+				Assert.Equal(30, game.Server.World.Player.ActionPoint);
 				Find<Dialog_ItemUseResult>().SendMessage("DidTapClose");
 				// back in the list: one use of five made today; with the action points full the drink can't be used now
 				Assert.True(game.RunUntil(() => Find<Dialog_ItemUseResult>() == null && ItemEntry("スタミナドリンク") != null
@@ -220,6 +220,17 @@ namespace Game.Tests
 				Assert.Equal(1, YTSApp.SharedInstance.MyUser.ItemList.List.First(i => i.ID == 10).TodayUseCount);
 				Assert.Equal("現在使用できません", Label(ItemEntry("スタミナドリンク"), "PGM_message"));
 				Assert.False(UICamera.ColliderOn(UseButton(ItemEntry("スタミナドリンク"))));
+				// the medal leads to the medal shop; the coach is not an item to use but the coach tab's, to the card mix
+				Assert.True(ItemEntry("コーチ") == null, game.Screen);
+				Assert.Equal("メダルショップへ", Label(ItemEntry("メダル"), "PGM_ButtonText"));
+				TapButton(ItemEntry("メダル"), "UseButton", "DidTapMedalShop");
+				Assert.True(game.RunUntil(() => UserInput.Find("MedalShopListPrefab[コーチ]") != null), game.Screen);
+				TapDock(game, "DidTapEtc", "アイテム");
+				Assert.True(game.RunUntil(() => UserInput.Tap("View_ItemListMenu(Clone)[メニュー]", "DidTapOpenClose")), game.Screen);
+				game.RunUntil(() => false, 30);
+				game.Tap("View_ItemListMenu(Clone)", "DidTapCoach");
+				Assert.True(game.RunUntil(() => UserInput.Find("ListItem_Item[強化合成]") != null && UserInput.Tap("ListItem_Item[コーチ]", "DidTapCoach")), game.Screen);
+				Assert.True(game.RunUntil(() => Listed<Screen_CardMixSelectBase_Normal>() != null), game.Screen);
 			}
 		}
 
@@ -306,6 +317,12 @@ namespace Game.Tests
 				Assert.Null(Find<Dialog_PresentBoxAutoSell>());		// received as it is, not sold
 				Assert.DoesNotContain("イベント報酬", Titles());	// the received one left the list
 				Assert.Equal(6000, game.Server.World.Player.Yp);
+				// a skill slot item while one (its maximum) is held: sold for its price, and the dialog tells so
+				Presents().First(v => Label(v, "PGM_TitleText") == "補填").SendMessage("DidTapReceipt");
+				Assert.True(game.RunUntil(() => Find<Dialog_PresentBoxAutoSell>() != null), game.Screen);
+				Assert.Equal("6000 6010 1", string.Join(" ", new[] { "PGM_YP_Befor", "PGM_YP_After", "PGM_ItemNum" }.Select(l => Label(Find<Dialog_PresentBoxAutoSell>(), l))));
+				Find<Dialog_PresentBoxAutoSell>().SendMessage("DidTapClose");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_YPNum: 6,010") && Find<Dialog_PresentBoxAutoSell>() == null), game.Screen);
 			}
 		}
 		#endregion
