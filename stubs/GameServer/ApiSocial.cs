@@ -31,9 +31,10 @@ namespace GameServer
 			if (target == 0 || target == p.PlayerId)
 			{
 				var leader = w.Leader;
-				c.Add(ServerClassCode.RocTeam, p.TeamName, p.OwnerName, (ulong)p.PlayerId, p.NowTeamCost, p.MaxTeamCost, p.Level, p.PennantLeagueLevel,
+				int main = Math.Max(0, Array.FindIndex(p.OrderUser, o => (o & 1) != 0));	// the pennant's team set (OrderSetInfo.SetType.Main)
+				c.Add(ServerClassCode.RocTeam, p.TeamName, p.OwnerName, (ulong)p.PlayerId, OrderCost(w, main), p.MaxTeamCost, p.Level, p.PennantLeagueLevel,
 					p.PennantLeagueNum, p.PennantRanking, p.PennantWins, w.Friends.Count, p.FriendMax, p.FunTeamId, p.HomeGroundId,
-					w.Events.Album.Count * 100 / Math.Max(1, w.Rows("Tm_players").Count()), p.PennantClass, p.TeamComment, World.Now, 0, TeamPower(w),
+					w.Events.Album.Count * 100 / Math.Max(1, w.Rows("Tm_players").Count()), p.PennantClass, p.TeamComment, World.Now, 0, OrderPower(w, main),
 					leader?.Id ?? 0UL, leader?.Level ?? 1, leader?.AbExpCount ?? 0, 0, p.OwnerClass, p.OwnerClass, 0);
 				return;
 			}
@@ -52,31 +53,30 @@ namespace GameServer
 		/// <summary>The team cost of an NPC team: the Tm_players cost (column 23) of its batters and pitcher.</summary>
 		static int NpcCost(World w, Side npc) => npc.Batters.Append(npc.Pitcher).Sum(id => w.PlayerTemplate(id) is var r && r != null ? World.I(r, 23) : 0);
 
-		/// <summary>RocStartingMembers: [code, [RocCard], OrderUser, OrderPower, OrderCost]: the ordered cards of team set 0
-		/// (another player: its leader card only, as the world keeps no cards of others; an NPC team: its nine batters and its pitcher).</summary>
+		/// <summary>A team set's power and cost as team edit sums them (TeamSet.TotalPower, TotalCost): its members' Power and Tm_players cost (column 23).</summary>
+		static int OrderPower(World w, int set) => w.Cards.Where(x => x.Put == 0 && x.Positions[set] > 0).Sum(x => Power(w, x.Id, x.Values, x));
+		static int OrderCost(World w, int set) => w.Cards.Where(x => x.Put == 0 && x.Positions[set] > 0).Sum(x => World.I(w.PlayerTemplate(x.Id), 23));
+
+		/// <summary>RocStartingMembers: [code, [RocCard], OrderUser, OrderPower, OrderCost]: the ordered cards of team set 0 and each set's power
+		/// and cost; another player or an NPC team: its nine batters and its pitcher as games play them (the world keeps no cards of others),
+		/// with its own power and cost.</summary>
 		static void get_starting_members(Call c)
 		{
 			var w = c.W;
 			int target = c.Int("target_player_id", w.Player.PlayerId);
 			c.TargetPlayerId = target;
-			if (c.Int("player_type") == PlayerTypeNpc)
+			bool npc = c.Int("player_type") == PlayerTypeNpc;
+			if (npc || (target != 0 && target != w.Player.PlayerId))
 			{
-				var npc = NpcSide(w, target);
-				var members = npc.Batters.Select((id, i) => NpcCard(i + 1, id, i + 1, i + 1)).Append(NpcCard(npc.Batters.Length + 1, npc.Pitcher, 14, 0)).ToList();
-				int cost = NpcCost(w, npc);
-				c.Add(ServerClassCode.RocStartingMembers, Roc.List(members, x => RocCard(w, x)), new[] { 7, 0, 0 }, new[] { npc.Power, npc.Power, npc.Power }, new[] { cost, cost, cost });
+				var side = OtherSide(w, target, npc, Math.Max(1, TeamPower(w)));
+				var members = side.Batters.Select((id, i) => NpcCard(i + 1, id, i + 1, i + 1)).Append(NpcCard(side.Batters.Length + 1, side.Pitcher, 14, 0)).ToList();
+				int cost = npc ? NpcCost(w, side) : w.Someone(target).NowTeamCost;
+				c.Add(ServerClassCode.RocStartingMembers, Roc.List(members, x => RocCard(w, x)), new[] { 7, 0, 0 }, new[] { side.Power, side.Power, side.Power }, new[] { cost, cost, cost });
 				return;
 			}
-			var cards = target == 0 || target == w.Player.PlayerId ? w.Cards.Where(x => x.Positions[0] > 0).ToList() : new List<Card>();
-			var leaderOfOther = target != w.Player.PlayerId && target != 0 ? w.Someone(target) : null;
-			var rocs = RocCards(w, cards);
-			if (leaderOfOther != null)
-			{
-				var card = new Card { Index = 1, Id = leaderOfOther.LeaderCardId, Created = World.Now };
-				rocs.Add(Roc.Make(ServerClassCode.RocCard, card.Id, 1, card.Created, 0, 0, 1, 0, 0, 0, 1, 30, 0, 100, 2, card.Values, 0, card.ReactionSpeeds,
-					Roc.Empty, 0, 0, card.AbExpValues, card.AbExpReactionSpeeds, 0, new[] { 1, 1, 1 }, new[] { 1, 1, 1 }, new int[3]));
-			}
-			c.Add(ServerClassCode.RocStartingMembers, rocs, w.Player.OrderUser, new[] { TeamPower(w), TeamPower(w), TeamPower(w) }, new[] { w.Player.NowTeamCost, w.Player.NowTeamCost, w.Player.NowTeamCost });
+			var sets = new[] { 0, 1, 2 };
+			c.Add(ServerClassCode.RocStartingMembers, RocCards(w, w.Cards.Where(x => x.Positions[0] > 0)), w.Player.OrderUser, sets.Select(s => OrderPower(w, s)).ToArray(),
+				sets.Select(s => OrderCost(w, s)).ToArray());
 		}
 
 		/// <summary>A card of an NPC team: the template at a position and batting order of every team set.</summary>
@@ -98,43 +98,45 @@ namespace GameServer
 			c.Add(ServerClassCode.RocAlbum, ids);
 		}
 
-		/// <summary>RocPennantCollection: [code, [normal league's 21 counts, premiere's]] (another player: none won as far as the world knows).</summary>
+		/// <summary>Another player asked for (target_player_id), or null for the player's own.</summary>
+		static Friend Other(Call c) => c.TargetPlayerId != c.W.Player.PlayerId ? c.W.Someone(c.TargetPlayerId) ?? throw new ApiRefused("no player " + c.TargetPlayerId, StandInServer.FAILED) : null;
+
+		/// <summary>RocPennantCollection: [code, [normal league's 21 counts, premiere's]] of the player or of another one.</summary>
 		static void get_pennant_collection(Call c)
 		{
 			var w = c.W;
 			c.TargetPlayerId = c.Int("target_player_id", w.Player.PlayerId);
-			bool self = c.TargetPlayerId == w.Player.PlayerId;
-			c.Add(ServerClassCode.RocPennantCollection, w.Events.Collection.Select(l => (object)(self ? l : new int[l.Length])).ToList());
+			c.Add(ServerClassCode.RocPennantCollection, (Other(c)?.Collection ?? w.Events.Collection).Cast<object>().ToList());
 		}
 
-		/// <summary>RocPennantPlayersCollection: [code, [AwardPlayers: SeasonNum, CardId, Value00..04]]: the player's cards that won the award
-		/// (and title) asked in the league asked (EventState.AwardPlayers); another player: none, as its collection counts none.</summary>
+		/// <summary>RocPennantPlayersCollection: [code, [AwardPlayers: SeasonNum, CardId, Value00..04]]: the cards of the player (or of another
+		/// one) that won the award (and title) asked in the league asked (EventState.AwardPlayers).</summary>
 		static void get_pennant_players_collection(Call c)
 		{
 			var w = c.W;
 			c.TargetPlayerId = c.Int("target_player_id", w.Player.PlayerId);
 			int league = c.Int("league"), award = c.Int("award"), title = c.Int("title", -1);
-			var rows = c.TargetPlayerId == w.Player.PlayerId
-				? w.Events.AwardPlayers.Where(a => a[0] == league && a[1] == award && (a[2] == title || title < 0)).ToList() : new List<int[]>();
+			var rows = (Other(c)?.AwardPlayers ?? w.Events.AwardPlayers).Where(a => a[0] == league && a[1] == award && (a[2] == title || title < 0)).ToList();
 			c.Add(ServerClassCode.RocPennantPlayersCollection, Roc.List(rows, a => new object[] { a[3], (ulong)a[4], a[5], a[6], a[7], a[8], a[9] }));
 		}
 
 		/// <summary>RocPennantSeasonHistory: [code, [finished seasons]] and RocPennantScoreHistory: [code, [normal, premiere]: GamesPlayed,
-		/// Wins, Losses, WinningPercentage, then 11 team totals the world does not keep]. Another player: no seasons, no games.</summary>
+		/// Wins, Losses, WinningPercentage, then 11 team totals the world does not keep], of the player or of another one.</summary>
 		static void get_pennant_season_history(Call c)
 		{
 			var w = c.W;
 			var p = w.Player;
 			c.TargetPlayerId = c.Int("target_player_id", p.PlayerId);
-			bool self = c.TargetPlayerId == p.PlayerId;
-			c.Add(ServerClassCode.RocPennantSeasonHistory, self ? w.Events.Seasons.Cast<object>().ToList() : Roc.Empty);
+			var f = Other(c);
+			c.Add(ServerClassCode.RocPennantSeasonHistory, (f?.Seasons ?? w.Events.Seasons).Cast<object>().ToList());
 			var leagues = new List<object>();
 			for (int league = 0; league < 2; league++)
 			{
 				var row = new int[15];
-				if (self && (league == 1) == (p.PennantClass == 3))
+				if ((league == 1) == ((f?.PennantClass ?? p.PennantClass) == 3))
 				{
-					row[0] = p.PennantGamesPlayed; row[1] = p.PennantWins; row[2] = p.PennantLosses; row[3] = p.PennantWinningPercentage;
+					row[0] = f?.PennantGamesPlayed ?? p.PennantGamesPlayed; row[1] = f?.PennantWins ?? p.PennantWins; row[2] = f?.PennantLosses ?? p.PennantLosses;
+					row[3] = f != null ? f.PennantWins * 1000 / Math.Max(1, f.PennantWins + f.PennantLosses) : p.PennantWinningPercentage;
 				}
 				leagues.Add(row);
 			}

@@ -91,6 +91,11 @@ namespace GameServer
 		/// <summary>What the player's own page shows: its team cost limit, friend limit, album rate (%), pennant wins and its friends' ids.</summary>
 		public int MaxTeamCost = 100, FriendMax = 30, AlbumRate, PennantWins;
 		public List<int> FriendIds = new List<int>();
+		/// <summary>Its pennant record as its user page shows it: the season's games and losses, its finished seasons, its collection
+		/// and the cards that won its awards (in EventState's layouts).</summary>
+		public int PennantGamesPlayed, PennantLosses;
+		public List<int[]> Seasons = new List<int[]>(), AwardPlayers = new List<int[]>();
+		public int[][] Collection = { new int[21], new int[21] };
 	}
 
 	public sealed class Present

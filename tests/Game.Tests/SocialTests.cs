@@ -66,6 +66,8 @@ namespace Game.Tests
 				Dock(game, "DidTapEtc", "ユーザーページ");
 				Shows(game, "PGM_OwnerName: オーナー");
 				Assert.Contains("PGM_Message: よろしく", game.Screen);
+				Assert.Contains("PGM_Cost: 91/100", game.Screen);	// the order's, as its screen below sums them
+				Assert.Contains("PGM_TeamPower: 7646", game.Screen);
 				game.Tap("Screen_UserPageProfile", "DidTapEditComment");
 				Assert.True(game.RunUntil(() => UserInput.Find("Dialog_CommentInput(Clone)") != null), game.Screen);
 				Retype(game, "Dialog_CommentInput(Clone)/MessageInput", "優勝めざします");
@@ -76,7 +78,8 @@ namespace Game.Tests
 				Assert.Equal("優勝めざします", game.Server.World.Player.SelfIntroduction);
 
 				UserPageMenu(game, "DidTapFielder");
-				Shows(game, "Screen_TeamInfoFielder");
+				Shows(game, "TeamPowerLabel: 7646");
+				Assert.Contains("CostLabel:  91/100", game.Screen);
 				UserPageMenu(game, "DidTapAlbum");
 				Shows(game, "PGM_Count: 13/25");	// the album's 8 players and the team's cards
 				UserPageMenu(game, "DidTapRecord");
@@ -104,6 +107,18 @@ namespace Game.Tests
 				Assert.Contains("PGM_Cost: 95/120", game.Screen);
 				Assert.Contains("PGM_Friends: 2/30", game.Screen);
 				Assert.Contains("PGM_GetRate: 32", game.Screen);
+				Assert.Contains("PGM_TeamPower: 900", game.Screen);
+				UserPageMenu(game, "DidTapFielder");	// her order, power and cost, as her profile
+				Shows(game, "TeamPowerLabel: 900");
+				Assert.Contains("CostLabel:  95/120", game.Screen);
+				UserPageMenu(game, "DidTapRecord");	// her seasons and games
+				Shows(game, "PGM_Data02: 41");
+				Assert.Contains("PGM_Data01: 第1シーズン", game.Screen);
+				UserPageMenu(game, "DidTapCollection");	// her home run title and the card that won it
+				Shows(game, "PGM_Data14: 1回");
+				game.Tap("ListItemPrefab", "DidTapDetail14");
+				Shows(game, "PGM_PlayerName: 田中　五郎");
+				Assert.Contains("PGM_Data01: 38", game.Screen);
 				UserPageMenu(game, "DidTapAlbum");
 				Shows(game, "PGM_Count: 8/25");	// its album rate's share of the players
 				UserPageMenu(game, "DidTapFriendList");	// 友達A's friends: this player and 友達B
