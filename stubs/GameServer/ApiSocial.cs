@@ -328,8 +328,9 @@ namespace GameServer
 		#endregion
 
 		#region J40 invite
-		static object[] InviteInfo(Friend f) => Roc.Make(ServerClassCode.RocInvitePlayerInfo, f.PlayerId, f.OwnerName, f.TeamName, f.LeaderCardId, f.Level,
-			f.FunTeamId, f.LastLoginDate, f.NowTeamCost, f.TeamPower, f.RegisterDate, f.State == FriendOk ? 1 : 0);
+		/// <summary>RocInvitePlayerInfo; its InviteDate: the invitee's registration, or the time the player registered its inviter.</summary>
+		static object[] InviteInfo(Friend f, ulong date) => Roc.Make(ServerClassCode.RocInvitePlayerInfo, f.PlayerId, f.OwnerName, f.TeamName, f.LeaderCardId, f.Level,
+			f.FunTeamId, f.LastLoginDate, f.NowTeamCost, f.TeamPower, date, f.State == FriendOk ? 1 : 0);
 
 		/// <summary>RocInvitePlayerList: [code, IsInvite, IsInvitePlayer, InviteId (the running campaign's, Tm_invite_management), InviteCountMax,
 		/// InviteCountNow, [invitees], [my inviter]].</summary>
@@ -341,7 +342,7 @@ namespace GameServer
 			var ctl = w.Rows("Tm_invite_management").FirstOrDefault(r => World.U(r, 2) <= World.Now && World.Now <= World.U(r, 3));
 			// IsInvite: the player has registered who invited it; IsInvitePlayer: it still may (a campaign is on), as Screen_Invite reads them
 			c.Add(ServerClassCode.RocInvitePlayerList, inviter != null ? 1 : 0, ctl != null && inviter == null ? 1 : 0, ctl == null ? 0 : World.I(ctl, 0), ctl == null ? 0 : World.I(ctl, 4),
-				invitees.Count, Roc.List(invitees, InviteInfo), inviter == null ? Roc.Empty : Roc.One(InviteInfo(inviter)));
+				invitees.Count, Roc.List(invitees, f => InviteInfo(f, f.RegisterDate)), inviter == null ? Roc.Empty : Roc.One(InviteInfo(inviter, w.Events.InvitedAt)));
 		}
 
 		/// <summary>Registers the player who invited me (target_player_id), once, while the campaign runs: the invited player's prizes of
@@ -355,6 +356,7 @@ namespace GameServer
 			if (w.Events.InvitedBy != 0) c.Fail("already registered");
 			if (w.Someone(id) == null) c.Fail("no player " + id);
 			w.Events.InvitedBy = id;
+			w.Events.InvitedAt = World.Now;
 			foreach (int col in new[] { 17, 22 })
 				if (World.I(ctl, col) != 0) NewPresent(w, 1, World.U(ctl, col), World.I(ctl, col + 1), "招待特典");
 			invite_invitee_list(c);

@@ -203,6 +203,8 @@ namespace GameServer
 		/// <summary>The player's cards that won a pennant award: [league, award, title (-1 none), season, cardId, Value00..04].</summary>
 		public List<int[]> AwardPlayers = new List<int[]>();
 		public int InvitedBy;
+		/// <summary>When the player registered who invited it.</summary>
+		public ulong InvitedAt;
 		/// <summary>Finished pennant seasons: [season, class, leagueRank, interLeagueRank, ctRank, csRank, leagueLevel].</summary>
 		public List<int[]> Seasons = new List<int[]>();
 		/// <summary>Pennant prizes and titles won, per league (normal, premiere): the 21 counts of the collection.</summary>

@@ -257,6 +257,7 @@ namespace Game.Tests
 				game.Tap("Dialog_SystemError(Clone)", "DidTap");
 				Retype(game, "Buttons/SearchInput", RocSearchId(100002));
 				int presents = game.Server.World.Presents.Count;
+				ulong sent = (ulong)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 				game.Tap("Listitem_InviteMenu2", "DidTapSendButton");
 				TapShown(game, "Dialog_SystemClose(Clone)", "DidTap");
 				Shows(game, "PGM_FriendStatus: 招待してくれたオーナー");
@@ -267,6 +268,8 @@ namespace Game.Tests
 				Shows(game, "PGM_Text: 招待してくれたオーナーを登録しました");
 				Assert.Contains("PGM_ItemName: 500YP", game.Screen);
 				Assert.Contains("PGM_ItemName: 試合ドリンク", game.Screen);
+				Assert.True(game.Screen.Contains("PGM_Date: " + sent.UnixTimeToDateTimeString())	// dated with the registration just made
+					|| game.Screen.Contains("PGM_Date: " + (sent + 60).UnixTimeToDateTimeString()), game.Screen);
 			}
 		}
 		#endregion
