@@ -91,6 +91,11 @@ namespace GameServer
 		/// <summary>What the player's own page shows: its team cost limit, friend limit, album rate (%), pennant wins and its friends' ids.</summary>
 		public int MaxTeamCost = 100, FriendMax = 30, AlbumRate, PennantWins;
 		public List<int> FriendIds = new List<int>();
+		/// <summary>Its pennant record as its user page shows it: the season's games and losses, its finished seasons, its collection
+		/// and the cards that won its awards (in EventState's layouts).</summary>
+		public int PennantGamesPlayed, PennantLosses;
+		public List<int[]> Seasons = new List<int[]>(), AwardPlayers = new List<int[]>();
+		public int[][] Collection = { new int[21], new int[21] };
 	}
 
 	public sealed class Present
@@ -198,6 +203,8 @@ namespace GameServer
 		/// <summary>The player's cards that won a pennant award: [league, award, title (-1 none), season, cardId, Value00..04].</summary>
 		public List<int[]> AwardPlayers = new List<int[]>();
 		public int InvitedBy;
+		/// <summary>When the player registered who invited it.</summary>
+		public ulong InvitedAt;
 		/// <summary>Finished pennant seasons: [season, class, leagueRank, interLeagueRank, ctRank, csRank, leagueLevel].</summary>
 		public List<int[]> Seasons = new List<int[]>();
 		/// <summary>Pennant prizes and titles won, per league (normal, premiere): the 21 counts of the collection.</summary>
