@@ -214,6 +214,10 @@ namespace Game.Tests
 				game.LoginToMyPage();
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Text: チケットでスカウトできます")));
 				Assert.Equal("NO_SUCH_TEXT_KEY", Localization.instance["NO_SUCH_TEXT_KEY"]);
+				// the owned cards' positions and hands are texts, not keys
+				TapDock(game, "DidTapPlayer", "保有カード");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Position: 先発") && game.Screen.Contains("PGM_Hand: 右右")), game.Screen);
+				Assert.DoesNotContain("PLAYER_", game.Screen);
 			}
 		}
 		#endregion
