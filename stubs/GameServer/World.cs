@@ -311,7 +311,7 @@ namespace GameServer
 		public Player NewAccount(string accountId)
 		{
 			var p = JsonSerializer.Deserialize<Player>(JsonSerializer.Serialize(NewPlayer, s_json), s_json);
-			p.PlayerId = Accounts.Max(a => a.PlayerId) + 1;
+			p.PlayerId = Accounts.Select(a => a.PlayerId).Concat(Friends.Concat(Others).Select(f => f.PlayerId)).Max() + 1;	// an id no other player has
 			p.AccountId = accountId;
 			p.TeamName = "";
 			p.TutorialCount = 0;
