@@ -36,6 +36,16 @@ public static partial class BootScene
 			if (hud.Menu != null && hud.Menu.transform.parent == hud.transform) Object.DestroyImmediate(hud.Menu.gameObject);
 			hud.Menu = (View_ScoreBoardMenu)c;
 		});
+		// the batters' and pitchers' views: the attacking side's switch holds its two knobs (top, bottom); the index row and the
+		// players' rows are each a list (UIList) in its panel
+		Resources.RegisterPrefabInit(typeof(View_ScoreBoard_PlayersScore), c =>
+		{
+			var view = (View_ScoreBoard_PlayersScore)c;
+			foreach (var side in new[] { "Top", "Bottom" })
+				view.attackSideSwitch.transform.Find(side).gameObject.AddComponent<UISwitchObject>();
+			foreach (var panel in new[] { view.itemList, view.scoreList })
+				panel.transform.Find("List").gameObject.AddComponent<UIList>();
+		});
 		// the raid's digest box (starting unchecked, as RaidBattleData.IsDigest) tells the top item of a change
 		Resources.RegisterPrefabInit(typeof(View_ListItem_RaidBattleTop), c =>
 		{
