@@ -273,6 +273,9 @@ namespace Game.Tests
 				Assert.Contains("PGM_Team_h: " + GS::GameServer.World.S(rival, 1), game.Screen);
 				Assert.True(game.RunUntil(() => GameObject.Find("View_ScoreBoard_ResultHUD") != null && !string.IsNullOrEmpty(Label(game, "PGM_Bottom9"))), game.Screen);
 				Assert.Equal(pg.FastScore.ToString(), Label(game, "PGM_TopTotal"));
+				// the winning and losing pitchers with their records after the season's first game; a draw names none
+				foreach (var (row, record) in new[] { ("勝投手", "1勝0敗0S"), ("敗投手", "0勝1敗0S") })
+					Assert.Matches("itemName: " + row + "\\s+result" + (pg.FastScore == pg.LastScore ? "\\r?\\n" : ": .+\\(" + record + "\\)"), game.Screen);
 			}
 		}
 
