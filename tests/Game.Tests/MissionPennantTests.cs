@@ -276,6 +276,13 @@ namespace Game.Tests
 				// the winning and losing pitchers with their records after the season's first game; a draw names none
 				foreach (var (row, record) in new[] { ("勝投手", "1勝0敗0S"), ("敗投手", "0勝1敗0S") })
 					Assert.Matches("itemName: " + row + "\\s+result" + (pg.FastScore == pg.LastScore ? "\\r?\\n" : ": .+\\(" + record + "\\)"), game.Screen);
+				// the play-by-play's first scoring half inning: its score reads visitor-home
+				int half = Enumerable.Range(0, 18).First(h => (h % 2 == 0 ? pg.FastRuns : pg.LastRuns)[h / 2] > 0);
+				game.RunUntil(() => false, 60);
+				game.Tap("View_ScoreBoard_HUD", "DidTapMenu");
+				game.Tap("View_ScoreBoardMenu", "DidTapMenuScore");
+				Assert.True(game.RunUntil(() => { if (Label(game, "PGM_GameScore") != null) return true; UserInput.Tap("View_ScoreBoard_PlayByPlay", "DidTapNext"); return false; }), game.Screen);
+				Assert.Equal(half % 2 == 0 ? pg.FastRuns[half / 2] + "-0" : "0-" + pg.LastRuns[half / 2], Label(game, "PGM_GameScore"));
 			}
 		}
 
