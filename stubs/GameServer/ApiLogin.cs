@@ -414,11 +414,16 @@ namespace GameServer
 			c.Add(ServerClassCode.RocPennantId, p.PennantLeagueNum, before == null ? 0 : Math.Max(1, p.PennantId - 1), p.PennantId, before?[1] ?? 0, p.PennantClass);
 		}
 
-		/// <summary>RocPennantCardInfo: [code, [[PennantNum, GamesPlayed, Value0..9] per card asked, in the order asked]].</summary>
+		/// <summary>RocPennantCardInfo: [code, [[PennantNum, GamesPlayed, Value0..9] per card asked, in the order asked]]: each card's line in the
+		/// season's games (PlayerPennantRecord's order): a pitcher's innings, wins, strikeouts and ERA; a batter's hits, runs, at bats,
+		/// strikeouts, RBI and average.</summary>
 		static void get_pennant_card_info(Call c)
 		{
 			c.TargetPlayerId = c.Int("target_player_id", c.W.Player.PlayerId);
-			var rows = c.Ints("card_index_csv").Select(i => (object)new object[] { c.W.Player.PennantLeagueNum, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 }).ToList();
+			var lines = SeasonLines(c.W).Where(l => l.Npc == 0 && l.Id == c.TargetPlayerId).ToList();
+			var rows = c.Ints("card_id_csv").Select(id => lines.FirstOrDefault(l => l.Card == (ulong)id) ?? new SeasonLine()).Select(l => (object)(l.Innings > 0
+				? new object[] { c.W.Player.PennantLeagueNum, l.PGames, 0, 0, 0, l.Innings, 0, 0, l.Wins, l.PStrikeouts, l.Era, 0 }
+				: new object[] { c.W.Player.PennantLeagueNum, l.Games, 0, l.Hits, l.Runs, l.AtBats, l.Strikeouts, 0, l.Rbi, 0, l.Average, l.Average * 2 })).ToList();
 			c.Add(ServerClassCode.RocPennantCardInfo, rows);
 		}
 		#endregion

@@ -294,6 +294,10 @@ namespace Game.Tests
 				Assert.Equal("PGM_RankNum: " + w.Player.PennantRanking, lines[mine - 1]);
 				Assert.Equal("PGM_VictoryNum: " + w.Player.PennantWins, lines[mine + 1]);
 				Assert.Equal("PGM_DrawNum: " + mySeason.Count(g => g.FastScore == g.LastScore), lines[mine + 3]);
+				// each card's own season (get_pennant_card_info): the ordered cards played every game, the pitcher won the team's wins
+				var cards = YTSApp.SharedInstance.MyUser.CardList.List;
+				Assert.All(w.Cards.Where(c => c.Orders[0] > 0), c => Assert.Equal(mySeason.Count, cards.First(x => x.Index == c.Index).PennantRecord.GameNum));
+				Assert.Equal("PGM_VictoryNum: " + cards.First(x => x.Index == w.Cards.First(c => c.Positions[0] >= 14).Index).PennantRecord.Title_0, lines[mine + 1]);
 
 				Assert.False(UserInput.Tap("BeforeSeason", "GoBeforeSeason"), "no previous season in the world's first");
 				game.Tap("scheduleList/individualResultTitle", "DidTapGoToIndividualPerformanceDetail");
@@ -326,16 +330,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheSeasonsOpeningEventGivesItsDayAwardsWhenTheFirstGameWasWon()
+		public void TheSeasonsOpeningEventPaysItsDayAwardsForTheSeedsFirstGameWonAndMyPageShowsThem()
 		{
 			using (var game = NewGame())
 			{
 				OpenPennant(game);
-				var w = game.Server.World;
-				var first = w.Events.PennantGames.First(g => g.Mine && g.Num == 1);
-				int yp = w.Player.Yp;
-				ConfirmEvent(game, 1);
-				Assert.Equal(first.FastScore > first.LastScore ? 1000 : 0, w.Player.Yp - yp);	// the day's pitcher and batter: 500 YP each
+				int yp = int.Parse(Label(game, "PGM_YPNum"), System.Globalization.NumberStyles.AllowThousands);
+				ConfirmEvent(game, 1);							// the seed's first game won 4-2: the day's pitcher and batter, 500 YP each
+				game.Tap("Dock(Clone)", "DidTapMyPage");
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MypageMain(Clone)") != null && Label(game, "PGM_YPNum") == (yp + 1000).ToString("#,0")), game.Screen);
 			}
 		}
 
