@@ -77,21 +77,6 @@ namespace Game.Tests
 				Assert.All(game.Server.World.Friends, f => Assert.Equal(1, f.RecvRaidCount));
 			}
 		}
-
-		[Fact]
-		public void BeatingTheRivalLeadsToTheResultWithItsReward()
-		{
-			using (var game = new GameHost())
-			{
-				game.Server.World.Events.RaidHp = 40;
-				int ep = game.Server.World.Player.Ep;		// the seed's raid is in its event period (Tm_raid_control): EP
-				AttackTheRaidRival(game);
-				Tap<View_ScoreBoard_ResultHUD>(game, "DidTapReceipt");
-				Assert.True(game.RunUntil(() => Find<Screen_RaidResult>() != null && game.Screen.Contains("PGM_RestPoint: 0")), "the result");
-				Assert.True(game.RunUntil(() => game.Server.World.Events.RaidResultGained == 1), "the reward taken");
-				Assert.True(game.Server.World.Player.Ep > ep);
-			}
-		}
 		#endregion
 
 		#region J30 owner versus

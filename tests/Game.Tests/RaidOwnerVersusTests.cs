@@ -71,18 +71,20 @@ namespace Game.Tests
 				OpenIcon(game, "ListItem_MypageIcon_Raid(Clone)");
 				OpenRival(game);
 				Attack(game, false);
-				for (int drinks = 2; e.RaidHp > 0 && drinks > 0; drinks--)
+				while (e.RaidHp > 0)						// the seed's six drinks: seven attacks of at least 150 points each
 				{
 					CloseScoreboard(game);
 					OpenRival(game);
 					Attack(game, true);
 				}
-				Assert.Equal(0, e.RaidHp);
 				int ep = game.Server.World.Player.Ep;
 				game.Tap("View_ScoreBoard_ResultHUD", "DidTapReceipt");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_RaidResult") != null && game.Screen.Contains("PGM_RestPoint: 0")), game.Screen);
-				Assert.True(game.RunUntil(() => e.RaidResultGained == 1), "the reward taken");
+				Assert.True(game.RunUntil(() => Label(game, "PGM_SPNum") == "100"), game.Screen);		// the raid's rival row (Tm_raid_team_control)
+				Assert.Equal("Item_EP_mini", Label(game, "EP_mini"));		// an event raid (0x61xxxxxx) in its event's period: EP
 				Assert.Equal(ep + 100, game.Server.World.Player.Ep);
+				game.Tap("Screen_RaidResult", "DidTapBack");
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_RaidTop") != null && Label(game, "PGM_Point") == (ep + 100).ToString("#,0")), game.Screen);	// the HUD counts the reward in
 			}
 		}
 
