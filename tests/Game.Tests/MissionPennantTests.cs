@@ -294,10 +294,11 @@ namespace Game.Tests
 				Assert.Equal("PGM_RankNum: " + w.Player.PennantRanking, lines[mine - 1]);
 				Assert.Equal("PGM_VictoryNum: " + w.Player.PennantWins, lines[mine + 1]);
 				Assert.Equal("PGM_DrawNum: " + mySeason.Count(g => g.FastScore == g.LastScore), lines[mine + 3]);
-				// each card's own season (get_pennant_card_info): the ordered cards played every game, the pitcher won the team's wins
+				// each card's own season (get_pennant_card_info): the ordered cards played every game, the others none; the pitcher won the team's wins
 				var cards = YTSApp.SharedInstance.MyUser.CardList.List;
-				Assert.All(w.Cards.Where(c => c.Orders[0] > 0), c => Assert.Equal(mySeason.Count, cards.First(x => x.Index == c.Index).PennantRecord.GameNum));
-				Assert.Equal("PGM_VictoryNum: " + cards.First(x => x.Index == w.Cards.First(c => c.Positions[0] >= 14).Index).PennantRecord.Title_0, lines[mine + 1]);
+				var ace = w.Cards.First(c => c.Positions[0] >= 14);
+				Assert.All(w.Cards, c => Assert.Equal(c.Orders[0] > 0 || c == ace ? mySeason.Count : 0, cards.First(x => x.Index == c.Index).PennantRecord.GameNum));
+				Assert.Equal("PGM_VictoryNum: " + cards.First(x => x.Index == ace.Index).PennantRecord.Title_0, lines[mine + 1]);
 
 				Assert.False(UserInput.Tap("BeforeSeason", "GoBeforeSeason"), "no previous season in the world's first");
 				game.Tap("scheduleList/individualResultTitle", "DidTapGoToIndividualPerformanceDetail");
