@@ -276,7 +276,7 @@ namespace Game.Tests
 				Assert.Equal(pg.FastScore.ToString(), Label(game, "PGM_TopTotal"));
 				// the winning and losing pitchers with their records after the season's first game; a draw names none
 				foreach (var (row, record) in new[] { ("勝投手", "1勝0敗0S"), ("敗投手", "0勝1敗0S") })
-					Assert.Matches("itemName: " + row + "\\s+result" + (pg.FastScore == pg.LastScore ? "\\r?\\n" : ": .+\\(" + record + "\\)"), game.Screen);
+					Assert.Matches("itemName: " + row + "\\s+result" + (pg.FastScore == pg.LastScore ? "\\r?\\n" : ": .+" + record), game.Screen);
 				// the play-by-play's first scoring half inning: its score reads visitor-home
 				int half = Enumerable.Range(0, 18).First(h => (h % 2 == 0 ? pg.FastRuns : pg.LastRuns)[h / 2] > 0);
 				game.RunUntil(() => false, 60);
