@@ -365,10 +365,11 @@ namespace GameServer
 			var row = PlayerTemplate(id);
 			if (row != null)
 			{
-				// Tm_players: 25 cooperation, 26 lv_max, 28.. value_00.. (the abilities at level 1)
+				// Tm_players: 25 cooperation, 26 lv_max, 28.. value_00.. (the abilities at level 1); a pitcher's (13 main_position 0)
+				// balls are value_04, 06 .. 22 (each after its type, 03 .. 21), then control and mental (value_23, 24)
 				card.Cooperation = I(row, 25);
 				card.MaxLevel = Math.Max(1, I(row, 26));
-				for (int i = 0; i < card.Values.Length; i++) card.Values[i] = I(row, 28 + i);
+				for (int i = 0; i < card.Values.Length; i++) card.Values[i] = I(row, I(row, 13) != 0 || i < 3 ? 28 + i : i < 13 ? 26 + 2 * i : 38 + i);
 				// reaction speed (catcher, first .. short, outfield): 200 at the main position (13), enough to field it
 				for (int i = 0; i < card.ReactionSpeeds.Length; i++) card.ReactionSpeeds[i] = i == I(row, 13) - 1 ? 200 : 50;
 			}

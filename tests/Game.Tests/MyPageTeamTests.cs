@@ -225,6 +225,7 @@ namespace Game.Tests
 				string screen = game.Screen;
 				Assert.Contains("PGM_Name: 山田　太郎", screen);
 				Assert.Contains("PGM_Level: 5", screen);
+				Assert.Contains("PGM_BallName1: スライダー", screen);		// its second ball (Tm_players value_05)
 				Tap("Screen_CardDetail(Clone)", "DidTapClose");
 				Assert.True(game.RunUntil(() => Find<Screen_CardDetail>() == null));
 			}
