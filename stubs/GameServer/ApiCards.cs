@@ -466,7 +466,8 @@ namespace GameServer
 			var row = w.Rows("Tm_item_use").FirstOrDefault(r => World.I(r, 0) == item.Id);
 			int count = Math.Max(1, c.Int("item_count", 1)), value = row == null ? 0 : World.I(row, 4) * count;
 			int useType = row == null ? 0 : World.I(row, 1), type, old, now;
-			if (!new[] { 10, 30, 11, 15, 12, 13 }.Contains(useType)) c.Fail("item " + item.Id + " has no effect to use");
+			// another kind (a scout ticket, drawn in its scout; a skill slot item, in the skill mix): CMD_ITEM_CHECK
+			if (!new[] { 10, 30, 11, 15, 12, 13 }.Contains(useType)) c.Fail("item " + item.Id + " has no effect to use", 0x8091);
 			w.UseItem(item.Id, count);
 			switch (useType)
 			{

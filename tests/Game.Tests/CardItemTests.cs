@@ -220,6 +220,14 @@ namespace Game.Tests
 				Assert.Equal(1, YTSApp.SharedInstance.MyUser.ItemList.List.First(i => i.ID == 10).TodayUseCount);
 				Assert.Equal("現在使用できません", Label(ItemEntry("スタミナドリンク"), "PGM_message"));
 				Assert.False(UICamera.ColliderOn(UseButton(ItemEntry("スタミナドリンク"))));
+				// a scout ticket is drawn in its scout: used here, the server refuses it (CMD_ITEM_CHECK) and it stays
+				TapButton(ItemEntry("ゴールドチケット"), "UseButton", "DidTapUse");
+				Assert.True(game.RunUntil(() => Find<Screen_ItemUse>() != null));
+				Find<Screen_ItemUse>().SendMessage("DidTapUse");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("Message: このアイテムはここでは使用できません。")), game.Screen);
+				Assert.Equal(2, game.Server.World.Item(101).Count);
+				game.Tap("Dialog_SystemError(Clone)", "DidTap");
+				game.Tap("Screen_ItemUse", "DidTapClose");
 				// the medal leads to the medal shop; the coach is not an item to use but the coach tab's, to the card mix
 				Assert.True(ItemEntry("コーチ") == null, game.Screen);
 				Assert.Equal("メダルショップへ", Label(ItemEntry("メダル"), "PGM_ButtonText"));
