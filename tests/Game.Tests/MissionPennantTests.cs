@@ -9,13 +9,8 @@ namespace Game.Tests
 {
 	public class MissionPennantTests
 	{
-		/// <summary>A game whose player took today's login bonus already (so my page shows its icons at once).</summary>
-		static GameHost NewGame()
-		{
-			var game = new GameHost();
-			game.Server.World.LoginBonus.LastGainDay = GS::GameServer.World.Now;
-			return game;
-		}
+		/// <summary>A game of the seeded player (GameHost.LoginToMyPage answers my page's notices).</summary>
+		static GameHost NewGame() => new GameHost();
 
 		/// <summary>My page → the mission icon → the stage select of the stage being played.</summary>
 		static void OpenMission(GameHost game)
@@ -54,21 +49,39 @@ namespace Game.Tests
 		{
 			using (var game = NewGame())
 			{
-				game.Server.World.Player.ActionPoint = 0;
 				OpenMission(game);
-				game.Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
-				game.Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null), game.Screen);
-				Assert.Equal(2, game.Server.World.Missions.First(x => x.Id == 5).Inning);
+				// innings until one is refused, and on the way (each tapped when shown, the later first): the level up's screens, the
+				// secret scout found (its free normal scout, shared with the friends), the burst challenge met (trained for YC, the
+				// ticket shared), the game set and the next game
+				var taps = new[] { ("Screen_MissionLevelUpEffect", "DidTap"), ("Screen_MissionLevelUp", "DidTap"), ("Dialog_SecretScout_Sended(Clone)", "DidTap"),
+					("Screen_SecretScout_Friend", "DidTapSend"), ("View_SecretScout_Success2", "Screen_SecretScout_Success DidTapEnd"),
+					("View_SecretScout_Success1", "Screen_SecretScout_Success DidTapReverse"), ("Screen_SecretScout_Effect", "DidTapResult"),
+					("Dialog_SecretScout_ConfirmNormal(Clone)", "DidTapYes"), ("Screen_SecretScoutTop", "DidTapNormalScout"),
+					("Dialog_BurstChallenge_SharedTicket", "DidTap"), ("Screen_BurstChallenge_Friend", "DidTapShareTicket"), ("Screen_BurstChallenge_Result", "DidTapNext"),
+					("View_BurstChallenge_Effect1", "DidTapNext"), ("View_BurstChallenge_Drama_Success", "DidTapNext"),
+					("View_BurstChallenge_Drama_Traning", "DidTapNext"), ("Dialog_BurstChallenge_LegendaryCoachPractice(Clone)", "DidTapYes"),
+					("Dialog_BurstChallengeWaySelect(Clone)", "DidTapYC"), ("Screen_BurstChallenge_Top", "DidTapPaidOrUsedTicket"),
+					("BottomButtons/BottomButton0", "BottomButtons DidTapBottomButton0") };
+				int frame = 0;
+				bool TapShown()
+				{
+					var (shown, tap) = taps.FirstOrDefault(t => UserInput.Find(t.Item1) != null && UICamera.ColliderOn(UserInput.Find(t.Item1)));
+					var to = tap?.Split(' ');
+					return tap != null && UserInput.Tap(to.Length > 1 ? to[0] : shown, to.Last());
+				}
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null || (++frame % 20 == 0 && TapShown() && false), 20000), game.Screen);
+				Assert.Equal("2/32", Label(game, "PGM_AP"));		// two points left of level 6's 32: the sixth game's second inning is refused
+				Assert.Equal("6", Label(game, "PGM_Caption3"));
+				Assert.Null(Label(game, "PGM_Home2"));
+				Assert.Equal(1, game.Server.World.Missions.First(x => x.Id == 6).Inning);
 
 				game.Tap("Screen_MissionPowerEmpty(Clone)", "DidTapItem1");		// the stamina drink
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionItemUse(Clone)") != null), game.Screen);
 				game.Tap("Dialog_MissionItemUse(Clone)", "DidTapUse");
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionItemUseResult(Clone)") != null), game.Screen);
-				Assert.Equal(30, game.Server.World.Player.ActionPoint);
-				Assert.Equal(2, game.Server.World.Items.First(i => i.Id == 10).Count);
-				Assert.Equal("30 (-5)", Label(game, "PGM_NumAction"));
+				Assert.Equal("32", Label(game, "PGM_Ap"));			// the drink fills the maximum
+				Assert.Equal("2", Label(game, "PGM_Num"));			// of the seed's three
+				Assert.True(game.RunUntil(() => Label(game, "PGM_NumAction") == "32 (-5)"), game.Screen);
 			}
 		}
 
