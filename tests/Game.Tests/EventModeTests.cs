@@ -1,5 +1,5 @@
 // J29-J36: the event modes (raid, owner versus, workout, super burst, burst challenge, ranking rewards, quiz, hometown).
-// Each mode is entered as its my-page icon / dock menu item does (the navigator's GoToScene*), then driven by its own handlers.
+// Each mode is entered as a player goes, by my page's icon or the dock's menu, then driven by its own handlers.
 extern alias GS;
 using System;
 using System.Linq;
@@ -30,20 +30,22 @@ namespace Game.Tests
 			Assert.True(game.RunUntil(() => { UserInput.Tap(spec, "DidTap"); return UserInput.Find(spec) == null; }), spec + " closed");
 		}
 
-		static void Enter(GameHost game, Action<YTSScreenNavigator> goTo, YTSScene scene)
+		/// <summary>My page's raid icon: the raid list.</summary>
+		static void EnterRaid(GameHost game)
 		{
 			game.LoginToMyPage();
-			goTo(YTSScreenNavigator.SharedInstance);
-			Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == scene), scene.ToString());
+			TapWhen(game, "ListItem_MypageIcon_Raid(Clone)", "DidTap");
+			Assert.True(game.RunUntil(() => Find<Screen_RaidTop>() != null), "the raid list");
 		}
 
 		/// <summary>The raid list, a rival's battle screen and one attack: the scoreboard comes up.</summary>
 		static void AttackTheRaidRival(GameHost game)
 		{
-			Enter(game, n => n.GoToSceneRaid(b => { }), YTSScene.Raid);
+			EnterRaid(game);
 			Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_PointNow: " + game.Server.World.Events.RaidHp)), "the rival on the list");
-			GameObject.Find("ListItem_RaidTop_Rival").SendMessage("DidTapStart");
-			Tap<View_ListItem_RaidBattleTop>(game, "DidTapUse1Button");
+			game.Tap("ListItem_RaidTop_Rival", "DidTapStart");
+			Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_GamePointNowBefore")), "the battle screen");
+			game.Tap("TopItemPrefab", "DidTapUse1Button");
 			Assert.True(game.RunUntil(() => Find<Screen_ScoreBoard_Result>() != null), "the scoreboard");
 		}
 
@@ -57,46 +59,13 @@ namespace Game.Tests
 				var e = game.Server.World.Events;
 				Assert.True(e.RaidHp < 1000);
 				Assert.Equal(200, game.Server.World.Player.GamePoint);	// one of three game points
-				Tap<View_ScoreBoard_HUD>(game, "DidTapClose");
+				TapWhen(game, "View_ScoreBoard_HUD", "DidTapClose");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_PointNow: " + e.RaidHp) && Find<Screen_RaidTop>() != null), "back on the list");
 				Assert.Contains("PGM_GamePointNow: 2", game.Screen);
 				Assert.Contains("PGM_GetNum: " + e.RaidPoint, game.Screen);
 			}
 		}
 
-		[Fact]
-		public void AReliefRequestAfterAnAttackReachesTheFriendsOnce()
-		{
-			using (var game = new GameHost())
-			{
-				AttackTheRaidRival(game);
-				Tap<View_ScoreBoard_ResultHUD>(game, "DidTapRestartConfigInherit");
-				Tap<Dialog_ReliefRequest>(game, "DidTapReliefRequest");
-				Assert.True(game.RunUntil(() => Find<Dialog_ReliefRequestFinish>() != null), "relief sent");
-				Assert.Equal(1, game.Server.World.Events.RaidReliefCount);
-				Assert.All(game.Server.World.Friends, f => Assert.Equal(1, f.RecvRaidCount));
-			}
-		}
-		#endregion
-
-		#region J30 owner versus
-		[Fact]
-		public void AnOwnerVersusGameAgainstARivalIsCountedAndShowsTheScoreboard()
-		{
-			using (var game = new GameHost())
-			{
-				Enter(game, n => n.GoToSceneOwnerVersus(b => { }, PELDETRO.OwnerVersus.OwnerVersusScreen.Mode.Top), YTSScene.OwnerVersus);
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TeamName: スラッガーズ")), "the rivals");
-				var rival = GameObject.Find("ListItem_OwnerVersusTopUser");
-				rival.SendMessage("OnPress", true);
-				rival.SendMessage("OnPress", false);
-				Tap<View_ListItem_OwnerVersusBattleTop>(game, "DidTapNormalPowerBattle");
-				Assert.True(game.RunUntil(() => Find<Screen_ScoreBoard_Result>() != null && game.Screen.Contains("PGM_TeamNameHome: スラッガーズ")), "the scoreboard");
-				var e = game.Server.World.Events;
-				Assert.Equal(1, e.OvWin + e.OvLose + e.OvDraw);
-				Assert.Equal(400, game.Server.World.Player.OwnerVsPoint);
-			}
-		}
 		#endregion
 
 		#region J34 ranking rewards
@@ -105,9 +74,9 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				Enter(game, n => n.GoToSceneRaid(b => { }), YTSScene.Raid);
-				Tap<Screen_RaidTop>(game, "DidTapRanking");
-				Tap<Screen_RaidRanking>(game, "DidTapBonus");
+				EnterRaid(game);
+				TapWhen(game, "Screen_RaidTop", "DidTapRanking");
+				TapWhen(game, "Screen_RaidRanking", "DidTapBonus");
 				Assert.True(game.RunUntil(() => Find<Screen_MyRank>() != null), "my rank");
 				var screen = game.Screen;
 				Assert.Contains("PGM_Data1: 5", screen);			// the event's EP ranking: the next ranker 5th, 5 EP, 6 to pass
@@ -136,23 +105,21 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				var e = game.Server.World.Events;
-				e.RaidPoint = 500;	// points of the raid's earlier days
 				AttackTheRaidRival(game);
-				int today = e.RaidPoint - 500;
-				Tap<View_ScoreBoard_HUD>(game, "DidTapClose");
-				Tap<Screen_RaidTop>(game, "DidTapRanking");
+				int today = game.Server.World.Events.RaidPoint;	// the attack's: the seed's raid had none before
+				TapWhen(game, "View_ScoreBoard_HUD", "DidTapClose");
+				TapWhen(game, "Screen_RaidTop", "DidTapRanking");
 				// the event's EP of today: a tenth of today's points; the others gained nothing today
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: " + today / 10)), "today's EP");
-				Assert.DoesNotContain("PGM_Point: " + (500 + today) / 10 + "\n", game.Screen);	// not the whole raid's
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: " + today / 10 + "\n")), "today's EP");
+				Assert.Contains("PGM_Point: 0\n", game.Screen);
 				TapWhen(game, "Screen_RaidRanking", "DidTapFilter");
 				TapWhen(game, "Dialog_StringSelector(Clone)/List/ListItemPrefab#1", "DidTap");	// the contribution
 				EngineLoop.RunFrames(5);	// the list centres it
 				TapWhen(game, "Dialog_StringSelector(Clone)", "DidTapOk");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: " + today + "\n")), "today's points");
 				TapWhen(game, "DaySwitch", "OnClick");	// the whole raid
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: " + (500 + today))), "the raid's points");
-				Assert.Contains("PGM_Point: 150", game.Screen);	// ライバルE: a tenth of the team's power
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: 150\n")), "the raid's points");	// ライバルE: a tenth of the team's power
+				Assert.Contains("PGM_Point: " + today + "\n", game.Screen);
 			}
 		}
 

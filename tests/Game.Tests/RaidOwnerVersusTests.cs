@@ -134,6 +134,7 @@ namespace Game.Tests
 				int before = e.OvPoint;							// the seed's fans before the match
 				OpenIcon(game, "ListItem_MypageIcon_OwnerVersus(Clone)");
 				PlayMatch(game);
+				Assert.Equal(400, game.Server.World.Player.OwnerVsPoint);		// the match took one of the seed's five owner-versus points
 				// the match as the server played it: per game the player's runs and the rival's
 				var games = Enumerable.Range(0, 5).Select(i => (me: e.LastOvGame.Skip(i * 36).Take(9).Sum(), rival: e.LastOvGame.Skip(i * 36 + 9).Take(9).Sum())).ToList();
 				Assert.True(game.RunUntil(() => Label(game, "PGM_TopTotal") == games[0].me.ToString() && Label(game, "PGM_BottomTotal") == games[0].rival.ToString()),
