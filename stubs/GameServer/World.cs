@@ -278,10 +278,18 @@ namespace GameServer
 		[System.Text.Json.Serialization.JsonIgnore] string m_starterCards;
 		[System.Text.Json.Serialization.JsonIgnore] int m_starterLeader;
 
-		public static ulong Now => (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		/// <summary>How far the world's clock is set forward (MoveClock), in seconds; a world loaded starts on the machine's clock.</summary>
+		static long s_clockAhead;
+
+		public static ulong Now => (ulong)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s_clockAhead);
+
+		/// <summary>Sets the world's clock forward by hours, as the time a player waits: the next request finds the points recovered,
+		/// the season's days played and a new day begun, as the real clock would.</summary>
+		public static void MoveClock(int hours) => s_clockAhead += hours * 3600L;
 
 		public static World Load(string seedDir)
 		{
+			s_clockAhead = 0;
 			var w = JsonSerializer.Deserialize<World>(File.ReadAllText(Path.Combine(seedDir, "world.json")), s_json);
 			foreach (var file in Directory.GetFiles(Path.Combine(seedDir, "master"), "param_*.json"))
 				foreach (var table in JsonNode.Parse(File.ReadAllText(file)).AsObject())

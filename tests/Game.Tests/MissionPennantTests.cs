@@ -359,25 +359,33 @@ namespace Game.Tests
 		{
 			using (var game = NewGame())
 			{
-				var w = game.Server.World;
-				w.Events.PennantSeasonGames = 3;			// a season that ends with the seed's three days,
-				GS::GameServer.Api.PassTime(w);				// played by the clock,
-				w.Events.PennantEventChecked = 1;			// its opening and games looked at
-				foreach (var g in w.Events.PennantGames) g.Checked = 1;
-				int yp = w.Player.Yp;
+				GS::GameServer.World.MoveClock(12);		// the player comes back twelve hours on: the season's 144 days (one every 300 s) played
 				OpenPennant(game);
-				game.Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent");			// the closing event: MVP, titles, the result
-				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_Pennant_EventDailyMVP(Clone)") != null), game.Screen);
-				int rankAward = (7 - w.Player.PennantRanking) * 1000;			// the award of the rank: 1000 YP for the 6th ... 6000 for the 1st
+				// the season looked at item by item (each event's windows tapped through, each game's result seen) up to the closing event
+				bool On(string button) => UserInput.Find(button) != null && UICamera.ColliderOn(UserInput.Find(button));
+				int Yp() => int.Parse(Label(game, "PGM_YPNum"), System.Globalization.NumberStyles.AllowThousands);
+				int yp = 0;
+				Assert.True(game.RunUntil(() =>
+				{
+					var window = (PennantEventWindow)Object.FindObjectOfType(typeof(PennantEventWindow));
+					if (GameObject.Find("Dialog_Pennant_EventDailyMVP(Clone)") != null) return true;
+					if (window != null && window.gameObject.activeInHierarchy) game.Tap(window.name, "DidTap");
+					else if (On("Button_ConfirmEvent")) { yp = Yp(); game.Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent"); }
+					else if (On("Button_ViewResults")) game.Tap("Screen_Pennant_MatchList", "DidTapSimpleCheck");
+					return false;
+				}, 30000), game.Screen);
+				// the closing event: MVP, titles, the result; the award of the final rank, 1000 YP for the 6th ... 6000 for the 1st
+				string rank = game.Screen.Split("TopResultInfo")[1].Split('\n').Select(l => l.Trim()).First(l => l.StartsWith("PGM_Rank: "));
+				int rankAward = (7 - int.Parse(rank.Substring(10).TrimEnd('位'))) * 1000;
 				Assert.Equal(rankAward + "YP獲得", Label(game, "PGM_PrizeYP1"));
-				Assert.True(w.Player.Yp - yp >= rankAward, "with the MVP's and the titles' awards");
 				foreach (var names in new[] { "Dialog_Pennant_EventDailyMVP", "Screen_Pennant_EventPersonalTitle", "Dialog_PennantEventResult|Dialog_PennantEventResultFailure" })
 				{
 					GameObject window = null;
 					Assert.True(game.RunUntil(() => (window = names.Split('|').Select(n => GameObject.Find(n + "(Clone)")).FirstOrDefault(g => g != null)) != null), game.Screen);
 					game.Tap(window.name, "DidTap");
 				}
-				Assert.True(game.RunUntil(() => w.Events.PennantEventChecked == 8 && Object.FindObjectOfType(typeof(PennantEventWindow)) == null), game.Screen);
+				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(PennantEventWindow)) == null && Label(game, "PGM_EventBtnTitle") == "ペナントへ"), game.Screen);
+				Assert.True(Yp() - yp >= rankAward, "with the MVP's and the titles' awards");
 			}
 		}
 	}
