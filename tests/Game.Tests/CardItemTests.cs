@@ -193,19 +193,8 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				game.LoginToMyPage();
-				// a mission inning spends 5 of the 30 action points
-				Assert.True(game.RunUntil(() => UserInput.Find("ListItem_MypageIcon_Mission(Clone)") != null), game.Screen);
-				game.Tap("ListItem_MypageIcon_Mission(Clone)", "DidTap");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Start")), game.Screen);
-				game.Tap("BottomButtons", "DidTapBottomButton0");		// the game of the stage
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: ")), game.Screen);
-				game.RunUntil(() => false, 30);
-				game.Tap("BottomButtons", "DidTapBottomButton0");		// an inning
-				Assert.True(game.RunUntil(() => game.Server.World.Player.ActionPoint == 25 && game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
-
-				TapDock(game, "DidTapEtc", "アイテム");
-				Assert.True(game.RunUntil(() => ItemEntry("スタミナドリンク") != null && Label(ItemEntry("スタミナドリンク"), "PGM_message") != ""), game.Screen);
-				Assert.Equal("本日の使用回数(0/5)", Label(ItemEntry("スタミナドリンク"), "PGM_message"));
+				PlayAnInning(game);			// a mission inning spends 5 of the 30 action points
+				Assert.Equal("本日の使用回数(0/1)", DrinkMessage(game));
 				TapButton(ItemEntry("スタミナドリンク"), "UseButton", "DidTapUse");
 				Assert.True(game.RunUntil(() => Find<Screen_ItemUse>() != null));
 				Assert.Equal("30", Label(Find<Screen_ItemUse>(), "PGM_EffectAfter"));
@@ -214,7 +203,7 @@ namespace Game.Tests
 				Assert.Equal(2, game.Server.World.Item(10).Count);
 				Assert.Equal(30, game.Server.World.Player.ActionPoint);
 				Find<Dialog_ItemUseResult>().SendMessage("DidTapClose");
-				// back in the list: one use of five made today; with the action points full the drink can't be used now
+				// back in the list: the day's one use made; with the action points full the drink can't be used now
 				Assert.True(game.RunUntil(() => Find<Dialog_ItemUseResult>() == null && ItemEntry("スタミナドリンク") != null
 					&& Label(ItemEntry("スタミナドリンク"), "PGM_numText") == "2"), game.Screen);
 				Assert.Equal(1, YTSApp.SharedInstance.MyUser.ItemList.List.First(i => i.ID == 10).TodayUseCount);
@@ -244,38 +233,57 @@ namespace Game.Tests
 
 		static GameObject UseButton(Component entry) => entry.GetComponentsInChildren<UIButton>(true).First(b => b.name == "UseButton").gameObject;
 
-		/// <summary>A game whose stamina drink has had five uses (its daily limit) on the day that starts at useDay, with 2 action points.</summary>
-		static GameHost DrinkUsedUp(ulong useDay)
+		/// <summary>The dock's my page (its notices answered) → the mission icon → the game under way: its next inning played.</summary>
+		static void PlayAnInning(GameHost game)
 		{
-			var game = new GameHost();
-			var drink = game.Server.World.Item(10);
-			drink.UseCount = 5;
-			drink.UseDay = useDay;
-			game.Server.World.Player.ActionPoint = 2;
-			game.LoginToMyPage();
+			Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage || UserInput.Tap("Dock(Clone)", "DidTapMyPage") && false), game.Screen);
+			game.AnswerNotices(() => UserInput.Find("ListItem_MypageIcon_Mission(Clone)") != null);
+			game.Tap("ListItem_MypageIcon_Mission(Clone)", "DidTap");
+			Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Start")), game.Screen);
+			game.Tap("BottomButtons", "DidTapBottomButton0");		// the game of the stage
+			Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: ")), game.Screen);
+			game.RunUntil(() => false, 30);
+			game.Tap("BottomButtons", "DidTapBottomButton0");		// an inning
+			Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Continue") || UserInput.Find("Screen_MissionLevelUpEffect") != null), game.Screen);
+		}
+
+		/// <summary>The dock's item list: what the stamina drink's entry says.</summary>
+		static string DrinkMessage(GameHost game)
+		{
 			TapDock(game, "DidTapEtc", "アイテム");
 			Assert.True(game.RunUntil(() => ItemEntry("スタミナドリンク") != null && Label(ItemEntry("スタミナドリンク"), "PGM_message") != ""), game.Screen);
-			return game;
+			return Label(ItemEntry("スタミナドリンク"), "PGM_message");
 		}
 
 		[Fact]
 		public void ADrinkUsedUpTodayIsRefusedAndANewDayCountsItsUsesAfresh()
 		{
-			ulong today = GS::GameServer.Api.DayStart(GS::GameServer.World.Now);
-			using (var game = DrinkUsedUp(today))
+			using (var game = new GameHost())
 			{
-				Assert.Equal("本日の使用上限に達しました(5/5)", Label(ItemEntry("スタミナドリンク"), "PGM_message"));
+				void UseDrink()
+				{
+					TapButton(ItemEntry("スタミナドリンク"), "UseButton", "DidTapUse");
+					Assert.True(game.RunUntil(() => Find<Screen_ItemUse>() != null));
+					Find<Screen_ItemUse>().SendMessage("DidTapUse");
+					Assert.True(game.RunUntil(() => Find<Dialog_ItemUseResult>() != null), game.Screen);
+					Find<Dialog_ItemUseResult>().SendMessage("DidTapClose");
+				}
+				game.LoginToMyPage();
+				PlayAnInning(game);
+				Assert.Equal("本日の使用回数(0/1)", DrinkMessage(game));		// a use a day (Tm_item_use)
+				UseDrink();
+				PlayAnInning(game);			// the fourth inning: a level up (which fills the action points) and a secret scout
+				game.Tap("Screen_MissionLevelUpEffect", "DidTap");
+				Assert.True(game.RunUntil(() => (UserInput.Find("Screen_MissionLevelUp") != null && UserInput.Tap("Screen_MissionLevelUp", "DidTap") && false)
+					|| YTSScreenNavigator.SharedInstance.NowScene == YTSScene.SecretScout), game.Screen);
+				PlayAnInning(game);			// with points to fill again, the drink is refused: the day's use is made
+				Assert.Equal("本日の使用上限に達しました(1/1)", DrinkMessage(game));
 				Assert.False(UICamera.ColliderOn(UseButton(ItemEntry("スタミナドリンク"))));
-			}
-			using (var game = DrinkUsedUp(today - 86400))
-			{
-				Assert.Equal("本日の使用回数(0/5)", Label(ItemEntry("スタミナドリンク"), "PGM_message"));
-				TapButton(ItemEntry("スタミナドリンク"), "UseButton", "DidTapUse");
-				Assert.True(game.RunUntil(() => Find<Screen_ItemUse>() != null));
-				Find<Screen_ItemUse>().SendMessage("DidTapUse");
-				Assert.True(game.RunUntil(() => Find<Dialog_ItemUseResult>() != null), game.Screen);
-				Assert.Equal(1, game.Server.World.Item(10).UseCount);
-				Assert.Equal(today, game.Server.World.Item(10).UseDay);
+				GS::GameServer.World.MoveClock(24);		// a day on (the action points recovered meanwhile): after an inning the drink's uses count afresh
+				PlayAnInning(game);
+				Assert.Equal("本日の使用回数(0/1)", DrinkMessage(game));
+				UseDrink();
+				Assert.True(game.RunUntil(() => ItemEntry("スタミナドリンク") != null && Label(ItemEntry("スタミナドリンク"), "PGM_numText") == "1"), game.Screen);
 			}
 		}
 		#endregion

@@ -60,7 +60,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>Answers my page's start-up notices as a player does (the event bonus' draw and its progress, the day's bonus,
-		/// the next day's, the news, the announcements, the notice page) until the condition holds.</summary>
+		/// the next day's, the news, the announcements, the pennant's news, the notice page) until the condition holds.</summary>
 		public void AnswerNotices(Func<bool> until)
 		{
 			var answered = new System.Collections.Generic.HashSet<GameObject>();
@@ -75,6 +75,7 @@ namespace Game.Tests
 				UserInput.Tap("Dialog_ItemGacha(Clone)", "DidTapStop");
 				UserInput.Tap("Dialog_ItemGacha(Clone)", "DidTapBack");
 				UserInput.Tap("Dialog_AnnounceRankingResult(Clone)", "DidTapSkip");
+				UserInput.Tap("Screen_UpdatePennant(Clone)", "DidTapBody");		// the secretary's news of the pennant's games played meanwhile
 				Once("Dialog_LoginBonusNextEvent(Clone)", "DidTapOn");
 				Once("Dialog_LoginBonus", "DidTapLoginBonus");
 				Once("Dialog_LoginBonusNext", "DidTapLoginBonusNext");
