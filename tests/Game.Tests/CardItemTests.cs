@@ -272,10 +272,17 @@ namespace Game.Tests
 				PlayAnInning(game);
 				Assert.Equal("本日の使用回数(0/1)", DrinkMessage(game));		// a use a day (Tm_item_use)
 				UseDrink();
-				PlayAnInning(game);			// the fourth inning: a level up (which fills the action points) and a secret scout
+				PlayAnInning(game);			// the fourth inning: a level up (which fills the action points) and a secret scout, drawn
 				game.Tap("Screen_MissionLevelUpEffect", "DidTap");
 				Assert.True(game.RunUntil(() => (UserInput.Find("Screen_MissionLevelUp") != null && UserInput.Tap("Screen_MissionLevelUp", "DidTap") && false)
-					|| YTSScreenNavigator.SharedInstance.NowScene == YTSScene.SecretScout), game.Screen);
+					|| UserInput.Find("Screen_SecretScoutTop") != null), game.Screen);
+				Find<Screen_SecretScout_Top>().SendMessage("DidTapNormalScout");
+				Assert.True(game.RunUntil(() => UserInput.Tap("Dialog_SecretScout_ConfirmNormal(Clone)", "DidTapYes")), game.Screen);
+				Assert.True(game.RunUntil(() => Find<Screen_SecretScout_Success>() != null || UserInput.Tap("Screen_SecretScout_Effect", "DidTapStartBody") && UserInput.Tap("Screen_SecretScout_Effect", "DidTapResult") && false), game.Screen);
+				Find<Screen_SecretScout_Success>().SendMessage("DidTapEnd");
+				Assert.True(game.RunUntil(() => Find<Screen_SecretScout_Friend>()?.List.Items.Count > 0), game.Screen);	// shared with the friends
+				game.Tap("Screen_SecretScout_Friend", "DidTapSend");
+				Assert.True(game.RunUntil(() => UserInput.Tap("Dialog_SecretScout_Sended(Clone)", "DidTap")), game.Screen);
 				PlayAnInning(game);			// with points to fill again, the drink is refused: the day's use is made
 				Assert.Equal("本日の使用上限に達しました(1/1)", DrinkMessage(game));
 				Assert.False(UICamera.ColliderOn(UseButton(ItemEntry("スタミナドリンク"))));
