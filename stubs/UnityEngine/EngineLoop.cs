@@ -165,11 +165,11 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerable<Object> FindObjects(Type type)
+		internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive = false)
 		{
 			foreach (var g in All())
 			{
-				if (!g.activeInHierarchy) continue;
+				if (!includeInactive && !g.activeInHierarchy) continue;
 				if (type.IsInstanceOfType(g)) yield return g;
 				foreach (var c in g.m_Components.ToArray()) if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
 			}

@@ -66,6 +66,7 @@ namespace Game.Tests
 				bool TapShown()
 				{
 					var (shown, tap) = taps.FirstOrDefault(t => UserInput.Find(t.Item1) != null && UICamera.ColliderOn(UserInput.Find(t.Item1)));
+					if (shown == "Screen_SecretScoutTop" || shown == "Screen_BurstChallenge_Top") Assert.DoesNotContain("View_BottomFooter", game.Screen);		// the mission's footer went with its scene
 					var to = tap?.Split(' ');
 					return tap != null && UserInput.Tap(to.Length > 1 ? to[0] : shown, to.Last());
 				}

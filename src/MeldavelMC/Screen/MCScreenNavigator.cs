@@ -105,7 +105,7 @@ public class MCScreenNavigator : MonoBehaviour
 	static HashSet<GameObject> RootObjects()
 	{
 		var roots = new HashSet<GameObject>();
-		foreach (Transform t in FindObjectsOfType(typeof(Transform)))
+		foreach (Transform t in Resources.FindObjectsOfTypeAll(typeof(Transform)))
 		{
 			if (t.parent == null) roots.Add(t.gameObject);
 		}
