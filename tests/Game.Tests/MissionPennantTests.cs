@@ -383,7 +383,7 @@ namespace Game.Tests
 					var window = (PennantEventWindow)Object.FindObjectOfType(typeof(PennantEventWindow));
 					if (GameObject.Find("Dialog_Pennant_EventDailyMVP(Clone)") != null) return true;
 					if (window != null && window.gameObject.activeInHierarchy) game.Tap(window.name, "DidTap");
-					else if (On("Button_ConfirmEvent")) { yp = Yp(); game.Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent"); }
+					else if (On("Button_ConfirmEvent")) { Assert.True(Yp() >= yp, "the HUD's YP never drops: the games' YP it added is the world's too"); yp = Yp(); game.Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent"); }
 					else if (On("Button_ViewResults")) game.Tap("Screen_Pennant_MatchList", "DidTapSimpleCheck");
 					return false;
 				}, 30000), game.Screen);
