@@ -399,6 +399,8 @@ namespace Game.Tests
 				}
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(PennantEventWindow)) == null && Label(game, "PGM_EventBtnTitle") == "ペナントへ"), game.Screen);
 				Assert.True(Yp() - yp >= rankAward, "with the MVP's and the titles' awards");
+				var p = game.Server.World.Player;
+				Assert.Equal(p.PennantWins + "勝" + p.PennantLosses + "敗" + (p.PennantGamesPlayed - p.PennantWins - p.PennantLosses) + "分", Label(game, "PGM_Record"));	// the closing event's record
 			}
 		}
 	}

@@ -59,7 +59,7 @@ public class View_PennantResultInfo : YTSView
 
 		// イベント・まとめた試合は順位を持たないので前回の順位のまま
 		bool hasRank = info.MyTeamRanking > 0;
-		UpdateRecord(info.GetMyTeamRecordStr(), hasRank ? info.MyTeamRanking : this.rank, hasRank ? info.MyTeamGamesBehind : this.gamesBehind);
+		UpdateRecord((info.MyTeamWinNum + info.MyTeamLoseNum + info.MyTeamDrawNum) + "," + info.MyTeamWinNum + "," + info.MyTeamLoseNum, hasRank ? info.MyTeamRanking : this.rank, hasRank ? info.MyTeamGamesBehind : this.gamesBehind);
 	}
 
 	/// <summary>
