@@ -384,7 +384,7 @@ namespace Game.Tests
 					var window = (PennantEventWindow)Object.FindObjectOfType(typeof(PennantEventWindow));
 					if (GameObject.Find("Dialog_Pennant_EventDailyMVP(Clone)") != null) return true;
 					if (window != null && window.gameObject.activeInHierarchy) game.Tap(window.name, "DidTap");
-					else if (On("Button_ConfirmEvent")) { yp = Yp(); game.Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent"); }
+					else if (On("Button_ConfirmEvent")) { Assert.True(Yp() >= yp, "the HUD's YP never drops: the games' YP it added is the world's too"); yp = Yp(); game.Tap("Screen_Pennant_MatchList", "DidTapConfirmEvent"); }
 					else if (On("Button_ViewResults")) game.Tap("Screen_Pennant_MatchList", "DidTapSimpleCheck");
 					return false;
 				}, 30000), game.Screen);
@@ -400,6 +400,8 @@ namespace Game.Tests
 				}
 				Assert.True(game.RunUntil(() => Object.FindObjectOfType(typeof(PennantEventWindow)) == null && Label(game, "PGM_EventBtnTitle") == "ペナントへ"), game.Screen);
 				Assert.True(Yp() - yp >= rankAward, "with the MVP's and the titles' awards");
+				var p = game.Server.World.Player;
+				Assert.Equal(p.PennantWins + "勝" + p.PennantLosses + "敗" + (p.PennantGamesPlayed - p.PennantWins - p.PennantLosses) + "分", Label(game, "PGM_Record"));	// the closing event's record
 			}
 		}
 	}
