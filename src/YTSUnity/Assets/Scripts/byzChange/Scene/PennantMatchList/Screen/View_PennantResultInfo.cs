@@ -34,7 +34,7 @@ public class View_PennantResultInfo : YTSView
 		this.pennantClass = pennantClass;
 
 		UpdateTitle();
-		UpdateRecord(recordStr, rank, gamesBehind);
+		UpdateRecord(string.IsNullOrEmpty(recordStr) ? PennantLocalizeText.GetGameRecordStr(0, 0, 0) : PennantHelper.ShapeRecord(recordStr), rank, gamesBehind);
 
 		OfficialGame nextGame = PennantHelper.ConvEventTypeToOffcialGameNormal(nextEventNum);
 		Labels["PGM_NextGame"].text = PennantLocalizeText.GetOfficialGameName((int)nextGame);
@@ -59,7 +59,7 @@ public class View_PennantResultInfo : YTSView
 
 		// イベント・まとめた試合は順位を持たないので前回の順位のまま
 		bool hasRank = info.MyTeamRanking > 0;
-		UpdateRecord((info.MyTeamWinNum + info.MyTeamLoseNum + info.MyTeamDrawNum) + "," + info.MyTeamWinNum + "," + info.MyTeamLoseNum, hasRank ? info.MyTeamRanking : this.rank, hasRank ? info.MyTeamGamesBehind : this.gamesBehind);
+		UpdateRecord(PennantLocalizeText.GetGameRecordStr(info.MyTeamWinNum, info.MyTeamLoseNum, info.MyTeamDrawNum), hasRank ? info.MyTeamRanking : this.rank, hasRank ? info.MyTeamGamesBehind : this.gamesBehind);
 	}
 
 	/// <summary>
@@ -76,13 +76,14 @@ public class View_PennantResultInfo : YTSView
 		Labels["PGM_SeasonTitle"].text = PennantHelper.GetTitleStr(this.seasonNum, this.pennantClass);
 	}
 
-	private void UpdateRecord(string recordStr, int rank, int gamesBehind)
+	/// <param name="recordText">表示する戦績("○勝○敗○分")</param>
+	private void UpdateRecord(string recordText, int rank, int gamesBehind)
 	{
 		string none = PennantLocalizeText.GetNoneStr();
 		this.rank = rank;
 		this.gamesBehind = gamesBehind;
 
-		Labels["PGM_Record"].text = string.IsNullOrEmpty(recordStr) ? PennantLocalizeText.GetGameRecordStr(0, 0, 0) : PennantHelper.ShapeRecord(recordStr);
+		Labels["PGM_Record"].text = recordText;
 		Labels["PGM_Rank"].text = (rank > 0) ? PennantLocalizeText.GetRankString(rank) : none;
 		Labels["PGM_GamesBehind"].text = (rank > 1 && gamesBehind > 0) ? gamesBehind.ToString() : none;
 	}
