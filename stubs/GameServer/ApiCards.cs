@@ -537,6 +537,7 @@ namespace GameServer
 			var values = Roc.Empty;
 			var pointTypes = new[] { 2, 1, 3, 4 };	// Dialog_PresentBoxAutoSell reads the first as YP
 			var before = pointTypes.Select(w.GetPoint).ToArray();
+			int sells = 0;	// the sold entries first: Dialog_PresentBoxAutoSell reads the first as the sold item
 			foreach (int index in c.Ints("item_index_csv"))
 			{
 				var p = w.Presents.FirstOrDefault(x => x.Index == index);
@@ -561,7 +562,7 @@ namespace GameServer
 				}
 				w.Presents.Remove(p);
 				// Type 0: received; 2: sold (in part) because the item is at its maximum
-				deleted.Add(Roc.Make(ServerClassCode.RocIndexInfo, sold > 0 ? 2 : 0, p.TemplateId, p.Index));
+				deleted.Insert(sold > 0 ? sells++ : deleted.Count, Roc.Make(ServerClassCode.RocIndexInfo, sold > 0 ? 2 : 0, p.TemplateId, p.Index));
 			}
 			var totals = Roc.List(Enumerable.Range(0, 4), i => Roc.Make(ServerClassCode.RocPointInfo, pointTypes[i], w.GetPoint(pointTypes[i]), before[i]));
 			c.Add(ServerClassCode.RocGainPresentInfo, deleted, RocCards(w, cards), Roc.List(items.Distinct(), RocItem), values, totals);

@@ -340,12 +340,14 @@ namespace Game.Tests
 				Assert.Null(Find<Dialog_PresentBoxAutoSell>());		// received as it is, not sold
 				Assert.DoesNotContain("イベント報酬", Titles());	// the received one left the list
 				Assert.Equal(6000, game.Server.World.Player.Yp);
-				// a skill slot item while one (its maximum) is held: sold for its price, and the dialog tells so
-				Presents().First(v => Label(v, "PGM_TitleText") == "補填").SendMessage("DidTapReceipt");
+				// receive-all, among them a skill slot item while one (its maximum) is held: that one sold for its price, and the dialog
+				// tells so (with the day's login bonus of 500 YP)
+				Assert.Contains("補填", Titles());
+				game.Tap("ListItem_PresentAllReceipt(Clone)", "OnClick");
 				Assert.True(game.RunUntil(() => Find<Dialog_PresentBoxAutoSell>() != null), game.Screen);
-				Assert.Equal("6000 6010 1", string.Join(" ", new[] { "PGM_YP_Befor", "PGM_YP_After", "PGM_ItemNum" }.Select(l => Label(Find<Dialog_PresentBoxAutoSell>(), l))));
+				Assert.Equal("6000 6510 1", string.Join(" ", new[] { "PGM_YP_Befor", "PGM_YP_After", "PGM_ItemNum" }.Select(l => Label(Find<Dialog_PresentBoxAutoSell>(), l))));
 				Find<Dialog_PresentBoxAutoSell>().SendMessage("DidTapClose");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_YPNum: 6,010") && Find<Dialog_PresentBoxAutoSell>() == null), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_YPNum: 6,510") && Find<Dialog_PresentBoxAutoSell>() == null && Presents().Length == 0), game.Screen);
 			}
 		}
 		#endregion

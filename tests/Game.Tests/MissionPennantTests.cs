@@ -251,6 +251,18 @@ namespace Game.Tests
 				var wins = w.Events.PennantGames.Where(g => g.Mine).Count(g => g.FastNpc == 0 ? g.FastScore > g.LastScore : g.LastScore > g.FastScore);
 				Assert.Equal(wins, w.Player.PennantWins);
 				Assert.Equal(w.Player.PennantRanking, YTSApp.SharedInstance.MyUser.Info.Static.PennantRanking);
+
+				// the games looked at one by one: each shows its icon by its score (the player the visitor in the three)
+				ConfirmEvent(game, 1);
+				string[] Results() => System.Text.RegularExpressions.Regex.Matches(game.Screen, @"(WinLoseIcon: \w+)\s+[^\n]*\s+PGM_ScoreVisitor: (\d+)\s+PGM_ScoreHome: (\d+)")
+					.Select(m => m.Groups[1] + " " + m.Groups[2] + "-" + m.Groups[3]).ToArray();
+				for (int n = 1; n <= 3; n++)
+				{
+					Assert.True(game.RunUntil(() => UICamera.ColliderOn(UserInput.Find("Button_ViewResults"))), game.Screen);
+					game.Tap("Screen_Pennant_MatchList", "DidTapSimpleCheck");
+					Assert.True(game.RunUntil(() => Results().Length == n), n + "\n" + game.Screen);
+				}
+				Assert.Equal(new[] { "WinLoseIcon: Pennant_WinIcon 4-2", "WinLoseIcon: Pennant_DrawIcon 2-2", "WinLoseIcon: Pennant_WinIcon 1-0" }, Results());
 			}
 		}
 

@@ -6,8 +6,8 @@ public enum VOD
 	Win,
 	Lose,
 	Draw,
-	/// <summary>シリーズ勝ち抜け</summary>
-	Victory,
+	/// <summary>勝ち(試合一覧はこの名前で読む)</summary>
+	Victory = Win,
 }
 
 /// <summary>公式戦の区分</summary>
