@@ -183,8 +183,8 @@ namespace Game.Tests
 				// the play-by-play, inning by inning: the batters who drove runs in
 				Assert.True(game.RunUntil(() => { UserInput.Tap("View_ScoreBoard_PlayByPlay", "DidTapNext"); return game.Screen.Contains("センター前ヒット"); }), game.Screen);
 				Assert.Matches("PGM_PlayerName: \\S+", game.Screen);
-				// the batters' and the pitchers' views from the menu: my team's lead-off batter's line, then its pitcher's nine innings
-				foreach (var (entry, line) in new[] { ("DidTapMenuFielderScore", "PGM_BattingOrder: 1\\s+PGM_PositionName\\s+PGM_PlayerName: .+\\s+PGM_BattingAvarage: [.\\d]+\\s+PGM_AtBats: 4"),
+				// the batters' and the pitchers' views from the menu: my team's lead-off batter's line (the seed's shortstop), then its pitcher's nine innings
+				foreach (var (entry, line) in new[] { ("DidTapMenuFielderScore", "PGM_BattingOrder: 1\\s+PGM_PositionName: 遊\\s+PGM_PlayerName: .+\\s+PGM_BattingAvarage: [.\\d]+\\s+PGM_AtBats: 4"),
 					("DidTapMenuPitcherScore", "PGM_PlayerName: .+\\s+PGM_EarnedRunAverage: [.\\d]+\\s+PGM_PlateAppearances: \\d+\\s+PGM_InningsPitched: 9") })
 				{
 					game.RunUntil(() => false, 60);

@@ -288,6 +288,8 @@ namespace Game.Tests
 				Assert.Contains("PGM_Team_h: " + GS::GameServer.World.S(rival, 1), game.Screen);
 				Assert.True(game.RunUntil(() => GameObject.Find("View_ScoreBoard_ResultHUD") != null && !string.IsNullOrEmpty(Label(game, "PGM_Bottom9"))), game.Screen);
 				Assert.Equal(pg.FastScore.ToString(), Label(game, "PGM_TopTotal"));
+				Assert.Equal("閉じる", Label(game, "PGM_RightBtnTitle"));		// the right button closes the board, the left shows the next game
+				Assert.Equal("次へ", Label(game, "PGM_LeftBtnTitle"));
 				// the winning and losing pitchers with their records after the season's first game; a draw names none
 				foreach (var (row, record) in new[] { ("勝投手", "1勝0敗0S"), ("敗投手", "0勝1敗0S") })
 					Assert.Matches("itemName: " + row + "\\s+result" + (pg.FastScore == pg.LastScore ? "\\r?\\n" : ": .+" + record), game.Screen);
@@ -298,6 +300,9 @@ namespace Game.Tests
 				game.Tap("View_ScoreBoardMenu", "DidTapMenuScore");
 				Assert.True(game.RunUntil(() => { if (Label(game, "PGM_GameScore") != null) return true; UserInput.Tap("View_ScoreBoard_PlayByPlay", "DidTapNext"); return false; }), game.Screen);
 				Assert.Equal(half % 2 == 0 ? pg.FastRuns[half / 2] + "-0" : "0-" + pg.LastRuns[half / 2], Label(game, "PGM_GameScore"));
+				game.Tap("View_ScoreBoard_HUD", "DidTapMenu");
+				game.Tap("View_ScoreBoardMenu", "DidTapMenuFielderScore");		// my batters: the seed's lead-off plays short
+				Assert.True(game.RunUntil(() => Label(game, "PGM_PositionName") == "遊"), game.Screen);
 			}
 		}
 
