@@ -11,6 +11,14 @@ namespace Game.Tests
 		static string Label(GameHost game, string name) =>
 			game.Screen.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith(name + ":"))?.Substring(name.Length + 1).Trim();
 
+		/// <summary>What the scoreboard's result row of an item (勝投手, 敗投手 ...) shows.</summary>
+		static string Row(GameHost game, string item)
+		{
+			var lines = game.Screen.Split('\n').Select(l => l.Trim()).ToList();
+			int i = lines.IndexOf("itemName: " + item);
+			return i < 0 ? null : lines[i + 1];
+		}
+
 		static void OpenIcon(GameHost game, string icon)
 		{
 			game.LoginToMyPage();
@@ -54,6 +62,10 @@ namespace Game.Tests
 				OpenIcon(game, "ListItem_MypageIcon_Raid(Clone)");
 				OpenRival(game);
 				Attack(game, false);
+				Assert.True(game.RunUntil(() => Row(game, "勝投手") != null), game.Screen);
+				var pitchers = new[] { Row(game, "勝投手"), Row(game, "敗投手") };
+				Assert.Contains("result: 山田　太郎", pitchers);		// the player's pitcher and the rival's (the nine of NPC team 1, by its id)
+				Assert.Contains("result: 木村　健太", pitchers);
 				int damage = game.Server.World.Events.RaidPoint;
 				Assert.Equal(ep + damage / 10, p.Ep);			// the seed's raid is in its event period (Tm_raid_control): EP, a tenth of the damage
 				Assert.Equal(sp, p.Sp);
@@ -139,6 +151,9 @@ namespace Game.Tests
 				var games = Enumerable.Range(0, 5).Select(i => (me: e.LastOvGame.Skip(i * 36).Take(9).Sum(), rival: e.LastOvGame.Skip(i * 36 + 9).Take(9).Sum())).ToList();
 				Assert.True(game.RunUntil(() => Label(game, "PGM_TopTotal") == games[0].me.ToString() && Label(game, "PGM_BottomTotal") == games[0].rival.ToString()),
 					game.Screen);		// the first game's scoreboard, the player's runs on top
+				Assert.True(game.RunUntil(() => Row(game, "勝投手") != null), game.Screen);
+				Assert.Equal(games[0].me == games[0].rival ? new[] { "result", "result" } : new[] { "result: 山田　太郎", "result: 林　大輔" },	// none in a draw
+					new[] { Row(game, "勝投手"), Row(game, "敗投手") }.OrderBy(r => r, System.StringComparer.Ordinal));	// the player's and the rival's (ライバルE's nine, by its id)
 				game.Tap("View_ScoreBoard_ResultHUD", "DidTapNextGame");
 				Assert.True(game.RunUntil(() => Label(game, "PGM_TopTotal") == games[1].me.ToString() && Label(game, "PGM_BottomTotal") == games[1].rival.ToString()), game.Screen);
 				game.Tap("View_ScoreBoard_ResultHUD", "DidTapReturnResult");

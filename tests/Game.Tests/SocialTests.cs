@@ -129,9 +129,10 @@ namespace Game.Tests
 				Dock(game, "DidTapMission", "レイドバトル");
 				TapShown(game, "ListItem_RaidTop_Rival", "DidTapRivalTeam");
 				Shows(game, "PGM_TeamName: レッドスターズ");	// the raid's NPC rival (Tm_npc_team_name 1)
+				Shows(game, "Name_jp: 木村　健太");	// its leader, of its own nine (not the player's 山田　太郎)
 				UserPageMenu(game, "DidTapFielder");
-				Shows(game, "TeamNameLabel: エキシビジョンチーム");	// its order as the raid plays it
-				Assert.Contains("CostLabel:  75/ 75", game.Screen);
+				Shows(game, "TeamNameLabel: エキシビジョンチーム");	// its order as the raid plays it: its nine's cost
+				Assert.Contains("CostLabel:  58/ 58", game.Screen);
 			}
 		}
 		#endregion
