@@ -18,6 +18,10 @@ namespace GameServer
 		static int ShopPrice(string table, JsonArray row) => World.I(row, table == "Tm_yc_shop_list" ? 4 : 6);
 
 		#region draw helpers
+		/// <summary>Each rarity's weight in a draw (N R G S SS US LE, as BoxRarities): its rate (from rateCol) where the candidates hold it.</summary>
+		static int[] Weights(IEnumerable<(ulong id, int rarity)> candidates, JsonArray rates, int rateCol) =>
+			BoxRarities.Select((r, i) => candidates.Any(p => p.rarity == r) ? Math.Max(0, World.I(rates, rateCol + i)) : 0).ToArray();
+
 		/// <summary>Picks count cards: a rarity by the rates (n, r, g, s, ss, us, le), then one of the candidates of it.</summary>
 		static List<ulong> Draw(World w, IEnumerable<(ulong id, int rarity)> candidates, JsonArray rates, int rateCol, int count)
 		{
@@ -26,9 +30,9 @@ namespace GameServer
 			if (pool.Count == 0) return got;
 			for (int n = 0; n < count; n++)
 			{
-				var weights = Enumerable.Range(0, 7).Select(r => pool.Any(p => p.rarity == r) ? Math.Max(0, World.I(rates, rateCol + r)) : 0).ToArray();
-				int total = weights.Sum(), roll = total > 0 ? w.Rand.Next(total) : 0, rarity = 0;
-				if (total > 0) while (roll >= weights[rarity]) roll -= weights[rarity++];
+				var weights = Weights(pool, rates, rateCol);
+				int total = weights.Sum(), roll = total > 0 ? w.Rand.Next(total) : 0, rarity = 0, k = 0;
+				if (total > 0) { while (roll >= weights[k]) roll -= weights[k++]; rarity = BoxRarities[k]; }
 				else rarity = pool[w.Rand.Next(pool.Count)].rarity;
 				var same = pool.Where(p => p.rarity == rarity).ToList();
 				got.Add(same[w.Rand.Next(same.Count)].id);
@@ -74,6 +78,28 @@ namespace GameServer
 		}
 
 		static int Draws(World w, string key) => w.Events.GachaDraws.TryGetValue(key, out var n) ? n : 0;
+
+		/// <summary>A gacha's top rarity: the highest that its draw gives by the rates (-1 none).</summary>
+		static int TopRarity(IEnumerable<(ulong id, int rarity)> candidates, JsonArray rates, int rateCol)
+		{
+			int i = Array.FindLastIndex(Weights(candidates, rates, rateCol), x => x > 0);
+			return i < 0 ? -1 : BoxRarities[i];
+		}
+
+		/// <summary>The player's drawn cards of the gacha's top rarity join its winners (gacha: "gacha" or "step" and its id).</summary>
+		static void Won(World w, string gacha, IEnumerable<ulong> ids, int top)
+		{
+			foreach (ulong id in ids.Where(x => Rarity(w, x) == top))
+				w.Events.GachaWinners.Add(new GachaWinner { Gacha = gacha, CardId = id, PlayerId = w.Player.PlayerId, Date = World.Now });
+		}
+
+		/// <summary>A gacha's winners, newest first. RocGachaPrizeWinner: [code, PlayersTemplateId, PlayerId, OwnerName, TeamName, GainDate].</summary>
+		static List<object> Winners(World w, string gacha) => Roc.List(w.Events.GachaWinners.Where(x => x.Gacha == gacha).OrderByDescending(x => x.Date), x =>
+		{
+			var p = w.Accounts.FirstOrDefault(a => a.PlayerId == x.PlayerId);
+			var f = w.Someone(x.PlayerId);
+			return Roc.Make(ServerClassCode.RocGachaPrizeWinner, x.CardId, x.PlayerId, p?.OwnerName ?? f?.OwnerName ?? "", p?.TeamName ?? f?.TeamName ?? "", (int)x.Date);
+		});
 		#endregion
 
 		#region J19 shop
@@ -180,7 +206,7 @@ namespace GameServer
 		/// <summary>RocGachaInfoList: [code, [[code, GachaTemplateId, RemainFirstValueCount, [winners], RemainLimitedGachaCount]]].</summary>
 		static void get_gacha_info_list(Call c) => c.Add(ServerClassCode.RocGachaInfoList,
 			Roc.List(c.W.Rows("Tm_gacha_get_card_control").Where(r => World.I(r, 1) == 0), r => Roc.Make(ServerClassCode.RocGachaInfo,
-				World.I(r, 0), RemainFirstValue(c.W, r), Roc.Empty, RemainLimited(c.W, r))));
+				World.I(r, 0), RemainFirstValue(c.W, r), Winners(c.W, "gacha" + World.I(r, 0)), RemainLimited(c.W, r))));
 
 		/// <summary>The first-time price (first_value) holds for the first draw paid in points.</summary>
 		static int RemainFirstValue(World w, JsonArray ctl) => World.I(ctl, 8) > 0 && Draws(w, "gachapt" + World.I(ctl, 0)) == 0 ? 1 : 0;
@@ -229,8 +255,9 @@ namespace GameServer
 			}
 			w.Events.GachaDraws["gacha" + id] = draws + 1;
 			int table = World.I(ctl, 2);
-			var cards = Draw(w, w.Rows("Tm_gacha_get_card_list").Where(r => World.I(r, 0) == table && World.I(r, 5) == 0)
-				.Select(r => (World.U(r, 1), World.I(r, 2))), ctl, 14, Math.Max(1, World.I(ctl, 5)));
+			var pool = w.Rows("Tm_gacha_get_card_list").Where(r => World.I(r, 0) == table && World.I(r, 5) == 0).Select(r => (World.U(r, 1), World.I(r, 2))).ToList();
+			var cards = Draw(w, pool, ctl, 14, Math.Max(1, World.I(ctl, 5)));
+			Won(w, "gacha" + id, cards, TopRarity(pool, ctl, 14));
 			var gain = GainCards(w, cards, "スカウト");
 			c.Add(ServerClassCode.RocDrawGachaLots, id, World.I(ctl, 3), valueType, ticketType, used, oldNow[1], oldNow[0], RemainFirstValue(w, ctl), w.NowNumCard,
 				RemainLimited(w, ctl));
@@ -413,8 +440,14 @@ namespace GameServer
 			w.Events.StepUpSteps[id] = StepOf(w, id) % Math.Max(1, World.I(mgmt, 4)) + 1;
 		}
 
-		static List<ulong> DrawStep(World w, JsonArray ctl, int count) =>
-			Draw(w, w.Rows("Tm_stepup_gacha_get_card_list_0").Where(r => World.I(r, 0) == World.I(ctl, 2)).Select(r => (World.U(r, 1), World.I(r, 2))), ctl, 14, count);
+		static IEnumerable<(ulong, int)> StepPool(World w, JsonArray ctl) =>
+			w.Rows("Tm_stepup_gacha_get_card_list_0").Where(r => World.I(r, 0) == World.I(ctl, 2)).Select(r => (World.U(r, 1), World.I(r, 2)));
+
+		static List<ulong> DrawStep(World w, JsonArray ctl, int count) => Draw(w, StepPool(w, ctl), ctl, 14, count);
+
+		/// <summary>The step-up gacha's cards kept: those of its top rarity (a box's: the highest its stock holds when full) join its winners.</summary>
+		static void StepWon(World w, JsonArray mgmt, JsonArray ctl, IEnumerable<ulong> ids) => Won(w, "step" + World.I(mgmt, 0), ids, World.I(mgmt, 3) != 1
+			? TopRarity(StepPool(w, ctl), ctl, 14) : BoxRarities.Where((r, i) => World.I(mgmt, 12 + i) > 0).DefaultIfEmpty(-1).Last());
 
 		/// <summary>RocStepGachaGetInfo: [code, [RocStepGachaInfo: [code, GachaTemplateId, Step, RemainFirstValueCount,
 		/// RemainLimitedGachaCount, RemainRedrawCount, [redraw], [winners], [box stock], RemainReplenishCount]]].</summary>
@@ -426,7 +459,7 @@ namespace GameServer
 				int id = World.I(r, 0);
 				var ctl = StepControl(w, id, StepOf(w, id));
 				return Roc.Make(ServerClassCode.RocStepGachaInfo, id, StepOf(w, id), StepRemainFirst(w, ctl), StepRemainLimited(w, r),
-					Draws(w, "stepretry" + id), StepRedrawList(w, id), Roc.Empty, World.I(r, 3) == 1 ? BoxStock(StepStock(w, r)) : Roc.Empty,
+					Draws(w, "stepretry" + id), StepRedrawList(w, id), Winners(w, "step" + id), World.I(r, 3) == 1 ? BoxStock(StepStock(w, r)) : Roc.Empty,
 					Math.Max(0, World.I(r, 28) - Draws(w, "stepreplenish" + id)));
 			}));
 		}
@@ -456,6 +489,7 @@ namespace GameServer
 				c.Add(ServerClassCode.RocGachaGainItemList, Roc.Empty, Roc.Empty, Roc.Empty);
 				return;
 			}
+			StepWon(w, mgmt, ctl, ids);
 			var gain = GainCards(w, ids, "ステップアップスカウト");
 			NextStep(w, mgmt);
 			StepDrawAnswer(c, mgmt, cost, old);
@@ -502,6 +536,7 @@ namespace GameServer
 			if (!w.Events.StepUpRedraws.TryGetValue(id, out var cards)) c.Fail("nothing to keep");
 			w.Events.StepUpRedraws.Remove(id);
 			w.Events.GachaDraws.Remove("stepretry" + id);
+			StepWon(w, mgmt, StepControl(w, id, StepOf(w, id)), cards.Select(x => x[2]));
 			var gain = GainCards(w, cards.Select(x => x[2]), "ステップアップスカウト");
 			NextStep(w, mgmt);
 			StepDrawAnswer(c, mgmt, 0, new[] { w.Player.Yc, w.Player.Yc });
@@ -526,6 +561,7 @@ namespace GameServer
 			int cost = left < count ? World.I(ctl, 12) : StepRemainFirst(w, ctl) > 0 ? World.I(ctl, 10) : World.I(ctl, 9);
 			var old = PayStep(w, ctl, cost);
 			var ids = DrawFromStock(w, "stepbox" + id + "_", items, count);
+			StepWon(w, mgmt, ctl, ids);
 			var gain = GainCards(w, ids, "ステップアップスカウト");
 			NextStep(w, mgmt);
 			c.Add(ServerClassCode.RocStepGachaBoxDraw, id, World.I(mgmt, 3), 1, 0, cost, old[1], old[0], StepRemainFirst(w, StepControl(w, id, StepOf(w, id))),

@@ -163,6 +163,8 @@ namespace GameServer
 		public int PointDay, RaidPointToday, OvPointToday;
 		public List<int> QuizAnswered = new List<int>();
 		public Dictionary<string, int> GachaDraws = new Dictionary<string, int>();
+		/// <summary>The gachas' draws of their top rarity, which their winners lists show (the seed's: other players').</summary>
+		public List<GachaWinner> GachaWinners = new List<GachaWinner>();
 		public int BoxReplenish;
 		/// <summary>Step-up gachas: each one's step, and the cards of a retry step drawn and not kept yet: [index, state, card id].</summary>
 		public Dictionary<int, int> StepUpSteps = new Dictionary<int, int>();
@@ -209,6 +211,14 @@ namespace GameServer
 		public List<int[]> Seasons = new List<int[]>();
 		/// <summary>Pennant prizes and titles won, per league (normal, premiere): the 21 counts of the collection.</summary>
 		public int[][] Collection = { new int[21], new int[21] };
+	}
+
+	/// <summary>A card of a gacha's top rarity drawn: the gacha ("gacha" or "step" and its id, as GachaDraws counts it), the player, when.</summary>
+	public sealed class GachaWinner
+	{
+		public string Gacha = "";
+		public ulong CardId, Date;
+		public int PlayerId;
 	}
 
 	/// <summary>A campaign's serial (the URL scheme's cid and serial): its present goes once to each player.</summary>
@@ -304,6 +314,7 @@ namespace GameServer
 			if (w.Events.HometownStart == 0) w.Events.HometownStart = now - 7 * 86400;
 			foreach (var p in w.Presents) { if (p.RegisterDate == 0) p.RegisterDate = now - 3600; if (p.DeleteDate == 0) p.DeleteDate = now + 30 * 86400; }
 			foreach (var m in w.Messages) if (m.RegisterDate == 0) m.RegisterDate = now - 7200;
+			foreach (var x in w.Events.GachaWinners) if (x.Date == 0) x.Date = now - 86400;
 			foreach (var f in w.Friends.Concat(w.Others)) { if (f.RegisterDate == 0) f.RegisterDate = now - 86400; if (f.LastLoginDate == 0) f.LastLoginDate = now - 600; }
 			w.Accounts.Insert(0, w.Player);
 			w.m_starterCards = JsonSerializer.Serialize(w.Cards, s_json);

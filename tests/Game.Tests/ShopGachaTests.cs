@@ -2,6 +2,7 @@
 // gacha top, box, step-up, lineup) and the secret scout.
 extern alias GS;
 using System.Linq;
+using System.Text.RegularExpressions;
 using GS::GameServer;
 using PELDETRO;
 using UnityEngine;
@@ -231,6 +232,7 @@ namespace Game.Tests
 				OpenGachaTop(game);
 				TapGachaTop("ListItemGachaTransition_Normal", "DidTapScout");
 				Wait(game, () => game.Screen.Contains("PGM_PriceNum_One: 300→100"), "scout, first draw at 100 YC");
+				Wait(game, () => Regex.IsMatch(game.Screen, "PGM_Name: 伊藤　六郎\\s+PGM_Rarity: ウルトラスター\\s+PGM_TeamName: ライバルズ\\s+PGM_OwnerName: ライバルD"), "the winners: another team's ultra star");
 				Find<View_ListItem_ScoutButton>().SendMessage("DidTapPoint");
 				WaitFor(game, "Dialog_ScoutConfiguration(Clone)");
 				Tap("Dialog_ScoutConfiguration(Clone)", "DidTapYes");
@@ -358,7 +360,8 @@ namespace Game.Tests
 				int cards = game.Server.World.Cards.Count;
 				OpenGachaTop(game);
 				TapGachaTop("ListItemGachaTransition_StepUp", "DidTapStepUpGacha");
-				Wait(game, () => game.Screen.Contains("PGM_YC_Price1: 100") && Find<PELDETRO.StepUpGacha.View_ListItem_StepUpGacha_Exec>() != null, "step 1 at 100 YC");
+				Wait(game, () => game.Screen.Contains("PGM_YC_Price1: 100") && Find<PELDETRO.StepUpGacha.View_ListItem_StepUpGacha_Exec>() != null
+					&& game.Screen.Contains("PGM_TeamName: スラッガーズ"), "step 1 at 100 YC, another team in the winners");
 				Find<PELDETRO.StepUpGacha.View_ListItem_StepUpGacha_Exec>().SendMessage("DidTapExec");
 				WaitFor(game, "Dialog_StepUpGacha_Configuration");
 				Tap("Dialog_StepUpGacha_Configuration", "DidTapYes");
@@ -415,6 +418,13 @@ namespace Game.Tests
 
 				TapWhenShown(game, "ListItem_StepUpGacha_ResultReturn#1", "DidTapReturn");
 				Wait(game, () => game.Screen.Contains("PGM_YC_Price1: 300"), "step 2");
+				for (int count = 5; !game.RunUntil(() => UserInput.Find("ListItem_ScoutCard[パワフルズ]") != null, 5); count = 8 - count)   // the box's one SS, its top rarity, drawn
+				{
+					DrawStep(game, count);
+					TapWhenShown(game, "ListItem_StepUpGacha_ResultReturn#1", "DidTapReturn");
+					Wait(game, () => game.Screen.Contains("PGM_YC_Price1: " + (count == 5 ? 200 : 300)), "the next step");
+				}
+				Assert.Matches("PGM_Name: 田中　五郎\\s+PGM_Rarity: スーパースター\\s+PGM_TeamName: パワフルズ\\s+PGM_OwnerName: オーナー", game.Screen);
 				TapWhenShown(game, "Screen_StepUpGacha_Top", "ReplenishStock");
 				TapWhenShown(game, "Dialog_StepUpGacha_ResetConfirmation", "DidTapYes");
 				Wait(game, () => game.Screen.Contains("ボックスを補充しました。"), "replenished");
