@@ -161,6 +161,8 @@ namespace GameServer
 		public int OvWin, OvLose, OvDraw, OvRanking = 1, OvPoint;
 		/// <summary>The raid's and owner versus' points of the day PointDay (JST yyyyMMdd).</summary>
 		public int PointDay, RaidPointToday, OvPointToday;
+		/// <summary>The EP that the raid paid (its attacks' and its reward's): in all, and of the day PointDay.</summary>
+		public int RaidEp, RaidEpToday;
 		public List<int> QuizAnswered = new List<int>();
 		public Dictionary<string, int> GachaDraws = new Dictionary<string, int>();
 		public int BoxReplenish;

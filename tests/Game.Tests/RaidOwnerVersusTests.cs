@@ -85,6 +85,8 @@ namespace Game.Tests
 				Assert.Equal(ep + 100, game.Server.World.Player.Ep);
 				game.Tap("Screen_RaidResult", "DidTapBack");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_RaidTop") != null && Label(game, "PGM_Point") == (ep + 100).ToString("#,0")), game.Screen);	// the HUD counts the reward in
+				game.Tap("Screen_RaidTop", "DidTapRanking");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Point: " + (e.RaidPoint / 10 + 100) + "\n")), game.Screen);	// my EP in the EP ranking: the attacks' and the reward's
 			}
 		}
 
