@@ -132,8 +132,10 @@ namespace Game.Tests
 				game.LoginToMyPage();
 				TapDock(game, "DidTapPlayer", "チーム編成");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_PlayerName: 吉田　一輝")), game.Screen);
+				// the analysis' first words (Tm_advice_analyze_list): the team's power and its team colours
+				string Analysis(int colors) => "総合戦力は7646、発動中のチームカラーは" + colors + "つです。項目をタップすると詳しく分析しますね。";
 				TeamEditMenu(game, "DidTapAnalysis");
-				Assert.True(game.RunUntil(() => Find<Screen_TeamEditAnalyze>() != null && Label(Find<Screen_TeamEditAnalyze>(), "PGM_Message") != null), game.Screen);
+				Assert.True(game.RunUntil(() => Find<Screen_TeamEditAnalyze>() != null && Label(Find<Screen_TeamEditAnalyze>(), "PGM_Message")?.Replace("\n", "") == Analysis(0)), game.Screen);
 				TeamEditMenu(game, "DidTapTeamColor");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_ColorNum: 0")), game.Screen);	// nine batters of nine teams
 
@@ -155,6 +157,8 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_ColorNum: 1")), game.Screen);
 				Assert.Contains("PGM_Name: レッド", game.Screen);
 				Assert.Contains("PGM_Percent: 22%", game.Screen);		// 2 of the 9 batters
+				TeamEditMenu(game, "DidTapAnalysis");
+				Assert.True(game.RunUntil(() => Find<Screen_TeamEditAnalyze>() != null && Label(Find<Screen_TeamEditAnalyze>(), "PGM_Message")?.Replace("\n", "") == Analysis(1)), game.Screen);
 			}
 		}
 		#endregion

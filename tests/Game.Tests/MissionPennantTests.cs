@@ -269,7 +269,8 @@ namespace Game.Tests
 				Assert.Equal(pg.LastRuns[8].ToString(), Label(game, "PGM_Bottom9"));	// the innings as played
 
 				game.Tap("View_ScoreBoard_ResultHUD", "DidTapAdviceButton");		// the secretary reads the two orders
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_SecretaryAdvice") != null && Label(game, "PGM_Message") == "アドバイス0"), game.Screen);	// Tm_advice_list, the default advice
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_SecretaryAdvice") != null && Label(game, "PGM_Message")?.Replace("\\n", "") ==
+					"こちらの戦力2430、相手チームは2400。ほぼ互角の勝負です。先制点が勝負の分かれ目になりそうです！"), game.Screen);	// Tm_advice_list, the default advice: the two teams' power
 			}
 		}
 

@@ -184,7 +184,7 @@ namespace Game.Tests
 				OpenIcon(game, "ListItem_MypageIcon_OwnerVersus(Clone)");
 				PlayMatch(game);
 				game.Tap("View_ScoreBoard_ResultHUD", "DidTapAdviceButton");		// the secretary reads the two orders of the game shown
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_SecretaryAdvice") != null && Label(game, "PGM_Message") == "アドバイス0"), game.Screen);
+				Assert.True(game.RunUntil(() => GameObject.Find("Screen_SecretaryAdvice") != null && Label(game, "PGM_Message")?.Replace("\\n", "").StartsWith("こちらの戦力2430、相手チームは") == true), game.Screen);
 			}
 		}
 
