@@ -121,6 +121,10 @@ public static partial class BootScene
 		// team edit: a player view per position (fielders: Catcher.. StartingPitcher1, pitchers: StartingPitcher1.. Closer), a line per batting order
 		Resources.RegisterPrefabArray(typeof(Screen_TeamEditFielder), "FielderItems", 14, (o, i) => ((View_TeamEdit_Player)o).Position = (PELDETRO.TeamSet.Position)(i + 1));
 		Resources.RegisterPrefabArray(typeof(Screen_TeamEditPitcher), "PitcherItems", 12, (o, i) => ((View_TeamEdit_Player)o).Position = (PELDETRO.TeamSet.Position)(i + 14));
+		// the user page's orders: one script, the team edit screens' player views (fielders: Catcher.. StartingPitcher1, pitchers: StartingPitcher1.. Closer)
+		Resources.RegisterPrefabScript("_UserPage/Screen_TeamInfoPitcher", typeof(Screen_TeamInfoFielder));
+		Resources.RegisterPrefabArray("_UserPage/Screen_TeamInfoFielder", typeof(Screen_TeamInfoFielder), "FielderItems", 14, (o, i) => ((View_TeamEdit_Player)o).Position = (PELDETRO.TeamSet.Position)(i + 1));
+		Resources.RegisterPrefabArray("_UserPage/Screen_TeamInfoPitcher", typeof(Screen_TeamInfoFielder), "FielderItems", 12, (o, i) => ((View_TeamEdit_Player)o).Position = (PELDETRO.TeamSet.Position)(i + 14));
 		Resources.RegisterPrefabArray(typeof(Screen_TeamEditBatter), "ListItems", 9, (o, i) => ((View_TeamEdit_BatterListItem)o).OrderNumber = i);
 		Resources.RegisterPrefabArray(typeof(View_TeamEdit_BatterLine), "LinePoints", 9);
 		Resources.RegisterPrefabArray(typeof(View_TeamEdit_BatterLine), "PointAnchorX", 3);

@@ -415,14 +415,17 @@ namespace GameServer
 		}
 
 		/// <summary>RocPennantCardInfo: [code, [[PennantNum, GamesPlayed, Value0..9] per card asked, in the order asked]]: each card's line in the
-		/// season's games (PlayerPennantRecord's order) if it plays in the order or as its pitcher: a pitcher's innings, wins, strikeouts and
-		/// ERA; a batter's hits, runs, at bats, strikeouts, RBI and average.</summary>
+		/// season's games (PlayerPennantRecord's order) if it plays in the order or as its pitcher (another player's: its cards by their
+		/// ids, as its starting members hold them): a pitcher's innings, wins, strikeouts and ERA; a batter's hits, runs, at bats,
+		/// strikeouts, RBI and average.</summary>
 		static void get_pennant_card_info(Call c)
 		{
 			c.TargetPlayerId = c.Int("target_player_id", c.W.Player.PlayerId);
 			var lines = SeasonLines(c.W).Where(l => l.Npc == 0 && l.Id == c.TargetPlayerId).ToList();
-			var rows = c.Ints("card_index_csv").Select(i => c.W.Card(i)).Select(card => (card != null && (card.Orders[0] > 0 || card.Positions[0] >= 14)
-				? lines.FirstOrDefault(l => l.Card == card.Id) : null) ?? new SeasonLine()).Select(l => (object)(l.Innings > 0
+			var ids = c.Ints("card_id_csv");
+			var rows = c.Ints("card_index_csv").Select((index, k) => c.TargetPlayerId != c.W.Player.PlayerId
+				? lines.FirstOrDefault(l => k < ids.Length && l.Card == (ulong)ids[k]) : c.W.Card(index) is var card && card != null && (card.Orders[0] > 0 || card.Positions[0] >= 14)
+				? lines.FirstOrDefault(l => l.Card == card.Id) : null).Select(l => l ?? new SeasonLine()).Select(l => (object)(l.Innings > 0
 				? new object[] { c.W.Player.PennantLeagueNum, l.PGames, 0, 0, 0, l.Innings, 0, 0, l.Wins, l.PStrikeouts, l.Era, 0 }
 				: new object[] { c.W.Player.PennantLeagueNum, l.Games, 0, l.Hits, l.Runs, l.AtBats, l.Strikeouts, 0, l.Rbi, 0, l.Average, l.Average * 2 })).ToList();
 			c.Add(ServerClassCode.RocPennantCardInfo, rows);

@@ -58,8 +58,9 @@ namespace GameServer
 		static int OrderCost(World w, int set) => w.Cards.Where(x => x.Put == 0 && x.Positions[set] > 0).Sum(x => World.I(w.PlayerTemplate(x.Id), 23));
 
 		/// <summary>RocStartingMembers: [code, [RocCard], OrderUser, OrderPower, OrderCost]: the ordered cards of team set 0 and each set's power
-		/// and cost; another player or an NPC team: its nine batters and its pitcher as games play them (the world keeps no cards of others),
-		/// with its own power and cost.</summary>
+		/// and cost; another player or an NPC team: a card at each of the 25 positions (TeamSet.Position), its nine batters and its pitcher
+		/// as games play them and the rest picked from its id's place in Tm_players as they are (the world keeps no cards of others), with
+		/// its own power and cost.</summary>
 		static void get_starting_members(Call c)
 		{
 			var w = c.W;
@@ -69,7 +70,9 @@ namespace GameServer
 			if (npc || (target != 0 && target != w.Player.PlayerId))
 			{
 				var side = OtherSide(w, target, npc, Math.Max(1, TeamPower(w)));
-				var members = side.Batters.Select((id, i) => NpcCard(i + 1, id, i + 1, i + 1)).Append(NpcCard(side.Batters.Length + 1, side.Pitcher, 14, 0)).ToList();
+				var templates = w.Rows("Tm_players").Select(r => World.U(r, 0)).ToArray();
+				var members = Enumerable.Range(1, 25).Select(pos => NpcCard(pos, pos <= side.Batters.Length ? side.Batters[pos - 1] : pos == 14 ? side.Pitcher
+					: templates[(target * 3 + pos - 1) % templates.Length], pos, pos <= side.Batters.Length ? pos : 0)).ToList();
 				int cost = npc ? NpcCost(w, side) : w.Someone(target).NowTeamCost;
 				c.Add(ServerClassCode.RocStartingMembers, Roc.List(members, x => RocCard(w, x)), new[] { 7, 0, 0 }, new[] { side.Power, side.Power, side.Power }, new[] { cost, cost, cost });
 				return;

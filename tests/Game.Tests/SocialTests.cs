@@ -80,6 +80,7 @@ namespace Game.Tests
 				UserPageMenu(game, "DidTapFielder");
 				Shows(game, "TeamPowerLabel: 7646");
 				Assert.Contains("CostLabel:  91/100", game.Screen);
+				Assert.Contains("PGM_PlayerName: 吉田　一輝", game.Screen);	// a slot per position: the designated hitter
 				UserPageMenu(game, "DidTapAlbum");
 				Shows(game, "PGM_Count: 13/25");	// the album's 8 players and the team's cards
 				UserPageMenu(game, "DidTapRecord");
@@ -111,6 +112,7 @@ namespace Game.Tests
 				UserPageMenu(game, "DidTapFielder");	// her order, power and cost, as her profile
 				Shows(game, "TeamPowerLabel: 900");
 				Assert.Contains("CostLabel:  95/120", game.Screen);
+				Assert.Contains("PGM_PlayerName: 森　和也", game.Screen);	// her catcher, of her own players
 				UserPageMenu(game, "DidTapRecord");	// her seasons and games
 				Shows(game, "PGM_Data02: 41");
 				Assert.Contains("PGM_Data01: 第1シーズン", game.Screen);
@@ -133,6 +135,7 @@ namespace Game.Tests
 				UserPageMenu(game, "DidTapFielder");
 				Shows(game, "TeamNameLabel: エキシビジョンチーム");	// its order as the raid plays it: its nine's cost
 				Assert.Contains("CostLabel:  58/ 58", game.Screen);
+				Assert.Contains("PGM_PlayerName: 高橋　四郎", game.Screen);	// its catcher
 			}
 		}
 		#endregion
