@@ -299,6 +299,13 @@ namespace GameServer
 		/// the season's days played and a new day begun, as the real clock would.</summary>
 		public static void MoveClock(int hours) => s_clockAhead += hours * 3600L;
 
+		/// <summary>The operator ends the service (the console's `endofservice`): the next start opens the service end page.</summary>
+		public void EndService() => EndOfService = 1;
+
+		/// <summary>The operator's emergency maintenance notice (the console's `maintenance &lt;title&gt; &lt;message&gt;`), which every answer
+		/// carries from then on; each notice takes the next id, so that the client shows it once.</summary>
+		public void AnnounceMaintenance(string title, string message) => Maintenance = new Maintenance { Id = (Maintenance?.Id ?? 0) + 1, Title = title, Message = message };
+
 		public static World Load(string seedDir)
 		{
 			s_clockAhead = 0;
@@ -321,6 +328,9 @@ namespace GameServer
 			w.Accounts.Insert(0, w.Player);
 			w.m_starterCards = JsonSerializer.Serialize(w.Cards, s_json);
 			w.m_starterLeader = w.Player.LeaderCardIndex;
+			// the seed's other accounts that have a team start with the seed's team, as a new player's does
+			foreach (var a in w.Accounts.Skip(1).Where(a => a.TeamName.Length > 0))
+				w.m_belongings[a] = (JsonSerializer.Deserialize<List<Card>>(w.m_starterCards, s_json), new List<Item>(), new List<MissionProgress>());
 			return w;
 		}
 

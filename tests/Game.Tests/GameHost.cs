@@ -33,15 +33,15 @@ namespace Game.Tests
 		/// <summary>The seeded account's ID (its mail address) and password (data/world.json).</summary>
 		public const string SeedMail = "owner@example.com", SeedPassword = "owner123";
 
-		/// <summary>Boots to the title and logs in (to my page, before its start-up notices are answered) with the seeded account, as on a new device: "I have an ID", its
+		/// <summary>Boots to the title and logs in (to my page, before its start-up notices are answered) with the seeded account (or another of the seed's), as on a new device: "I have an ID", its
 		/// mail address and password typed over the form's hints and each submitted, then OK.</summary>
-		public void LogIn()
+		public void LogIn(string mail = SeedMail, string password = SeedPassword)
 		{
 			Assert.True(RunUntil(() => UserInput.Find("Screen_Title") != null), "title screen");
 			Tap("Screen_Title", "DidTapHaveID");
 			Assert.True(RunUntil(() => UserInput.Find("Screen_Login(Clone)/PGM_Password") != null), "login form");
 			RunUntil(() => false, 2);	// the form's Start shows its hints
-			foreach (var (input, text, submit) in new[] { ("PGM_MailAdress", SeedMail, "OnSubmitInputMail"), ("PGM_Password", SeedPassword, "OnSubmitInputPassward") })
+			foreach (var (input, text, submit) in new[] { ("PGM_MailAdress", mail, "OnSubmitInputMail"), ("PGM_Password", password, "OnSubmitInputPassward") })
 			{
 				Type("Screen_Login(Clone)/" + input, new string('\b', UserInput.Find("Screen_Login(Clone)/" + input).GetComponent<UISysFontLabel>().Text.Length) + text);
 				Tap("Screen_Login(Clone)", submit);
@@ -53,9 +53,9 @@ namespace Game.Tests
 		}
 
 		/// <summary>Logs in with the seeded account and answers my page's start-up notices until its icons are up.</summary>
-		public void LoginToMyPage()
+		public void LoginToMyPage(string mail = SeedMail, string password = SeedPassword)
 		{
-			LogIn();
+			LogIn(mail, password);
 			AnswerNotices(() => UserInput.Find("ListItem_MypageIcon_TeamEdit(Clone)") != null);
 		}
 

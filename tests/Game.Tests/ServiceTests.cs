@@ -57,15 +57,22 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				game.LoginToMyPage();
-				game.Server.World.Player.Yc = 4321;
+				// the user's draw of the special scout takes 100 YC (its first-time price) on the server
+				Assert.True(game.RunUntil(() => UserInput.Tap("Dock(Clone)", "DidTapGacha")), "the dock takes taps");
+				Assert.True(game.RunUntil(() => UserInput.Tap("List/ListItemGachaTransition_Normal", "DidTapScout")), game.Screen);
+				Assert.True(game.RunUntil(() => UserInput.Tap("ListItem_SpecialScoutButton", "DidTapPoint")), game.Screen);
+				Assert.True(game.RunUntil(() => UserInput.Tap("Dialog_ScoutConfiguration(Clone)", "DidTapYes")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Server.World.Player.Yc == 2900 && UserInput.Find("Screen_SpecialScout_Result") != null), game.Screen);
+				var drawn = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocPlayerSync];
 				var res = Send(game, NetCommand.REQ_API_GET_PLAYER_SYNC.ToRequest());
 				Assert.False(res.IsError);
 				var sync = (RocPlayerSync)YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocPlayerSync];
-				Assert.Equal(4321, sync.Yc);
-				Assert.Equal(4321, YTSApp.SharedInstance.MyUser.Info.Static.Yc);
+				Assert.NotSame(drawn, sync);	// the answer's, not the one the draw's answer updated
+				Assert.Equal(2900, sync.Yc);
+				Assert.Equal(2900, YTSApp.SharedInstance.MyUser.Info.Static.Yc);
 				Assert.NotNull(YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocServertime]);
 				Dock.SharedInstance.DidTapMyPage();
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_YCNum: 4,321")), "my page shows the new YC");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_YCNum: 2,900")), "my page shows the new YC");
 			}
 		}
 
@@ -405,7 +412,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				game.Server.World.EndOfService = 1;
+				game.Server.World.EndService();	// the operator's `endofservice` on the server's console
 				Assert.True(game.RunUntil(() => AtTitle));
 				Find("Screen_Title").SendMessage("DidTapStart");
 				Assert.True(game.RunUntil(() => Find("Dialog_LoginAgreement(Clone)") != null), "terms of use");
@@ -451,7 +458,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				game.Server.World.Maintenance = new Maintenance { Id = 7, Title = "緊急メンテナンス", Message = "15時から停止します" };
+				game.Server.World.AnnounceMaintenance("緊急メンテナンス", "15時から停止します");	// the operator's `maintenance` on the server's console
 				game.LogIn();
 				game.AnswerNotices(() => Find("Dialog_Maintenance(Clone)") != null);
 				Assert.Contains("15時から停止します", game.Screen);

@@ -176,18 +176,19 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				IABPlugin.ResetForTest();
-				game.Server.World.Player.Under20 = 1;	// an owner whose registered birthday is under 20 years ago
-				game.LoginToMyPage();
+				game.LoginToMyPage("minor@example.com", "minor123");	// the seed's owner registered with a birthday under 20 years ago, 4900 yen bought this month
 				OpenShop(game);
 				Tap("View_Shop_HUD(Clone)", "DidTapBuyYC");	// a registered account has told its birthday: no age check
 				WaitFor(game, "Dialog_LongMessage(Clone)");   // the minor's warning before the store
-				Assert.Contains("未成年の方のご購入は月5000円までです（今月のご購入 0円）", game.Screen);
+				Assert.Contains("未成年の方のご購入は月5000円までです（今月のご購入 4900円）", game.Screen);
 				Tap("Dialog_LongMessage(Clone)", "DidTap");
 				WaitForProducts(game);
-				Find<View_ProductScrollList>().SendMessage("DidTapCancel");
-				Wait(game, () => Find<View_ProductScrollList>() == null, "store closed");
+				IABPlugin.SetNextPurchaseResultForTest(true);   // 100 YC paid: this month's purchases reach the minor's limit
+				Find<View_ProductScrollList>().SendMessage("DidTapPurchase");
+				WaitFor(game, "Dialog_PurchaseSuccess");
+				Tap("Dialog_PurchaseSuccess", "DidTapClose");
+				Assert.Equal(5000, game.Server.World.Player.PurchasedYc);
 
-				game.Server.World.Player.PurchasedYc = 5000;   // this month's purchases reached the minor's limit
 				Tap("View_Shop_HUD(Clone)", "DidTapBuyYC");
 				WaitFor(game, "Dialog_LimitOver(Clone)");
 				Assert.Null(Find<View_ProductScrollList>());
@@ -199,11 +200,18 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				game.Server.World.Player.Yc = 50;
 				game.LoginToMyPage();
+				OpenGachaTop(game);
+				TapGachaTop("ListItemGachaTransition_Normal", "DidTapScout");
+				for (int yc = 2900; yc >= 200; yc -= 300)   // special scouts: 100 YC the first, then 300 each, till 200 are left
+				{
+					TapWhenShown(game, "ListItem_SpecialScoutButton", "DidTapPoint");
+					TapWhenShown(game, "Dialog_ScoutConfiguration(Clone)", "DidTapYes");
+					Wait(game, () => game.Screen.Contains("PGM_YcNum: " + yc.ToString("#,0") + "\n"), yc + " YC left");
+					TapWhenShown(game, "Screen_SpecialScout_Result", "DidTapReturn");
+				}
 				OpenShop(game);
-				var item = Find<ListItem_ShopItem>();
-				item.SendMessage("DidTapBuy");
+				TapWhenShown(game, "YCShopListPrefab[プラチナチケット]", "DidTapBuy");   // 300 YC
 				WaitFor(game, "Dialog_LackOfYC(Clone)");
 				Tap("Dialog_LackOfYC(Clone)", "DidTapYes");
 				WaitForProducts(game);	// the store's YC products (the registered account has told its birthday: no age check)
@@ -575,8 +583,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				game.Server.World.Player.FreshScoutCount = 3;   // the first three normal scouts (sure successes) were used
-				game.LoginToMyPage();
+				game.LoginToMyPage("scout@example.com", "scout123");   // the seed's owner whose first three normal scouts (sure successes) were used
 				int cards = game.Server.World.Cards.Count;
 				TapWhenShown(game, "Dock(Clone)", "DidTapEtc");
 				TapWhenShown(game, "ListItemPrefab[プレゼントボックス]", "DidTap");
