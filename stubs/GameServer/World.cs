@@ -193,8 +193,8 @@ namespace GameServer
 		public int PennantSeasonGames = 144, PennantEventChecked;
 		/// <summary>The last pennant game that my page has told of (get_player_async's IsPennantNocheck).</summary>
 		public int PennantGamesTold;
-		/// <summary>The season's clock: a day's games every PennantGameInterval seconds from PennantSeasonStart (the seed gives how long
-		/// before the server's start the season began, PennantStartedAgo).</summary>
+		/// <summary>The season's clock: a game's time every PennantGameInterval seconds from PennantSeasonStart, a section's games played at
+		/// its first game's time (the seed gives how long before the server's start the season began, PennantStartedAgo).</summary>
 		public int PennantGameInterval = 300, PennantStartedAgo;
 		public ulong PennantSeasonStart;
 		/// <summary>The season's awards given: event number * 100 + award type.</summary>

@@ -244,25 +244,26 @@ namespace Game.Tests
 				string screen = game.Screen;
 				var rivals = screen.Substring(screen.IndexOf("Screen_Pennant_MatchList")).Split('\n').Select(l => l.Trim())
 					.Where(l => l.StartsWith("PGM_TeamName: ")).ToList();
-				// the seed's season began 700 s ago, a day every 300 s: three days, the NPC teams in turn, after the opening event
+				// the seed's season began 700 s ago: its first section (節, five games at 4:00), the NPC teams in turn, after the opening event
 				Assert.Contains("PGM_LabelContents: ペナントレース開幕！", screen);
-				Assert.Equal(new[] { "PGM_TeamName: レッドスターズ", "PGM_TeamName: ブルーウェーブ", "PGM_TeamName: グリーンフォレスト" }, rivals);
-				Assert.Equal(18, w.Events.PennantGames.Count);		// each day six games: the player's and the other ten teams'
+				Assert.Equal(new[] { "レッドスターズ", "ブルーウェーブ", "グリーンフォレスト", "イエローサンズ", "ホワイトベアーズ" }.Select(t => "PGM_TeamName: " + t), rivals);
+				Assert.Equal(Enumerable.Repeat("PGM_Time: 4:00", 5), screen.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("PGM_Time: ")));
+				Assert.Equal(30, w.Events.PennantGames.Count);		// each game six: the player's and the other ten teams'
 				var wins = w.Events.PennantGames.Where(g => g.Mine).Count(g => g.FastNpc == 0 ? g.FastScore > g.LastScore : g.LastScore > g.FastScore);
 				Assert.Equal(wins, w.Player.PennantWins);
 				Assert.Equal(w.Player.PennantRanking, YTSApp.SharedInstance.MyUser.Info.Static.PennantRanking);
 
-				// the games looked at one by one: each shows its icon by its score (the player the visitor in the three)
+				// the games looked at one by one: each shows its icon by its score (the player the visitor in the five)
 				ConfirmEvent(game, 1);
 				string[] Results() => System.Text.RegularExpressions.Regex.Matches(game.Screen, @"(WinLoseIcon: \w+)\s+[^\n]*\s+PGM_ScoreVisitor: (\d+)\s+PGM_ScoreHome: (\d+)")
 					.Select(m => m.Groups[1] + " " + m.Groups[2] + "-" + m.Groups[3]).ToArray();
-				for (int n = 1; n <= 3; n++)
+				for (int n = 1; n <= 5; n++)
 				{
 					Assert.True(game.RunUntil(() => UICamera.ColliderOn(UserInput.Find("Button_ViewResults"))), game.Screen);
 					game.Tap("Screen_Pennant_MatchList", "DidTapSimpleCheck");
 					Assert.True(game.RunUntil(() => Results().Length == n), n + "\n" + game.Screen);
 				}
-				Assert.Equal(new[] { "WinLoseIcon: Pennant_WinIcon 4-2", "WinLoseIcon: Pennant_DrawIcon 2-2", "WinLoseIcon: Pennant_WinIcon 1-0" }, Results());
+				Assert.Equal(new[] { "WinLoseIcon: Pennant_WinIcon 4-2", "WinLoseIcon: Pennant_DrawIcon 2-2", "WinLoseIcon: Pennant_WinIcon 1-0", "WinLoseIcon: Pennant_WinIcon 7-0", "WinLoseIcon: Pennant_WinIcon 4-2" }, Results());
 			}
 		}
 
@@ -337,6 +338,8 @@ namespace Game.Tests
 				Assert.Equal("PGM_RankNum: " + w.Player.PennantRanking, lines[mine - 1]);
 				Assert.Equal("PGM_VictoryNum: " + w.Player.PennantWins, lines[mine + 1]);
 				Assert.Equal("PGM_DrawNum: " + mySeason.Count(g => g.FastScore == g.LastScore), lines[mine + 3]);
+				// the schedule: the latest section (節) played, its five games under their start time
+				Assert.Equal(new[] { "PGM_Time: 4:00" }.Concat(mySeason.Select(g => "PGM_GameNum: " + g.Num)), lines.SkipWhile(l => l != "Screen_Pennant_ScheduleResult").Where(l => l.StartsWith("PGM_Time: ") || l.StartsWith("PGM_GameNum: ")));
 				// each card's own season (get_pennant_card_info): the ordered cards played every game, the others none; the pitcher won the team's wins
 				var cards = YTSApp.SharedInstance.MyUser.CardList.List;
 				var ace = w.Cards.First(c => c.Positions[0] >= 14);
@@ -391,7 +394,7 @@ namespace Game.Tests
 		{
 			using (var game = NewGame())
 			{
-				GS::GameServer.World.MoveClock(12);		// the player comes back twelve hours on: the season's 144 days (one every 300 s) played
+				GS::GameServer.World.MoveClock(12);		// the player comes back twelve hours on: the season's 144 games (a section of five every 1500 s) played
 				OpenPennant(game);
 				// the season looked at item by item (each event's windows tapped through, each game's result seen) up to the closing event
 				bool On(string button) => UserInput.Find(button) != null && UICamera.ColliderOn(UserInput.Find(button));

@@ -314,7 +314,7 @@ public class Screen_Pennant_ScheduleResult : MCView
         int dataNum = teamCombinationList.Length;
         if(screenData.IsCurrentSeasonRookie)
         {
-            dataNum = teamCombinationList.Length;
+            dataNum = teamCombinationRookieList.Length;
         }
         int cnt = 0;
 
