@@ -92,7 +92,7 @@ namespace Game.Tests
 				EnterBurstHub(game);
 				game.Tap("View_BurstMain_Menu", "DidTapRanking");
 				TapWhen(game, "Screen_BurstMainRanking", "DidTapBonus");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Data1: 1位")), "my rank");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Data1: 13位")), "my rank");	// behind the seed's twelve who have burst
 				game.Tap("ListItem_InfoButton_Bonus", "DidTapBonusList");
 				Assert.True(game.RunUntil(() => Find<Screen_BonusList>() != null && game.Screen.Contains("PGM_Data: 1位～3位")), "the tiers");
 				Assert.Contains("PGM_Data: 4位～99999位", game.Screen);
@@ -128,10 +128,7 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				var w = game.Server.World;
-				for (int i = 1; i <= 12; i++)
-					w.Others.Add(new GS::GameServer.Friend { PlayerId = 200000 + i, OwnerName = "相手" + i, TeamName = "チーム" + i, AbExpCount = i, LeaderCardId = 10010001 });
-				EnterBurstHub(game);
+				EnterBurstHub(game);	// the seed's twelve bursting players (相手1 .. 相手12) ahead of me: two pages
 				game.Tap("View_BurstMain_Menu", "DidTapRanking");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_OwnerName: 相手12")), "the first page");
 				Assert.Contains("PGM_Ranking: 10", game.Screen);
@@ -220,15 +217,24 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				var e = game.Server.World.Events;
-				// the areas at 500, 300, 200, 100, 100 and 0 exp (their ranks' rewards taken): the total's 1200 reaches its rank 2
-				e.HometownAreas = new System.Collections.Generic.List<int[]> { new[] { 500, 0 }, new[] { 300, 0 }, new[] { 200, 0 }, new[] { 100, 0 }, new[] { 100, 0 }, new[] { 0, 0 } };
-				e.HometownRanks = new System.Collections.Generic.List<int> { 5, 3, 2, 1, 1, 0, 1 };
+				// the player comes back six days on (the town's 13th day): the areas' ranks reached meanwhile bring their rewards
+				GS::GameServer.World.MoveClock(6 * 24);
 				game.LoginToMyPage();
 				TapWhen(game, "Screen_MypageMain(Clone)", "DidTapHometown");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Progress: 40.0%")), "the town");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Progress: 38.3%")), "the town");	// 1150 of 3000 exp
+				TapWhen(game, "Screen_HomeTown", "DidTapBack");
+				for (int i = 0; i < 3; i++)	// 住宅街's rank 2, 商業施設's 2 and 3
+				{
+					TapThrough(game, "Dialog_MypageCutIn_HomeTown2");
+					TapThrough(game, "Dialog_MypageCutIn_HomeTown3");
+				}
+				// a day on: the areas grew 60 exp, and the total's 1210 reaches its rank 2
+				GS::GameServer.World.MoveClock(24);
+				TapWhen(game, "Screen_MypageMain(Clone)", "DidTapHometown");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Progress: 40.3%")), "the town a day on");
 				Assert.Equal(new[] { 6, 2 }, e.Guerdons.Single().Skip(1));	// only the total's rank 2
 				TapWhen(game, "Screen_HomeTown", "DidTapBack");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Message: " + Localization.instance["HOME_TOWN_RANK_UP_SECRETARY_6"])), "the secretary's word");
+				game.AnswerNotices(() => game.Screen.Contains("PGM_Message: " + Localization.instance["HOME_TOWN_RANK_UP_SECRETARY_6"]));	// the new day's bonuses first, then the secretary's word
 				TapThrough(game, "Dialog_MypageCutIn_HomeTown1");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_GetItem: プラチナチケット")), "the total's reward");
 				TapThrough(game, "Dialog_MypageCutIn_HomeTown3");
@@ -289,6 +295,11 @@ namespace Game.Tests
 		static void EnterBurstHub(GameHost game)
 		{
 			game.LoginToMyPage();
+			OpenBurstHub(game);
+		}
+
+		static void OpenBurstHub(GameHost game)
+		{
 			TapWhen(game, "Dock(Clone)", "DidTapPlayer");
 			TapWhen(game, "ListItemPrefab[能力爆発]", "DidTap");
 			Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstMain && Find<View_ListItem_Player>() != null), "the hub");
@@ -299,14 +310,12 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				var w = game.Server.World;
-				w.Others[1].AbExpCount = 3;	// one rival has burst: I am second
 				EnterBurstHub(game);
 				var screen = game.Screen;
 				Assert.Contains("PGM_Name: 佐藤　次郎", screen);	// the seed's pickup cards 2, 3 and 4
 				Assert.Contains("PGM_Name: 鈴木　三郎", screen);
 				Assert.Contains("PGM_Name: 高橋　四郎", screen);
-				Assert.Contains("PGM_PlayerRank: 2", screen);
+				Assert.Contains("PGM_PlayerRank: 13", screen);	// behind the seed's twelve who have burst
 			}
 		}
 
@@ -332,22 +341,34 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>The hub's first challenge as its dialog prices it, its training by YC (the one participation ticket taken): the server draws.</summary>
+		static void TakeTheHubsChallenge(GameHost game)
+		{
+			game.Tap("Screen_BurstMainTop", "DidTapChallenge");
+			Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NeedYP: 1,000") && game.Screen.Contains("PGM_NeedTicketNum: 1")), "the first challenge's cost");
+			game.Tap("Dialog_BurstMainChallenge", "DidTapYes");
+			Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstChallenge), "the challenge");
+			TapWhen(game, "Screen_BurstChallenge_Top", "DidTapPaidOrUsedTicket");	// the training, by YC or tickets
+			TapWhen(game, "Dialog_BurstChallengeWaySelect(Clone)", "DidTapYC");	// the one ticket goes to the participation
+			TapWhen(game, "Dialog_BurstChallenge_LegendaryCoachPractice(Clone)", "DidTapYes");
+			TapWhen(game, "View_BurstChallenge_Drama_Traning", "DidTapNext");
+		}
+
 		[Fact]
 		public void AHubChallengeIsPaidAsItsDialogSaysShowsItsResultAndIsRecordedAsTheHubs()
 		{
 			using (var game = new GameHost())
 			{
-				EnterBurstHub(game);
-				game.Tap("Screen_BurstMainTop", "DidTapChallenge");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NeedYP: 1,000") && game.Screen.Contains("PGM_NeedTicketNum: 1")), "the first challenge's cost");
-				game.Tap("Dialog_BurstMainChallenge", "DidTapYes");
-				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstChallenge), "the challenge");
+				game.LoginToMyPage();
+				// a scout first: after its two draws, the challenge's draw of the fresh seed's sequence is a success
+				TapWhen(game, "Dock(Clone)", "DidTapGacha");
+				TapWhen(game, "List/ListItemGachaTransition_Normal", "DidTapScout");
+				TapWhen(game, "ListItem_SpecialScoutButton", "DidTapPoint");	// its first draw, for 100 YC
+				TapWhen(game, "Dialog_ScoutConfiguration(Clone)", "DidTapYes");
+				Assert.True(game.RunUntil(() => UserInput.Find("Screen_SpecialScout_Result") != null), "the scout's card");
+				OpenBurstHub(game);
+				TakeTheHubsChallenge(game);
 				var w = game.Server.World;
-				w.Rand = new System.Random(0);	// the server's draw: a success
-				TapWhen(game, "Screen_BurstChallenge_Top", "DidTapPaidOrUsedTicket");	// the training, by YC or tickets
-				TapWhen(game, "Dialog_BurstChallengeWaySelect(Clone)", "DidTapYC");	// the one ticket goes to the participation
-				TapWhen(game, "Dialog_BurstChallenge_LegendaryCoachPractice(Clone)", "DidTapYes");
-				TapWhen(game, "View_BurstChallenge_Drama_Traning", "DidTapNext");
 				TapWhen(game, "View_BurstChallenge_Drama_Success", "DidTapNext");
 				Tap<View_BurstChallenge_Awakening>(game, "DidTapNext");
 				Assert.True(game.RunUntil(() => Find<Screen_BurstChallenge_Result>() != null), "the result");
@@ -355,7 +376,7 @@ namespace Game.Tests
 				Assert.Equal(1, w.Card(2).AbExpCount);
 				Assert.Equal(4000, w.Player.Yp);	// the hub's 1000 YP and participation ticket, the training's 50 YC
 				Assert.Equal(0, w.Player.SpecialCoachingTicketCount);
-				Assert.Equal(2950, w.Player.Yc);
+				Assert.Equal(2850, w.Player.Yc);	// after the scout's 100
 				// on to the share list: the friends only, not the applicant
 				Tap<Screen_BurstChallenge_Result>(game, "DidTapNext");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("友達A") && game.Screen.Contains("友達B")), "the friends");
@@ -372,13 +393,15 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				game.Server.World.Player.SpecialCoachingTicketCount = 0;
 				EnterBurstHub(game);
+				TakeTheHubsChallenge(game);	// the seed's one ticket; on the fresh seed's draws the challenge fails
+				TapWhen(game, "View_BurstChallenge_Drama_Fail", "DidTapNext");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstMain && UserInput.Find("Screen_BurstMainTop") != null), "back at the hub");
 				game.Tap("Screen_BurstMainTop", "DidTapChallenge");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NeedTicketNum: 1")), "the challenge's cost");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NeedTicketNum: 2")), "the next challenge's cost");
 				Assert.False(UserInput.Tap("Dialog_BurstMainChallenge/ButtonYes", "OnClick"), "its Yes is off");
 				Assert.Equal(YTSScene.BurstMain, YTSScreenNavigator.SharedInstance.NowScene);
-				Assert.Equal(5000, game.Server.World.Player.Yp);
+				Assert.Equal(4000, game.Server.World.Player.Yp);
 			}
 		}
 		#endregion

@@ -182,14 +182,21 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				var e = game.Server.World.Events;
-				e.OvPoint = 99;								// a fan short of rank 2 (Tm_owner_vs_up_down_control: 100 points a rank)
 				OpenIcon(game, "ListItem_MypageIcon_OwnerVersus(Clone)");
-				PlayMatch(game);
-				game.Tap("View_ScoreBoard_ResultHUD", "DidTapReturnResult");
-				Assert.True(game.RunUntil(() => Label(game, "PGM_GetFunNum") != null), game.Screen);
-				bool up = e.OvPoint >= 100;
-				Assert.Equal(up ? 2 : 1, game.Server.World.Player.OwnerClass);		// the class-rank row of the points
-				Assert.True(game.RunUntil(() => up ? Label(game, "FluctuationIcon") == "Owner_RankUp" : Label(game, "FluctuationIcon") == null), game.Screen);
+				// the seed's 900 fans are class 1's last rank (Tm_owner_vs_up_down_control: 100 points a rank); matches until class 2's rank 2
+				// (on the fresh seed's draws the second match reaches class 2, the third its rank 2)
+				int before = 0;
+				while (e.OvPoint < 1100)
+				{
+					if (GameObject.Find("Screen_OwnerVersusResult") != null) game.Tap("Screen_OwnerVersusResult", "DidTapClose");	// back to the rivals
+					before = e.OvPoint;
+					PlayMatch(game);
+					game.Tap("View_ScoreBoard_ResultHUD", "DidTapReturnResult");
+					Assert.True(game.RunUntil(() => Label(game, "PGM_GetFunNum") != null), game.Screen);
+				}
+				Assert.True(before >= 1000, "from class 2's rank 1: " + before);
+				Assert.Equal(12, game.Server.World.Player.OwnerClass);		// the class-rank row of the points
+				Assert.True(game.RunUntil(() => Label(game, "FluctuationIcon") == "Owner_RankUp"), game.Screen);
 			}
 		}
 
