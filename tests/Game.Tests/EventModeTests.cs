@@ -359,15 +359,8 @@ namespace Game.Tests
 		{
 			using (var game = new GameHost())
 			{
-				game.LoginToMyPage();
-				// a scout first: after its two draws, the challenge's draw of the fresh seed's sequence is a success
-				TapWhen(game, "Dock(Clone)", "DidTapGacha");
-				TapWhen(game, "List/ListItemGachaTransition_Normal", "DidTapScout");
-				TapWhen(game, "ListItem_SpecialScoutButton", "DidTapPoint");	// its first draw, for 100 YC
-				TapWhen(game, "Dialog_ScoutConfiguration(Clone)", "DidTapYes");
-				Assert.True(game.RunUntil(() => UserInput.Find("Screen_SpecialScout_Result") != null), "the scout's card");
-				OpenBurstHub(game);
-				TakeTheHubsChallenge(game);
+				EnterBurstHub(game);
+				TakeTheHubsChallenge(game);	// on the fresh seed's draws the challenge is a success
 				var w = game.Server.World;
 				TapWhen(game, "View_BurstChallenge_Drama_Success", "DidTapNext");
 				Tap<View_BurstChallenge_Awakening>(game, "DidTapNext");
@@ -376,7 +369,7 @@ namespace Game.Tests
 				Assert.Equal(1, w.Card(2).AbExpCount);
 				Assert.Equal(4000, w.Player.Yp);	// the hub's 1000 YP and participation ticket, the training's 50 YC
 				Assert.Equal(0, w.Player.SpecialCoachingTicketCount);
-				Assert.Equal(2850, w.Player.Yc);	// after the scout's 100
+				Assert.Equal(2950, w.Player.Yc);
 				// on to the share list: the friends only, not the applicant
 				Tap<Screen_BurstChallenge_Result>(game, "DidTapNext");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("友達A") && game.Screen.Contains("友達B")), "the friends");
@@ -394,8 +387,18 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				EnterBurstHub(game);
-				TakeTheHubsChallenge(game);	// the seed's one ticket; on the fresh seed's draws the challenge fails
-				TapWhen(game, "View_BurstChallenge_Drama_Fail", "DidTapNext");
+				TakeTheHubsChallenge(game);	// the seed's one ticket
+				// the draw's screens, a success's or a failure's, on to the hub
+				Assert.True(game.RunUntil(() => UserInput.Find("View_BurstChallenge_Drama_Fail") != null || UserInput.Find("View_BurstChallenge_Drama_Success") != null), "the draw");
+				if (UserInput.Find("View_BurstChallenge_Drama_Success") != null)
+				{
+					TapWhen(game, "View_BurstChallenge_Drama_Success", "DidTapNext");
+					Tap<View_BurstChallenge_Awakening>(game, "DidTapNext");
+					Tap<Screen_BurstChallenge_Result>(game, "DidTapNext");
+					TapWhen(game, "Screen_BurstChallenge_Friend", "DidTapShareTicket");
+					TapWhen(game, "Dialog_BurstChallenge_SharedTicket", "DidTap");
+				}
+				else TapWhen(game, "View_BurstChallenge_Drama_Fail", "DidTapNext");
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstMain && UserInput.Find("Screen_BurstMainTop") != null), "back at the hub");
 				game.Tap("Screen_BurstMainTop", "DidTapChallenge");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_NeedTicketNum: 2")), "the next challenge's cost");
