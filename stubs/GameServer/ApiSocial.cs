@@ -285,6 +285,20 @@ namespace GameServer
 			c.Add(RocFriendInfo(f));	// the client lists the application it sent
 		}
 
+		/// <summary>Another player of the world (not a friend) applies to the player, as its own app would: it comes into the list as an
+		/// application to me (the server's console: `apply <playerId>`). Null for no such player.</summary>
+		public static Friend ApplyToMe(World w, int playerId)
+		{
+			var f = w.Others.FirstOrDefault(x => x.PlayerId == playerId);
+			if (f == null) return null;
+			w.Others.Remove(f);
+			f.State = FriendAppliedToMe;
+			f.FriendIndex = w.Friends.Select(x => x.FriendIndex).DefaultIfEmpty(0).Max() + 1;
+			f.RegisterDate = World.Now;
+			w.Friends.Add(f);
+			return f;
+		}
+
 		/// <summary>Answers an application: 1 accept, 2 refuse, 3 take back my own.</summary>
 		static void friend_answer(Call c)
 		{

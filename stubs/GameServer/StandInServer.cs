@@ -130,6 +130,9 @@ namespace GameServer
 			catch (Exception) { }
 		}
 
+		/// <summary>Another player applies to be the player's friend (Api.ApplyToMe), between two requests.</summary>
+		public Friend ApplyToMe(int playerId) { lock (m_lock) return Api.ApplyToMe(World, playerId); }
+
 		/// <summary>Runs one API call and packs its answer: [[ResultCode, PlayerId, TargetPlayerId, NewSessionId], [roc, ...]].</summary>
 		public byte[] Answer(string apiName, string form, out int status)
 		{

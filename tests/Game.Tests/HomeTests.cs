@@ -71,10 +71,11 @@ namespace Game.Tests
 				game.LoginToMyPage();
 				game.Tap("ListItem_MyPageInfoFriends", "DidTap");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("申請者C")), game.Screen);
-				game.Server.World.Friends.Add(new GS::GameServer.Friend { PlayerId = 100009, FriendIndex = 4, State = 2, OwnerName = "申請者F", TeamName = "ファイターズ", LeaderCardId = 10010003 });
+				Assert.DoesNotContain("ライバルD", game.Screen);
+				Assert.NotNull(game.Server.ApplyToMe(100005));	// another player (the server console's `apply 100005`) applies meanwhile
 				BackToMyPage(game);
 				game.Tap("ListItem_MyPageInfoFriends", "DidTap");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("申請者F")), game.Screen);	// the list is fetched again
+				Assert.True(game.RunUntil(() => game.Screen.Contains("ライバルD")), game.Screen);	// the list is fetched again
 			}
 		}
 		#endregion
@@ -105,15 +106,18 @@ namespace Game.Tests
 				Assert.Null(UserInput.Find("Dialog_LoginBonus"));
 				Assert.Equal(presents + 2, world.Presents.Count);
 
-				// the event bonus' next step comes once its time (a day after the step's start) has come
-				world.LoginBonus.EventStepStart -= 86400;
+				// the next day (the world's clock a day on): the day's next bonus, and the event bonus' next step, whose time (a day after the step's start) has come
+				GS::GameServer.World.MoveClock(24);
 				game.Tap("ListItem_MypageIcon_TeamEdit(Clone)", "DidTap");
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.TeamEdit), game.Screen);
 				game.Tap("Dock(Clone)", "DidTapMyPage");
-				Assert.True(game.RunUntil(() => UserInput.Find("Dialog_ItemGacha(Clone)") != null), game.Screen);
+				game.AnswerNotices(() => UserInput.Find("Dialog_ItemGacha(Clone)") != null);	// after the news of the season's games played meanwhile
+				game.AnswerNotices(() => UserInput.Find("Dialog_LoginBonus") != null);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("2日目のログインボーナスよ。")), game.Screen);
 				game.AnswerNotices(MyPageIsUp);
+				Assert.Equal(2, world.LoginBonus.Step);
 				Assert.Equal(2, world.LoginBonus.EventStep);
-				Assert.Equal(presents + 3, world.Presents.Count);
+				Assert.Equal(presents + 4, world.Presents.Count);
 			}
 		}
 		#endregion
@@ -268,13 +272,15 @@ namespace Game.Tests
 				string id = NoahUnity.Noah.Instance.GetNoahID();
 				Assert.True(game.RunUntil(() => game.Server.World.Player.NoahId == id), game.Screen);
 				Assert.False(NoahHandler.SharedInstance.IsNeedSendID);
-				game.Server.World.Player.NoahId = "";
+				int sent = 0;
+				game.Server.Log = line => { if (line.Contains("/api/update_noah_id")) sent++; };
 				game.Restart();	// the next start: the ID was sent
 				Assert.True(game.RunUntil(() => UserInput.Find("Screen_Title") != null), game.Screen);
 				game.Tap("Screen_Title", "DidTapStart");	// the registered account logs in by itself
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Mypage), game.Screen);
 				game.RunUntil(() => false, 120);
-				Assert.Equal("", game.Server.World.Player.NoahId);	// the same ID is not sent again
+				Assert.Equal(0, sent);	// the same ID is not sent again
+				Assert.Equal(id, game.Server.World.Player.NoahId);
 			}
 		}
 		#endregion

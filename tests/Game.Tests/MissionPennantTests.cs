@@ -44,33 +44,39 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>Plays the stage's games inning by inning from the stage select, as a player taps through them.</summary>
+		static void PlayInnings(GameHost game, System.Func<bool> until)
+		{
+			// innings until the condition holds, and on the way (each tapped when shown, the later first): the level up's screens, the
+			// secret scout found (its free normal scout, shared with the friends), the burst challenge met (trained for YC, the
+			// ticket shared), the game set and the next game
+			var taps = new[] { ("Screen_MissionLevelUpEffect", "DidTap"), ("Screen_MissionLevelUp", "DidTap"), ("Dialog_SecretScout_Sended(Clone)", "DidTap"),
+				("Screen_SecretScout_Friend", "DidTapSend"), ("View_SecretScout_Success2", "Screen_SecretScout_Success DidTapEnd"),
+				("View_SecretScout_Success1", "Screen_SecretScout_Success DidTapReverse"), ("Screen_SecretScout_Effect", "DidTapResult"),
+				("Dialog_SecretScout_ConfirmNormal(Clone)", "DidTapYes"), ("Screen_SecretScoutTop", "DidTapNormalScout"),
+				("Dialog_BurstChallenge_SharedTicket", "DidTap"), ("Screen_BurstChallenge_Friend", "DidTapShareTicket"), ("Screen_BurstChallenge_Result", "DidTapNext"),
+				("View_BurstChallenge_Effect1", "DidTapNext"), ("View_BurstChallenge_Drama_Success", "DidTapNext"),
+				("View_BurstChallenge_Drama_Traning", "DidTapNext"), ("Dialog_BurstChallenge_LegendaryCoachPractice(Clone)", "DidTapYes"),
+				("Dialog_BurstChallengeWaySelect(Clone)", "DidTapYC"), ("Screen_BurstChallenge_Top", "DidTapPaidOrUsedTicket"),
+				("BottomButtons/BottomButton0", "BottomButtons DidTapBottomButton0") };
+			int frame = 0;
+			bool TapShown()
+			{
+				var (shown, tap) = taps.FirstOrDefault(t => UserInput.Find(t.Item1) != null && UICamera.ColliderOn(UserInput.Find(t.Item1)));
+				if (shown == "Screen_SecretScoutTop" || shown == "Screen_BurstChallenge_Top") Assert.DoesNotContain("View_BottomFooter", game.Screen);		// the mission's footer went with its scene
+				var to = tap?.Split(' ');
+				return tap != null && UserInput.Tap(to.Length > 1 ? to[0] : shown, to.Last());
+			}
+			Assert.True(game.RunUntil(() => until() || (++frame % 20 == 0 && TapShown() && false), 20000), game.Screen);
+		}
+
 		[Fact]
 		public void WithoutActionPointsNoInningIsPlayedAndAStaminaDrinkFillsThem()
 		{
 			using (var game = NewGame())
 			{
 				OpenMission(game);
-				// innings until one is refused, and on the way (each tapped when shown, the later first): the level up's screens, the
-				// secret scout found (its free normal scout, shared with the friends), the burst challenge met (trained for YC, the
-				// ticket shared), the game set and the next game
-				var taps = new[] { ("Screen_MissionLevelUpEffect", "DidTap"), ("Screen_MissionLevelUp", "DidTap"), ("Dialog_SecretScout_Sended(Clone)", "DidTap"),
-					("Screen_SecretScout_Friend", "DidTapSend"), ("View_SecretScout_Success2", "Screen_SecretScout_Success DidTapEnd"),
-					("View_SecretScout_Success1", "Screen_SecretScout_Success DidTapReverse"), ("Screen_SecretScout_Effect", "DidTapResult"),
-					("Dialog_SecretScout_ConfirmNormal(Clone)", "DidTapYes"), ("Screen_SecretScoutTop", "DidTapNormalScout"),
-					("Dialog_BurstChallenge_SharedTicket", "DidTap"), ("Screen_BurstChallenge_Friend", "DidTapShareTicket"), ("Screen_BurstChallenge_Result", "DidTapNext"),
-					("View_BurstChallenge_Effect1", "DidTapNext"), ("View_BurstChallenge_Drama_Success", "DidTapNext"),
-					("View_BurstChallenge_Drama_Traning", "DidTapNext"), ("Dialog_BurstChallenge_LegendaryCoachPractice(Clone)", "DidTapYes"),
-					("Dialog_BurstChallengeWaySelect(Clone)", "DidTapYC"), ("Screen_BurstChallenge_Top", "DidTapPaidOrUsedTicket"),
-					("BottomButtons/BottomButton0", "BottomButtons DidTapBottomButton0") };
-				int frame = 0;
-				bool TapShown()
-				{
-					var (shown, tap) = taps.FirstOrDefault(t => UserInput.Find(t.Item1) != null && UICamera.ColliderOn(UserInput.Find(t.Item1)));
-					if (shown == "Screen_SecretScoutTop" || shown == "Screen_BurstChallenge_Top") Assert.DoesNotContain("View_BottomFooter", game.Screen);		// the mission's footer went with its scene
-					var to = tap?.Split(' ');
-					return tap != null && UserInput.Tap(to.Length > 1 ? to[0] : shown, to.Last());
-				}
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null || (++frame % 20 == 0 && TapShown() && false), 20000), game.Screen);
+				PlayInnings(game, () => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null);		// until an inning is refused
 				Assert.Equal("2/32", Label(game, "PGM_AP"));		// two points left of level 6's 32: the sixth game's second inning is refused
 				Assert.Equal("6", Label(game, "PGM_Caption3"));
 				Assert.Null(Label(game, "PGM_Home2"));
@@ -204,19 +210,22 @@ namespace Game.Tests
 			using (var game = NewGame())
 			{
 				var w = game.Server.World;
-				w.Missions.Clear();
-				for (int i = 1; i <= 6; i++) w.Missions.Add(new GS::GameServer.MissionProgress { Id = i, Inning = 9, Cleared = 1 });
 				OpenMission(game);
-				game.Tap("BottomButtons", "DidTapBottomButton0");		// the open game is the one selected
-				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_View")), game.Screen);
+				// the stage's games played through (the seed's fifth under way, then the sixth; the stamina drink once the points run out): the open game comes next
+				PlayInnings(game, () => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null);
+				game.Tap("Screen_MissionPowerEmpty(Clone)", "DidTapItem1");
+				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionItemUse(Clone)") != null), game.Screen);
+				game.Tap("Dialog_MissionItemUse(Clone)", "DidTapUse");
+				PlayInnings(game, () => game.Screen.Contains("TextTexture: Btn_View"));
+				Assert.Equal("7", Label(game, "PGM_Caption3"));		// the stage's seventh and last game
+				Assert.True(w.Missions.Where(x => x.Id <= 6).All(x => x.Cleared == 1));
 				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Assert.True(game.RunUntil(() => GameObject.Find("Screen_Digest") != null), game.Screen);
 				Assert.Contains("PGM_Team_v: パワフルズ", game.Screen);
 				Assert.True(game.RunUntil(() => !string.IsNullOrEmpty(Label(game, "PGM_Bottom9"))), game.Screen);	// the innings shown one by one
 
 				var m = w.Missions.First(x => x.Id == 7);
-				Assert.Equal(m.HPoints.Sum().ToString(), Label(game, "PGM_TopTotal"));
-				Assert.Equal(m.VPoints.Sum().ToString(), Label(game, "PGM_BottomTotal"));
+				Assert.True(game.RunUntil(() => Label(game, "PGM_TopTotal") == m.HPoints.Sum().ToString() && Label(game, "PGM_BottomTotal") == m.VPoints.Sum().ToString()), game.Screen);	// a half inning's runs count up
 				Assert.Equal(m.HPoints.Sum() > m.VPoints.Sum() ? 1 : 0, m.Cleared);
 			}
 		}
