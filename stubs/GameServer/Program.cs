@@ -1,6 +1,7 @@
 // Stand-in for the game server: the console entry. `dotnet run --project stubs/GameServer -- 5080 [seedDir]` listens on
-// 127.0.0.1:5080 until Enter or Ctrl+C; typed on its console, `clock <hours>` sets the world's clock forward and the operator's
-// `endofservice` ends the service, `maintenance <title> <message>` sends an emergency maintenance notice. Not the real server.
+// 127.0.0.1:5080 until Enter or Ctrl+C; typed on its console, `clock <hours>` (0.5: half an hour) sets the world's clock forward, `apply <playerId>` has
+// another player of the world (not a friend) apply to be the player's friend, and the operator's `endofservice` ends the service,
+// `maintenance <title> <message>` sends an emergency maintenance notice. Not the real server.
 using System;
 using System.Threading;
 
@@ -19,23 +20,28 @@ namespace GameServer
 			using (var server = StandInServer.Start(port, args.Length > 1 ? args[1] : null))
 			{
 				server.Log = Console.WriteLine;
-				Console.WriteLine("game-server stand-in on http://127.0.0.1:" + port + "/ (`clock <hours>`, `endofservice`, `maintenance <title> <message>`; Enter or Ctrl+C ends it)");
+				Console.WriteLine("game-server stand-in on http://127.0.0.1:" + port + "/ (`clock <hours>`, `apply <playerId>`, `endofservice`, `maintenance <title> <message>`; Enter or Ctrl+C ends it)");
 				var quit = new ManualResetEventSlim();
 				Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
 				new Thread(() =>
 				{
 					try
 					{
-						// `clock <hours>` typed here sets the world's clock forward, `endofservice` and `maintenance <title> <message>` are the
+						// `clock <hours>` typed here sets the world's clock forward, `apply <playerId>` makes a friend request, `endofservice` and `maintenance <title> <message>` are the
 						// operator's; any other line ends the server
 						string line;
-						while ((line = Console.ReadLine()) != null && (line.StartsWith("clock ") || line == "endofservice" || line.StartsWith("maintenance ")))
+						while ((line = Console.ReadLine()) != null && (line.StartsWith("clock ") || line.StartsWith("apply ") || line == "endofservice" || line.StartsWith("maintenance ")))
 						{
 							var words = line.Split(' ', 3);
 							if (words[0] == "clock")
 							{
-								if (int.TryParse(line.Substring(6), out int hours)) World.MoveClock(hours);
+								if (double.TryParse(line.Substring(6), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double hours)) World.MoveClock(hours);
 								Console.WriteLine(hours != 0 ? "the world's clock: " + DateTimeOffset.FromUnixTimeSeconds((long)World.Now).ToOffset(TimeSpan.FromHours(9)).ToString("yyyy-MM-dd HH:mm") + " JST" : "usage: clock <hours>");
+							}
+							else if (words[0] == "apply")
+							{
+								var f = int.TryParse(line.Substring(6), out int id) ? server.ApplyToMe(id) : null;
+								Console.WriteLine(f != null ? f.OwnerName + " (" + id + ") applies to be a friend" : "usage: apply <playerId of a player not a friend>");
 							}
 							else if (words[0] == "endofservice") { server.World.EndService(); Console.WriteLine("the service has ended"); }
 							else if (words.Length == 3) { server.World.AnnounceMaintenance(words[1], words[2]); Console.WriteLine("maintenance notice " + server.World.Maintenance.Id + ": " + words[1]); }
