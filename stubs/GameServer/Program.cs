@@ -1,5 +1,5 @@
 // Stand-in for the game server: the console entry. `dotnet run --project stubs/GameServer -- 5080 [seedDir]` listens on
-// 127.0.0.1:5080 until Enter or Ctrl+C; typed on its console, `clock <hours>` sets the world's clock forward and the operator's
+// 127.0.0.1:5080 until Enter or Ctrl+C; typed on its console, `clock <hours>` (0.5: half an hour) sets the world's clock forward and the operator's
 // `endofservice` ends the service, `maintenance <title> <message>` sends an emergency maintenance notice. Not the real server.
 using System;
 using System.Threading;
@@ -34,7 +34,7 @@ namespace GameServer
 							var words = line.Split(' ', 3);
 							if (words[0] == "clock")
 							{
-								if (int.TryParse(line.Substring(6), out int hours)) World.MoveClock(hours);
+								if (double.TryParse(line.Substring(6), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double hours)) World.MoveClock(hours);
 								Console.WriteLine(hours != 0 ? "the world's clock: " + DateTimeOffset.FromUnixTimeSeconds((long)World.Now).ToOffset(TimeSpan.FromHours(9)).ToString("yyyy-MM-dd HH:mm") + " JST" : "usage: clock <hours>");
 							}
 							else if (words[0] == "endofservice") { server.World.EndService(); Console.WriteLine("the service has ended"); }

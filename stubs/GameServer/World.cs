@@ -295,9 +295,9 @@ namespace GameServer
 
 		public static ulong Now => (ulong)(DateTimeOffset.UtcNow.ToUnixTimeSeconds() + s_clockAhead);
 
-		/// <summary>Sets the world's clock forward by hours, as the time a player waits: the next request finds the points recovered,
+		/// <summary>Sets the world's clock forward by hours (0.5: half an hour), as the time a player waits: the next request finds the points recovered,
 		/// the season's days played and a new day begun, as the real clock would.</summary>
-		public static void MoveClock(int hours) => s_clockAhead += hours * 3600L;
+		public static void MoveClock(double hours) => s_clockAhead += (long)(hours * 3600);
 
 		/// <summary>The operator ends the service (the console's `endofservice`): the next start opens the service end page.</summary>
 		public void EndService() => EndOfService = 1;

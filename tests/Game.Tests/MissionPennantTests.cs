@@ -44,33 +44,38 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>Innings from the stage select until the condition holds, and on the way (each tapped when shown, the later first): the level
+		/// up's screens, the secret scout found (its free normal scout, shared with the friends), the burst challenge met (trained for YC,
+		/// the ticket shared), the game set and the next game.</summary>
+		static void PlayInnings(GameHost game, System.Func<bool> until)
+		{
+			var taps = new[] { ("Screen_MissionLevelUpEffect", "DidTap"), ("Screen_MissionLevelUp", "DidTap"), ("Dialog_SecretScout_Sended(Clone)", "DidTap"),
+				("Screen_SecretScout_Friend", "DidTapSend"), ("View_SecretScout_Success2", "Screen_SecretScout_Success DidTapEnd"),
+				("View_SecretScout_Success1", "Screen_SecretScout_Success DidTapReverse"), ("Screen_SecretScout_Effect", "DidTapResult"),
+				("Dialog_SecretScout_ConfirmNormal(Clone)", "DidTapYes"), ("Screen_SecretScoutTop", "DidTapNormalScout"),
+				("Dialog_BurstChallenge_SharedTicket", "DidTap"), ("Screen_BurstChallenge_Friend", "DidTapShareTicket"), ("Screen_BurstChallenge_Result", "DidTapNext"),
+				("View_BurstChallenge_Effect1", "DidTapNext"), ("View_BurstChallenge_Drama_Success", "DidTapNext"),
+				("View_BurstChallenge_Drama_Traning", "DidTapNext"), ("Dialog_BurstChallenge_LegendaryCoachPractice(Clone)", "DidTapYes"),
+				("Dialog_BurstChallengeWaySelect(Clone)", "DidTapYC"), ("Screen_BurstChallenge_Top", "DidTapPaidOrUsedTicket"),
+				("BottomButtons/BottomButton0", "BottomButtons DidTapBottomButton0") };
+			int frame = 0;
+			bool TapShown()
+			{
+				var (shown, tap) = taps.FirstOrDefault(t => UserInput.Find(t.Item1) != null && UICamera.ColliderOn(UserInput.Find(t.Item1)));
+				if (shown == "Screen_SecretScoutTop" || shown == "Screen_BurstChallenge_Top") Assert.DoesNotContain("View_BottomFooter", game.Screen);		// the mission's footer went with its scene
+				var to = tap?.Split(' ');
+				return tap != null && UserInput.Tap(to.Length > 1 ? to[0] : shown, to.Last());
+			}
+			Assert.True(game.RunUntil(() => until() || (++frame % 20 == 0 && TapShown() && false), 20000), game.Screen);
+		}
+
 		[Fact]
 		public void WithoutActionPointsNoInningIsPlayedAndAStaminaDrinkFillsThem()
 		{
 			using (var game = NewGame())
 			{
 				OpenMission(game);
-				// innings until one is refused, and on the way (each tapped when shown, the later first): the level up's screens, the
-				// secret scout found (its free normal scout, shared with the friends), the burst challenge met (trained for YC, the
-				// ticket shared), the game set and the next game
-				var taps = new[] { ("Screen_MissionLevelUpEffect", "DidTap"), ("Screen_MissionLevelUp", "DidTap"), ("Dialog_SecretScout_Sended(Clone)", "DidTap"),
-					("Screen_SecretScout_Friend", "DidTapSend"), ("View_SecretScout_Success2", "Screen_SecretScout_Success DidTapEnd"),
-					("View_SecretScout_Success1", "Screen_SecretScout_Success DidTapReverse"), ("Screen_SecretScout_Effect", "DidTapResult"),
-					("Dialog_SecretScout_ConfirmNormal(Clone)", "DidTapYes"), ("Screen_SecretScoutTop", "DidTapNormalScout"),
-					("Dialog_BurstChallenge_SharedTicket", "DidTap"), ("Screen_BurstChallenge_Friend", "DidTapShareTicket"), ("Screen_BurstChallenge_Result", "DidTapNext"),
-					("View_BurstChallenge_Effect1", "DidTapNext"), ("View_BurstChallenge_Drama_Success", "DidTapNext"),
-					("View_BurstChallenge_Drama_Traning", "DidTapNext"), ("Dialog_BurstChallenge_LegendaryCoachPractice(Clone)", "DidTapYes"),
-					("Dialog_BurstChallengeWaySelect(Clone)", "DidTapYC"), ("Screen_BurstChallenge_Top", "DidTapPaidOrUsedTicket"),
-					("BottomButtons/BottomButton0", "BottomButtons DidTapBottomButton0") };
-				int frame = 0;
-				bool TapShown()
-				{
-					var (shown, tap) = taps.FirstOrDefault(t => UserInput.Find(t.Item1) != null && UICamera.ColliderOn(UserInput.Find(t.Item1)));
-					if (shown == "Screen_SecretScoutTop" || shown == "Screen_BurstChallenge_Top") Assert.DoesNotContain("View_BottomFooter", game.Screen);		// the mission's footer went with its scene
-					var to = tap?.Split(' ');
-					return tap != null && UserInput.Tap(to.Length > 1 ? to[0] : shown, to.Last());
-				}
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null || (++frame % 20 == 0 && TapShown() && false), 20000), game.Screen);
+				PlayInnings(game, () => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null);		// until one is refused
 				Assert.Equal("2/32", Label(game, "PGM_AP"));		// two points left of level 6's 32: the sixth game's second inning is refused
 				Assert.Equal("6", Label(game, "PGM_Caption3"));
 				Assert.Null(Label(game, "PGM_Home2"));
@@ -92,20 +97,16 @@ namespace Game.Tests
 			using (var game = NewGame())
 			{
 				var p = game.Server.World.Player;
-				p.ActionPoint = 0;
 				p.CheerPointCount1day = 1;
 				OpenMission(game);
-				game.Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
-				game.Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null), game.Screen);
+				PlayInnings(game, () => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null);		// the action points spent: 2 of level 6's 32
 				game.Tap("Screen_MissionPowerEmpty(Clone)", "DidTapCheerPoint");
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionPointUse(Clone)") != null), game.Screen);
 				game.Tap("Dialog_MissionPointUse(Clone)", "DidTapUse");
 				Assert.True(game.RunUntil(() => GameObject.Find("Dialog_MissionPointUseResult(Clone)") != null), game.Screen);
-				Assert.Equal(30, p.ActionPoint);			// the stamina drink's 100 % for 30 cheer points
+				Assert.Equal(32, p.ActionPoint);			// the stamina drink's 100 % for 30 cheer points
 				Assert.Equal(0, p.CheerPoint);					// the seed's 30
-				Assert.Equal("30", Label(game, "PGM_Ap"));
+				Assert.Equal("32", Label(game, "PGM_Ap"));
 				Assert.True(YTSApp.SharedInstance.MyUser.Info.Static.IsLimitUseCheerPoint);		// the day's one use is spent
 			}
 		}
@@ -165,14 +166,8 @@ namespace Game.Tests
 			using (var game = NewGame())
 			{
 				var m = game.Server.World.Missions.First(x => x.Id == 5);
-				m.Inning = 7;											// the seed's game further on
-				m.HPoints = Enumerable.Repeat(0, 7).ToList();
-				m.VPoints = Enumerable.Repeat(0, 7).ToList();
 				OpenMission(game);
-				game.Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
-				game.Tap("BottomButtons", "DidTapBottomButton0");
-				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstChallenge), game.Screen);
+				PlayInnings(game, () => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstChallenge);		// the seed's game played on from its third inning
 				Assert.Equal(8, m.Inning);
 			}
 		}
@@ -183,17 +178,25 @@ namespace Game.Tests
 			using (var game = NewGame())
 			{
 				var p = game.Server.World.Player;
-				ulong now = GS::GameServer.World.Now;
-				p.ActionPoint = 0;
-				p.HealingActionTime = now - 180 * 4 - 60;			// four action points (one per 180 s) and a part of the fifth
-				p.GamePoint = 100;
-				p.HealingGameTime = now - 9 * 150;					// a game point and a half (a hundredth per 9 s)
 				OpenMission(game);
-				Assert.Equal(4, p.ActionPoint);
-				Assert.Equal(250, p.GamePoint);
-				Assert.InRange(p.HealingActionTime, now - 60, now - 50);		// the part of a point already waited is kept
+				PlayInnings(game, () => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null);		// the action points spent: 2 of level 6's 32
+				game.Tap("Screen_MissionPowerEmpty(Clone)", "DidTapMission");
+				Assert.True(game.RunUntil(() => UserInput.Tap("Dock(Clone)", "DidTapMyPage")), game.Screen);
+				game.AnswerNotices(() => UserInput.Tap("ListItem_MypageIcon_Raid(Clone)", "DidTap"));
+				Assert.True(game.RunUntil(() => UserInput.Tap("ListItem_RaidTop_Rival", "DidTapStart")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_GamePointNowBefore") && UserInput.Tap("TopItemPrefab", "DidTapUse3Button")), game.Screen);
+				Assert.True(game.RunUntil(() => p.GamePoint == 0 && GameObject.Find("View_ScoreBoard_HUD") != null), game.Screen);	// a full-power attack: the three game points
+				ulong since = p.HealingActionTime;
+				GS::GameServer.World.MoveClock(0.5);		// half an hour waited (the server's console: `clock 0.5`)
+				Assert.True(game.RunUntil(() => (GameObject.Find("View_ScoreBoard_HUD") != null && UserInput.Tap("View_ScoreBoard_HUD", "DidTapClose") && false)
+					|| (GameObject.Find("View_ScoreBoard_HUD") == null && UserInput.Tap("Dock(Clone)", "DidTapMission"))), game.Screen);
+				Assert.True(game.RunUntil(() => UserInput.Tap("ListItemPrefab[ミッション]", "DidTap")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("TextTexture: Btn_Start")), game.Screen);
+				Assert.Equal(12, p.ActionPoint);			// ten action points (one per 180 s)
+				Assert.InRange(p.GamePoint, 200, 210);		// two game points (a hundredth per 9 s)
+				Assert.Equal(since + 1800, p.HealingActionTime);		// the part of a point already waited is kept
 				var sync = YTSApp.SharedInstance.MyUser.Info.Static;
-				Assert.Equal(4, sync.ActionPointWithRecovery);
+				Assert.Equal(12, sync.ActionPointWithRecovery);
 				Assert.True(game.RunUntil(() => Label(game, "PGM_Points") == "2/3"), game.Screen);		// the mission's game points
 			}
 		}

@@ -392,10 +392,23 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				var p = game.Server.World.Player;
-				p.PushNotificationBits = 2;	// the game point's reminder off
-				p.ActionPoint = 3;
-				p.GamePoint = 1;
+				int shipped = p.PushNotificationBits;
 				game.LoginToMyPage();
+				OpenPushSettings(game);
+				game.Tap("Switch#2", "OnClick");		// 試合ポイント回復: off
+				game.Tap("Switch#3", "OnClick");		// 対抗戦ポイント回復: on (the seed has it off)
+				game.Tap("Button_Decide", "OnClick");
+				Assert.True(game.RunUntil(() => YTSApp.SharedInstance.MyUser.Info.Static.PushNotificationReceptionBitFlg == ((shipped | 2) & ~4)), game.Screen);
+				Assert.Equal((shipped | 2) & ~4, p.PushNotificationBits);
+				TapDock(game, "DidTapMission", "ミッション");		// the stamina spent on an inning
+				Assert.True(game.RunUntil(() => UserInput.Tap("BottomButtons", "DidTapBottomButton0")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Caption3: 5")), game.Screen);
+				game.Tap("BottomButtons", "DidTapBottomButton0");
+				Assert.True(game.RunUntil(() => p.ActionPoint == 25 && game.Screen.Contains("TextTexture: Btn_Continue")), game.Screen);
+				TapDock(game, "DidTapMission", "レイドバトル");		// a game point spent on a raid attack
+				Assert.True(game.RunUntil(() => UserInput.Tap("ListItem_RaidTop_Rival", "DidTapStart")), game.Screen);
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_GamePointNowBefore") && UserInput.Tap("TopItemPrefab", "DidTapUse1Button")), game.Screen);
+				Assert.True(game.RunUntil(() => p.GamePoint == 200 && UserInput.Find("View_ScoreBoard_HUD") != null), game.Screen);
 				AndroidJavaObject.Calls.Clear();
 				UserInput.Pause(true);
 				var scheduled = JavaCalls("ScheduleNotification").Select(a => (int)a[0] - 4096).ToList();
