@@ -55,7 +55,7 @@ namespace Game.Tests
 				("View_SecretScout_Success1", "Screen_SecretScout_Success DidTapReverse"), ("Screen_SecretScout_Effect", "DidTapResult"),
 				("Dialog_SecretScout_ConfirmNormal(Clone)", "DidTapYes"), ("Screen_SecretScoutTop", "DidTapNormalScout"),
 				("Dialog_BurstChallenge_SharedTicket", "DidTap"), ("Screen_BurstChallenge_Friend", "DidTapShareTicket"), ("Screen_BurstChallenge_Result", "DidTapNext"),
-				("View_BurstChallenge_Effect1", "DidTapNext"), ("View_BurstChallenge_Drama_Success", "DidTapNext"),
+				("View_BurstChallenge_Effect1", "DidTapNext"), ("View_BurstChallenge_Drama_Success", "DidTapNext"), ("View_BurstChallenge_Drama_Fail", "DidTapNext"),
 				("View_BurstChallenge_Drama_Traning", "DidTapNext"), ("Dialog_BurstChallenge_LegendaryCoachPractice(Clone)", "DidTapYes"),
 				("Dialog_BurstChallengeWaySelect(Clone)", "DidTapYC"), ("Screen_BurstChallenge_Top", "DidTapPaidOrUsedTicket"),
 				("BottomButtons/BottomButton0", "BottomButtons DidTapBottomButton0") };
