@@ -188,16 +188,15 @@ namespace GameServer
 			return m;
 		}
 
-		/// <summary>The cheer point of writing on another player's board: one a day per board, up to the day's max.</summary>
+		/// <summary>The cheer point of writing on another player's board: one a day per board, up to the points' max
+		/// (CheerPointCount1day is the day's uses of the points, not their gains).</summary>
 		static int Cheer(World w, int target)
 		{
 			var p = w.Player;
 			ulong today = DayStart(World.Now);
-			if (w.Events.CheerDays.Count > 0 && w.Events.CheerDays.Values.Max() < today) p.CheerPointCount1day = 0;	// a new day
-			if (target == p.PlayerId || p.CheerPointCount1day >= p.CheerPointMax || (w.Events.CheerDays.TryGetValue(target, out var day) && day >= today)) return 0;
+			if (target == p.PlayerId || p.CheerPoint >= p.CheerPointMax || (w.Events.CheerDays.TryGetValue(target, out var day) && day >= today)) return 0;
 			w.Events.CheerDays[target] = today;
 			p.CheerPoint++;
-			p.CheerPointCount1day++;
 			return 1;
 		}
 

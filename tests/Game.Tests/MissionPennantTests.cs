@@ -98,7 +98,6 @@ namespace Game.Tests
 			using (var game = NewGame())
 			{
 				var p = game.Server.World.Player;
-				p.CheerPointCount1day = 1;
 				OpenMission(game);
 				PlayInnings(game, () => GameObject.Find("Screen_MissionPowerEmpty(Clone)") != null);		// the action points spent: 2 of level 6's 32
 				game.Tap("Screen_MissionPowerEmpty(Clone)", "DidTapCheerPoint");
