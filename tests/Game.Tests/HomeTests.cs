@@ -45,7 +45,7 @@ namespace Game.Tests
 			{
 				game.LoginToMyPage();
 				var world = game.Server.World;
-				GS::GameServer.Api.PlayPennantGame(world);	// the season's schedule plays a game
+				GS::GameServer.World.MoveClock(0.5);	// half an hour on: the season's next section is played
 				world.Card(2).Condition = 4;
 				game.Tap("ListItem_MypageIcon_TeamEdit(Clone)", "DidTap");
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.TeamEdit), game.Screen);
