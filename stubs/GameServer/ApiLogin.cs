@@ -170,11 +170,15 @@ namespace GameServer
 		}
 
 		/// <summary>With RocRaidSituation: [code, RaidActive (a rival is out), RaidResult (a beaten rival's reward not taken)], which my page reads,
-		/// and the hometown rewards waiting (RocHometownGuerdonList), which my page's cut-in gives.</summary>
+		/// and the hometown rewards waiting (RocHometownGuerdonList), which my page's cut-in gives; the season's record as played by the clock
+		/// (RocPennantPlayerSync: [code, PennantRanking, PennantWinningPercentage, PennantGamesPlayed, PennantWins, PennantLosses, PennantLeagueNum,
+		/// PennantClass, EventNum, PennantLeagueLevel]), which my page's pennant panel reads.</summary>
 		static void get_player_async(Call c)
 		{
 			var e = c.W.Events;
+			var p = c.W.Player;
 			c.Add(PlayerAsync(c.W));
+			c.Add(ServerClassCode.RocPennantPlayerSync, p.PennantRanking, p.PennantWinningPercentage, p.PennantGamesPlayed, p.PennantWins, p.PennantLosses, p.PennantLeagueNum, p.PennantClass, p.EventNum, p.PennantLeagueLevel);
 			if (e.PennantGames.Count > 0) e.PennantGamesTold = e.PennantGames.Max(g => g.Num);	// my page tells of them once
 			if (e.Guerdons.Count > 0) c.Add(ServerClassCode.RocHometownGuerdonList, e.Guerdons.Count, Guerdons(c.W));
 			if (IsLoginBonusDue(c.W)) c.Add(LoginBonusList(c.W));

@@ -53,6 +53,9 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => UserInput.Find("Screen_UpdatePennant(Clone)") != null), game.Screen);
 				Assert.True(game.RunUntil(() => { UserInput.Tap("Screen_UpdatePennant(Clone)", "DidTapBody"); return MyPageIsUp(); }), game.Screen);
 				Assert.Equal(PlayerCondition.VeryGood, YTSApp.SharedInstance.MyUser.CardList.ListAll.First(c => c.Index == 2).Condition);
+				var p = world.Player;	// the pennant panel: the record with the section played meanwhile
+				Assert.True(game.RunUntil(() => game.Screen.Contains($"PGM_Text_Victory: {p.PennantWins}勝{p.PennantLosses}敗{p.PennantGamesPlayed - p.PennantWins - p.PennantLosses}分\n")
+					&& game.Screen.Contains("RankFlag_num: RankFlag_num_" + p.PennantRanking.ToString("D2"))), game.Screen);
 
 				game.Tap("ListItem_MypageIcon_TeamEdit(Clone)", "DidTap");
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.TeamEdit), game.Screen);
