@@ -1,4 +1,4 @@
-// The shop's and the gachas' part of the first scene (J19, J21, J23, J24, J26): what their missing prefabs and scenes held
+// The shop's and the gachas' part of the first scene (J19, J21, J23, J24, J25, J26): what their missing prefabs and scenes held
 // that the code needs.
 using UnityEngine;
 
@@ -20,5 +20,18 @@ public static partial class BootScene
 		// the box gacha's reset and coach dialogs: the stock body and the coach item add their scripts themselves
 		Resources.RegisterAddedByCode(typeof(Dialog_BoxGachaReset));
 		Resources.RegisterAddedByCode(typeof(Dialog_BoxGachaCoach));
+		// the lineup's team filter: a button for all (FilterBtn0, selected) and one per team by its view priority (FilterBtn1..), one selected at a time
+		Resources.RegisterPrefabInit(typeof(Screen_GachaLineup), c =>
+		{
+			for (int i = 0; i <= System.Enum.GetValues(typeof(PELDETRO.TeamID)).Length; i++)
+			{
+				var button = new GameObject("FilterBtn" + i);
+				button.transform.parent = c.transform;
+				var message = button.AddComponent<UIButtonMessage>();
+				message.target = c.gameObject;
+				message.functionName = "DidTapFilter";
+				button.AddComponent<UIButtonSelectable>().IsSelected = i == 0;
+			}
+		});
 	}
 }

@@ -94,7 +94,8 @@ public static partial class BootScene
 		Resources.RegisterPrefabScript("_Scout/ListItem_ScoutBanner", typeof(View_ListItem_ScoutBanner), typeof(UIListItemInfinityLoop));
 		// the box gacha's views add their scripts to the list items and dialogs themselves
 		foreach (var script in new[] { typeof(ListItem_BoxGachaScout), typeof(ListItem_BoxGachaCoach), typeof(ListItem_BoxGachaStockList), typeof(ListItem_BoxGachaStockListNew),
-			typeof(ListItem_BoxGachaStockBody), typeof(Dialog_BoxGachaConfiguration), typeof(ListItem_BoxGachaChangeStock), typeof(ListItem_BoxGachaChangeStockNew) })
+			typeof(ListItem_BoxGachaStockBody), typeof(Dialog_BoxGachaConfiguration), typeof(ListItem_BoxGachaChangeStock), typeof(ListItem_BoxGachaChangeStockNew),
+			typeof(View_BoxGachaEffect), typeof(View_BoxGachaResult) })
 			Resources.RegisterAddedByCode(script);
 		Resources.RegisterPrefabScript("_BoxGacha/ListItem_BoxGachaStockHeadNew", typeof(ListItem_BoxGachaStockHeadBase));
 		// a gacha lineup's row: an icon (and its flash's anchor) per rarity the card comes in, hidden until shown

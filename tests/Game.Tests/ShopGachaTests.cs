@@ -311,6 +311,9 @@ namespace Game.Tests
 				Assert.Equal(cards + 1, game.Server.World.Cards.Count);
 				Assert.Contains("ListItem_BoxGachaStockList2New", game.Screen);   // the stock that changed
 				Assert.Equal(95, ShopGachaStock(game));
+				TapWhenShown(game, "View_BoxGachaResult", "DidTapRetry");   // once more: one confirmation
+				Wait(game, () => game.Screen.Contains("PGM_After: 800"), "the next draw's price");
+				Assert.Single(Object.FindObjectsOfType(typeof(Dialog_BoxGachaConfiguration)));
 			}
 		}
 
@@ -529,6 +532,8 @@ namespace Game.Tests
 				Assert.Contains("RaritySprites0: RarityIcon_G", game.Screen);
 				Assert.DoesNotContain("RaritySprites1\n", game.Screen);
 				Assert.Null(GameObject.Find("Screen_SpecialScout"));   // the scout is hidden under the lineup
+				TapWhenShown(game, "FilterBtn2", "OnClick");   // the second team by its view priority: its one card
+				Wait(game, () => game.Screen.Contains("PGM_Name: 佐藤　次郎") && !game.Screen.Contains("PGM_Name: 田中　五郎"), "the team's lineup");
 			}
 		}
 		#endregion
