@@ -106,8 +106,12 @@ namespace GameServer
 			c.Add(ServerClassCode.RocUpdateBeginnerGuidanceFlag, c.W.Player.BeginnerGuidanceFlag);
 		}
 
-		/// <summary>The client sends the bit of the one explanation just read: it joins those read before.</summary>
-		static void update_secretary_description_read_flg(Call c) => c.W.Player.SecretaryDescriptionReadFlg |= c.ULong("secretary_description_read_flg");
+		/// <summary>The client sends the bit of the one explanation just read: it joins those read before (the player's RocPlayerAsync answers, which the client's cache takes).</summary>
+		static void update_secretary_description_read_flg(Call c)
+		{
+			c.W.Player.SecretaryDescriptionReadFlg |= c.ULong("secretary_description_read_flg");
+			c.Add(PlayerAsync(c.W));
+		}
 
 		static void set_auto_sell(Call c) => c.W.Player.AutoSell = c.Int("auto_sell_flag");
 		#endregion

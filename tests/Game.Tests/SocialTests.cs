@@ -274,6 +274,10 @@ namespace Game.Tests
 				Assert.Contains("PGM_ItemName: 試合ドリンク", game.Screen);
 				Assert.True(game.Screen.Contains("PGM_Date: " + sent.UnixTimeToDateTimeString())	// dated with the registration just made
 					|| game.Screen.Contains("PGM_Date: " + (sent + 60).UnixTimeToDateTimeString()), game.Screen);
+				game.Tap("Screen_InvitePrize", "DidTapBackListButton");	// back to the invite list: its explanation, read, shows no more
+				Shows(game, "PGM_OwnSearchID: ");
+				game.RunUntil(() => false, 60);
+				Assert.Null(UserInput.Find("View_SecretaryExplain"));
 			}
 		}
 		#endregion

@@ -17,8 +17,8 @@ public class View_DigestScore : MCView
 
     public void SetTeamIcon(int iconA, int iconB)
     {
-        Sprites["Logo_h"].spriteName = "Logo_" + iconA;
-        Sprites["Logo_v"].spriteName = "Logo_" + iconB;
+        Sprites["Logo_v"].spriteName = "Logo_" + iconA;
+        Sprites["Logo_h"].spriteName = "Logo_" + iconB;
     }
 
     public void SetScore(int scoreA, int scoreB)
