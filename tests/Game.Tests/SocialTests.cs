@@ -255,14 +255,17 @@ namespace Game.Tests
 				TapShown(game, "ListItem_MypageBannerContainer#2", "DidTapBanner");	// the seed's invite campaign banner
 				TapShown(game, "View_SecretaryExplain", "DidTapEnd");	// the invite's explanation, unread in the seed
 				Shows(game, "PGM_FriendStatus: 招待した人数：1人");
+				Assert.False(UserInput.Tap("Listitem_InviteMenu2/SendButton", "OnClick"), "no ID yet: Send is off");
 				game.Type("Buttons/SearchInput", RocSearchId(100001));	// the player's own ID
-				game.Tap("Listitem_InviteMenu2", "DidTapSendButton");
+				game.Tap("Listitem_InviteMenu2", "OnSubmit");		// the field's submit, as its input sends it
+				game.Tap("Listitem_InviteMenu2/SendButton", "OnClick");
 				Shows(game, "Message: 自分のIDは登録できません");
 				game.Tap("Dialog_SystemError(Clone)", "DidTap");
 				Retype(game, "Buttons/SearchInput", RocSearchId(100002));
 				int presents = game.Server.World.Presents.Count;
 				ulong sent = (ulong)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-				game.Tap("Listitem_InviteMenu2", "DidTapSendButton");
+				game.Tap("Listitem_InviteMenu2", "OnSubmit");
+				game.Tap("Listitem_InviteMenu2/SendButton", "OnClick");
 				TapShown(game, "Dialog_SystemClose(Clone)", "DidTap");
 				Shows(game, "PGM_FriendStatus: 招待してくれたオーナー");
 				Assert.Equal(100002, game.Server.World.Events.InvitedBy);
