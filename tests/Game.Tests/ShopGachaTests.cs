@@ -92,6 +92,7 @@ namespace Game.Tests
 
 				TapWhenShown(game, "Dialog_ShopResult", "DidTapClose");
 				TapWhenShown(game, "Screen_Shop", "DidTapMedalShop");
+				Wait(game, () => game.Screen.Contains("PGM_LabelTitle: メダル交換"), "the medal shop's title");
 				for (int bought = 1; bought <= 2; bought++)   // the coach: 5 medals, 3 a day, 5 owned
 				{
 					TapWhenShown(game, "MedalShopListPrefab[コーチ]", "DidTapBuy");
