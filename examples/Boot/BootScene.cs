@@ -166,6 +166,17 @@ public static partial class BootScene
 		// the workout: an anchor per training card, and the five state panels (complete, entered, not entered, and their late forms)
 		Resources.RegisterPrefabArray(typeof(PELDETRO.OwnerVersus.Workout.View_ListItem_OwnerVersusWorkout), "PlayerAnchorArray", 3);
 		Resources.RegisterPrefabArray(typeof(PELDETRO.OwnerVersus.Workout.View_ListItem_OwnerVersusWorkout), "StateSprites", 5);
+		// the owner-versus result: a button per game (its number in its name) that opens the game's detail
+		Resources.RegisterPrefabInit(typeof(Screen_OwnerVersusResult), c =>
+		{
+			for (int i = 1; i <= 5; i++)
+			{
+				var button = new GameObject("GameDetailButton" + i).AddComponent<UIButtonMessage>();
+				button.transform.parent = ((Screen_OwnerVersusResult)c).ViewAnchor.transform;
+				button.target = c.gameObject;
+				button.functionName = "DidTapReconfirmGame";
+			}
+		});
 		// the dock's sub-menus and their entries (grouped as View_ListItem_DockSubMenu.Mode's comments group them)
 		RegisterDockSubMenu("_Common/View_DockPlayerMenu", M.TeamEdit, M.CardMix, M.CardMixLimit, M.SkillExpand, M.SkillGrant, M.SkillUp, M.Burst, M.CardSell, M.PlayerList);
 		RegisterDockSubMenu("_Common/View_DockMissionMenu", M.Mission, M.Raid, M.Pennant, M.Owner, M.SecretaryWish, M.Hometown);

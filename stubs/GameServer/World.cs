@@ -176,6 +176,8 @@ namespace GameServer
 		public List<int> Album = new List<int>();
 		public int AbExpRanking, AbExpArousal, AbExpChallenges, Trainings, LastOvRival;
 		public List<int> PickupCards = new List<int>(), LastOvGame = new List<int>();
+		/// <summary>The owner-versus matches played, the last first: [rival's playerId, my class-rank id, my team power, time, my runs x5, the rival's runs x5].</summary>
+		public List<int[]> OvHistory = new List<int[]>();
 		/// <summary>Owner training: each row's stage and the index of the card it trains.</summary>
 		public Dictionary<int, int> TrainingStages = new Dictionary<int, int>(), TrainingCards = new Dictionary<int, int>();
 		/// <summary>Burst history: [result, time, execType, cardId].</summary>

@@ -173,6 +173,9 @@ namespace Game.Tests
 				int fans = System.Math.Max(0, before + won * 10 + (won > lost ? 50 : won < lost ? -20 : 0)) - before;	// 10 fans a game won, 50 more a match won, 20 less a match lost
 				Assert.Equal(before + fans, e.OvPoint);
 				Assert.True(game.RunUntil(() => Label(game, "PGM_GetFunNum") == fans.ToString()), game.Screen);
+				game.Tap("GameDetailButton2", "OnClick");		// the second game's detail, as its scoreboard
+				game.Tap("Dialog_MatchDetailTransition(Clone)", "DidTapScoreBoard");
+				Assert.True(game.RunUntil(() => Label(game, "PGM_Title") == "第2試合" && Label(game, "PGM_TopTotal") == games[1].me.ToString()), game.Screen);
 			}
 		}
 
@@ -226,6 +229,8 @@ namespace Game.Tests
 				game.Tap("View_OwnerVersusTop_Menu", "DidTapRecord");
 				Assert.True(game.RunUntil(() => Label(game, "PGM_PlayerRank") != null), game.Screen);
 				string rank = Label(game, "PGM_PlayerRank");
+				Assert.True(game.RunUntil(() => UserInput.Tap("ListItem_OwnerVersusRecordResultMain", "DidTapOpen")), game.Screen);	// the match in the record's history
+				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_OwnerName2: ライバルE")), game.Screen);
 				game.Tap("ListItem_OwnerVersusRecordRanking", "DidTapRanking");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TeamName: パワフルズ")), game.Screen);		// today's ranking first
 				game.Tap("DaySwitch", "OnClick");		// the whole event's, where the record's rank is counted (the seed's fans and the match's)
