@@ -144,7 +144,10 @@ public static partial class BootScene
 			var message = (UILabelChangeSpeedExtension)c;
 			message.MaxLineCount = 3;
 			message.MaxLineTextLength = 20;
+			message.PlayAutomatically = message.name == "LevelUpMessage";
 		});
+		// the team's level-up screen: its secretary text plays by itself as it opens (the tutorial's level-up waits for its end)
+		Resources.RegisterPrefabChildren("_Mission/Screen_MissionLevelUp", typeof(UILabelChangeSpeedExtension), "LevelUpMessage");
 		// my page's result announcements: the secretary's text tells its dialog when it has been read
 		Resources.RegisterPrefabInit(typeof(Dialog_AnnounceRankingResult), c => TellsWhenRead(((Dialog_AnnounceRankingResult)c).SecretaryLabel, c));
 		Resources.RegisterPrefabInit(typeof(Dialog_AnnounceLeagueRankingResult), c => TellsWhenRead(((Dialog_AnnounceLeagueRankingResult)c).SecretaryTextLabel, c));

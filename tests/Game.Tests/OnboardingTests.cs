@@ -343,8 +343,18 @@ namespace Game.Tests
 				Go("View_Tutorial413", "BottomButtons", "DidTapBottomButton0");
 				Go("View_Tutorial423", "BottomButtons", "DidTapBottomButton0");
 				Go("View_Tutorial433", "BottomButtons", "DidTapBottomButton0");
-				for (int inning = 3; inning <= 9; inning++)		// 「つづける」: 回ごとに
+				for (int inning = 3; inning <= 9; inning++)		// 「つづける」: 回ごとに、その回が終わってから
+				{
 					Go("View_Tutorial434", "BottomButtons", "DidTapBottomButton0");
+					Assert.True(game.RunUntil(() => !Shows("View_Tutorial434")), game.Screen);
+					if (inning != 5) continue;
+					// 5回: チームのレベルアップ(演出、秘書の案内の後、タップで閉じる)
+					Assert.True(game.RunUntil(() => UserInput.Tap("Screen_MissionLevelUpEffect", "DidTap")), game.Screen);
+					ReadTheSecretaryUntil(game, () => game.Screen.Contains("この調子で頑張りましょう！"), "the level-up's secretary");
+					Assert.Contains("PGM_TeamLv_A: 2", game.Screen);
+					ReadTheSecretaryUntil(game, () => !Shows("View_TutorialSecretaryMessage"), "the level-up's secretary's end");
+					game.Tap("Screen_MissionLevelUp", "DidTap");
+				}
 				ReadTheSecretaryUntil(game, () => game.Screen.Contains("TextTexture: Btn_Next"), "won: next");
 				game.Tap("BottomButtons", "DidTapBottomButton0");
 				Go("View_Tutorial453", "BottomButtons", "DidTapBottomButton0");
