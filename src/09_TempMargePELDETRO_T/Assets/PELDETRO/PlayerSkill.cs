@@ -37,7 +37,7 @@ namespace PELDETRO
         {
             get
             {
-                return List.Length;
+                return Array.FindAll(List, (s) => s != null).Length;
             }
         }
 
@@ -82,22 +82,22 @@ namespace PELDETRO
 
         public bool IsEmpty(int index)
         {
-            return System.Array.Find(this.List, (i) => i.Index == index) == null;
+            return System.Array.Find(this.List, (i) => i != null && i.Index == index) == null;
         }
 
         public Skill GetSkillByIndex(int index)
         {
-            return System.Array.Find(this.List, (i) => i.Index == index);
+            return System.Array.Find(this.List, (i) => i != null && i.Index == index);
         }
 
         public Skill GetSkillById(int skillId)
         {
-            return System.Array.Find(this.List, (i) => i.ID == skillId);
+            return System.Array.Find(this.List, (i) => i != null && i.ID == skillId);
         }
 
         public bool IsHaveSkill(int id)
         {
-            return System.Array.Find(this.List, (i) => i.ID == id) != null;
+            return System.Array.Find(this.List, (i) => i != null && i.ID == id) != null;
         }
 
         public int GetSkillAbility(bool isTypePitcher, PlayerAbility a)
@@ -113,6 +113,7 @@ namespace PELDETRO
 
             foreach (Skill s in this.List)
             {
+                if (s == null) continue;
                 point += s.GetSkillAbility(sa);
             }
 
@@ -182,7 +183,7 @@ namespace PELDETRO
                 return false;
             }
 
-            Skill result = Array.Find<Skill>(List, (i) => i.Level > level);
+            Skill result = Array.Find<Skill>(List, (i) => i != null && i.Level > level);
             return (result == null);
         }
 
@@ -193,7 +194,7 @@ namespace PELDETRO
                 return false;
             }
 
-            Skill result = Array.Find<Skill>(List, (i) => i.Level < level);
+            Skill result = Array.Find<Skill>(List, (i) => i != null && i.Level < level);
             return (result == null);
         }
 
@@ -204,7 +205,7 @@ namespace PELDETRO
                 return false;
             }
 
-            Skill result = Array.Find<Skill>(List, (i) => i.Rank > rank);
+            Skill result = Array.Find<Skill>(List, (i) => i != null && i.Rank > rank);
             return ( result == null );
         }
 
@@ -215,7 +216,7 @@ namespace PELDETRO
                 return false;
             }
 
-            var result = Array.Find<Skill>(List, i => i.Rank < rank);
+            var result = Array.Find<Skill>(List, i => i != null && i.Rank < rank);
             return (result == null);
         }
 
@@ -226,7 +227,7 @@ namespace PELDETRO
                 return false;
             }
 
-            var result = Array.Find<Skill>(List, i => i.Type == type);
+            var result = Array.Find<Skill>(List, i => i != null && i.Type == type);
             return ( result != null );
         }
 

@@ -24,7 +24,7 @@ namespace PELDETRO.SecretaryAdvice {
 			this.TeamStrength = ro.FielderPower + ro.PitcherPower;
 			this.TeamColorNum = ro.TeamColor1.Concat(ro.TeamColor2).Count(i => i > 0);
 
-			Skill[] skills = members.SelectMany(i => i.SkillList.List).ToArray();
+			Skill[] skills = members.SelectMany(i => i.SkillList.List).Where(i => i != null).ToArray();
 			this.BestSkillLevel = skills.Length > 0 ? skills.Max(i => i.Level) : 0;
 			OwnPlayerCard bestCooperation = members.OrderByDescending(i => i.Combination).ThenByDescending(i => i.ID).FirstOrDefault();
 			this.BestCooperationValue = bestCooperation != null ? bestCooperation.Combination : 0;

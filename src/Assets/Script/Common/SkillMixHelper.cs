@@ -35,6 +35,7 @@ public static class SkillMixHelper
 		foreach (PELDETRO.OwnPlayerCard ownPlayerCard in playerCardList) {
 			// カードのスキルリストを取得
 			foreach (PELDETRO.Skill skill in ownPlayerCard.SkillList.List) {
+				if (skill == null) continue;
 				// Commonまたは基本選手のタイプに合うスキルのみ対象
 				bool bSkillTypeNotIgnore = 
 					skill.Type == PELDETRO.SkillType.Common 
@@ -80,6 +81,7 @@ public static class SkillMixHelper
 				return false;
 			}
 			foreach (PELDETRO.Skill skill in baseCard.SkillList.List) {
+				if (skill == null) continue;
 				if (IsSkillUpBaseSkillSlotEnableByPlayer (baseCard, skill)) {
 					return true;
 				}
@@ -100,6 +102,7 @@ public static class SkillMixHelper
 				return false;
 			}
 			foreach (PELDETRO.Skill skill in baseCard.SkillList.List) {
+				if (skill == null) continue;
 				if (IsSkillUpBaseSkillSlotEnableByCoach (baseCard, skill)) {
 					return true;
 				}

@@ -115,7 +115,7 @@ namespace PELDETRO.TeamEdit {
 			int topLevel			=	-1;
 			OwnPlayerCard			bestPlayer			=	null;
 			foreach ( OwnPlayerCard curPlayer in sortedPlayerList ) {
-				foreach ( Skill curSkill in curPlayer.SkillList.List ) {
+				foreach ( Skill curSkill in curPlayer.SkillList.List.Where( i => i != null ) ) {
 					if ( topLevel <= curSkill.Level ) {
 						topLevel	=	curSkill.Level;
 						bestPlayer	=	curPlayer;
@@ -132,7 +132,7 @@ namespace PELDETRO.TeamEdit {
 		/// </summary>
 		/// <returns>レベルが最も高い特殊能力</returns>
 		private Skill GetSkillOfBestLevel( OwnPlayerCard player ) {
-			Skill[]			skillArray	=	player.SkillList.List;
+			Skill[]			skillArray	=	player.SkillList.List.Where( i => i != null ).ToArray();
 			System.Array.Sort( skillArray, ( i , j ) => {
 				if ( i.Level == j.Level ) {
 					return	j.ID - i.ID;
@@ -168,7 +168,7 @@ namespace PELDETRO.TeamEdit {
 		private int GetTotalSkillLevel( OwnPlayerCard[] playerList ) {
 			int		total		=	0;
 			foreach ( OwnPlayerCard cur in playerList ) {
-				total			+=	cur.SkillList.List.Select( i => i.Level ).Sum();
+				total			+=	cur.SkillList.List.Where( i => i != null ).Select( i => i.Level ).Sum();
 			}
 			
 			return	Round( total, AnalysisParams.Skills );

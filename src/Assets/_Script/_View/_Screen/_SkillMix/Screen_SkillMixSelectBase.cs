@@ -211,6 +211,7 @@ public class Screen_SkillMixSelectBase : MCView
             // プレイヤーのスキル枠ひとつひとつに
             foreach (var skill in card.SkillList.List)
             {
+                if (skill == null) continue;
                 if (IsSwitchPlayer && SkillMixHelper.IsSkillUpBaseSkillSlotEnableByPlayer(card, skill)
                     || !IsSwitchPlayer && SkillMixHelper.IsSkillUpBaseSkillSlotEnableByCoach(card, skill))
                 {
