@@ -239,6 +239,8 @@ public class SupervisorCardTextureManager
 						catch (Exception e)
 						{
 							Debug.LogError(e.Message);
+							StopLoad();
+							m_needLoadNum = 0;
 							m_didEnd(true);
 							return;
 						}
