@@ -75,7 +75,7 @@ public class View_ListItem_RaidBattleCheerItem : MCView
   {
     var gameData = YTSApp.SharedInstance.MyUser.Info.Static;
     Labels["PGM_ItemBefore"].text = string.Format("{0}Pt", gameData.CheerPoint);
-    Labels["PGM_ItemAfter"].text = string.Format("{0}Pt", gameData.CheerPoint - m_useCount * m_param.use_cheer_point);
+    Labels["PGM_ItemAfter"].text = string.Format("{0}Pt", gameData.CheerPoint - m_useCount * (m_param != null ? m_param.use_cheer_point : 0));
 
     bool isCountNTZero = (m_useCount != 0);
     Sprites["UseItemAllow"].enabled = isCountNTZero;
@@ -108,7 +108,7 @@ public class View_ListItem_RaidBattleCheerItem : MCView
       Sprites["UseLimitIcon"].enabled = false;
     }
 
-    if (gameData.CheerPoint < m_param.use_cheer_point * (m_useCount + 1))
+    if (m_param == null || gameData.CheerPoint < m_param.use_cheer_point * (m_useCount + 1))
     {
       return false;
     }
