@@ -133,7 +133,7 @@ public class Screen_MessageBoard : MCView
                 if( m_ro == null ) { YTSNetManager.DispInvalidROErrorDialog( null ); return; }
 
                 // TLãÌßÌÕƒO
-                if( m_ro.MessageCount != 0 && m_ro.MessageBoardInfo.Length == 0 )
+                if( m_ro.MessageCount != 0 && m_ro.MessageBoardInfo.Length == 0 && m_pageSkip.PageIndex > 0 )
                 {
                     m_pageSkip.SetPageIndex( m_pageSkip.PageIndex - 1 );
                     DidChangePage( m_pageSkip );
