@@ -281,6 +281,7 @@ public class UserPageSController : MCScreenController
 
                 var sc = this.CreateSController( m_iniMode );
                 if ( sc == null ) {
+                    View_NowLoading.SharedInstance.IsVisibleLock = false;
                     didEnd( false );
                     return;
                 }
@@ -589,6 +590,7 @@ public class UserPageSController : MCScreenController
 
         var startingSet = target.GetStartingMember();
         if ( startingSet == null ) {
+            didLoad( false );
             return;
         }
 
