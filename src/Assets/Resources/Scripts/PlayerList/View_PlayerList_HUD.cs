@@ -9,9 +9,16 @@ public class View_PlayerList_HUD : MCView
 	// for static
 	private PlayerListData.Mode m_nowMode;
 
+	private PlayerListData m_data;
+
 	protected override void OnDestroy()
 	{
 		Menu.SlideMenu.DidOpenCloseMoveEvent -= DidChangeOpen;
+		if (m_data != null)
+		{
+			m_data.DidChangeMode		-= DidChangeMode;
+			m_data.DidRequestWarehouse	-= UpdateDispHeader;
+		}
 		base.OnDestroy();
 	}
 
@@ -24,6 +31,7 @@ public class View_PlayerList_HUD : MCView
 
 		Menu.SlideMenu.DidOpenCloseMoveEvent += DidChangeOpen;
 
+		m_data = data;
 		data.DidChangeMode			+= DidChangeMode;
 		data.DidRequestWarehouse	+= UpdateDispHeader;
 
