@@ -441,7 +441,7 @@ public class MatchListEventResultWork : MonoBehaviour
         //ひとつでもあればOK
         foreach (RocPennantAward ro in RoAwardList)
         {
-            if (ro.GetAwardYp > 0 || ro.GetAwardCard.Length > 0)
+            if (ro.GetAwardYp > 0 || ro.GetAwardCard.Length > 0 || ro.GetAwardItems.Length > 0)
             {
                 return true;
             }

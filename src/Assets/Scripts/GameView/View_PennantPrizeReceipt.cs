@@ -81,7 +81,7 @@ public class View_PennantPrizeReceipt : MCView
         
         foreach ( RocPennantAward award in roAwardList )
         {
-            if ( award.GetAwardYp > 0 || award.GetAwardCard.Length > 0 ) {
+            if ( award.GetAwardYp > 0 || award.GetAwardCard.Length > 0 || award.GetAwardItems.Length > 0 ) {
                 return true;
             }
         }
@@ -96,7 +96,7 @@ public class View_PennantPrizeReceipt : MCView
 
         for ( int idx = 0; idx < roAwardList.Count; ++idx )
         {
-            if ( roAwardList[ idx ].GetAwardYp <= 0 && roAwardList[ idx ].GetAwardCard.Length <= 0 ) {
+            if ( roAwardList[ idx ].GetAwardYp <= 0 && roAwardList[ idx ].GetAwardCard.Length <= 0 && roAwardList[ idx ].GetAwardItems.Length <= 0 ) {
                 continue;
             }
             
