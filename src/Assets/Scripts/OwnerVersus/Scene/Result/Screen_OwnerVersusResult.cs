@@ -33,6 +33,7 @@ public class Screen_OwnerVersusResult : YTSView
 
     protected override void OnDestroy()
     {
+        Dock.SharedInstance.IsValidGoToDelegate -= CheckValidGoToOtherScene;
         base.OnDestroy();
     }
 
