@@ -151,6 +151,7 @@ public class Screen_RaidTop : MCView, IViewReloadable {
 
 	private void UpdateDispEmpty(){
 		// List Item.
+		List.Items.Remove(m_pageSkip.GetComponent<UIListItem>());
 		List.ClearItems(true);
 		if (m_commonData.NowMode == RaidScreen.Mode.NowList) {
 			List.CreateItem(NoneTitleNowlistPrefab);
