@@ -119,7 +119,7 @@ namespace PELDETRO.TeamEdit {
 					if ( topLevel <= curSkill.Level ) {
 						topLevel	=	curSkill.Level;
 						bestPlayer	=	curPlayer;
-						break;
+						continue;
 					}
 				}
 			}
