@@ -44,6 +44,24 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void AfterHoursInTheBackgroundTheMissionScreenWaitsForTheTimeoutsRebootWithoutTheRaidInfo()
+		{
+			using (var game = NewGame())
+			{
+				OpenMission(game);
+				UserInput.Pause(true);
+				DeviceClock.MoveAhead(7);			// seven hours in the background (the host's `clock 7`)
+				UserInput.Pause(false);
+				// the next screen change tells and clears the caches: the mission screen, still updating behind the dialog, goes on without the raid info
+				game.Tap("Dock(Clone)", "DidTapMyPage");
+				Assert.True(game.RunUntil(() => game.Screen.Contains("長時間操作がなかったため、タイトルに戻ります。")), game.Screen);
+				game.RunUntil(() => false, 120);		// a few of its half-second updates
+				game.Tap("Dialog_SystemError(Clone)", "DidTap");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.Title), "the title after the reboot");
+			}
+		}
+
 		/// <summary>Plays the stage's games inning by inning from the stage select, as a player taps through them.</summary>
 		static void PlayInnings(GameHost game, System.Func<bool> until)
 		{

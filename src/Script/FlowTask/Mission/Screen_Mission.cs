@@ -270,6 +270,7 @@ public class Screen_Mission : MCView {
 	
 	private string GetTickerText() {
 		var adBanner = YTSNetManager.SharedInstance.NetCaches[ServerClassCode.RocGetAdBannerList] as RocGetAdBannerList;
+		if (adBanner == null) return null;
 		var banners = from i in adBanner.AdBannerList
 			where i.Category == 8 && i.IsImpossible != 1 && (i.StartTime == 0 || i.StartTime <= YTSNetManager.SharedInstance.ServerTime) && (i.EndTime == 0 || i.EndTime >= YTSNetManager.SharedInstance.ServerTime)
 				select i;

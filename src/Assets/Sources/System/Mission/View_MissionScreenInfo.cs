@@ -244,7 +244,7 @@ public class View_MissionScreenInfo : MCView
 
 		// ファンボーナス更新.
 		PELDETRO.Net.RocMissionRaidInfo ro = YTSNetManager.SharedInstance.NetCaches[PELDETRO.Net.ServerClassCode.RocMissionRaidInfo] as PELDETRO.Net.RocMissionRaidInfo;
-		Sprites["FunBonusOn"].gameObject.SetActive(ro.IsEnableBonusFan);
+		Sprites["FunBonusOn"].gameObject.SetActive(ro != null && ro.IsEnableBonusFan);
 
 		// 初回実行.
 		if(m_bInitOwnerBtn == false)
@@ -283,6 +283,10 @@ public class View_MissionScreenInfo : MCView
 		}
 
 		PELDETRO.Net.RocMissionRaidInfo ro = YTSNetManager.SharedInstance.NetCaches[PELDETRO.Net.ServerClassCode.RocMissionRaidInfo] as PELDETRO.Net.RocMissionRaidInfo;
+		if(ro == null)
+		{
+			return;
+		}
 
 		// レイドサブボタンの表示.
 		Sprites["Rival_Signal"].spriteName = ro.IsExistOwnRaid ? "Mission_Rival_On" : "Mission_Rival_Off";
