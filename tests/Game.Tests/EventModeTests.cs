@@ -266,7 +266,7 @@ namespace Game.Tests
 				TapWhen(game, "View_WorkoutPlayer#1", "DidTapWorkout");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_PowAfter: 301")), "the power the card will have");
 				game.Tap("Dialog_Workout_Check(Clone)", "DidTapOk");
-				TapAway(game, "Screen_WorkoutResultLimitUp");
+				TapAway(game, "Screen_MixEffectResultCardMixSpecial");
 				var w = game.Server.World;
 				Assert.Equal(10010006UL, w.Card(1).Id);	// the star evolved into the row's ultra star
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TryNum: 2") && game.Screen.Contains("PGM_CardPow: 301")), "the card and the count updated");

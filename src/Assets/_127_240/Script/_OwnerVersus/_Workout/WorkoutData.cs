@@ -158,7 +158,7 @@ namespace PELDETRO.OwnerVersus.Workout
 		private WorkoutType DecideWorkoutType(){
 			
 			//1段階
-			if( BasePlayer.RarityRaw <= CardRarityRaw.Great ){
+			if( BasePlayer.RarityRaw <= CardRarityRaw.Star ){
 				return WorkoutType.RarityUp;
 			}
 			//2段階
