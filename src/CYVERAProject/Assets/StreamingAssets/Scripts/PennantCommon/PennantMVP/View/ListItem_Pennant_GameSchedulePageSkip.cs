@@ -147,6 +147,8 @@ public class ListItem_Pennant_GameSchedulePageSkip : MCView
             idx += max;
         }
 
+        idx += section - ((day == beginDay) ? beginSection : 1);
+
         SetPageIndex(idx);
         
         UpdateDisp();
