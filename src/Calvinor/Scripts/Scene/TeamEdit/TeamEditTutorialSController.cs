@@ -54,7 +54,7 @@ public class TeamEditTutorialSController : MonoBehaviour
 			break;
 		case 3:
 			m_ctrl.CommonData.ChangeMode(TeamEditData.Mode.Pitcher);
-			InitProc2_5();
+			yield return StartCoroutine(InitProc2_5());
 			break;
 		default:
 			m_ctrl.CommonData.ChangeMode(TeamEditData.Mode.Fielder);
