@@ -16,7 +16,7 @@ public class View_DialogSuperVisorSelectorCheck : MCView {
         }
         var newDialog = (Instantiate (s_myPrefab) as GameObject).GetComponent<View_DialogSuperVisorSelectorCheck>();
         newDialog.InitInternal(item, count, didTapExchange);
-        return null;
+        return newDialog;
     }
     private void InitInternal(MedalShopItem item, int count, System.Action<MedalShopItem, int> didTapExchange){
         InitInternalLabel();
