@@ -250,7 +250,7 @@ namespace PELDETRO.StepUpGacha
             BannerList.Items.Remove( item );
             BannerList.Items.Insert( 0, item );
 
-            float deltaPox = drag.transform.localPosition.x - item.LocalCellWidth;
+            float deltaPox = -item.LocalCellWidth;
             Vector3 newPos = new Vector3 (deltaPox, 0, 0);
             drag.MoveRelative(newPos);
 
