@@ -156,6 +156,11 @@ public class Screen_RaidResult : YTSView
 	/// SP獲得演出のアニメーション
 	/// </summary>
 	private Animation gainBonusAnim;
+
+	/// <summary>
+	/// SP獲得アイコン(スコアボーナス表示前)
+	/// </summary>
+	private GameObject gainIconObj;
 	#endregion
 	#region プロパティ
 	#endregion
@@ -534,6 +539,7 @@ public class Screen_RaidResult : YTSView
 			Labels["PGM_SPNum"].text = this.roResult.BonusEpsp.ToString();
 			
 			var goIcon = MCUIManager.CreateChild(this.GainIconAnchor, this.GainIcon);
+			this.gainIconObj = goIcon;
 			this.gainBonusAnim = goIcon.GetComponentInChildren<Animation>();
 			this.gainBonusAnim.Play ();
 			while ( this.gainBonusAnim.isPlaying ) {
@@ -724,6 +730,10 @@ public class Screen_RaidResult : YTSView
 		}
 
 		// SP獲得演出
+		if (this.isEliminate && this.roResult.RaidSpId > 0 && this.gainIconObj != null) {
+			MCUIManager.SafeDestroy( ref this.gainIconObj );
+			this.gainBonusAnim = null;
+		}
 		if (this.gainBonusAnim == null) 
 		{
 			if (this.isEliminate) {
