@@ -55,7 +55,7 @@ public class View_ListItem_RaidResultFriend : MCView
 		InitInternalLabel();
 		InitInternalButton();
 
-		this.id = 1152921505007210513ul;
+		this.id = id;
 		
 		UpdateDisp();
 		CreateCaptainCard();
