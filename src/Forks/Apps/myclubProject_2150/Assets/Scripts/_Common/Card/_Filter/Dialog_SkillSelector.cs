@@ -17,6 +17,8 @@ public class Dialog_SkillSelector : MCView
 	static GameObject ListItemPrefab = null ;
 	
 	PELDETRO.SkillFilter m_filter = null ;
+	PELDETRO.SkillFilter.CategorySelectType m_initCategory ;
+	PELDETRO.SkillFilter.AbilitySelectType m_initAbility ;
 	bool m_isTypePitcher ;
 	Action m_didChangeEnd ;
 
@@ -75,6 +77,8 @@ public class Dialog_SkillSelector : MCView
 		m_filter = filter ;
 		m_didChangeEnd = didChangeEnd ;
 		m_oldType = m_filter.CategorySelecter ;
+		m_initCategory = m_filter.CategorySelecter ;
+		m_initAbility = m_filter.AbilitySelecter ;
 	}
 	
 	IEnumerator Start()
@@ -188,6 +192,10 @@ public class Dialog_SkillSelector : MCView
 	}
 	void DidTapClose()
 	{
+		if (m_filter != null){
+			m_filter.CategorySelecter = m_initCategory ;
+			m_filter.AbilitySelecter = m_initAbility ;
+		}
 		GameObject.Destroy(gameObject) ;
 	}
 	
