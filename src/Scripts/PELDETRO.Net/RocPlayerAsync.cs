@@ -105,6 +105,9 @@ namespace PELDETRO.Net {
 			
 			this.SendChangeEvent();
 		}
+		public void UpdateGeneralNotification(int flags) {
+			this.GeneralNotification = flags;
+		}
 		
 		public void UpdateFrom(RocVariousResultList ro) {
 			this.VariousResultFlg = ro.VariousResultFlg;

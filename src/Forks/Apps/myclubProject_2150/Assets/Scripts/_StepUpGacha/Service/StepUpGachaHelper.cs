@@ -20,6 +20,7 @@ public static class StepUpGachaHelper
 		// 0~65535 で16bitなので32bit整数であるintでOK
 		int flags = YTSApp.SharedInstance.MyUser.Info.Dynamic.GeneralNotification ;
 		flags &= ~16 ;
+		YTSApp.SharedInstance.MyUser.Info.Dynamic.UpdateGeneralNotification( flags ) ;
 	}
 	
 	/// <summary>受注期間かどうか</summary>
