@@ -169,6 +169,11 @@ public class CardLarge : MCView
 			UpdateDispLevel(own.Level);
 		}
 
+		if (m_bgEffect != null)
+		{
+			Destroy(m_bgEffect);
+			m_bgEffect = null;
+		}
 		if (m_bgEffectPrefab != null)
 		{
 			m_bgEffect = MCUIManager.CreateChild(gameObject, m_bgEffectPrefab);
