@@ -157,6 +157,8 @@ public class CardLarge2014 : CardLarge
                 Labels["Season"].text = Info.GetSeasonName();
             }
             
+            if (!Labels.ContainsKey("Season"))
+                return;
             if (IsHighRarity == false) {
                 Labels["Season"].color = Color.white;
             }
