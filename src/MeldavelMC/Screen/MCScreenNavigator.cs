@@ -27,6 +27,8 @@ public class MCScreenNavigator : MonoBehaviour
 	/// <summary>初期化中(切替中)の画面.</summary>
 	MCScreenController m_nextScreen;
 	MCBlackPanel m_fadePanel;
+	/// <summary>黒パネルでフェードしている切替の画面.</summary>
+	MCScreenController m_fadeScreen;
 	/// <summary>切替を始めた時にあったルートの GameObject.</summary>
 	HashSet<GameObject> m_rootsBeforeInit = new HashSet<GameObject>();
 	/// <summary>切替を始めた時に画面アンカーの下にあったもの.</summary>
@@ -134,8 +136,16 @@ public class MCScreenNavigator : MonoBehaviour
 		if (bFade)
 		{
 			bool bFadeEnd = false;
+			m_fadeScreen = screen;
 			FadePanel.PlayFadeIn(() => bFadeEnd = true);
-			while (!bFadeEnd) yield return null;
+			while (!bFadeEnd && IsNextScreen(screen)) yield return null;
+			if (!IsNextScreen(screen))
+			{
+				MCUIManager.SharedInstance.LockInput = false;
+				if (didLoad != null) didLoad(false);
+				yield return StartCoroutine(HideFadeAfterCancel(screen));
+				yield break;
+			}
 		}
 
 		if (WillChangeSceneEvent != null)
@@ -166,9 +176,9 @@ public class MCScreenNavigator : MonoBehaviour
 
 		if (!IsNextScreen(screen))
 		{
-			if (bFade) FadePanel.IsVisible = false;
 			MCUIManager.SharedInstance.LockInput = false;
 			if (didLoad != null) didLoad(false);
+			if (bFade) yield return StartCoroutine(HideFadeAfterCancel(screen));
 			yield break;
 		}
 		m_nextScreen = null;
@@ -181,9 +191,18 @@ public class MCScreenNavigator : MonoBehaviour
 		{
 			bool bFadeEnd = false;
 			FadePanel.PlayFadeOut(() => bFadeEnd = true);
-			while (!bFadeEnd) yield return null;
+			while (!bFadeEnd && m_fadeScreen == screen) yield return null;
 		}
 		MCUIManager.SharedInstance.LockInput = false;
+	}
+
+	/// <summary>
+	/// 取り消された切替の黒パネル: 後の切替がフェードを始めればそのまま渡し、始めずに終われば消す.
+	/// </summary>
+	IEnumerator HideFadeAfterCancel(MCScreenController screen)
+	{
+		while (m_nextScreen != null && m_fadeScreen == screen) yield return null;
+		if (m_fadeScreen == screen) FadePanel.IsVisible = false;
 	}
 
 	MCBlackPanel FadePanel
