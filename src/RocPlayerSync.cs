@@ -1193,7 +1193,7 @@ namespace PELDETRO.Net
 		/// </summary>
 		public void UpdateFrom(RocStepGachaBoxDraw ro)
 		{
-			NowNumCard = ro.NowValue;
+			NowNumCard = ro.NowNumCard;
 
 			// チケットを優先する、ないときはポイントを消費
 			if (ro.UseValueType != 0) {

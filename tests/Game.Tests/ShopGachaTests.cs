@@ -427,6 +427,7 @@ namespace Game.Tests
 				Assert.Contains("ListItem_BoxGachaStockListTitle", game.Screen);   // what left the box
 				Assert.Equal(cards + 3, game.Server.World.Cards.Count);
 				Assert.Equal(2800, game.Server.World.Player.Yc);
+				Assert.Equal(game.Server.World.NowNumCard, YTSApp.SharedInstance.MyUser.Info.Static.NowNumCard);	// the count the draw answers, not its YC
 
 				TapWhenShown(game, "ListItem_StepUpGacha_ResultReturn#1", "DidTapReturn");
 				Wait(game, () => game.Screen.Contains("PGM_YC_Price1: 300"), "step 2");
