@@ -253,6 +253,7 @@ public class CardFrameAsset : MonoBehaviour, IDownloadingAssets
             return;
         }
 
+        bool bFailed = false;
         foreach (string fileName in FILE_NAME_LIST)
         {
             if (File.Exists(ClientDefine.CardDirectoryPath + fileName)) { continue; }
@@ -268,7 +269,11 @@ public class CardFrameAsset : MonoBehaviour, IDownloadingAssets
                 {
                     if (con.IsError)
                     {
-                        didEnd(true);
+                        if (!bFailed)
+                        {
+                            bFailed = true;
+                            didEnd(true);
+                        }
                         return;
                     }
 
@@ -317,7 +322,7 @@ public class CardFrameAsset : MonoBehaviour, IDownloadingAssets
             if (m_frameAssets13.Count <= 0 && m_frameAssets14.Count <= 0
                 && m_frameAssets15.Count <= 0 && m_materials.Count <= 0)
             {
-            	break;
+            	yield break;
             }
         }
         didEnd(false);
