@@ -32,7 +32,7 @@ public class MatchListEventResultWork : MonoBehaviour
             //通信失敗
             if (isError)
             {
-                didEnd(false);
+                didEnd(true);
                 return;
             }
 
