@@ -55,7 +55,7 @@ public class Screen_CardDetail : MCView
     /// <returns></returns>
     public static Screen_CardDetail CreateForRoot(PELDETRO.OwnPlayerCard player, System.Action didClose = null)
     {
-        Screen_CardDetail screen = Create(player, null);
+        Screen_CardDetail screen = Create(player, didClose);
         // ルートになる場合の作成
         var gameRoot = screen.gameObject.AddComponent<UIRoot>();
         gameRoot.automatic = false;
