@@ -90,6 +90,7 @@ public class SecretScoutSController : MCScreenController {
             if(IsDestroyed) { return; }
 
             if(bError) {
+                View_NowLoading.SharedInstance.IsVisibleLock = false;
                 didEnd(false);
             } else {
                 var mgr = YTSApp.SharedInstance.SecretScoutTextureManager;
