@@ -68,6 +68,7 @@ public class View_ListItem_ScoutBanner : MCView
     {
         if(IsDestroyed)
         {
+            UnityEngine.Object.Destroy(tex);
             return;
         }
         m_bannerImg = tex;
