@@ -9,6 +9,7 @@ using PELDETRO.Net;
 public class View_ListItem_ScoutButton : View_ListItem_ScoutButtonBase
 {
     private Gacha m_gacha;
+    private bool m_isTicketEffectCreated;
 
 	/// <summary>
 	/// 事前破棄.
@@ -105,7 +106,11 @@ public class View_ListItem_ScoutButton : View_ListItem_ScoutButtonBase
         {
             bool isCanExec = YTSApp.SharedInstance.MyUser.IsCanExecGachaForTicket(m_gacha);
             UIButtonExtension.SetEnable(Buttons["ButtonTicket"], isCanExec);
-            if(isCanExec && IsHighlightExecButton) MCUIManager.CreateChildFromResources(Buttons["ButtonTicket"].gameObject, "_Scout/_Effect/View_ScoutButtonEffect", typeof(GameObject));
+            if(isCanExec && IsHighlightExecButton && !m_isTicketEffectCreated)
+            {
+                MCUIManager.CreateChildFromResources(Buttons["ButtonTicket"].gameObject, "_Scout/_Effect/View_ScoutButtonEffect", typeof(GameObject));
+                m_isTicketEffectCreated = true;
+            }
         }
 
         if (m_gacha.Type == GachaType.YC_TIMES_LIMITED)
@@ -138,7 +143,11 @@ public class View_ListItem_ScoutButton : View_ListItem_ScoutButtonBase
         {
             bool isCanExec = YTSApp.SharedInstance.MyUser.IsCanExecGachaForTicket(m_gacha);
             UIButtonExtension.SetEnable(Buttons["ButtonPoint"], isCanExec);
-            if(isCanExec && IsHighlightExecButton) MCUIManager.CreateChildFromResources(Buttons["ButtonPoint"].gameObject, "_Scout/_Effect/View_ScoutButtonEffect", typeof(GameObject));
+            if(isCanExec && IsHighlightExecButton && !m_isTicketEffectCreated)
+            {
+                MCUIManager.CreateChildFromResources(Buttons["ButtonPoint"].gameObject, "_Scout/_Effect/View_ScoutButtonEffect", typeof(GameObject));
+                m_isTicketEffectCreated = true;
+            }
         }
         else
         {
