@@ -371,6 +371,17 @@ namespace Game.Tests
 			using (var game = new GameHost())
 			{
 				game.LoginToMyPage();
+				// the switch to supervisors takes card 2, which card 12 and the supervisors can both break, to the supervisors
+				TapDock(game, "DidTapPlayer", "限界突破");
+				Assert.True(game.RunUntil(() => Listed<Screen_CardMixSelectBase_Limit>() != null), game.Screen);
+				game.RunUntil(() => false, 30);
+				if (Screen_CardMixSelectBase_Limit.IsSwitchPlayer)
+					Find<Screen_CardMixSelectBase_Limit>().SubSwitch.SendMessage("OnClick");
+				TapCard(game, Find<Screen_CardMixSelectBase_Limit>(), 2);
+				Assert.True(game.RunUntil(() => Find<Screen_CardMixSelectSubLimit>() != null), game.Screen);
+				game.RunUntil(() => false, 30);
+				Assert.True(Find<Screen_CardMixSelectSubLimit>().ItemList.gameObject.activeInHierarchy, "the card list, not the supervisors\n" + game.Screen);
+
 				// by a card of the same player (card 12 for card 2)
 				TapDock(game, "DidTapPlayer", "限界突破");
 				Assert.True(game.RunUntil(() => Listed<Screen_CardMixSelectBase_Limit>() != null), game.Screen);

@@ -79,7 +79,7 @@ public class Screen_CardMixSelectBase_Limit : Screen_CardMixSelectBase
 
 	protected override void DidTapPlayer(OwnPlayerCard owner)
 	{
-		bool isSelectable = CardMixHelper.IsSelectableLimitBaseCard(owner);
+		bool isSelectable = CardMixHelper.IsSelectableLimitBaseCard(owner) && (IsSwitchPlayer || !CardMixHelper.IsSelectableLimitBaseCardByItem(owner));
 
 		m_commonData.BaseCard = owner;
 		m_commonData.SelectMainLastPageIndex = m_pageSkip.PageIndex;  //素材モードに入る前に保存しないとまずい
