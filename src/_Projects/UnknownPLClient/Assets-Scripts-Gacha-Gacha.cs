@@ -114,7 +114,16 @@ namespace PELDETRO
         public Gacha(RocGachaInfo ro)
         {
             m_ro = ro;
-            RocGachaInfo.DidChangeEvent += DidChange;
+            var weak = new WeakReference(this);
+            m_didChangeHandler = changed =>
+            {
+                var target = weak.Target as Gacha;
+                if (target != null)
+                {
+                    target.DidChange(changed);
+                }
+            };
+            RocGachaInfo.DidChangeEvent += m_didChangeHandler;
             m_data = YTSParams.GetGachaInfo(m_ro.GachaTemplateId);
             if (m_data == null)
             {
@@ -128,7 +137,7 @@ namespace PELDETRO
 
         ~Gacha()
         {
-            RocGachaInfo.DidChangeEvent -= DidChange;
+            RocGachaInfo.DidChangeEvent -= m_didChangeHandler;
         }
 
         public float GetRarityRate(CardRarityRaw r)
@@ -141,6 +150,7 @@ namespace PELDETRO
         }
 
         private RocGachaInfo m_ro = null;
+        private Action<RocGachaInfo> m_didChangeHandler = null;
         private Tm_gacha_get_card_control_list m_data = null;
 
         // プロパティ変更通知
