@@ -362,7 +362,11 @@ public class View_ListItem_Player_Base : MCView
         list.Items.Remove(OptionListItem);
         var index = list.Items.FindIndex(i => i == listItem) + 1;
         if (index < list.Items.Count && list.Items[index].name.IndexOf("Dummy_ListItemMenu") >= 0)
+        {
+            m_bWaitOpenOption = false;
+            SetEnableBodyButton(m_bEnableBodyButton);
             return;
+        }
         
         View_ListItem_PlayerOption.DoingOpenEvent += RepositionList;
         
