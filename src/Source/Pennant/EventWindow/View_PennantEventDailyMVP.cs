@@ -466,7 +466,7 @@ public class View_PennantEventDailyMVP : PennantListItemView
 
         CardSmall smallCard = anchor.GetComponentInChildren<CardSmall> ();
         if (smallCard != null) {
-            GameObject.Destroy(smallCard);
+            GameObject.Destroy(smallCard.gameObject);
         }
 
         CardSmall.CreateForSprite (new PELDETRO.PlayerCard (id), (CardSmall card) => {

@@ -240,7 +240,7 @@ public class View_ListItem_PennantMatchList_Normal : YTSView
         CardSmall existCard = this.CardAnchor.GetComponentInChildren<CardSmall>();
         if( existCard != null )
         {
-            GameObject.Destroy( existCard );
+            GameObject.Destroy( existCard.gameObject );
         }
 
         CardSmall.CreateForSprite(

@@ -250,7 +250,7 @@ public class View_ListItem_PennantTournament : PennantListItemView
 
             if(card != null)
             {
-                MonoBehaviour.Destroy(card);
+                MonoBehaviour.Destroy(card.gameObject);
             }
 
         }

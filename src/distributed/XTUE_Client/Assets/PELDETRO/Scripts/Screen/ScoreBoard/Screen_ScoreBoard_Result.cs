@@ -166,7 +166,7 @@ public class Screen_ScoreBoard_Result : YTSView
 		if (id <= 0) { return; }
 		var captain = anchor.GetComponentInChildren<CardSmall>();
 		if (captain != null) {
-			Destroy(captain);
+			Destroy(captain.gameObject);
 		}
 		CardSmall.CreateForSprite(new PlayerCard(id), bBurst, (card) => {
 			if (IsDestroyed) {
