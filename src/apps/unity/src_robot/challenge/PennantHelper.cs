@@ -640,6 +640,10 @@ public class PennantHelper
 		LocalPennantRoc local = new LocalPennantRoc();
 		int myPlayerID = GetMyPlayerID();
 		RocPennantNocheckList gameListAll = local.GetLocal<RocPennantNocheckList>(myPlayerID, seasonNum);
+		if (gameListAll == null)
+		{
+			return new RocPennantNocheckGame[0];
+		}
 
 		return gameListAll.NocheckGame;
 	}
