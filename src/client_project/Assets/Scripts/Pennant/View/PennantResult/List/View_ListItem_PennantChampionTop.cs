@@ -137,6 +137,7 @@ public class View_ListItem_PennantChampionTop : PennantListItemView
 			userTypeRight = (UserType)csPlayer[(int)DispSide.Left].NpcFlag;
 		}
 
+		SetUserIDAndUserType(idLeft, userTypeLeft, idRight, userTypeRight);
 		TeamBaseInfo leftTeamInfo = this.screenData.CurrentTeamList.GetTeamInfo(idLeft, userTypeLeft);
 		RocTeamRecord leftTeamRecord = teamRecord[leftTeamInfo.Index];
 		TeamBaseInfo rightTeamInfo = this.screenData.CurrentTeamList.GetTeamInfo(idRight, userTypeRight);
@@ -189,7 +190,7 @@ public class View_ListItem_PennantChampionTop : PennantListItemView
 	{
 		if (anchor == null) { return; }
 		CardSmall oldCard = anchor.GetComponentInChildren<CardSmall>();
-		if (oldCard != null) { GameObject.Destroy(oldCard); }
+		if (oldCard != null) { GameObject.Destroy(oldCard.gameObject); }
 		CardSmall.CreateForSprite(new PlayerCard(id), bBurst, (card) => {
 			if (IsDestroyed) { GameObject.Destroy(card.gameObject); return; }
 			card.gameObject.SetActive(anchor.activeSelf);
