@@ -45,6 +45,7 @@ public abstract class Screen_ItemList : MCView {
 		m_items = CreateList();
 
 		if( (m_items == null) || (m_items.Length < 1) ) {
+			List.ClearItems(true);
 			undisp.enabled = true;
 			return;
 		}
