@@ -584,7 +584,7 @@ namespace PELDETRO.StepUpGacha
                 }
                 else
                 {
-                    newStock = GetStockMax((CardRarityRaw)stock.Rarity);
+                    newStock = GetStockMaxExceptFeatured((CardRarityRaw)stock.Rarity);
                 }
                 stock.UpdateStockFromValue(newStock);
             }
