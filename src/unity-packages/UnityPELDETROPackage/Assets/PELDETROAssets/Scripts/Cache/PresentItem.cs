@@ -88,7 +88,7 @@ using PELDETRO.Net;
         }
 
 		/// <summary>削除日の有無</summary>
-        public bool IsHaveDeleteDate { get { return Info.RegisterDate != 0 || Info.DeleteDate != 0; } }
+        public bool IsHaveDeleteDate { get { return Info.DeleteDate != 0; } }
 
 		/// <summary>送り主のプレイヤーID</summary>
 		public int SendPlayerID { get { return Info.SendPlayerId; } }
