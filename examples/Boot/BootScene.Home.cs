@@ -1,4 +1,4 @@
-// What the prefabs of my page, the login bonus and the game's scoreboard held that the code needs (J09, J10, J44):
+// What the prefabs of my page, the login bonus and the game's scoreboard held that the code needs:
 // read off the code that uses them, not the real prefabs' data.
 using UnityEngine;
 using Info = View_ListItem_MyPageInfo.Type;

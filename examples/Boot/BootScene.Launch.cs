@@ -1,4 +1,4 @@
-// What the prefabs and scenes of the launch held (J01-J08: title, login, account forms, start edit, tutorial), read off
+// What the prefabs and scenes of the launch held (title, login, account forms, start edit, tutorial), read off
 // the code that uses them.
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// The shop's and the gachas' part of the first scene (J19, J21, J23, J24, J25, J26): what their missing prefabs and scenes held
+// The shop's and the gachas' part of the first scene: what their missing prefabs and scenes held
 // that the code needs.
 using UnityEngine;
 

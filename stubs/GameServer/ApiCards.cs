@@ -1,4 +1,4 @@
-// Stand-in for the game server's APIs of cards, team, items and presents (jobs J06-J08, J12-J18): plain rules on the
+// Stand-in for the game server's APIs of cards, team, items and presents: plain rules on the
 // world's cards and items (a level per 100 exp, costs in YP, a material card goes), answered in the Roc layouts of src/.
 // Not the real server's rules.
 using System;
@@ -46,7 +46,7 @@ namespace GameServer
 
 		static void PayYp(Call c, int yp) => c.W.Pay(ref c.W.Player.Yp, yp, "YP");
 
-		#region J06 config
+		#region config
 		static void get_card_protect_flg(Call c) => c.Add(ServerClassCode.RocCardProtectFlg, c.W.Player.CardProtectFlg);
 
 		static void update_card_protect_flg(Call c)
@@ -116,7 +116,7 @@ namespace GameServer
 		static void set_auto_sell(Call c) => c.W.Player.AutoSell = c.Int("auto_sell_flag");
 		#endregion
 
-		#region J08 tutorial
+		#region tutorial
 		static void tutorial_step(Call c)
 		{
 			c.W.Player.TutorialCount++;
@@ -124,7 +124,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J12 team edit
+		#region team edit
 		/// <summary>update_order: order = JSON [{"idx","pos","bo","lock"}, ...] for team set order_id.
 		/// RocOrderedCardList: [code, [[CardIndex, PositionId, NumBattingOrder, IsLocked], ...], [RocTeamColor]].</summary>
 		static void update_order(Call c)
@@ -174,7 +174,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J13 player list
+		#region player list
 		static void get_warehouse_list(Call c) => c.Add(ServerClassCode.RocWarehouseList, RocCards(c.W, c.W.Cards.Where(x => x.Put != 0)));
 
 		/// <summary>Puts cards into the warehouse (state 1) or takes them out (0). RocWarehouseControl: [code, cards, State, NowNumCard, NowNumPutCard].</summary>
@@ -213,7 +213,7 @@ namespace GameServer
 		static void unprotect_card(Call c) { var card = BaseCard(c); card.Protected = 0; c.Add(ServerClassCode.RocProtectCard, card.Index, 0); }
 		#endregion
 
-		#region J14 sell
+		#region sell
 		/// <summary>The YP a card sells for, by Tm_sale_card_calc [coefficient%, base x7, a skill x7, a level x7] of its rarity
 		/// (0-4, 10 ultra star, 15 legend), as the client shows it.</summary>
 		static int SalePrice(World w, ulong cardId, int level, int skills)
@@ -236,7 +236,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J15 card mix
+		#region card mix
 		/// <summary>Material cards give exp (exp_standard + a level + a skill of their rarity) x exp_players_coefficient%, for
 		/// point_standard of their rarity x point_players_coefficient% YP each.
 		/// RocUpgradeCardByCard: [code, [base], TargetCardIndexes, NowNumCard, Yp].</summary>
@@ -366,7 +366,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J16 skill mix
+		#region skill mix
 		/// <summary>A column of Tm_compose_skill_calc (the costs of skill mix, as SkillMixHelper reckons them).</summary>
 		static int SkillCalc(World w, int column) { var row = w.Rows("Tm_compose_skill_calc").FirstOrDefault(); return row == null ? 0 : World.I(row, column); }
 
@@ -457,7 +457,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J17 items
+		#region items
 		/// <summary>Uses an item for the effect its Tm_item_use row names [id, item_use_type, category, count_max, item_value_0, ...]:
 		/// action points +item_value_0 % of the maximum (10, and the mission drink 30), game or owner-versus points +item_value_0
 		/// (in hundredths, 11 and 15), the card or warehouse capacity +item_value_0 (12, 13); within count_1day uses a day.
@@ -514,7 +514,7 @@ namespace GameServer
 		static void cache_update_player_item(Call c) => AddItemList(c);
 		#endregion
 
-		#region J18 present box
+		#region present box
 		/// <summary>The present_type (PresentBoxData.Mode) that lists a present, by its template id's band as the client's
 		/// ResultObjectHelper.ToTemplateIDType reckons it: 1 player card (1000000-), 2 secret scout (200000-), 3 item (1-99999).</summary>
 		static int PresentType(ulong templateId) => templateId >= 1000000 ? 1 : templateId >= 200000 ? 2 : templateId >= 100000 ? -1 : 3;

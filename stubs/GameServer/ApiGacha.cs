@@ -1,4 +1,4 @@
-// Stand-in for the game server's APIs of the shop, the purchases and the gachas (jobs J19-J26): draws by the rarity rates
+// Stand-in for the game server's APIs of the shop, the purchases and the gachas: draws by the rarity rates
 // of the master tables (param_gacha), prices paid from the world's wallet, drawn cards added to the team (or the present
 // box when it is full), answered in the Roc layouts of src/. Billing itself is the client's stand-in's: unpaid. Not the real server.
 using System;
@@ -102,7 +102,7 @@ namespace GameServer
 		});
 		#endregion
 
-		#region J19 shop
+		#region shop
 		/// <summary>RocShopItemList: [code, [RocShopItemListInfo], [RocMedalShopItemListInfo]] from Tm_yc_shop_list and Tm_medal_shop_list.</summary>
 		static void get_shop_item_list(Call c)
 		{
@@ -150,7 +150,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J20 purchase (the billing stand-in answers unpaid; these answer the server's side)
+		#region purchase (the billing stand-in answers unpaid; these answer the server's side)
 		/// <summary>Under 20 the month's purchases are limited to 5000 (a minor, Maxage 1); else no limit to reach.</summary>
 		static object[] MonthlyPurchase(World w)
 		{
@@ -202,7 +202,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J21 special scout (gacha)
+		#region special scout (gacha)
 		/// <summary>RocGachaInfoList: [code, [[code, GachaTemplateId, RemainFirstValueCount, [winners], RemainLimitedGachaCount]]].</summary>
 		static void get_gacha_info_list(Call c) => c.Add(ServerClassCode.RocGachaInfoList,
 			Roc.List(c.W.Rows("Tm_gacha_get_card_control").Where(r => World.I(r, 1) == 0), r => Roc.Make(ServerClassCode.RocGachaInfo,
@@ -265,7 +265,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J23 box gacha
+		#region box gacha
 		static JsonArray BoxManagement(World w) => w.Rows("Tm_box_gacha_management").FirstOrDefault();
 
 		/// <summary>The box's version: its management row's (the event's box, which the client sends back with each request).</summary>
@@ -389,7 +389,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J24 step-up gacha
+		#region step-up gacha
 		// Tm_stepup_gacha_management: 0 id, 3 gacha_type (0 plain, 1 box, 2 retry), 4 stepup_count, 12.. stock_players_n..le,
 		// 24 limited_gacha_count, and the server's 28: how many times the box may be replenished.
 		// Tm_stepup_gacha_get_card_control: 0 id, 1 step, 2 table, 4 get_card_count, 5 retry_count, 6 retry_value, 9 use_value,
@@ -611,7 +611,7 @@ namespace GameServer
 		static void mission_levelup_itemgacha_fortutor(Call c) => mission_levelup_itemgacha(c);
 		#endregion
 
-		#region J26 secret scout
+		#region secret scout
 		/// <summary>A secret scout (Tm_secret_scout_get_card_control): the scout presents of present_index (exec_type 1) or the
 		/// mission's scout_id (exec_type 0), each tried once. type 0, the normal scout: free, a success while the player's fresh
 		/// scouts are under Tm_secret_scout_extra's success_count, then at the row's probability (3); type 1, the veteran: paid

@@ -1,4 +1,4 @@
-// Stand-in for the game server's APIs of the boot, login and my page (jobs J01, J03, J09, J10), and the Roc arrays that
+// Stand-in for the game server's APIs of the boot, login and my page, and the Roc arrays that
 // many answers share (card, item, friend, player state). Each method's name is the ApiName it answers (ReqApi*.ApiName);
 // each Roc array is laid out as its Roc*.Parse in src/ reads it. Not the real server.
 using System;
@@ -98,14 +98,14 @@ namespace GameServer
 		static void AddItemList(Call c) => c.Add(ServerClassCode.RocItemList, Roc.List(c.W.Items, RocItem));
 		#endregion
 
-		#region J01 boot
+		#region boot
 		static void is_end_of_service(Call c) => c.Add(ServerClassCode.RocIsEndOfService, c.W.EndOfService);
 
 		/// <summary>The app log upload: kept in World.AppLogs.</summary>
 		static void debug_send_app_log(Call c) => c.W.AppLogs.Add(c.Str("log_text"));
 		#endregion
 
-		#region J03 login
+		#region login
 		/// <summary>The login of a provisional account by its device's ID and password (acc_id, acc_pw): a device that the world
 		/// does not know gets a new account, with no player yet (IsCreatePlayer 0: the client goes to the start edit).
 		/// RocScmDummyLogin: [code, Password, IsCreatePlayer, TutorialCount, IsInterim, ServerTime].</summary>
@@ -257,7 +257,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J04-J05 account
+		#region account
 		/// <summary>Registers a mail address, password and birthday (yyyyMMdd) for the (provisional) account; the mail address must
 		/// not be another account's. RocScmRegistrationInfo: [code, AccId, AccPw].</summary>
 		static void scm_change_account(Call c)
@@ -320,7 +320,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J09 my page
+		#region my page
 		/// <summary>RocGetAdBannerList: [code, [[code, AdBannerId, IsImpossible, ViewPriority, Category, StartTime, EndTime,
 		/// ActionId, Url, BannerUrl, TickerText, GachaDestinationId], ...]].</summary>
 		static void get_ad_banner_list(Call c)
@@ -436,7 +436,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region presents (shared by login bonus, gacha, J18)
+		#region presents (shared by login bonus, gacha, present box)
 		public static Present NewPresent(World w, int kind, ulong templateId, int count, string title)
 		{
 			var p = new Present

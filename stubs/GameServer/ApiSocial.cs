@@ -1,4 +1,4 @@
-// Stand-in for the game server's social APIs (jobs J37-J43): user pages, message boards, friends (states of
+// Stand-in for the game server's social APIs: user pages, message boards, friends (states of
 // FriendUserState: 1 applied, 2 applied to me, 3 friend), invites, SNS and the secretary's quests, on the world's
 // players and messages, answered in the Roc layouts of src/. Not the real server.
 using System;
@@ -12,7 +12,7 @@ namespace GameServer
 	{
 		const int FriendApplied = 1, FriendAppliedToMe = 2, FriendOk = 3;
 
-		#region J37 user page
+		#region user page
 		/// <summary>RocTeam (28 values) of the player, of another one (target_player_id) or of an NPC team (player_type 1,
 		/// UserType.NPC: the raid's rival, as the raid plays it).</summary>
 		static void get_team(Call c)
@@ -155,7 +155,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J38 message board
+		#region message board
 		/// <summary>RocMessageBoardList: [code, TargetPlayerId, MessageCount, [RocMessageBoardInfo: code, SendPlayerId, SendPlayerName,
 		/// MessageIndex, Message, RegisterDate, LeaderCardId, AbExpCount]]; filter 1 (MessageFilterType.IgnoreFixedPhrase) leaves out the fixed phrases.</summary>
 		static void get_message_board_list(Call c)
@@ -251,7 +251,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J39 friends
+		#region friends
 		/// <summary>RocPlayerState: [code, PlayerId, State]: what the request made of the relation, as the client reads it:
 		/// 1 now friends, 2 gone from the list (refused, taken back, ended), 3 nothing more (an application sent).</summary>
 		static object[] PlayerState(int id, int state) => Roc.Make(ServerClassCode.RocPlayerState, id, state);
@@ -343,7 +343,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J40 invite
+		#region invite
 		/// <summary>RocInvitePlayerInfo; its InviteDate: the invitee's registration, or the time the player registered its inviter.</summary>
 		static object[] InviteInfo(Friend f, ulong date) => Roc.Make(ServerClassCode.RocInvitePlayerInfo, f.PlayerId, f.OwnerName, f.TeamName, f.LeaderCardId, f.Level,
 			f.FunTeamId, f.LastLoginDate, f.NowTeamCost, f.TeamPower, date, f.State == FriendOk ? 1 : 0);
@@ -381,7 +381,7 @@ namespace GameServer
 		static void invite_amenity_list(Call c) => invite_invitee_list(c);
 		#endregion
 
-		#region J41 SNS
+		#region SNS
 		/// <summary>The SNS of a request's sns_type (YTSTwitter 0, YTSFacebook 1) as EventState.SnsPrize keeps it: 1 Twitter, 2 Facebook.</summary>
 		static int Sns(Call c) => c.Int("sns_type") == 1 ? 2 : 1;
 
@@ -435,7 +435,7 @@ namespace GameServer
 		}
 		#endregion
 
-		#region J42 secretary wishes (quests)
+		#region secretary wishes (quests)
 		/// <summary>A quest of Tm_quest_list ([quest_template_id, secretary_quest_id, parent_child_id, quest_category_0, ...,
 		/// point_prize_id 8, point_prize_count 9, ..., item_prize_id_0 12, item_prize_count_0 13, ...]) is achieved by one count of
 		/// its category. RocQuestInfo: [code, QuestTemplateId, State (0 going, 1 achieved, 2 received), GachaDestinationId, NowCount,

@@ -1,4 +1,4 @@
-// J01-J03: the boot (version file, downloads, end-of-service check), the title, the first-play terms and the login.
+// The boot (version file, downloads, end-of-service check), the title, the first-play terms and the login.
 using System.Linq;
 using PELDETRO;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J12-J18: team edit, player list, card sell, card mix, skill mix, item list & use, present box.
+// Team edit, player list, card sell, card mix, skill mix, item list & use, present box.
 extern alias GS;
 using System;
 using System.Linq;
@@ -111,7 +111,7 @@ namespace Game.Tests
 			}
 		}
 
-		#region J12 team edit
+		#region team edit
 		/// <summary>Opens the team edit menu and taps one of its entries.</summary>
 		static void TeamEditMenu(GameHost game, string handler)
 		{
@@ -163,7 +163,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J13 player list
+		#region player list
 		[Fact]
 		public void ProtectingOrStoringACardChangesThatCardAlone()
 		{
@@ -186,7 +186,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J17 item use
+		#region item use
 		/// <summary>The item list's entry of an item, by the name it shows.</summary>
 		static View_ListItem_ItemUse ItemEntry(string name) => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_ItemUse)).Cast<View_ListItem_ItemUse>()
 			.FirstOrDefault(v => Label(v, "PGM_nameText") == name);
@@ -299,7 +299,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J18 present box
+		#region present box
 		static View_ListItem_Present[] Presents() => UnityEngine.Object.FindObjectsOfType(typeof(View_ListItem_Present)).Cast<View_ListItem_Present>()
 			.Where(v => !v.name.StartsWith("ListItem_PresentReceipt")).ToArray();
 

@@ -1,4 +1,4 @@
-// J29-J36: the event modes (raid, owner versus, workout, super burst, burst challenge, ranking rewards, quiz, hometown).
+// The event modes (raid, owner versus, workout, super burst, burst challenge, ranking rewards, quiz, hometown).
 // Each mode is entered as a player goes, by my page's icon or the dock's menu, then driven by its own handlers.
 extern alias GS;
 using System;
@@ -49,7 +49,7 @@ namespace Game.Tests
 			Assert.True(game.RunUntil(() => Find<Screen_ScoreBoard_Result>() != null), "the scoreboard");
 		}
 
-		#region J29 raid
+		#region raid
 		[Fact]
 		public void AttackingTheRaidRivalShowsTheScoreboardAndTheListThenShowsItsPointsLeft()
 		{
@@ -68,7 +68,7 @@ namespace Game.Tests
 
 		#endregion
 
-		#region J34 ranking rewards
+		#region ranking rewards
 		[Fact]
 		public void TheRaidRankingsBonusButtonShowsMyRankTheNextRankerAndTheirRewards()
 		{
@@ -139,7 +139,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J35 quiz
+		#region quiz
 		/// <summary>Taps the answer button that shows the text given.</summary>
 		static void Answer(GameHost game, string text) =>
 			TapWhen(game, game.Screen.Contains("PGM_Label_Answer1: " + text) ? "AnswerButton1" : "AnswerButton2", "OnClick");
@@ -174,7 +174,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J36 hometown
+		#region hometown
 		/// <summary>Taps a cut-in's dialog until it goes (it takes the tap once its secretary has said all).</summary>
 		static void TapThrough(GameHost game, string spec)
 		{
@@ -244,7 +244,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J31 owner training (workout)
+		#region owner training (workout)
 		/// <summary>One training from the workout screen: the row's card, its check dialog, the result's effect, and the count left.</summary>
 		static void Train(GameHost game, int row, string effect, int rest)
 		{
@@ -290,7 +290,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J32-J33 super burst
+		#region super burst
 		/// <summary>My page, the dock's player menu and its 能力爆発 (ability explosion) entry: the super-burst hub.</summary>
 		static void EnterBurstHub(GameHost game)
 		{

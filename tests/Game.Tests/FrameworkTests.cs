@@ -1,4 +1,4 @@
-// The MC framework's rules that the jobs rest on: the screen change order (through the program), the LRU cache's eviction,
+// The MC framework's rules that the game rests on: the screen change order (through the program), the LRU cache's eviction,
 // the counting lock and the encrypted files.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// J09 my page's notice buttons and PlayerAsync's flags, J10 the login bonus, J11 the dock, J44 the scoreboard and its digest, J57 banners and Noah: from the program's
+// My page's notice buttons and PlayerAsync's flags, the login bonus, the dock, the scoreboard and its digest, banners and Noah: from the program's
 // start, through the screens as a player taps them.
 extern alias GS;
 using System;
@@ -23,7 +23,7 @@ namespace Game.Tests
 			game.AnswerNotices(MyPageIsUp);
 		}
 
-		#region J09 my page's notice buttons
+		#region my page's notice buttons
 		[Fact]
 		public void MyPagesNoticeButtonsOpenThePresentsAndTheFriendRequests()
 		{
@@ -83,7 +83,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J10 login bonus
+		#region login bonus
 		[Fact]
 		public void TheDaysBonusAndTheEventBonusDrawAreTakenOnceAndTheNextVisitOffersNone()
 		{
@@ -125,7 +125,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J11 dock
+		#region dock
 		[Fact]
 		public void EachEntryOfTheDocksOtherMenuOpensItsScreen()
 		{
@@ -148,7 +148,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J44 scoreboard and digest
+		#region scoreboard and digest
 		[Fact]
 		public void TheRaidsDigestBoxShowsTheDigestThenTheScoreboardWhoseMenuWorksAndWhichClosesCleanly()
 		{
@@ -249,7 +249,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J57 banners and Noah
+		#region banners and Noah
 		[Fact]
 		public void MyPageShowsTheBannersOnNowAndATapGoesWhereItsActionSays()
 		{

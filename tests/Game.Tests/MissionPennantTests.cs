@@ -1,4 +1,4 @@
-// J27 mission (story games, level up, item use), J28 pennant (the league season), J44 match digest & scoreboard.
+// Mission (story games, level up, item use), pennant (the league season), match digest & scoreboard.
 extern alias GS;
 using System.Linq;
 using PELDETRO;

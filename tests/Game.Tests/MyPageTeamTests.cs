@@ -1,4 +1,4 @@
-// J09 my page, J12 team edit, J13 owned player list, J45 card detail & card lists: driven from my page as a player does.
+// My page, team edit, owned player list, card detail & card lists: driven from my page as a player does.
 extern alias GS;
 using System;
 using System.Collections.Generic;
@@ -29,7 +29,7 @@ namespace Game.Tests
 			return log.ToString();
 		}
 
-		#region J09 my page
+		#region my page
 		[Fact]
 		public void MyPageShowsTheTeamThePennantTheRaidAndTheNoticesFromTheServer()
 		{
@@ -72,7 +72,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J12 team edit
+		#region team edit
 		static void OpenTeamEditMenu(GameHost game, string handler)
 		{
 			Tap("View_TeamEdit_HUD(Clone)", "DidTapMenu");
@@ -153,7 +153,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J13 owned player list
+		#region owned player list
 		/// <summary>Taps an entry of the dock's player sub-menu (View_DockSubMenu builds one such item for each mode of its list).</summary>
 		static void TapDockSubMenu(View_ListItem_DockSubMenu.Mode mode)
 		{
@@ -210,7 +210,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J45 card detail, card lists
+		#region card detail, card lists
 		[Fact]
 		public void TheLeaderCardOnMyPageOpensItsDetailWithTheAbilitiesOnItsBack()
 		{

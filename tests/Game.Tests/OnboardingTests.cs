@@ -1,4 +1,4 @@
-// J04-J08, J10, J11: account registration and transfer, title options, settings, new player, tutorial, login bonus, the dock.
+// Account registration and transfer, title options, settings, new player, tutorial, login bonus, the dock.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// J29 raid and J30 owner versus, entered from my page's icons as a player goes: the points a raid attack pays, the rival beaten
+// Raid and owner versus, entered from my page's icons as a player goes: the points a raid attack pays, the rival beaten
 // with the seed's raid drinks and its reward; an owner-versus match of five games, its result and the record's rank.
 using System.Linq;
 using UnityEngine;

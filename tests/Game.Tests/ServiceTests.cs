@@ -1,4 +1,4 @@
-// J46-J57: the services under the screens (net layer, save data, master data, card images, texts, sound, notifications,
+// The services under the screens (net layer, save data, master data, card images, texts, sound, notifications,
 // web pages, errors, app log, banners), each driven through the running program from the boot or my page.
 extern alias GS;
 using System;
@@ -50,7 +50,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J46 net layer
+		#region net layer
 		[Fact]
 		public void ARequestBringsTheServersStateIntoTheCacheThePlayerAndMyPage()
 		{
@@ -124,7 +124,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J47 local save data
+		#region local save data
 		[Fact]
 		public void TheSavedAccountIsReadOnTheNextBootAndACorruptSaveIsDeletedAfterTheErrorDialog()
 		{
@@ -154,7 +154,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J48 master data
+		#region master data
 		[Fact]
 		public void MyPageShowsTheLeadersNameFromTheTablesTheBootLoaded()
 		{
@@ -194,7 +194,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J49 card images
+		#region card images
 		[Fact]
 		public void MyPagesLeaderCardShowsItsImageFromTheCardPack()
 		{
@@ -210,7 +210,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J50 localized text
+		#region localized text
 		[Fact]
 		public void TheTextsDownloadedAtBootAreShownAndAnUnknownKeyShowsItself()
 		{
@@ -229,7 +229,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J51 sound
+		#region sound
 		[Fact]
 		public void MyPagePlaysItsMusicAndTheMuteSwitchOfTheOptionsIsKeptAcrossBoots()
 		{
@@ -260,7 +260,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J52-J53 notifications
+		#region notifications
 		/// <summary>The dock's 設定, then the config's push notification settings, once their switches are up.</summary>
 		static void OpenPushSettings(GameHost game)
 		{
@@ -419,7 +419,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J54 web pages, J57 banners
+		#region web pages, banners
 		[Fact]
 		public void AfterTheServiceHasEndedTheStartOpensTheServiceEndPage()
 		{
@@ -465,7 +465,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J55 errors, maintenance, app update
+		#region errors, maintenance, app update
 		[Fact]
 		public void AMaintenanceNoticeIsShownOnMyPageOnce()
 		{
@@ -555,7 +555,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J56 app log
+		#region app log
 		[Fact]
 		public void TheLogOfABootThatDidNotReachMyPageIsSentOnTheNextBoot()
 		{

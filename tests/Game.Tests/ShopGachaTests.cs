@@ -1,4 +1,4 @@
-// J19-J26: the shop, the YC purchase (billing stand-in unpaid unless the test says otherwise), the gachas (special scout,
+// The shop, the YC purchase (billing stand-in unpaid unless the test says otherwise), the gachas (special scout,
 // gacha top, box, step-up, lineup) and the secret scout.
 extern alias GS;
 using System.Linq;
@@ -67,7 +67,7 @@ namespace Game.Tests
 
 		void WaitForProducts(GameHost game) => Wait(game, () => Find<View_ProductScrollList>() != null && game.Screen.Contains("title: yc100"), "products");
 
-		#region J19 shop
+		#region shop
 		[Fact]
 		public void ShopBuysTwoItemsForYcAndTwoForMedalsThenAThirdLacksTheMedals()
 		{
@@ -110,7 +110,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J20 purchase of YC
+		#region purchase of YC
 		[Fact]
 		public void BuyingYcIsCancelledUnlessTheStorePaysThenTheYcIsAdded()
 		{
@@ -221,7 +221,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J21 special scout, J22 gacha top
+		#region special scout, gacha top
 		void OpenGachaTop(GameHost game)
 		{
 			Dock.SharedInstance.SendMessage("DidTapGacha");
@@ -362,7 +362,7 @@ namespace Game.Tests
 
 		#endregion
 
-		#region J24 step-up gacha
+		#region step-up gacha
 		[Fact]
 		public void StepUpGachaDrawsTheStepsCardsForItsYcAndGoesToTheNextStep()
 		{
@@ -516,7 +516,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J25 gacha lineup
+		#region gacha lineup
 		[Fact]
 		public void TheScoutsLineupListsItsCardsWithTheirRarities()
 		{
@@ -540,7 +540,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J26 secret scout
+		#region secret scout
 		[Fact]
 		public void ASecretScoutFromThePresentBoxDrawsACardAndUsesThePresent()
 		{

@@ -1,4 +1,4 @@
-// J37-J43: the social part: user page, message board, friends, invites, SNS, secretary wishes and first-time explanations,
+// The social part: user page, message board, friends, invites, SNS, secretary wishes and first-time explanations,
 // each from the start with the shipped seed, the user's way (the dock, the screens' buttons, typed text).
 using System.Linq;
 using PELDETRO;
@@ -57,7 +57,7 @@ namespace Game.Tests
 		/// <summary>Types into an input field: the old text deleted first, as a user does with the delete key.</summary>
 		static void Retype(GameHost game, string spec, string text) => game.Type(spec, new string('\b', 40) + text);
 
-		#region J37 user page
+		#region user page
 		[Fact]
 		public void TheOwnUserPageShowsItsOrdersAlbumRecordAndCollectionAndKeepsATypedComment()
 		{
@@ -140,7 +140,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J38 message board
+		#region message board
 		[Fact]
 		public void OnAFriendsBoardAFixedPhraseAndATypedMessageGiveOneCheerPointTheFilterHidesThePhraseAndADeleteRemovesIt()
 		{
@@ -190,7 +190,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J39 friends
+		#region friends
 		[Fact]
 		public void FriendsAcceptARequestDeleteAFriendAndApplyToAPlayerFoundByATypedIdWithTheCountFollowing()
 		{
@@ -246,7 +246,7 @@ namespace Game.Tests
 		static string RocSearchId(int playerId) => PELDETRO.Net.RocPlayerSync.PlayerIDToSearchID(playerId).ToString("D10");
 		#endregion
 
-		#region J40 invite
+		#region invite
 		[Fact]
 		public void TheInviteBannerLeadsToRegisteringTheTypedInviterAndItsPrizesInTheList()
 		{
@@ -285,7 +285,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J41 SNS
+		#region SNS
 		[Fact]
 		public void TwitterAndFacebookSignInsEachGiveTheShownPrizeAndAPostIsSent()
 		{
@@ -316,7 +316,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J42 secretary wishes
+		#region secretary wishes
 		[Fact]
 		public void AQuestIsAchievedByPlayingTheMissionItNamesAndItsRewardIsTakenOnce()
 		{
@@ -351,7 +351,7 @@ namespace Game.Tests
 		}
 		#endregion
 
-		#region J43 first-time feature explanations
+		#region first-time feature explanations
 		[Fact]
 		public void TheFriendListsExplanationShowsAtItsFirstOpeningOnlyAndIsMarkedRead()
 		{
