@@ -98,68 +98,68 @@ namespace PELDETRO
 			{
 				return;
 			}
-			int num = 0;
+			int index = 0;
 			for (int i = 0; i < m_cardFilterList.Length; i++)
 			{
-				m_cardFilterList[i].SortFilter = (CardFilter.SortFilterType)System.Convert.ToInt32(list[num++]);
-				m_cardFilterList[i].TeamSelecter = (CardFilter.TeamSelectType)System.Convert.ToInt32(list[num++]);
-				m_cardFilterList[i].PlayerSelecter = (CardFilter.PlayerSelectType)System.Convert.ToInt32(list[num++]);
+				m_cardFilterList[i].SortFilter = (CardFilter.SortFilterType)System.Convert.ToInt32(list[index++]);
+				m_cardFilterList[i].TeamSelecter = (CardFilter.TeamSelectType)System.Convert.ToInt32(list[index++]);
+				m_cardFilterList[i].PlayerSelecter = (CardFilter.PlayerSelectType)System.Convert.ToInt32(list[index++]);
 			}
-			SkillFilter.SortFilterType sortFilter = (SkillFilter.SortFilterType)System.Convert.ToInt32(list[num++]);
-			SkillFilter.CategorySelectType categorySelecter = (SkillFilter.CategorySelectType)System.Convert.ToInt32(list[num++]);
-			SkillFilter.AbilitySelectType abilitySelecter = (SkillFilter.AbilitySelectType)System.Convert.ToInt32(list[num++]);
+			SkillFilter.SortFilterType sortFilter = (SkillFilter.SortFilterType)System.Convert.ToInt32(list[index++]);
+			SkillFilter.CategorySelectType categorySelecter = (SkillFilter.CategorySelectType)System.Convert.ToInt32(list[index++]);
+			SkillFilter.AbilitySelectType abilitySelecter = (SkillFilter.AbilitySelectType)System.Convert.ToInt32(list[index++]);
 			SkillFilter = new SkillFilter(sortFilter, categorySelecter, abilitySelecter);
-			FriendFilter.SortFilterType sortFilter2 = (FriendFilter.SortFilterType)System.Convert.ToInt32(list[num++]);
-			FriendFilter = new FriendFilter(sortFilter2);
-			RaidFilter.SortFilterType sortFilter3 = (RaidFilter.SortFilterType)System.Convert.ToInt32(list[num++]);
-			RaidFilter = new RaidFilter(sortFilter3);
-			if (list.Length > num)
+			FriendFilter.SortFilterType friendSortFilter = (FriendFilter.SortFilterType)System.Convert.ToInt32(list[index++]);
+			FriendFilter = new FriendFilter(friendSortFilter);
+			RaidFilter.SortFilterType raidSortFilter = (RaidFilter.SortFilterType)System.Convert.ToInt32(list[index++]);
+			RaidFilter = new RaidFilter(raidSortFilter);
+			if (list.Length > index)
 			{
-				OwnerVersusUserFilter.SortFilterType sortFilter4 = (OwnerVersusUserFilter.SortFilterType)System.Convert.ToInt32(list[num++]);
-				OwnerVsUserFilter = new OwnerVersusUserFilter(sortFilter4);
+				OwnerVersusUserFilter.SortFilterType ownerVsSortFilter = (OwnerVersusUserFilter.SortFilterType)System.Convert.ToInt32(list[index++]);
+				OwnerVsUserFilter = new OwnerVersusUserFilter(ownerVsSortFilter);
 			}
-			if (list.Length > num)
+			if (list.Length > index)
 			{
-				SecretScoutFilter.SelectType selecter = (SecretScoutFilter.SelectType)System.Convert.ToInt32(list[num++]);
+				SecretScoutFilter.SelectType selecter = (SecretScoutFilter.SelectType)System.Convert.ToInt32(list[index++]);
 				SecretScoutFilter = new SecretScoutFilter
 				{
 					Selecter = selecter
 				};
 			}
-			if (list.Length > num)
+			if (list.Length > index)
 			{
-				PresentBoxCardFilter.SelectType selecter2 = (PresentBoxCardFilter.SelectType)System.Convert.ToInt32(list[num++]);
+				PresentBoxCardFilter.SelectType presentBoxSelecter = (PresentBoxCardFilter.SelectType)System.Convert.ToInt32(list[index++]);
 				PresentBoxCardFilter = new PresentBoxCardFilter
 				{
-					Selecter = selecter2
+					Selecter = presentBoxSelecter
 				};
 			}
-			int num2 = this.m_cardFilterList.Length * 3;
-			if (list.Length >= num + num2)
+			int cardFilterValueCount = this.m_cardFilterList.Length * 3;
+			if (list.Length >= index + cardFilterValueCount)
 			{
 				for (int j = 0; j < m_cardFilterList.Length; j++)
 				{
-					m_cardFilterList[j].SkillLevelSelector = (CardFilter.SkillLevelSelectType)System.Convert.ToInt32(list[num++]);
-					m_cardFilterList[j].SkillRankSelector = (CardFilter.SkillRankCategorySelectType)System.Convert.ToInt32(list[num++]);
-					m_cardFilterList[j].PlayerInfoViewSelector = (CardFilter.PlayerInfoViewMode)System.Convert.ToInt32(list[num++]);
+					m_cardFilterList[j].SkillLevelSelector = (CardFilter.SkillLevelSelectType)System.Convert.ToInt32(list[index++]);
+					m_cardFilterList[j].SkillRankSelector = (CardFilter.SkillRankCategorySelectType)System.Convert.ToInt32(list[index++]);
+					m_cardFilterList[j].PlayerInfoViewSelector = (CardFilter.PlayerInfoViewMode)System.Convert.ToInt32(list[index++]);
 				}
 			}
-			if (list.Length >= num + 6)
+			if (list.Length >= index + 6)
 			{
-				m_cardFilterSkillExpand.SortFilter = (CardFilter.SortFilterType)System.Convert.ToInt32(list[num++]);
-				m_cardFilterSkillExpand.TeamSelecter = (CardFilter.TeamSelectType)System.Convert.ToInt32(list[num++]);
-				m_cardFilterSkillExpand.PlayerSelecter = (CardFilter.PlayerSelectType)System.Convert.ToInt32(list[num++]);
-				m_cardFilterSkillExpand.SkillLevelSelector = (CardFilter.SkillLevelSelectType)System.Convert.ToInt32(list[num++]);
-				m_cardFilterSkillExpand.SkillRankSelector = (CardFilter.SkillRankCategorySelectType)System.Convert.ToInt32(list[num++]);
-				m_cardFilterSkillExpand.PlayerInfoViewSelector = (CardFilter.PlayerInfoViewMode)System.Convert.ToInt32(list[num++]);
+				m_cardFilterSkillExpand.SortFilter = (CardFilter.SortFilterType)System.Convert.ToInt32(list[index++]);
+				m_cardFilterSkillExpand.TeamSelecter = (CardFilter.TeamSelectType)System.Convert.ToInt32(list[index++]);
+				m_cardFilterSkillExpand.PlayerSelecter = (CardFilter.PlayerSelectType)System.Convert.ToInt32(list[index++]);
+				m_cardFilterSkillExpand.SkillLevelSelector = (CardFilter.SkillLevelSelectType)System.Convert.ToInt32(list[index++]);
+				m_cardFilterSkillExpand.SkillRankSelector = (CardFilter.SkillRankCategorySelectType)System.Convert.ToInt32(list[index++]);
+				m_cardFilterSkillExpand.PlayerInfoViewSelector = (CardFilter.PlayerInfoViewMode)System.Convert.ToInt32(list[index++]);
 			}
-			if (list.Length > num)
+			if (list.Length > index)
 			{
-				MessageBoardFilterType = (UserPageHelper.MessageFilterType)System.Convert.ToInt32(list[num++]);
+				MessageBoardFilterType = (UserPageHelper.MessageFilterType)System.Convert.ToInt32(list[index++]);
 			}
-			if (list.Length > num)
+			if (list.Length > index)
 			{
-				OwnerVersusViewType = (OwnerVersus.OwnerVersusBattleData.BattleViewType)System.Convert.ToInt32(list[num++]);
+				OwnerVersusViewType = (OwnerVersus.OwnerVersusBattleData.BattleViewType)System.Convert.ToInt32(list[index++]);
 			}
 		}
 	}

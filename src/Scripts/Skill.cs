@@ -186,17 +186,17 @@ namespace PELDETRO
 				(int)SkillAbility.Mental,
 			};
 
-			int num = 0;
-			int num2 = int.MaxValue;
+			int count = 0;
+			int minValue = int.MaxValue;
 			for (int i = 0; i < array.Length; ++i)
 			{
 				if (m_abilityValues[array[i]] > 0)
 				{
-					num2 = ((m_abilityValues[array[i]] < num2) ? m_abilityValues[array[i]] : num2);
-					num++;
+					minValue = ((m_abilityValues[array[i]] < minValue) ? m_abilityValues[array[i]] : minValue);
+					count++;
 				}
 			}
-			return (num < 4) ? 0 : num2;
+			return (count < 4) ? 0 : minValue;
 		}
 		
 		int GetAbilityAllFielder()
@@ -210,17 +210,17 @@ namespace PELDETRO
 				(int)SkillAbility.Mental,
 			};
 
-			int num = 0;
-			int num2 = int.MaxValue;
+			int count = 0;
+			int minValue = int.MaxValue;
 			for (int i = 0; i < array.Length; ++i)
 			{
 				if (m_abilityValues[array[i]] > 0)
 				{
-					num2 = ((m_abilityValues[array[i]] < num2) ? m_abilityValues[array[i]] : num2);
-					num++;
+					minValue = ((m_abilityValues[array[i]] < minValue) ? m_abilityValues[array[i]] : minValue);
+					count++;
 				}
 			}
-			return (num < 4) ? 0 : num2;
+			return (count < 4) ? 0 : minValue;
 		}
 		#endregion
 	}

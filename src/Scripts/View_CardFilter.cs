@@ -152,11 +152,11 @@ public class View_CardFilter : MCView
 	private void UpdateDispListpanel(bool bOpen)
 	{
 		UIPanel uipanel = NGUITools.FindInParents<UIPanel>(this.m_targetList.gameObject);
-		float num = (!bOpen) ? (this.m_selectorPanelHeight / 2f) : (-this.m_selectorPanelHeight / 2f);
-		float num2 = (!bOpen) ? this.m_selectorPanelHeight : (-this.m_selectorPanelHeight);
+		float shiftY = (!bOpen) ? (this.m_selectorPanelHeight / 2f) : (-this.m_selectorPanelHeight / 2f);
+		float shiftHeight = (!bOpen) ? this.m_selectorPanelHeight : (-this.m_selectorPanelHeight);
 		Vector4 clipRange = uipanel.clipRange;
-		Vector4 clipRange2 = new Vector4(clipRange.x, clipRange.y + num, clipRange.z, clipRange.w + num2);
-		uipanel.clipRange = clipRange2;
+		Vector4 newClipRange = new Vector4(clipRange.x, clipRange.y + shiftY, clipRange.z, clipRange.w + shiftHeight);
+		uipanel.clipRange = newClipRange;
 		this.m_targetList.Reposition(true);
 	}
 

@@ -20,7 +20,7 @@ public class Screen_InvitePrize : MCView
 
     #region File-Internal Method
     private RocInvitePlayerList m_roc = null;
-    private Tm_invite_management_list m_tmp = null;
+    private Tm_invite_management_list m_inviteManagement = null;
     private List< InvitePrizeList > m_list = null;
     private UIList m_grid = null;
     public View_ListItem_PageSkip m_pageSkip;
@@ -61,7 +61,7 @@ public class Screen_InvitePrize : MCView
             return;
         }
 
-        m_tmp = YTSParams.GetInviteManagement ( m_roc.InviteId );
+        m_inviteManagement = YTSParams.GetInviteManagement ( m_roc.InviteId );
 
         m_list = new List < InvitePrizeList > ();
 
@@ -100,40 +100,40 @@ public class Screen_InvitePrize : MCView
                 return (int)(i.InviteDate - j.InviteDate);
             });
 
-            for ( int i = 0; i < Mathf.Min ( list.Count, m_tmp.invite_max_count ); i++ )
+            for ( int i = 0; i < Mathf.Min ( list.Count, m_inviteManagement.invite_max_count ); i++ )
             {
                 var info = list[ i ];
                 var date = info.InviteDate;
                 var name = info.OwnerName;
                 var reason = Localization.instance [ "INVITE_REASON_000" ];
 
-                if ( m_tmp.point_prize_id != 0 )
+                if ( m_inviteManagement.point_prize_id != 0 )
                 {
-                    Item item = new Item ( m_tmp.point_prize_id, m_tmp.point_prize_count );
+                    Item item = new Item ( m_inviteManagement.point_prize_id, m_inviteManagement.point_prize_count );
                     m_list.Add ( new InvitePrizeList ( item, date, name, reason ) );
                 }
 
-                if ( m_tmp.manager_coach_prize_id != 0 )
+                if ( m_inviteManagement.manager_coach_prize_id != 0 )
                 {
-                    Item item = new Item ( m_tmp.manager_coach_prize_id , m_tmp.manager_coach_prize_count * m_tmp.manager_coach_prize_lot );
+                    Item item = new Item ( m_inviteManagement.manager_coach_prize_id , m_inviteManagement.manager_coach_prize_count * m_inviteManagement.manager_coach_prize_lot );
                     m_list.Add ( new InvitePrizeList ( item, date, name, reason ) );                                                       
                 }
 
-                if ( m_tmp.item_prize_id_0 != 0 )
+                if ( m_inviteManagement.item_prize_id_0 != 0 )
                 {
-                    Item item = new Item ( m_tmp.item_prize_id_0, m_tmp.item_prize_count_0 * m_tmp.item_prize_lot );
+                    Item item = new Item ( m_inviteManagement.item_prize_id_0, m_inviteManagement.item_prize_count_0 * m_inviteManagement.item_prize_lot );
                     m_list.Add ( new InvitePrizeList ( item, date, name, reason ) );
                 }
 
-                if ( m_tmp.item_prize_id_1 != 0 )
+                if ( m_inviteManagement.item_prize_id_1 != 0 )
                 {
-                    Item item = new Item ( m_tmp.item_prize_id_1, m_tmp.item_prize_count_1 * m_tmp.item_prize_lot );
+                    Item item = new Item ( m_inviteManagement.item_prize_id_1, m_inviteManagement.item_prize_count_1 * m_inviteManagement.item_prize_lot );
                     m_list.Add ( new InvitePrizeList ( item, date, name, reason ) );
                 }
 
-                if ( m_tmp.item_prize_id_2 != 0 )
+                if ( m_inviteManagement.item_prize_id_2 != 0 )
                 {
-                    Item item = new Item ( m_tmp.item_prize_id_2, m_tmp.item_prize_count_2 * m_tmp.item_prize_lot );
+                    Item item = new Item ( m_inviteManagement.item_prize_id_2, m_inviteManagement.item_prize_count_2 * m_inviteManagement.item_prize_lot );
                     m_list.Add ( new InvitePrizeList ( item, date, name, reason ) );
                 }
             }
@@ -147,41 +147,41 @@ public class Screen_InvitePrize : MCView
     {
         foreach ( var info in m_roc.InvitePlayerInfo )
         {
-            if ( info.InviteDate < m_tmp.start_day ) continue;
-            if ( info.InviteDate > m_tmp.end_day ) continue;
+            if ( info.InviteDate < m_inviteManagement.start_day ) continue;
+            if ( info.InviteDate > m_inviteManagement.end_day ) continue;
             
             var date = info.InviteDate;
             var name = info.OwnerName;
             var reason = Localization.instance [ "INVITE_REASON_001" ];
             
-            if ( m_tmp.was_point_prize_id != 0 )
+            if ( m_inviteManagement.was_point_prize_id != 0 )
             {
-                Item item = new Item( m_tmp.was_point_prize_id, m_tmp.was_point_prize_count );
+                Item item = new Item( m_inviteManagement.was_point_prize_id, m_inviteManagement.was_point_prize_count );
                 m_list.Add ( new InvitePrizeList ( item, date, name, reason ) );
             }
             
-            if ( m_tmp.was_manager_coach_prize_id != 0 )
+            if ( m_inviteManagement.was_manager_coach_prize_id != 0 )
             {
-                Item item = new Item ( m_tmp.was_manager_coach_prize_id, 
-                                       m_tmp.was_manager_coach_prize_count * m_tmp.was_manager_coach_prize_lot );
+                Item item = new Item ( m_inviteManagement.was_manager_coach_prize_id, 
+                                       m_inviteManagement.was_manager_coach_prize_count * m_inviteManagement.was_manager_coach_prize_lot );
                 m_list.Add ( new InvitePrizeList ( item, date, name, reason ) );
             }
             
-            if ( m_tmp.was_item_prize_id_0 != 0 )
+            if ( m_inviteManagement.was_item_prize_id_0 != 0 )
             {
-                Item item = new Item ( m_tmp.was_item_prize_id_0, m_tmp.was_item_prize_count_0 * m_tmp.was_item_prize_lot );
+                Item item = new Item ( m_inviteManagement.was_item_prize_id_0, m_inviteManagement.was_item_prize_count_0 * m_inviteManagement.was_item_prize_lot );
                 m_list.Add ( new InvitePrizeList ( item, date, name, reason ) );
             }
             
-            if ( m_tmp.was_item_prize_id_1 != 0 )
+            if ( m_inviteManagement.was_item_prize_id_1 != 0 )
             {
-                Item item = new Item ( m_tmp.was_item_prize_id_1, m_tmp.was_item_prize_count_1 * m_tmp.was_item_prize_lot );
+                Item item = new Item ( m_inviteManagement.was_item_prize_id_1, m_inviteManagement.was_item_prize_count_1 * m_inviteManagement.was_item_prize_lot );
                 m_list.Add ( new InvitePrizeList ( item, date, name, reason ) );
             }
             
-            if ( m_tmp.was_item_prize_id_2 != 0 )
+            if ( m_inviteManagement.was_item_prize_id_2 != 0 )
             {
-                Item item = new Item ( m_tmp.was_item_prize_id_2, m_tmp.was_item_prize_count_2 * m_tmp.was_item_prize_lot );
+                Item item = new Item ( m_inviteManagement.was_item_prize_id_2, m_inviteManagement.was_item_prize_count_2 * m_inviteManagement.was_item_prize_lot );
                 m_list.Add ( new InvitePrizeList ( item, date, name, reason ) );
             }
             

@@ -69,8 +69,8 @@ public class LoginBonusSController : MonoBehaviour
 
         if (ro.RocNextLoginBonusItem.Length > 0)
         {
-            GameObject obj2 = MCUIManager.CreateChildFromResources(gameObject, "_Mypage/Dialog_LoginBonusNext", typeof(GameObject));
-            Dialog_LoginBonus next = obj2.GetComponent<Dialog_LoginBonus>();
+            GameObject nextObj = MCUIManager.CreateChildFromResources(gameObject, "_Mypage/Dialog_LoginBonusNext", typeof(GameObject));
+            Dialog_LoginBonus next = nextObj.GetComponent<Dialog_LoginBonus>();
             bool bPlay = false;
             next.Init(delegate
             {

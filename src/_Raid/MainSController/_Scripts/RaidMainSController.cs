@@ -168,9 +168,9 @@ public class RaidMainSController : MCScreenController
 		case RaidScreen.Mode.Detail:
 			return RaidDetailSController.Create(m_screenData);
 		case RaidScreen.Mode.Ranking:
-			var test = RaidRankingSController.Create(m_screenData, m_rankingPageInfo);
+			var controller = RaidRankingSController.Create(m_screenData, m_rankingPageInfo);
 			m_rankingPageInfo = null;
-			return test;
+			return controller;
 		case RaidScreen.Mode.GameResult:
 			return RaidResultSController.Create(m_screenData);
 		default:
