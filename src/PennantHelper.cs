@@ -696,8 +696,7 @@ public class PennantHelper
 	
 	public static OfficialGame GetOfficialGameRookie()
 	{
-		OfficialGame off = OfficialGame.Pennant;
-		return off;
+		return OfficialGame.Pennant;
 	}
 
 

@@ -21,16 +21,14 @@ namespace PELDETRO.Net
 		{
 			get
 			{
-				var ret = false;
-				return ret;
+				return false;
 			}
 		}
 		public override bool IsSecure
 		{
 			get
 			{
-				var ret = false;
-				return ret;
+				return false;
 			}
 		}
 		public int raid_id { get; set; }

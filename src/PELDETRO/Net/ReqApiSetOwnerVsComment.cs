@@ -20,16 +20,14 @@ namespace PELDETRO.Net
 		{
 			get
 			{
-				var ret = false;
-				return ret;
+				return false;
 			}
 		}
 		public override bool IsSecure
 		{
 			get
 			{
-				var ret = false;
-				return ret;
+				return false;
 			}
 		}
 		public string comment { get; set; }

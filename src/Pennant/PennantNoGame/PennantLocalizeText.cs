@@ -215,21 +215,18 @@ public static class PennantLocalizeText
 
     public static string GetOnlyMVPStrInterleague()
     {
-        var ret = Localization.instance["INTERLEAGUE_ONLY_MVP"];
-        return ret;
+        return Localization.instance["INTERLEAGUE_ONLY_MVP"];
 
     }
 
     public static string GetOnlyMVPStrClimax()
     {
-        var ret = Localization.instance["CLIMAX_ONLY_MVP"];
-        return ret;
+        return Localization.instance["CLIMAX_ONLY_MVP"];
     }
 
     public static string GetOnlyMVPStrChampion()
     {
-        var ret = Localization.instance["CHAMPION_ONLY_MVP"];
-        return ret;
+        return Localization.instance["CHAMPION_ONLY_MVP"];
     }
 
     public static string GetClimaxPendingStr()
