@@ -475,7 +475,7 @@ public static class CardMixHelper
 			return 0;
 		}
 			
-		return (System.Int32)System.Math.Ceiling((System.Decimal)((System.Decimal)remainExp / (System.Decimal)oneExp));
+		return (System.Int32)System.Math.Ceiling((System.Decimal)remainExp / (System.Decimal)oneExp);
 	}
 
 	/// <summary>

@@ -76,7 +76,7 @@ public class View_ListItem_RaritySpecial : MCView
     // ハイフンで初期化
     private void ClearHyphenSingle()
     {
-        for(int i = 1; i <= (int)_listRarityRaw.Length; ++i)
+        for(int i = 1; i <= _listRarityRaw.Length; ++i)
         {
             Labels["PGM_Name0" + i.ToString()].text = NONE;
             Labels["PGM_Data0" + i.ToString()].text = NONE;
@@ -115,7 +115,7 @@ public class View_ListItem_RaritySpecial : MCView
     // ハイフンで初期化
     private void ClearHyphenTwo()
     {
-        for(int i = 1; i <= (int)_listRarityRaw.Length; ++i)
+        for(int i = 1; i <= _listRarityRaw.Length; ++i)
         {
             Labels["PGM_Index0" + i.ToString()].text = NONE;
             Labels["PGM_Data0" + i.ToString()].text = NONE;

@@ -392,7 +392,7 @@ public class PennantSController : MCScreenController
     private T AddChildScreenController<T>() where T : MCScreenController
     {
         var screen = new GameObject() { name = "ScreenCtrl" };
-        var screenCtrl = screen.AddComponent<T>() as T;
+        var screenCtrl = screen.AddComponent<T>();
         screenCtrl.transform.parent = this.transform;
         screenCtrl.transform.localScale = Vector3.one;
         return screenCtrl;

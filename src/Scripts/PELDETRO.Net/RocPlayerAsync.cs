@@ -98,7 +98,7 @@ namespace PELDETRO.Net {
 		}
 		public void UpdateFromEventRewardFlag(bool bExistEventReward) {
 			int instApp = bExistEventReward ? 1 : 0;
-			int mask = (int)(1 << 3);
+			int mask = 1 << 3;
 			instApp *= mask;
 			int now = this.GeneralNotification & mask;
 			this.GeneralNotification = (this.GeneralNotification & ~now) | instApp;

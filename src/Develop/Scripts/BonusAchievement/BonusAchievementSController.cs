@@ -53,7 +53,7 @@ public class BonusAchievementSController : MCScreenController
 		}
 
 		var go = MCUIManager.CreateChildFromResources(gameObject, "_BonusAchievement/Screen_BonusAchievement", typeof(GameObject)) as GameObject;
-		var Screen = (Screen_BonusAchievement)go.GetComponent<Screen_BonusAchievement>();
+		var Screen = go.GetComponent<Screen_BonusAchievement>();
 		Screen.Init(delegate
 		{
 			if(OwnerVersusScreen.IsEventTerm == false)

@@ -29,7 +29,7 @@ public class ListItem_LoginNews : MCView {
 		MCNetManager.SharedInstance.StartConnectGet( "LoginNews", MCDownloadDataType.LOGINNEWS.GetNetPriority(), url, MCDownloadDataType.LOGINNEWS.ToString() , (con) => {
 			if( IsDestroyed ) return;
 			if( con.IsError ) return;
-			m_newsData = (Texture2D)con.WWW.texture;
+			m_newsData = con.WWW.texture;
 		} );
 	}
 

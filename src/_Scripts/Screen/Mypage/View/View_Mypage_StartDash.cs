@@ -78,7 +78,7 @@ public class View_Mypage_StartDash : MCView
 		Labels[ "PGM_Timer" ].text = startDashDate.ToString( TIMER_FORMAT );
 		
 		if( startDashDate.Minute < 3 ) {
-			TweenColor tweenColor = Labels[ "PGM_Timer" ].GetComponent<TweenColor>() as TweenColor;
+			TweenColor tweenColor = Labels[ "PGM_Timer" ].GetComponent<TweenColor>();
 			if( tweenColor != null ) {
 				tweenColor.from = Color.red;
 				tweenColor.to = Color.red;

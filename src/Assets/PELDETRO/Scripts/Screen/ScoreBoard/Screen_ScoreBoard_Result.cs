@@ -271,7 +271,7 @@ public class Screen_ScoreBoard_Result : YTSView
 			var attackSide = i & 1;
 			var scoreStartInning = ((int)(m_scoreBoard[attackSide][i >> 1].Row) % ScoreBoard.INNING_NORMAL_NUM);
 			if ((scoreStartInning == 0) && (attackSide == 0)) {
-				m_bNowExtra = ((int)(i >> 1) >= ScoreBoard.INNING_NORMAL_NUM);
+				m_bNowExtra = ((i >> 1) >= ScoreBoard.INNING_NORMAL_NUM);
 				SetScoreBoardScore(m_bNowExtra);
 			}
 
