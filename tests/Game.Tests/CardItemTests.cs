@@ -482,6 +482,16 @@ namespace Game.Tests
 				// the first (empty) slot, then the skill to grant, then the card that gives it
 				Assert.True(game.RunUntil(() => Find<Screen_SkillMixSelectSlot>()?.GetComponentInChildren<ListItem_SkillSlot>() != null), game.Screen);
 				Find<Screen_SkillMixSelectSlot>().GetComponentInChildren<ListItem_SkillSlot>().SendMessage("DidTap");
+				// a category tapped in the filter's selector, then closed, is not taken: a re-sort still lists 速球 (a common skill)
+				Assert.True(game.RunUntil(() => UserInput.Tap("View_SkillFilter", "DidTapSelecter")), game.Screen);
+				Assert.True(game.RunUntil(() => UserInput.Tap("ListItem_CardSelector[野手]", "DidTap")), game.Screen);
+				game.RunUntil(() => false, 30);		// the list centres it
+				game.Tap("Dialog_SkillSelector(Clone)", "DidTapClose");
+				game.Tap("View_SkillFilter", "DidTapSort");
+				Assert.True(game.RunUntil(() => UserInput.Tap("Dialog_StringSelector(Clone)/List/ListItemPrefab[ランクが低い順]", "DidTap")), game.Screen);
+				game.RunUntil(() => false, 5);		// the list centres it
+				game.Tap("Dialog_StringSelector(Clone)", "DidTapOk");
+				game.RunUntil(() => false, 30);		// the skills are listed anew
 				TapEntry<Screen_SkillMixSelectSkill>(game, "速球");
 				Assert.True(game.RunUntil(() => Listed<Screen_SkillMixSelectSub>() != null), game.Screen);
 				TapCard(game, Find<Screen_SkillMixSelectSub>(), 14);
