@@ -543,34 +543,6 @@ namespace PELDETRO.StepUpGacha
             return result < 0 ? 0 : result;
         }
 
-        /// <summary>
-        /// 素のカードの場合の値
-        /// </summary>
-        /// <param name="rarity"></param>
-        /// <returns></returns>
-        private int GetStockMax(CardRarityRaw rarity)
-        {
-            switch (rarity)
-            {
-                case CardRarityRaw.Normal:
-                    return mngInfo.stock_players_n;
-                case CardRarityRaw.Regular:
-                    return mngInfo.stock_players_r;
-                case CardRarityRaw.Great:
-                    return mngInfo.stock_players_g;
-                case CardRarityRaw.Star:
-                    return mngInfo.stock_players_s;
-                case CardRarityRaw.SuperStar:
-                    return mngInfo.stock_players_ss;
-                case CardRarityRaw.UltraStar:
-                    return mngInfo.stock_players_us;
-                case CardRarityRaw.Legend:
-                    return mngInfo.stock_players_le;
-                default:
-                    return 0;
-            }
-        }
-
         public void UpdateStockFullRecover()
         {
             foreach (var stock in StockInfoList)
