@@ -104,8 +104,8 @@ public class CutIn_HomeTown : MonoBehaviour {
 			req.item_index = ghInfo.ItemIndex;
 			bool bConnecting = true;
 			req.ConnectToServer( (PELDETRO.Net.NetResponse res) => {
-				if(res.IsError) return;
 				bConnecting = false;
+				if(res.IsError) return;
 			});
 
 			while( bConnecting ) 

@@ -126,7 +126,7 @@ public class PennantHelper
 		// PennantClassが0であるし、入部希望者でない人は、エントリー0人トーナメントに進行不能
 		var playerInfo = YTSApp.SharedInstance.MyUser.Info;
 		return (playerInfo.Static.PennantClass != 0
-				|| playerInfo.Dynamic.IsPennantNocheck > 0);	// 0=どちらでもない/1=エントリーする/2=エントリーしない
+				|| playerInfo.Dynamic.IsPennantNocheck == 1);	// 0=どちらでもない/1=エントリーする/2=エントリーしない
 	}
 	#endregion
 

@@ -192,7 +192,8 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => Find<Screen_HomeTown>() != null && game.Screen.Contains("View_HomeTown_Item")), "the areas");
 				var screen = game.Screen;
 				Assert.Contains("PGM_Progress: 26.3%", screen);	// 790 of the six areas' 3000 exp, a week after the town began
-				Assert.Contains("PGM_Date: 8日目", screen);
+				var jst = DateTimeOffset.FromUnixTimeSeconds((long)GS::GameServer.World.Now).ToOffset(TimeSpan.FromHours(9));
+				Assert.Contains("PGM_Date: " + (jst.Hour >= 22 ? 9 : 8) + "日目", screen);	// the town's day turns at 22:00
 				Assert.Equal(6, System.Text.RegularExpressions.Regex.Matches(screen, "View_HomeTown_Item").Count);
 				Assert.Contains("PGM_Name: 商業施設", screen);
 				game.Tap("Screen_HomeTown", "DidTapBusiness");	// 商業施設: 200 exp, rank 2 (G); next 300 for 1500 YP
@@ -205,6 +206,17 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_TownName: 商業施設")), "the cut-in");
 				TapThrough(game, "Dialog_MypageCutIn_HomeTown2");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_GetItem: 1000YP")), "the reward");
+				// its taking is refused (現在集計中です, an error after which the app goes on): the cut-in closes and the reward waits
+				game.Server.ForcedResult = 0x8432;
+				TapThrough(game, "Dialog_MypageCutIn_HomeTown3");
+				Assert.True(game.RunUntil(() => UserInput.Find("Dialog_SystemError(Clone)") != null), "the error");
+				game.Server.ForcedResult = 0;
+				Assert.True(game.RunUntil(() => { UserInput.Tap("Dialog_SystemError(Clone)", "DidTap"); return UserInput.Find("View_MypageCutIn_HomeTown") == null; }), "the cut-in closed");
+				Assert.Single(w.Events.Guerdons);
+				// the next visit of my page gives it
+				TapWhen(game, "Screen_MypageMain(Clone)", "DidTapHometown");
+				TapWhen(game, "Screen_HomeTown", "DidTapBack");
+				TapThrough(game, "Dialog_MypageCutIn_HomeTown2");
 				TapThrough(game, "Dialog_MypageCutIn_HomeTown3");
 				Assert.True(game.RunUntil(() => w.Events.Guerdons.Count == 0), "taken");
 				Assert.Equal(presents + 1, w.Presents.Count);
@@ -379,6 +391,31 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstMain && UserInput.Find("View_BurstMain_Menu") != null), "back at the hub");
 				game.Tap("View_BurstMain_Menu", "DidTapRecord");
 				Assert.True(game.RunUntil(() => game.Screen.Contains("PGM_Stage: " + Localization.instance["BURST_MAIN_RECORD_FROM_SCENE"])), "the history");
+			}
+		}
+		[Fact]
+		public void WithOnlyARequestLeftInTheFriendListTheChallengesSuccessGoesOnWithoutTheShareList()
+		{
+			using (var game = new GameHost())
+			{
+				game.LoginToMyPage();
+				// both friends deleted, the applicant's request left
+				TapWhen(game, "Dock(Clone)", "DidTapEtc");
+				TapWhen(game, "ListItemPrefab[ともだち]", "DidTap");
+				TapWhen(game, "View_SecretaryExplain", "DidTapEnd");
+				foreach (var name in new[] { "友達A", "友達B" })
+				{
+					TapWhen(game, "ListItem_FriendList[" + name + "]", "DidTapKillFriend");
+					TapWhen(game, "Dialog_FriendList_ApplyCheck(Clone)", "DidTapOk");
+					Assert.True(game.RunUntil(() => !game.Screen.Contains(name)), name);
+				}
+				OpenBurstHub(game);
+				TakeTheHubsChallenge(game);
+				TapWhen(game, "View_BurstChallenge_Drama_Success", "DidTapNext");
+				Tap<View_BurstChallenge_Awakening>(game, "DidTapNext");
+				Tap<Screen_BurstChallenge_Result>(game, "DidTapNext");
+				Assert.True(game.RunUntil(() => YTSScreenNavigator.SharedInstance.NowScene == YTSScene.BurstMain && UserInput.Find("View_BurstMain_Menu") != null), "back at the hub");
+				Assert.Null(Find<Screen_BurstChallenge_Friend>());
 			}
 		}
 		[Fact]

@@ -256,6 +256,16 @@ namespace Game.Tests
 				Assert.True(game.RunUntil(() => YTSApp.SharedInstance.MyUser.Info.Static.OwnerName == "新オーナー"), game.Screen);
 				Assert.Equal(4, game.Server.World.Player.PlayerInfoUpdateFlag);
 				Assert.True(game.RunUntil(() => game.Screen.Contains("変更済み")), game.Screen);
+
+				// a change that fails (the connection drops): after its error dialog the config's buttons take taps again
+				game.Type("TeamNameLabel", "\b\bPW");
+				game.Tap("Screen_Config", "DidSubmitInput");
+				game.Server.Stop();
+				game.Tap("Screen_Config", "DidTapChangeName");
+				Assert.True(game.RunUntil(() => Shows("Dialog_SystemError(Clone)")), game.Screen);
+				game.Tap("Dialog_SystemError(Clone)", "DidTap");
+				Assert.True(game.RunUntil(() => !Shows("Dialog_SystemError(Clone)")), game.Screen);
+				Assert.True(UserInput.Tap("Screen_Config/ChangeButton", "OnClick"), game.Screen);
 			}
 		}
 

@@ -66,7 +66,8 @@ public class YTSNetManager : MonoBehaviour
 	public ulong ServerTime {
 		get {
 			// QA-2505 web時刻と通信を同期した時間(サーバー時刻)を取得し、毎回足し算する(無通信が続いても同期の遅延が起きないように)
-			ulong duration = MCSystem.GetUnixTimeFrom(System.DateTime.Now) - m_lastUpdateServerTime;
+			ulong now = MCSystem.GetUnixTimeFrom(System.DateTime.Now);
+			ulong duration = (now > m_lastUpdateServerTime) ? now - m_lastUpdateServerTime : 0;
 			return m_serverTime + duration;
 		}
 	}

@@ -101,10 +101,10 @@ public class Screen_Config : MCView
 			NetCommand.REQ_API_UPDATE_ABBREVIATED_TEAM_NAME.ToRequest () as ReqApiUpdateAbbreviatedTeamName;;
 		api_req.abbreviated_team_name = WWW.EscapeURL(str);
 		api_req.ConnectToServer (delegate(NetResponse obj) {
+			IsEnableButton = true;
 			if (!obj.IsError)
 			{
 				// 略称更新済み
-				IsEnableButton = true;
 				DidSubmitInput();
 			}
 		});

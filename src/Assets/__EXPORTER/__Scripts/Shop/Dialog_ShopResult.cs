@@ -122,9 +122,10 @@ public class Dialog_ShopResult : MCView
 
 		MyUserInfo user = YTSApp.SharedInstance.MyUser;
 		var docItem = Array.Find(user.ItemList.List, i => i.UseType == ItemUseType.GainMedal);
+		int before = (mode == ShopData.Mode.YCShop) ? user.Info.Static.Yc : docItem.Count;
 
-		Labels["PGM_Before"].text = string.Format(Localization.instance[strPriceSuffix], docItem.Count.ToString());
-		Labels["PGM_After"].text = string.Format(Localization.instance[strPriceSuffix], (docItem.Count - price * count).ToString());
+		Labels["PGM_Before"].text = string.Format(Localization.instance[strPriceSuffix], before.ToString());
+		Labels["PGM_After"].text = string.Format(Localization.instance[strPriceSuffix], (before - price * count).ToString());
 
 		var isMulti = items.Length >= 2;
 

@@ -39,7 +39,7 @@ public class Screen_BurstChallenge_Result : MCView {
 		InitInternalLabel();
 		InitInternalSprite();
 
-		var friendCount = YTSApp.SharedInstance.MyUser.FriendList.List.Length;
+		var friendCount = YTSApp.SharedInstance.MyUser.FriendList.GetFriendNumByState(FriendUserState.Friend);
 		this.bExistFriend = 0 < friendCount;;
 
 		InitDisp();
