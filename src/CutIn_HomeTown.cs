@@ -105,7 +105,6 @@ public class CutIn_HomeTown : MonoBehaviour {
 			bool bConnecting = true;
 			req.ConnectToServer( (PELDETRO.Net.NetResponse res) => {
 				bConnecting = false;
-				if(res.IsError) return;
 			});
 
 			while( bConnecting ) 
